@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// Head half with the same rules as BlockBedHead.
+/// </summary>
+public class BlockBedHead1 : Block
+{
+	public BlockBedHead1(BlockType type) : base(type)
+	{
+		this.bedAABBOffset = new float[6];
+		this.bedAABBOffset[3] = 1f;
+		this.bedAABBOffset[4] = 0.6f;
+		this.bedAABBOffset[5] = 1f;
+	}
+
+	public BlockBedHead1(BlockType type, DiggingType material) : base(type, material)
+	{
+		this.bedAABBOffset = new float[6];
+		this.bedAABBOffset[3] = 1f;
+		this.bedAABBOffset[4] = 0.6f;
+		this.bedAABBOffset[5] = 1f;
+	}
+
+	public override bool CanPlaceBlockAt(Block attachBlock, BlockFromDirection direction)
+	{
+		return direction == BlockFromDirection.Down && attachBlock.IsSolid22();
+	}
+
+	public override DiggingConvertType ConvertAfterDiggingAround(BlockFromDirection direction, int metaData)
+	{
+		// Turns to air only for the side opposite the one the foot pairs with that facing.
+		if ((metaData != 1 || direction != BlockFromDirection.Forward) && (metaData != 2 || direction != BlockFromDirection.Back) && (metaData != 3 || direction != BlockFromDirection.Right) && (metaData != 4 || direction != BlockFromDirection.Left))
+		{
+			return DiggingConvertType.None;
+		}
+		return DiggingConvertType.Air;
+	}
+
+	public override void GenBlockMesh(MeshGenerator meshGenerator, Map map, int blockX, int blockY, int blockZ, Chunk chunk, int x, int y, int z, byte blockLight)
+	{
+		meshGenerator.AddBed(chunk, this.type, blockX, blockY, blockZ, x, y, z, blockLight);
+	}
+
+	public override float[] GetAABBOffset(int metaData)
+	{
+		return this.bedAABBOffset;
+	}
+
+	public override int GetDropItem(int metaData)
+	{
+		// Gives -1 for every metadata, unlike the foot.
+		return -1;
+	}
+
+	public override bool OnHit(AABB hitAABB)
+	{
+		MonoInstance<World>.instance.SkipNight();
+		return true;
+	}
+
+	private float[] bedAABBOffset;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CInterior
+{
+    public int id;
+
+    public GameObject interiorObject;
+
+    public Transform interiorEntrancePoint;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Order gives walk 0, run 1, croach 2.
+/// </summary>
+public enum CPlayerMovementType
+{
+	walk,
+	run,
+	croach
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// idle is 0, the default.
+/// </summary>
+internal enum EAIPigeonActions
+{
+	idle,
+	eat,
+	flyaway,
+	death,
+	flydown,
+	flying
+}

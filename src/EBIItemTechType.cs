@@ -1,0 +1,9 @@
+/// <summary>
+/// none is 0, meaning no tech needed.
+/// </summary>
+public enum EBIItemTechType
+{
+	none,
+	workbench,
+	sciencemachine
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// complete is 0, so it is the default value.
+/// </summary>
+public enum ECQuestStatusDialogueStatus
+{
+	complete,
+	inprogress,
+	none
+}

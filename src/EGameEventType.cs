@@ -1,0 +1,8 @@
+/// <summary>
+/// attack is 0, the default.
+/// </summary>
+public enum EGameEventType
+{
+	attack,
+	cargodrop
+}

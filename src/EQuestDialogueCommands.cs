@@ -1,0 +1,10 @@
+/// <summary>
+/// none is 0, meaning no command.
+/// </summary>
+public enum EQuestDialogueCommands
+{
+	none,
+	move,
+	addquest,
+	exit
+}

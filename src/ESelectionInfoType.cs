@@ -1,0 +1,11 @@
+/// <summary>
+/// simple is 0, the default.
+/// </summary>
+public enum ESelectionInfoType
+{
+	simple,
+	recipe,
+	shortrecipe,
+	pets,
+	onlyname
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// none is 0, meaning no action.
+/// </summary>
+public enum ETutorialScriptAction
+{
+	none,
+	movement,
+	attack,
+	pick
+}

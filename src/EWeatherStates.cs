@@ -1,0 +1,8 @@
+/// <summary>
+/// normal is 0, the default.
+/// </summary>
+public enum EWeatherStates
+{
+	normal,
+	rain
+}

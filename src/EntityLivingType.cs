@@ -1,0 +1,8 @@
+/// <summary>
+/// Animal is 0, the default.
+/// </summary>
+public enum EntityLivingType
+{
+	Animal,
+	Monster
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Returns true when the mission may begin.
+/// </summary>
+public interface IMissionPrecondition
+{
+	bool CheckPrecondition();
+}

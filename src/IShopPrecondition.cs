@@ -1,0 +1,7 @@
+/// <summary>
+/// Returns true when the shop item is allowed.
+/// </summary>
+public interface IShopPrecondition
+{
+	bool CheckPrecondition();
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Main is 0, the default.
+/// </summary>
+public enum PortalType
+{
+	Main,
+	Dungeon
+}

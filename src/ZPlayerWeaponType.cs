@@ -1,0 +1,11 @@
+/// <summary>
+/// melee is 0, the default.
+/// </summary>
+public enum ZPlayerWeaponType
+{
+	melee,
+	swordfast,
+	swordlong,
+	gunsimple,
+	gunauto
+}
