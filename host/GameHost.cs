@@ -1,0 +1,154 @@
+// The host: does the engine's part for one player. Builds scenes, runs frames and turns commands into input;
+// the console program (Program.cs) and the tests drive the same API.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Hosting;
+
+namespace Host
+{
+    /// <summary>A scene the game loads by name: creates its objects and sets the fields its scripts read.</summary>
+    public interface ISceneBuilder
+    {
+        string Name { get; }
+        void Build();
+    }
+
+    public class GameHost
+    {
+        static GameHost()
+        {
+            foreach (var t in typeof(GameHost).Assembly.GetTypes())
+                if (typeof(ISceneBuilder).IsAssignableFrom(t) && !t.IsInterface && !t.IsAbstract)
+                {
+                    var b = (ISceneBuilder)Activator.CreateInstance(t);
+                    Engine.RegisterScene(b.Name, b.Build);
+                }
+        }
+
+        public static IReadOnlyList<string> SceneNames => Engine.Scenes;
+        public static bool HasScene(string name) => Engine.HasScene(name);
+
+        /// <summary>Starts afresh with the scene, saved data under dataRoot (null: GAME_DATA or ./data), and runs its first frame.</summary>
+        public void Start(string scene, string dataRoot = null)
+        {
+            Engine.Reset(dataRoot);
+            Engine.LoadScene(scene);
+            Frames(1);
+        }
+
+        public bool Quit => Engine.QuitRequested;
+
+        public void Frames(int n)
+        {
+            for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Step();
+        }
+
+        public static GameObject Find(string path, bool includeInactive) =>
+            Engine.Find("/" + path.Trim('/'), includeInactive) ?? Engine.Find(path, includeInactive);
+
+        /// <summary>What a tap on the object does; false when there is no active object at that path.</summary>
+        public bool Click(string path)
+        {
+            var go = Find(path, false);
+            if (go == null) return false;
+            foreach (var c in go.GetComponents<Component>())
+            {
+                if (c is IClickTarget t && (!(c is Behaviour b) || b.isActiveAndEnabled)) t.HostClick();
+                if (c is IPointerClickHandler h && (!(c is Behaviour b2) || b2.isActiveAndEnabled)) h.OnPointerClick(new PointerEventData { position = Input.mousePosition });
+            }
+            go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            return true;
+        }
+
+        /// <summary>Every active text with its path.</summary>
+        public List<(string path, string text)> Texts()
+        {
+            var list = new List<(string, string)>();
+            foreach (var go in Engine.AllObjects(false))
+                foreach (var c in go.GetComponents<IShownText>())
+                    if (!(c is Behaviour b) || b.enabled) list.Add((Engine.PathOf(go), c.text));
+            return list;
+        }
+
+        public string Print(string path)
+        {
+            var go = Find(path, true);
+            if (go == null) return "no object at " + path;
+            var sb = new StringBuilder();
+            sb.AppendLine($"{Engine.PathOf(go)} activeSelf={go.activeSelf} activeInHierarchy={go.activeInHierarchy} tag={go.tag} position={go.transform.position}");
+            foreach (Transform child in go.transform) sb.AppendLine("  child " + child.name + (child.gameObject.activeSelf ? "" : " (inactive)"));
+            foreach (var c in go.GetComponents<Component>())
+            {
+                if (c is Transform) continue;
+                sb.AppendLine("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
+                foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                    sb.AppendLine("    " + f.Name + " = " + Show(f.GetValue(c)));
+                if (c is IShownText text) sb.AppendLine("    text = " + text.text);
+            }
+            return sb.ToString().TrimEnd();
+        }
+
+        static string Show(object v)
+        {
+            if (v is UnityEngine.Object o) return o == null ? "null" : o.name;
+            if (v == null) return "null";
+            if (v is string s) return "\"" + s + "\"";
+            if (v is System.Collections.ICollection col)
+                return "[" + string.Join(", ", col.Cast<object>().Take(8).Select(Show)) + (col.Count > 8 ? ", ... (" + col.Count + ")" : "") + "]";
+            return Convert.ToString(v, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Runs one typed command and writes what it shows.</summary>
+        public void Execute(string line, TextWriter output)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return;
+            string rest = line.Trim().Substring(words[0].Length).Trim();
+            switch (words[0])
+            {
+                case "frames":
+                    Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
+                    break;
+                case "click":
+                    if (!Click(rest)) output.WriteLine("no active object at " + rest);
+                    break;
+                case "key" when words.Length == 3:
+                    Input.SetKey(words[1], words[2] == "down");
+                    break;
+                case "button" when words.Length == 3:
+                    Input.SetButton(words[1], words[2] == "down");
+                    break;
+                case "axis" when words.Length == 3:
+                    Input.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
+                    break;
+                case "mouse" when words.Length >= 3:
+                    Input.SetMouse(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0),
+                        0, words.Length > 3 ? words[3] == "down" : (bool?)null);
+                    break;
+                case "text":
+                    foreach (var (path, text) in Texts()) output.WriteLine(path + ": " + text);
+                    break;
+                case "print":
+                    output.WriteLine(Print(rest));
+                    break;
+                case "scene":
+                    if (!HasScene(rest)) output.WriteLine("no scene named " + rest);
+                    else { Engine.LoadScene(rest); Frames(1); }
+                    break;
+                case "quit":
+                    Engine.QuitRequested = true;
+                    break;
+                default:
+                    output.WriteLine("unknown command: " + line.Trim());
+                    break;
+            }
+        }
+    }
+}
