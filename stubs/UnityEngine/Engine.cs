@@ -296,12 +296,13 @@ namespace UnityEngine.Hosting
             if (obj is GameObject go)
             {
                 var all = go.GetComponentsInChildren<Component>(true);
+                var objects = go.GetComponentsInChildren<Transform>(true);
                 foreach (var c in all) if (c is MonoBehaviour b && b.running) { b.running = false; CallMessage(b, "OnDisable"); }
                 foreach (var c in all) if (c is MonoBehaviour b && b.awoken) CallMessage(b, "OnDestroy");
                 foreach (var c in all) Forget(c);
                 if (go.transform.parentValue != null) go.transform.parentValue.children.Remove(go.transform);
                 RemoveRoot(go);
-                foreach (var t in go.GetComponentsInChildren<Transform>(true)) t.go.destroyed = true;
+                foreach (var t in objects) t.go.destroyed = true;
             }
             else if (obj is Component c && !(c is Transform))
             {
