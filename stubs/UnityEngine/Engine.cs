@@ -25,8 +25,6 @@ namespace UnityEngine.Hosting
 
         /// <summary>Exceptions thrown by scripts: logged and kept, and the frame goes on, as in the engine.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
-        /// <summary>Run after each FixedUpdate pass (physics triggers).</summary>
-        public static event Action FixedStep;
         public static bool QuitRequested { get; set; }
         public static string ActiveScene { get; private set; } = "";
         public static int ActiveSceneIndex => sceneOrder.IndexOf(ActiveScene);
@@ -76,7 +74,7 @@ namespace UnityEngine.Hosting
             roots.Clear(); kept.Clear(); behaviours.Clear(); startQueue.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); Exceptions.Clear(); pendingScene = null; deferDepth = 0; QuitRequested = false; ActiveScene = "";
             if (dataRoot != null) DataRoot = dataRoot;
-            Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Resources.ClearCache();
+            Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Reload(); Resources.ClearCache();
         }
 
         // ---- the frame ----
@@ -84,8 +82,9 @@ namespace UnityEngine.Hosting
         {
             Time.Advance(FrameTime);
             RunStarts();
+            Physics.MouseDown();
             Call("FixedUpdate");
-            FixedStep?.Invoke();
+            Physics.Simulate();
             Resume(y => y is WaitForFixedUpdate);
             Call("Update");
             RunInvokes();
@@ -359,6 +358,14 @@ namespace UnityEngine.Hosting
             map[src] = dst;
             map[src.transform] = dst.transform;
             if (parent != null) { RemoveRoot(dst); dst.transform.parentValue = parent; parent.children.Add(dst.transform); }
+            if (src.transform.GetType() != typeof(Transform))
+            {
+                var rt = dst.AddComponent(src.transform.GetType());
+                for (var t = rt.GetType(); t != typeof(Transform); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(rt, f.GetValue(src.transform));
+                map[src.transform] = rt;
+            }
             dst.transform.localPosition = src.transform.localPosition;
             dst.transform.localRotation = src.transform.localRotation;
             dst.transform.localScale = src.transform.localScale;

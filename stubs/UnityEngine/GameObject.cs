@@ -13,7 +13,7 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         /// <summary>The root of a prefab or other asset: neither in the scene nor active.</summary>
         internal bool isAsset;
-        readonly Transform transformValue;
+        Transform transformValue;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -58,11 +58,30 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
+            if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
             Engine.ComponentAdded(c);
             return c;
+        }
+
+        /// <summary>A RectTransform takes the place of the Transform, keeping its place in the hierarchy.</summary>
+        Transform ReplaceTransform(Type type)
+        {
+            var old = transformValue;
+            if (old.GetType() == type) return old;
+            var t = (Transform)Activator.CreateInstance(type, true);
+            t.go = this;
+            t.localPosition = old.localPosition; t.localRotation = old.localRotation; t.localScale = old.localScale;
+            t.parentValue = old.parentValue;
+            if (old.parentValue != null) old.parentValue.children[old.parentValue.children.IndexOf(old)] = t;
+            t.children.AddRange(old.children);
+            foreach (var c in t.children) c.parentValue = t;
+            components[components.IndexOf(old)] = t;
+            transformValue = t;
+            old.destroyed = true;
+            return t;
         }
 
         public T GetComponent<T>()

@@ -1,0 +1,111 @@
+// Stand-in for UnityEngine.JsonUtility: public and [SerializeField] fields of serializable classes and
+// structs, arrays and lists; enums as numbers; fields missing from the text keep their values.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+        public static object FromJson(string json, Type type)
+        {
+            if (string.IsNullOrEmpty(json)) return null;
+            using var doc = JsonDocument.Parse(json);
+            return Read(doc.RootElement, type, null);
+        }
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            using var doc = JsonDocument.Parse(json);
+            Fill(doc.RootElement, objectToOverwrite);
+        }
+        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            if (obj == null) return "";
+            using var stream = new MemoryStream();
+            using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+                Write(w, obj, obj.GetType());
+            return Encoding.UTF8.GetString(stream.ToArray());
+        }
+
+        static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            var chain = new List<Type>();
+            for (var t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType) chain.Insert(0, t);
+            foreach (var t in chain)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (Hosting.Engine.Serialized(f)) yield return f;
+        }
+
+        static object Fill(JsonElement e, object target)
+        {
+            foreach (var f in Fields(target.GetType()))
+                if (e.TryGetProperty(f.Name, out var v)) f.SetValue(target, Read(v, f.FieldType, f.GetValue(target)));
+            return target;
+        }
+
+        static object Read(JsonElement e, Type type, object current)
+        {
+            if (type == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : current;
+            if (type.IsEnum) return Enum.ToObject(type, e.ValueKind == JsonValueKind.Number ? e.GetInt64() : 0);
+            if (type == typeof(bool)) return e.ValueKind == JsonValueKind.True || (e.ValueKind == JsonValueKind.Number && e.GetDouble() != 0);
+            if (type.IsPrimitive || type == typeof(decimal))
+                return e.ValueKind == JsonValueKind.Number ? Convert.ChangeType(e.GetDouble(), type, CultureInfo.InvariantCulture) : current;
+            if (type.IsArray)
+            {
+                var et = type.GetElementType();
+                if (e.ValueKind != JsonValueKind.Array) return Array.CreateInstance(et, 0);
+                var a = Array.CreateInstance(et, e.GetArrayLength());
+                int i = 0;
+                foreach (var item in e.EnumerateArray()) a.SetValue(Read(item, et, null), i++);
+                return a;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                if (e.ValueKind == JsonValueKind.Array)
+                    foreach (var item in e.EnumerateArray()) list.Add(Read(item, type.GetGenericArguments()[0], null));
+                return list;
+            }
+            if (typeof(Object).IsAssignableFrom(type) || e.ValueKind != JsonValueKind.Object) return current;
+            return Fill(e, current ?? Activator.CreateInstance(type, true));
+        }
+
+        static void Write(Utf8JsonWriter w, object value, Type type)
+        {
+            switch (value)
+            {
+                case null when type == typeof(string): w.WriteStringValue(""); return;
+                case null when type.IsArray || typeof(IList).IsAssignableFrom(type): w.WriteStartArray(); w.WriteEndArray(); return;
+                case null: w.WriteStartObject(); w.WriteEndObject(); return;
+                case string s: w.WriteStringValue(s); return;
+                case bool b: w.WriteBooleanValue(b); return;
+                case Enum en: w.WriteNumberValue(Convert.ToInt64(en)); return;
+                case float f: w.WriteNumberValue(f); return;
+                case double d: w.WriteNumberValue(d); return;
+                case IConvertible c when type.IsPrimitive: w.WriteNumberValue(Convert.ToDecimal(c, CultureInfo.InvariantCulture)); return;
+                case Object o: w.WriteStartObject(); w.WriteNumber("instanceID", o.GetInstanceID()); w.WriteEndObject(); return;
+                case IList list:
+                    var et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                    w.WriteStartArray();
+                    foreach (var item in list) Write(w, item, et);
+                    w.WriteEndArray();
+                    return;
+            }
+            w.WriteStartObject();
+            foreach (var f in Fields(value.GetType()))
+            {
+                w.WritePropertyName(f.Name);
+                Write(w, f.GetValue(value), f.FieldType);
+            }
+            w.WriteEndObject();
+        }
+    }
+}
