@@ -49,7 +49,7 @@ public class CPlayerMovement : MonoBehaviour
     public float attackLength;
 
     private CQuestDataBase questDataBase;
-    private bool attackLock;
+    public bool attackLock;
 
     public float itemPickRadius = 3;
     public float gatherRadius = 3;

@@ -1,3 +1,4 @@
+global using EPlayer_MovementType = CPlayerMovementType;
 /// <summary>
 /// Order gives walk 0, run 1, croach 2.
 /// </summary>

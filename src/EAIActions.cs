@@ -1,3 +1,4 @@
+global using AI_Actions = EAIActions;
 /// <summary>
 /// Order sets the numbers; idle is 0.
 /// </summary>
@@ -10,5 +11,8 @@ public enum EAIActions
 	stagger,
 	search,
 	eat,
-	speak
+	speak,
+	knockdown,
+	alarmed,
+	question
 }

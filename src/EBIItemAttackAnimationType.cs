@@ -6,5 +6,6 @@ public enum EBIItemAttackAnimationType
 	HighRightHandSwing,
 	LowRightHandSwing,
 	RightHandPuncture,
-	TwoHandsHighSwing
+	TwoHandsHighSwing,
+	None
 }

@@ -7,5 +7,6 @@ public enum EBIItemGatheringGroup
 	Pickaxe,
 	Axe,
 	Shovel,
-	none
+	none,
+	Everything
 }

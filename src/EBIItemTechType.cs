@@ -1,3 +1,4 @@
+global using ETechnologyType = EBIItemTechType;
 /// <summary>
 /// none is 0, meaning no tech needed.
 /// </summary>
@@ -5,5 +6,6 @@ public enum EBIItemTechType
 {
 	none,
 	workbench,
-	sciencemachine
+	sciencemachine,
+	None = none
 }

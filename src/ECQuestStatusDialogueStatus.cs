@@ -1,3 +1,4 @@
+global using QuestStatus = ECQuestStatusDialogueStatus;
 /// <summary>
 /// complete is 0, so it is the default value.
 /// </summary>
@@ -5,5 +6,7 @@ public enum ECQuestStatusDialogueStatus
 {
 	complete,
 	inprogress,
-	none
+	none,
+	inProgress = inprogress,
+	Complete = complete
 }

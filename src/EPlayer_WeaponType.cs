@@ -6,5 +6,6 @@ public enum EPlayer_WeaponType
 	melee,
 	sword,
 	gun_manual,
-	gun_automatic
+	gun_automatic,
+	fastSword
 }

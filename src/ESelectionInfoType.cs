@@ -7,5 +7,6 @@ public enum ESelectionInfoType
 	recipe,
 	shortrecipe,
 	pets,
-	onlyname
+	onlyname,
+	item
 }

@@ -7,5 +7,6 @@ public enum ZPlayerWeaponType
 	swordfast,
 	swordlong,
 	gunsimple,
-	gunauto
+	gunauto,
+	sword
 }

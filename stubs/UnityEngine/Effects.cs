@@ -56,3 +56,5 @@ namespace UnityEngine
         public static bool pause { get; set; }
     }
 }
+
+namespace UnityEngine.Audio { internal class Imported { } }

@@ -1,0 +1,9 @@
+namespace dalvinia.QuestSystem
+{
+    /// <summary>
+    /// Kind of a quest of the quest data base.
+    /// </summary>
+    public enum QuestType
+    {
+    }
+}

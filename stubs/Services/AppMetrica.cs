@@ -1,0 +1,11 @@
+// Stand-in for the AppMetrica analytics SDK: events are only logged.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AppMetrica
+{
+    public static AppMetrica Instance { get; } = new AppMetrica();
+    public void ReportEvent(string message) => Debug.Log("analytics: " + message);
+    public void ReportEvent(string message, IDictionary<string, object> parameters) =>
+        Debug.Log("analytics: " + message + " " + string.Join(", ", parameters));
+}
