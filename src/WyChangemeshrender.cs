@@ -27,6 +27,6 @@ public class WyChangemeshrender : MonoBehaviour
     public static string GetCurHistoryTime(int slot)
     {
         string playerFile = Application.persistentDataPath + "/" + slot + "-quick_Player.zip";
-        return File.GetLastWriteTime(playerFile).ToString("yyyy-MM-dd HH:mm");
+        return File.GetLastWriteTime(playerFile).ToString("yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
     }
 }
