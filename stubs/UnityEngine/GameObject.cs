@@ -60,6 +60,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             var c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) Engine.InitSerialized(c, 0);
             c.go = this;
             components.Add(c);
             Engine.ComponentAdded(c);
