@@ -12,7 +12,7 @@ public class OreGenerator : DecorationGenerator
 
 	private int minHeight = 0;
 
-	private BlockType oreType = BlockType.Nil;
+	private BlockType oreType = BlockType.Air;
 
 	private int probabilityPercentage = 0;
 

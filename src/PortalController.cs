@@ -196,7 +196,7 @@ public class PortalController
     /// </summary>
     public List<PortalInfo> GetPortalList(PortalType type)
     {
-        if (type == PortalType.normal)
+        if (type == PortalType.Main)
         {
             return portalList;
         }

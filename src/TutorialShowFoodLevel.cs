@@ -32,7 +32,7 @@ public class TutorialShowFoodLevel : Tutorial
         startTime = TimeManager.instance.time;
         // Hunger and the displayed food level are both set to 8 so the bar and the hunger logic
         // agree.
-        World.instance.cytarenVib_Man.hungerMgr.Reset(8);
+        World.instance.cytarenVib_Man.hungerMgr.Reset(8, 0f, 0f);
         World.instance.cytarenVib_Man.manStatus.SetFoodLevel(8);
         {
             // The mask blocks other buttons; the three food sprites are lifted by 24 so they draw

@@ -34,6 +34,7 @@ public class World : MonoInstance<World>
 	public List<Entity> cytarenVib_Esses;
 	[FormerlySerializedAs("player")]
 	public S_EssePlayer cytarenVib_Man;
+	public S_EssePlayer obleTro_Man => cytarenVib_Man;
 	[FormerlySerializedAs("boss")]
 	public EntityBoss cytarenVib_BossEsse;
 	[FormerlySerializedAs("worldPlayerSpawnPosition")]
@@ -48,6 +49,7 @@ public class World : MonoInstance<World>
 	public int cytarenVib_PlayerInChunkZ;
 	[FormerlySerializedAs("map")]
 	public Map cytarenVib_Map;
+	public Map obleTro_Map => cytarenVib_Map;
 	[FormerlySerializedAs("mapSize")]
 	public int cytarenVib_MapSize = 16;
 	public ITerrainGenerator terrainGenerator;

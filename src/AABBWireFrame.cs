@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The outline around the block being aimed at.
+/// </summary>
+public class AABBWireFrame : MonoInstance<AABBWireFrame>
+{
+    public void Hide() { throw new NotImplementedException(); }
+}

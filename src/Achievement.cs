@@ -1,0 +1,80 @@
+using UnityEngine;
+
+/// <summary>
+/// A goal in three levels: its counter must reach the level's goal, then completing it pays the
+/// level's bonus and moves to the next level. Level 3 is finished.
+/// </summary>
+public class Achievement
+{
+    public const int MAX_LEVEL = 3;
+
+    public string name;
+    public string description;
+    public AchievementKind kind;
+    /// <summary>
+    /// The creature or item counted; -1 counts any.
+    /// </summary>
+    public int targetID;
+    public int[] goals;
+    public AchievementBonusType bonusType;
+    public int[] bonusAmounts;
+    public int count;
+    private int level;
+
+    public int Level
+    {
+        get { return level; }
+        set { level = Mathf.Clamp(value, 0, MAX_LEVEL); }
+    }
+
+    public string GetDescription()
+    {
+        return string.Format(description, goals[Mathf.Min(level, MAX_LEVEL - 1)]);
+    }
+
+    public bool CheckComplete()
+    {
+        return level < MAX_LEVEL && count >= goals[level];
+    }
+
+    public float GetProgress()
+    {
+        return Mathf.Min(1f, (float)count / goals[level]);
+    }
+
+    public string GetProgressStr()
+    {
+        return Mathf.Min(count, goals[level]) + "/" + goals[level];
+    }
+
+    public AchievementBonusType GetBonusType()
+    {
+        return bonusType;
+    }
+
+    public int GetBonusAmount()
+    {
+        return bonusAmounts[level];
+    }
+
+    /// <summary>
+    /// Pays the bonus of the level just reached and saves it.
+    /// </summary>
+    public void OnComplete()
+    {
+        if (!CheckComplete())
+        {
+            return;
+        }
+        if (bonusType == AchievementBonusType.Coin)
+        {
+            GlobalData.coins += bonusAmounts[level];
+        }
+        else
+        {
+            GlobalData.gems += bonusAmounts[level];
+        }
+        level++;
+        GlobalDataFile.SaveData();
+    }
+}

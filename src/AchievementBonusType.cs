@@ -1,0 +1,5 @@
+public enum AchievementBonusType
+{
+    Coin,
+    Gem,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// What an achievement counts.
+/// </summary>
+public enum AchievementKind
+{
+    Kill,
+    Craft,
+}

@@ -1,0 +1,11 @@
+using BehaviorTree;
+
+/// <summary>
+/// The creature's die behaviour.
+/// </summary>
+public class AnimalBehavior_Die : BevNode
+{
+    public AnimalBehavior_Die(BevNode parentNode) : base(parentNode)
+    {
+    }
+}

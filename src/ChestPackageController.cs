@@ -1,0 +1,6 @@
+/// <summary>
+/// The chests of the world and their contents.
+/// </summary>
+public class ChestPackageController
+{
+}

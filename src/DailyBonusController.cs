@@ -1,0 +1,6 @@
+using System;
+
+public class DailyBonusController
+{
+    public bool NeedShowDailyBonus() { throw new NotImplementedException(); }
+}

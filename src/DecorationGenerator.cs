@@ -1,0 +1,4 @@
+public abstract class DecorationGenerator
+{
+    public abstract void Decorate(Chunk chunk, System.Random random);
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// A dungeon's boss.
+/// </summary>
+public class EntityBoss : EntityLiving
+{
+    public bool IsDead
+    {
+        get { return health <= 0; }
+    }
+}

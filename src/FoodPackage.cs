@@ -1,0 +1,6 @@
+/// <summary>
+/// The package of food.
+/// </summary>
+public class FoodPackage
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The package of furniture.
+/// </summary>
+public class FurnaturePackage
+{
+}

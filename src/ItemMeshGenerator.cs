@@ -1,0 +1,6 @@
+/// <summary>
+/// Builds the meshes of held items.
+/// </summary>
+public class ItemMeshGenerator
+{
+}

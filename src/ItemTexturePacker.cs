@@ -1,0 +1,6 @@
+/// <summary>
+/// Packs the item textures into one.
+/// </summary>
+public class ItemTexturePacker
+{
+}

@@ -1,0 +1,5 @@
+namespace LibNbt.Queries {
+  public class TagQueryToken {
+    public string Name { get; set; }
+  }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class LimitSalesController
+{
+    public bool NeedShowLimitSales() { throw new NotImplementedException(); }
+}

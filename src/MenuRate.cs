@@ -1,0 +1,6 @@
+/// <summary>
+/// The rate-the-game window.
+/// </summary>
+public class MenuRate : NewUIBase
+{
+}

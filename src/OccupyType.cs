@@ -1,0 +1,7 @@
+public enum OccupyType
+{
+    None,
+    Forbid,
+    Override,
+    Stone,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The credits window.
+/// </summary>
+public class UICredit : NewUIBase
+{
+}

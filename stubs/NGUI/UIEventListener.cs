@@ -1,0 +1,23 @@
+// Stand-in for NGUI's UIEventListener: delegates for events on its object; a tap calls onClick.
+using UnityEngine;
+using UnityEngine.Hosting;
+
+public class UIEventListener : MonoBehaviour, IClickTarget
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void ObjectDelegate(GameObject go, GameObject obj);
+
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
+    public ObjectDelegate onDragOver;
+    public ObjectDelegate onDragOut;
+    public VoidDelegate onDragEnd;
+
+    public void HostClick()
+    {
+        onPress?.Invoke(gameObject, true);
+        onPress?.Invoke(gameObject, false);
+        onClick?.Invoke(gameObject);
+    }
+}
