@@ -19,32 +19,27 @@ public class Achievement
     public AchievementBonusType bonusType;
     public int[] bonusAmounts;
     public int count;
-    private int level;
 
-    public int Level
-    {
-        get { return level; }
-        set { level = Mathf.Clamp(value, 0, MAX_LEVEL); }
-    }
+    public int Level { get; set; }
 
     public string GetDescription()
     {
-        return string.Format(description, goals[Mathf.Min(level, MAX_LEVEL - 1)]);
+        return string.Format(description, goals[Mathf.Min(Level, MAX_LEVEL - 1)]);
     }
 
     public bool CheckComplete()
     {
-        return level < MAX_LEVEL && count >= goals[level];
+        return Level < MAX_LEVEL && count >= goals[Level];
     }
 
     public float GetProgress()
     {
-        return Mathf.Min(1f, (float)count / goals[level]);
+        return Mathf.Min(1f, (float)count / goals[Level]);
     }
 
     public string GetProgressStr()
     {
-        return Mathf.Min(count, goals[level]) + "/" + goals[level];
+        return Mathf.Min(count, goals[Level]) + "/" + goals[Level];
     }
 
     public AchievementBonusType GetBonusType()
@@ -54,7 +49,7 @@ public class Achievement
 
     public int GetBonusAmount()
     {
-        return bonusAmounts[level];
+        return bonusAmounts[Level];
     }
 
     /// <summary>
@@ -62,19 +57,15 @@ public class Achievement
     /// </summary>
     public void OnComplete()
     {
-        if (!CheckComplete())
-        {
-            return;
-        }
         if (bonusType == AchievementBonusType.Coin)
         {
-            GlobalData.coins += bonusAmounts[level];
+            GlobalData.coins += bonusAmounts[Level];
         }
         else
         {
-            GlobalData.gems += bonusAmounts[level];
+            GlobalData.gems += bonusAmounts[Level];
         }
-        level++;
+        Level++;
         GlobalDataFile.SaveData();
     }
 }

@@ -15,7 +15,7 @@ public class SaveHelper
         Directory.CreateDirectory(savePathRoot);
     }
 
-    public static string GetWorldFolder(int worldID)
+    private static string GetWorldFolder(int worldID)
     {
         return savePathRoot + "World" + worldID + "/";
     }

@@ -24,6 +24,7 @@ namespace Host.Scenes
 
             // Title layer.
             var main = Child(root, "MenuMain");
+            main.AddComponent<UIPanel>();
             menu.menuMain = main.AddComponent<S_MenuMain>();
             menu.btPlay = menu.menuMain.btPlay = Button(main, "Play", menu.SelectWorld);
             menu.btOption = menu.menuMain.btOption = Button(main, "Options", menu.EnterMenuSettings);
@@ -87,6 +88,7 @@ namespace Host.Scenes
         static void BuildWorldList(GameObject root, S_MainMenuController menu)
         {
             var go = Child(root, "MenuSelect");
+            go.AddComponent<UIPanel>();
             var select = menu.menuSelect = go.AddComponent<MenuSelect>();
             select.listWord_ts = Child(go, "List").AddComponent<UIScrollView>();
             select.firstPosition = Child(go, "FirstPos").transform;

@@ -33,6 +33,7 @@ namespace Game.Tests
             Assert.Equal(0, PlayerPrefs.GetInt("Music", 1));
             Assert.Contains(("UI Root/Settings/Music/Label", "OFF"), host.Texts());
             Assert.Empty(Engine.Exceptions);
+            Directory.Delete(data, true);
         }
     }
 }
