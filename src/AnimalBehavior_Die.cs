@@ -1,7 +1,7 @@
 using BehaviorTree;
 
 /// <summary>
-/// The creature's die behaviour.
+/// The creature's dying behaviour.
 /// </summary>
 public class AnimalBehavior_Die : BevNode
 {
