@@ -9,3 +9,8 @@ public class AppMetrica
     public void ReportEvent(string message, IDictionary<string, object> parameters) =>
         Debug.Log("analytics: " + message + " " + string.Join(", ", parameters));
 }
+
+/// <summary>The SDK's config type, named by the ConfigUpdateHandler delegate in src/Purchaser_.cs.</summary>
+public class YandexAppMetricaConfig
+{
+}
