@@ -67,6 +67,19 @@ namespace Host
             return true;
         }
 
+        /// <summary>Types into the active text field at the start of pathAndText; the words after the path are the text.</summary>
+        public bool Type(string pathAndText)
+        {
+            for (int cut = pathAndText.Length; cut > 0; cut = pathAndText.LastIndexOf(' ', cut - 1))
+            {
+                var input = Find(pathAndText.Substring(0, cut), false)?.GetComponent<ITextInput>();
+                if (input == null) continue;
+                input.HostType(cut < pathAndText.Length ? pathAndText.Substring(cut + 1) : "");
+                return true;
+            }
+            return false;
+        }
+
         /// <summary>Every active text with its path.</summary>
         public List<(string path, string text)> Texts()
         {
@@ -118,6 +131,9 @@ namespace Host
                     break;
                 case "click":
                     if (!Click(rest)) output.WriteLine("no active object at " + rest);
+                    break;
+                case "type":
+                    if (!Type(rest)) output.WriteLine("no active text field at the start of " + rest);
                     break;
                 case "key" when words.Length == 3:
                     Input.SetKey(words[1], words[2] == "down");

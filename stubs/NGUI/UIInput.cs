@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIInput : MonoBehaviour
+public class UIInput : MonoBehaviour, UnityEngine.Hosting.ITextInput
 {
     public UILabel label;
     public string defaultText = "";
@@ -22,4 +22,6 @@ public class UIInput : MonoBehaviour
             EventDelegate.Execute(onChange);
         }
     }
+
+    public void HostType(string text) => value = text;
 }

@@ -1,8 +1,10 @@
-// What the host reads from the stand-ins: a component a tap acts on, and a component that shows text.
+// What the host reads from the stand-ins: a component a tap acts on, one that shows text, one typed into.
 namespace UnityEngine.Hosting
 {
     /// <summary>A component that does something when tapped (Button.onClick, UIButton.onClick, UIEventListener.onClick).</summary>
     public interface IClickTarget { void HostClick(); }
     /// <summary>A component that shows text on screen (Text, UILabel, TextMeshProUGUI, TextMesh).</summary>
     public interface IShownText { string text { get; } }
+    /// <summary>A text field that the player types into (UIInput).</summary>
+    public interface ITextInput { void HostType(string text); }
 }
