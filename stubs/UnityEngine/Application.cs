@@ -19,8 +19,5 @@ namespace UnityEngine
         }
         public static void Quit() => Engine.QuitRequested = true;
         public static void LoadLevel(string name) => Engine.RequestScene(name);
-        public static void LoadLevel(int index) => Engine.RequestScene(Engine.Scenes[index]);
-        public static string loadedLevelName => Engine.ActiveScene;
-        public static int loadedLevel => Engine.ActiveSceneIndex;
     }
 }

@@ -8,13 +8,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public float[] layerCullDistances { get; set; } = new float[32];
-        public Color backgroundColor { get; set; }
-        public int cullingMask { get; set; } = -1;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -28,7 +22,7 @@ namespace UnityEngine
         }
 
         float Aspect => (float)Screen.width / Screen.height;
-        float HalfHeight(float depth) => orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+        float HalfHeight(float depth) => depth * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
@@ -45,7 +39,6 @@ namespace UnityEngine
         }
         public Ray ScreenPointToRay(Vector3 position)
         {
-            if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), transform.forward);
             return new Ray(transform.position, ScreenToWorldPoint(new Vector3(position.x, position.y, 1)) - transform.position);
         }
     }
@@ -70,7 +63,6 @@ namespace UnityEngine
     public static class Cursor
     {
         public static CursorLockMode lockState { get; set; }
-        public static bool visible { get; set; } = true;
     }
 
     public static class SystemInfo

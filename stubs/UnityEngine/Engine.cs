@@ -456,12 +456,6 @@ namespace UnityEngine.Hosting
         }
         internal static IEnumerable<GameObject> ActiveObjects() => AllObjects(false);
 
-        internal static IEnumerable<T> AllComponents<T>()
-        {
-            foreach (var go in ActiveObjects())
-                foreach (var c in go.GetComponents<T>()) yield return c;
-        }
-
         /// <summary>GameObject.Find: an active object by name, or by a path of names ("/Root/Child" from a root).</summary>
         public static GameObject Find(string name, bool includeInactive = false)
         {

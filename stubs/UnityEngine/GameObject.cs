@@ -125,15 +125,6 @@ namespace UnityEngine
             foreach (var c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             foreach (Transform child in go.transform) Collect(child.gameObject, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
@@ -142,10 +133,6 @@ namespace UnityEngine
         {
             if (!Engine.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var t in GetComponentsInChildren<Transform>()) Engine.SendMessage(t.gameObject, methodName, parameter);
         }
 
         public static GameObject Find(string name) => Engine.Find(name);

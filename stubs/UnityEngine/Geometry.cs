@@ -18,7 +18,6 @@ namespace UnityEngine
         public Vector2 center => new Vector2(x + width / 2, y + height / 2);
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => Contains((Vector2)p);
-        public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
         public override string ToString() => string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
     }
 
@@ -63,7 +62,6 @@ namespace UnityEngine
             distance = Math.Max(tmin, 0);
             return true;
         }
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
         public override string ToString() => "Center: " + center + ", Extents: " + extents;
     }
 

@@ -41,7 +41,6 @@ namespace UnityEngine
         public static bool GetKey(string name) => held.Contains(Key(name));
         public static bool GetKeyDown(string name) => down.Contains(Key(name));
         public static bool GetKeyUp(string name) => up.Contains(Key(name));
-        public static bool GetButton(string name) => held.Contains("button:" + name);
         public static bool GetButtonDown(string name) => down.Contains("button:" + name);
         public static bool GetButtonUp(string name) => up.Contains("button:" + name);
         public static bool GetMouseButton(int button) => held.Contains("mouse:" + button);
@@ -49,8 +48,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => up.Contains("mouse:" + button);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
         public static float GetAxisRaw(string name) => GetAxis(name);
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
 
         // ---- set by the host ----
         static void Set(string name, bool pressed)

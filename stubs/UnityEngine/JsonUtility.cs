@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.JsonUtility: public and [SerializeField] fields of serializable classes and
+// Stand-in for UnityEngine.JsonUtility.FromJson: public and [SerializeField] fields of serializable classes and
 // structs, arrays and lists; enums as numbers; fields missing from the text keep their values.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -19,20 +17,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return null;
             using var doc = JsonDocument.Parse(json);
             return Read(doc.RootElement, type, null);
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using var doc = JsonDocument.Parse(json);
-            Fill(doc.RootElement, objectToOverwrite);
-        }
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            using var stream = new MemoryStream();
-            using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-                Write(w, obj, obj.GetType());
-            return Encoding.UTF8.GetString(stream.ToArray());
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)
@@ -76,36 +60,6 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(type) || e.ValueKind != JsonValueKind.Object) return current;
             return Fill(e, current ?? Activator.CreateInstance(type, true));
-        }
-
-        static void Write(Utf8JsonWriter w, object value, Type type)
-        {
-            switch (value)
-            {
-                case null when type == typeof(string): w.WriteStringValue(""); return;
-                case null when type.IsArray || typeof(IList).IsAssignableFrom(type): w.WriteStartArray(); w.WriteEndArray(); return;
-                case null: w.WriteStartObject(); w.WriteEndObject(); return;
-                case string s: w.WriteStringValue(s); return;
-                case bool b: w.WriteBooleanValue(b); return;
-                case Enum en: w.WriteNumberValue(Convert.ToInt64(en)); return;
-                case float f: w.WriteNumberValue(f); return;
-                case double d: w.WriteNumberValue(d); return;
-                case IConvertible c when type.IsPrimitive: w.WriteNumberValue(Convert.ToDecimal(c, CultureInfo.InvariantCulture)); return;
-                case Object o: w.WriteStartObject(); w.WriteNumber("instanceID", o.GetInstanceID()); w.WriteEndObject(); return;
-                case IList list:
-                    var et = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                    w.WriteStartArray();
-                    foreach (var item in list) Write(w, item, et);
-                    w.WriteEndArray();
-                    return;
-            }
-            w.WriteStartObject();
-            foreach (var f in Fields(value.GetType()))
-            {
-                w.WritePropertyName(f.Name);
-                Write(w, f.GetValue(value), f.FieldType);
-            }
-            w.WriteEndObject();
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object: names, Instantiate, Destroy, and Unity's == null for destroyed objects.
 using System;
-using System.Collections.Generic;
 using UnityEngine.Hosting;
 
 namespace UnityEngine
@@ -46,14 +45,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.KeepOnLoad(target);
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var o in Engine.AllComponents<T>()) return o;
-            return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object => new List<T>(Engine.AllComponents<T>()).ToArray();
     }
 }

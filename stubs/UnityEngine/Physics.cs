@@ -16,7 +16,6 @@ namespace UnityEngine
         public Collider() { all.Add(this); }
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         /// <summary>The world-space box of the shape, axis-aligned.</summary>
         public Bounds bounds => WorldBox(LocalBox());
         internal virtual Bounds LocalBox() => new Bounds(Vector3.zero, Vector3.one);
@@ -95,7 +94,6 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public struct LayerMask
@@ -113,7 +111,6 @@ namespace UnityEngine
             names.Add(layerName);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] ?? "" : "";
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

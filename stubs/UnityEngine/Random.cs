@@ -8,7 +8,6 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
         static int seedValue;
         public static int seed { get => seedValue; set { seedValue = value; rng = new System.Random(value); } }
-        public static void InitState(int seed) => Random.seed = seed;
         public static float value => (float)rng.NextDouble();
         public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
@@ -22,9 +21,5 @@ namespace UnityEngine
             }
         }
         public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(value, 1.0 / 3.0);
-        public static Vector2 insideUnitCircle
-        {
-            get { var a = Range(0f, 2 * Mathf.PI); var r = (float)Math.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
-        }
     }
 }

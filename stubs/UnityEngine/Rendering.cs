@@ -38,14 +38,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
-        public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name)
-        {
-            if (!ids.TryGetValue(name, out var id)) ids[name] = id = ids.Count + 1;
-            return id;
-        }
-        internal static string NameOf(int id) { foreach (var p in ids) if (p.Value == id) return p.Key; return "#" + id; }
     }
 
     public class Material : Object
@@ -66,7 +58,7 @@ namespace UnityEngine
         public void SetInt(string name, int value) => values[name] = value;
         public int GetInt(string name) => Get(name, 0);
         public void SetTexture(string name, Texture value) => values[name] = value;
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.NameOf(nameID), value);
+        public void SetTexture(int nameID, Texture value) => SetTexture("#" + nameID, value);
         public Texture GetTexture(string name) => Get<Texture>(name, null);
         internal override Object CloneAsset() => new Material(this);
     }
@@ -93,8 +85,6 @@ namespace UnityEngine
         public TextureFormat format { get; }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();
-        public Color[] GetPixels() => (Color[])pixels.Clone();
         public void Apply() { }
         internal override Object CloneAsset() { var t = (Texture2D)base.CloneAsset(); t.pixels = (Color[])pixels.Clone(); return t; }
     }
@@ -124,7 +114,6 @@ namespace UnityEngine
             get { var all = new List<int>(); foreach (var s in submeshes) all.AddRange(s); return all.ToArray(); }
             set { submeshes.Clear(); submeshes.Add((int[])value.Clone()); }
         }
-        public int[] GetTriangles(int submesh) => (int[])submeshes[submesh].Clone();
         public Bounds bounds { get; set; }
         public void Clear()
         {
@@ -139,7 +128,6 @@ namespace UnityEngine
             submeshes[submesh] = (int[])inTriangles.Clone();
         }
         public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); }
-        public void SetColors(List<Color> inColors) => colors = inColors.ToArray();
         public void RecalculateBounds()
         {
             if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -180,7 +168,6 @@ namespace UnityEngine
     {
         public float intensity { get; set; } = 1f;
         public Color color { get; set; } = Color.white;
-        public float range { get; set; } = 10f;
         public LightShadows shadows { get; set; }
     }
 
@@ -189,7 +176,6 @@ namespace UnityEngine
         public static bool fog { get; set; }
         public static Color ambientSkyColor { get; set; }
         public static Color ambientEquatorColor { get; set; }
-        public static Color ambientLight { get; set; }
     }
 
     public enum ShadowQuality { Disable, HardOnly, All }
@@ -206,8 +192,6 @@ namespace UnityEngine
     {
         public static Color color { get; set; }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     public class TextMesh : Component, Hosting.IShownText

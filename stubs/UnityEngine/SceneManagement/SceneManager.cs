@@ -14,12 +14,10 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static int sceneCount => 1;
         public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = Engine.ActiveSceneIndex };
         public static Scene GetSceneAt(int index) => GetActiveScene();
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
         public static void LoadScene(int sceneBuildIndex) => Engine.RequestScene(Engine.Scenes[sceneBuildIndex]);
-        public static AsyncOperation LoadSceneAsync(string sceneName) { Engine.RequestScene(sceneName); return new AsyncOperation(); }
     }
 }
