@@ -36,6 +36,6 @@ public class CWorldObjectBase : MonoBehaviour
 
     public void AddHealth(float amount, GameObject sender)
     {
-        throw new NotImplementedException();
+        parameters.health += amount;
     }
 }
