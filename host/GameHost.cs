@@ -56,6 +56,7 @@ namespace Host
         /// <summary>What a tap on the object does; false when there is no active object at that path.</summary>
         public bool Click(string path)
         {
+            Engine.RunStarts(); // input reaches scripts in a frame, after the Starts of what the last one activated
             var go = Find(path, false);
             if (go == null) return false;
             foreach (var c in go.GetComponents<Component>())
@@ -70,6 +71,7 @@ namespace Host
         /// <summary>Types into the active text field at the start of pathAndText; the words after the path are the text.</summary>
         public bool Type(string pathAndText)
         {
+            Engine.RunStarts();
             for (int cut = pathAndText.Length; cut > 0; cut = pathAndText.LastIndexOf(' ', cut - 1))
             {
                 var input = Find(pathAndText.Substring(0, cut), false)?.GetComponent<ITextInput>();

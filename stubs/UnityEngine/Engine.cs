@@ -97,7 +97,7 @@ namespace UnityEngine.Hosting
             Input.EndFrame();
         }
 
-        static void RunStarts()
+        public static void RunStarts()
         {
             while (startQueue.Count > 0)
             {
