@@ -1,6 +1,16 @@
-using System;
+using System.Collections.Generic;
 
+/// <summary>
+/// The kills of each creature kind, counted for the missions.
+/// </summary>
 public class KillCounter
 {
-    public void AddKillCount(int livingID) { throw new NotImplementedException(); }
+    private Dictionary<int, int> killCounts = new Dictionary<int, int>();
+
+    public void AddKillCount(int livingID)
+    {
+        int count;
+        this.killCounts.TryGetValue(livingID, out count);
+        this.killCounts[livingID] = count + 1;
+    }
 }

@@ -82,6 +82,7 @@ public class S_MainMenuController : MonoInstance<S_MainMenuController>
         {
             Application.Quit();
         }
+        LocalizationText.InitText();
         // Cleared only after the reads, so a later reload of this scene takes the non-first path
         // above.
         S_MainMenuController.firstOpen = false;
@@ -231,9 +232,6 @@ public class S_MainMenuController : MonoInstance<S_MainMenuController>
         this.startTime = Time.time;
 
         this.bgAudio.enabled = GlobalData.musicSwitch;
-        // firstOpenGame is forced false just before it is tested, so the first branch below never
-        // runs and the intro only starts through the FIRSTGAME flag.
-        GlobalData.firstOpenGame = false;
         PlayerPrefs.SetInt("FirstOpen", 0);
         this.FirstGamePlay = PlayerPrefs.GetInt("FIRSTGAME", 0);
         if (GlobalData.firstOpenGame == true)

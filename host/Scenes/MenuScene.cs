@@ -32,7 +32,7 @@ namespace Host.Scenes
             menu.menuMain.imgAccomplishmentPrompt = Sprite(Button(main, "Achievement", menu.EnterAccomplishment).gameObject, "Prompt");
             menu.menuMain.imgDailyRewardTip = Sprite(Button(main, "DailyReward", menu.EnterDailyReward).gameObject, "Tip");
             menu.menuMain.imgMoreGamesTip = Sprite(Button(main, "MoreGames", menu.TapMoreGames).gameObject, "Tip");
-            menu.menuMain.LimitImager = Sprite(main, "LimitSales");
+            menu.menuMain.LimitImager = Button(main, "LimitSales", null).GetComponent<UISprite>();
             menu.menuMain.CourseImager = Sprite(main, "Course");
             menu.menuMain.finger = Sprite(main, "Finger");
             menu.menuMain.maskCollider = Child(main, "MaskCollider");
@@ -47,7 +47,15 @@ namespace Host.Scenes
             menu.menuDailyReward = Child(root, "DailyReward").AddComponent<MenuDailyReward>();
             Button(menu.menuDailyReward.gameObject, "Back", menu.HideDailyReward);
             menu.menuRate = Child(root, "Rate", false).AddComponent<MenuRate>();
+            Button(main, "RateUs", menu.menuRate.Show);
+            Button(menu.menuRate.gameObject, "Close", menu.menuRate.Hide);
             menu.menuCredit = Child(root, "Credit", false).AddComponent<UICredit>();
+            menu.menuSettings.transform.Find("Credit").GetComponent<UIButton>().onClick.Add(new EventDelegate(menu.menuCredit.Show));
+            Button(menu.menuCredit.gameObject, "Close", menu.menuCredit.Hide);
+            // The limited sale the title layer's badge opens.
+            var sales = Child(root, "LimitSalesPanel", false).AddComponent<NewUIBase>();
+            menu.menuMain.LimitImager.GetComponent<UIButton>().onClick.Add(new EventDelegate(sales.Show));
+            Button(sales.gameObject, "Close", sales.Hide);
             menu.menuStaticLoading = Child(root, "StaticLoading");
             menu.menuVideoBouns = Child(root, "VideoBonus", false);
             menu.menuVideoBouns.AddComponent<UIVideoComfirmation>();
@@ -184,6 +192,7 @@ namespace Host.Scenes
                 var t = entry.AddComponent<UISelectTutorialEntry>();
                 t.uiTutorialSelect = c;
                 t.nameLabel = Label(entry, "Name");
+                t.nameLabel.text = CourseNames[i];
                 c.menuCrouseEntrys.Add(t);
             }
             Button(go, "Back", menu.HideCourseSelect);
@@ -217,6 +226,8 @@ namespace Host.Scenes
             p.LockImg = Sprite(go, "Lock").gameObject;
         }
 
+        static readonly string[] CourseNames = { "Basics", "Building", "Combat", "Plants and food", "Portals", "Mounts" };
+
         static GameObject Child(GameObject parent, string name, bool active = true)
         {
             var go = new GameObject(name);
@@ -234,7 +245,7 @@ namespace Host.Scenes
             var go = Child(parent, name);
             go.AddComponent<UISprite>();
             var button = go.AddComponent<UIButton>();
-            button.onClick.Add(new EventDelegate(onClick));
+            if (onClick != null) button.onClick.Add(new EventDelegate(onClick));
             return button;
         }
 

@@ -1,3 +1,6 @@
+using System.IO;
+using Host;
+using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests
@@ -15,6 +18,23 @@ namespace Game.Tests
             Assert.Null(LocalizationText.GetLocalizeTextByKey("MAIN MENU"));
             Assert.Equal("", LocalizationText.GetLocalizeTextByKey(""));
             Assert.Equal("Play", LocalizationText.GetLocalizeTextByKey("Play", "Play"));
+        }
+
+        // B25: MenuScene reads Global_Strings for the intro and fills LocalizationText for the new-world panel.
+        [Fact]
+        public void MenuSceneShowsBothTables()
+        {
+            var data = MenuSceneTests.NewDataRoot();
+            var host = MenuSceneTests.Restart(data);
+            Assert.Equal("Collect 5 stones", string.Format(GlobalStringManager.dict["tutorial_collect_stone"], 5));
+            MenuSceneTests.PassIntro(host);
+            Assert.True(host.Click("UI Root/MenuSelect/New"));
+            Assert.True(host.Click("UI Root/CreateNewWorld/Difficulty/Right"));
+            var texts = host.Texts();
+            Assert.Contains(("UI Root/CreateNewWorld/Difficulty/Text", "简单"), texts);
+            Assert.Contains(("UI Root/CreateNewWorld/WatchCount", "观看视频 :3次解锁功能"), texts);
+            Assert.Empty(Engine.Exceptions);
+            Directory.Delete(data, true);
         }
     }
 }
