@@ -79,7 +79,7 @@ namespace Host.Scenes
             Button(money, "AddGem", menu.menuBuyComfirmation.ShowInAppPurchaseGem);
             var buy = Child(root, "InAppPurchase", false);
             menu.menuInAppBuy = buy.AddComponent<UIInAppPurchase>();
-            menu.menuInAppBuy.txtPacks = new[] { Label(buy, "Pack0"), Label(buy, "Pack1") };
+            menu.menuInAppBuy.txtPacks = new[] { Pack(buy, 0, menu.menuInAppBuy), Pack(buy, 1, menu.menuInAppBuy) };
             Button(buy, "Close", menu.menuInAppBuy.Hide);
 
             // First-run intro hints.
@@ -248,6 +248,9 @@ namespace Host.Scenes
             if (onClick != null) button.onClick.Add(new EventDelegate(onClick));
             return button;
         }
+
+        static UILabel Pack(GameObject parent, int index, UIInAppPurchase shop) =>
+            Label(Button(parent, "Pack" + index, () => shop.Buy(index)).gameObject, "Label");
 
         static (UISprite, UILabel) Toggle(GameObject parent, string name, EventDelegate.Callback onClick)
         {

@@ -77,7 +77,11 @@ namespace Game.Tests
             {
                 Assert.True(host.Click("UI Root/" + open));
                 Assert.True(Active("UI Root/" + panel));
-                if (panel == "InAppPurchase") Assert.Contains(("UI Root/InAppPurchase/Pack0", "1000 - $0.99"), host.Texts());
+                if (panel == "InAppPurchase")
+                {
+                    Assert.Contains(("UI Root/InAppPurchase/Pack0/Label", "1000 - $0.99"), host.Texts());
+                    Assert.True(host.Click("UI Root/InAppPurchase/Pack0"));
+                }
                 Assert.True(host.Click("UI Root/" + panel + "/Close"));
                 Assert.False(Active("UI Root/" + panel));
             }
