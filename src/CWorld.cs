@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -6,9 +7,20 @@ using UnityEngine;
 /// </summary>
 public class CWorld : dalvinia.world.UniversalWorld
 {
+    /// <summary>
+    /// The island is made when the level asks for it (StartNewGame, StartGame, StartNewGameWithoutSave), from the
+    /// map that MapObjectsPlacer has MapGenerator generate on this object, not on Start as the sandbox world is.
+    /// </summary>
+    void Start()
+    {
+    }
+
+    /// <summary>
+    /// A new island: generated, the player set on its shore, then saved to the slot.
+    /// </summary>
     public void StartNewGame()
     {
-        throw new NotImplementedException();
+        StartNewGameWithoutSave(() => SaveGame());
     }
 
     public void StartGame(Action onLoaded)
@@ -18,7 +30,49 @@ public class CWorld : dalvinia.world.UniversalWorld
 
     public void StartNewGameWithoutSave(Action onStarted)
     {
-        throw new NotImplementedException();
+        StartCoroutine(GenerateIsland(onStarted));
+    }
+
+    /// <summary>
+    /// Takes the generated map as the world's cells (one cell per surface, cellGap apart), places the monuments
+    /// and sets the player on the shore.
+    /// </summary>
+    IEnumerator GenerateIsland(Action onGenerated)
+    {
+        MapGenerator generator = GetComponent<MapGenerator>();
+        // MapObjectsPlacer generates the map and its surfaces on its Start.
+        while (generator.cellMap == null)
+        {
+            yield return null;
+        }
+        worldSize = (int)generator.mapSize;
+        cellSize = GetComponent<MapObjectsPlacer>().cellGap;
+        cellColorsMap = generator.cellMap;
+        CreateCells(worldSize);
+        InitPools();
+        GenerateMonuments();
+        PutPlayerOnShore();
+        if (onGenerated != null)
+        {
+            onGenerated();
+        }
+    }
+
+    /// <summary>
+    /// The first land cell along z at the middle x, as the level scripts look for the shore.
+    /// </summary>
+    void PutPlayerOnShore()
+    {
+        Vector3 shore = new Vector3((worldSize / 2) * cellSize, 0, 0);
+        for (int i = 0; i < worldSize; i++)
+        {
+            shore.z = i * cellSize;
+            if (GetSurfaceColorAt(shore) > 0)
+            {
+                break;
+            }
+        }
+        player.transform.position = shore;
     }
 
     public void SaveGame(Action onSaved = null)

@@ -16,9 +16,26 @@ public class WyChangemeshrender : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// The character chosen for the slot being played (the first one if none was chosen).
+    /// </summary>
     public int GetCharIdx()
     {
-        throw new NotImplementedException();
+        return PlayerPrefs.GetInt(CharKey(), 0);
+    }
+
+    /// <summary>
+    /// A character button of the menu's character choice: keeps the choice for the slot a new game starts in.
+    /// </summary>
+    public void ChooseChar(int idx)
+    {
+        PlayerPrefs.SetInt(CharKey(), idx);
+        PlayerPrefs.Save();
+    }
+
+    static string CharKey()
+    {
+        return "CharIdx" + (CMainMenu.Instance ? CMainMenu.Instance.HistoryNum : 1);
     }
 
     /// <summary>

@@ -64,6 +64,12 @@ namespace Host.Scenes
 
             // Character choice for a new game, and the confirmations.
             menu.chooseMan = Panel(root, "ChooseMan");
+            var skins = menu.chooseMan.AddComponent<WyChangemeshrender>();
+            for (int i = 0; i < 2; i++)
+            {
+                int man = i;
+                Button(menu.chooseMan, "Man" + i, () => skins.ChooseChar(man));
+            }
             Button(menu.chooseMan, "Start", () => menu.StartNew(false));
             menu.areUSureButton = Panel(root, "AreYouSure");
             Button(menu.areUSureButton, "Yes", menu.TrunToChangeManAndDeleteHistory);

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
+using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests
@@ -41,6 +42,47 @@ namespace Game.Tests
             Assert.Equal(100, PlayerPrefs.GetInt("Volume", 0));
             Assert.True(GameHost.Find("MAINMENU/Menu", true).activeSelf);
             Assert.False(GameHost.Find("MAINMENU/Settings", true).activeSelf);
+        }
+
+        [Fact]
+        public void NewGameLoadAndSandboxReachTheirScenes()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "island-menu-" + Path.GetRandomFileName());
+            var saves = Path.Combine(data, "persistent");
+            Directory.CreateDirectory(saves);
+            File.WriteAllText(Path.Combine(saves, "2-quick_Player.zip"), "");
+            File.WriteAllText(Path.Combine(saves, "2-quick_World.zip"), "");
+
+            var host = new GameHost();
+            host.Start("IslandMenu", data);
+            // The sandbox scene is not built: the menu stays.
+            host.Click("MAINMENU/Menu/Sandbox");
+            host.Frames(1);
+            Assert.Equal("IslandMenu", Engine.ActiveScene);
+
+            // An empty slot loads nothing.
+            host.Click("MAINMENU/Menu/LoadGame");
+            host.Click("MAINMENU/LoadHistory/Slot1");
+            host.Frames(1);
+            Assert.Equal("IslandMenu", Engine.ActiveScene);
+            host.Click("MAINMENU/LoadHistory/Back");
+
+            // Slot 2 holds a save: overwriting it deletes it, and its label reads empty again.
+            host.Click("MAINMENU/Menu/NewGame");
+            host.Click("MAINMENU/ChooseHistory/Slot2");
+            host.Click("MAINMENU/AreYouSure/Yes");
+            Assert.False(File.Exists(Path.Combine(saves, "2-quick_Player.zip")));
+            Assert.Contains(("MAINMENU/ChooseHistory/Slot2/Name", "无记录"), host.Texts());
+            host.Click("MAINMENU/ChooseMan/Man1");
+            host.Click("MAINMENU/ChooseMan/Start");
+            host.Frames(1);
+            Assert.Equal("IslandLoading", Engine.ActiveScene);
+            host.Frames(60);
+            Assert.Equal("Island", Engine.ActiveScene);
+            Assert.Equal(1, WyChangemeshrender.instance.GetCharIdx());
+            Assert.True(CMainMenu.Instance.isAutoSaveNeeded);
+            Assert.False(CMainMenu.Instance.isLoadSaveNeeded);
+            Directory.Delete(data, true);
         }
     }
 }
