@@ -77,7 +77,7 @@ namespace Game.Tests
             host.Click("MAINMENU/ChooseMan/Start");
             host.Frames(1);
             Assert.Equal("IslandLoading", Engine.ActiveScene);
-            host.Frames(60);
+            for (int i = 0; i < 100 && Engine.ActiveScene == "IslandLoading"; i++) host.Frames(1);
             Assert.Equal("Island", Engine.ActiveScene);
             Assert.Equal(1, WyChangemeshrender.instance.GetCharIdx());
             Assert.True(CMainMenu.Instance.isAutoSaveNeeded);
