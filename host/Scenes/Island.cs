@@ -70,7 +70,7 @@ namespace Host.Scenes
         {
             // Roots wake in the order they are made: the manager first, as the other scripts find it in Awake.
             p.gameManagerObject = new GameObject("GAMEMANAGER");
-            var gm = p.manager = p.gameManagerObject.AddComponent<CGameManager>();
+            p.manager = p.gameManagerObject.AddComponent<CGameManager>();
             // The player's looks: the skins chosen from in the menu.
             var skins = p.gameManagerObject.AddComponent<WyChangemeshrender>();
             skins.WYchange = new[] { new Material((Shader)null) { name = "Skin0" }, new Material((Shader)null) { name = "Skin1" } };
