@@ -132,7 +132,7 @@ namespace Host.Scenes
             var grass = Prefab("GrassPatch");
             var grassSpawn = grass.AddComponent<CSpawnableObject>();
             grassSpawn.cellSpawnType = 0.5f;
-            grassSpawn.spawnChance = 2000;
+            grassSpawn.spawnChance = 500;
             var grassCollider = grass.AddComponent<BoxCollider>();
             grassCollider.isTrigger = true;
             grassCollider.size = new Vector3(2, 1, 2);
