@@ -55,10 +55,10 @@ namespace Game.Tests
 
             var host = new GameHost();
             host.Start("IslandMenu", data);
-            // The sandbox scene is not built: the menu stays.
             host.Click("MAINMENU/Menu/Sandbox");
             host.Frames(1);
-            Assert.Equal("IslandMenu", Engine.ActiveScene);
+            Assert.Equal("main", Engine.ActiveScene);
+            host.Start("IslandMenu", data);
 
             // An empty slot loads nothing.
             host.Click("MAINMENU/Menu/LoadGame");
