@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,15 @@ using UnityEngine;
 /// </summary>
 public class CWorldObjectActivate : MonoBehaviour
 {
+    /// <summary>
+    /// An object shown by a dialogue (showObject sets boolVarible01) is shown again after loading.
+    /// </summary>
     public void TryActivate()
     {
-        throw new NotImplementedException();
+        CWorldObjectBase worldObject = GetComponent<CWorldObjectBase>();
+        if (worldObject && worldObject.parameters.boolVarible01)
+        {
+            gameObject.SetActive(true);
+        }
     }
 }

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.JsonUtility.FromJson: public and [SerializeField] fields of serializable classes and
-// structs, arrays and lists; enums as numbers; fields missing from the text keep their values.
+// Stand-in for UnityEngine.JsonUtility (FromJson, ToJson): public and [SerializeField] fields of serializable classes
+// and structs, arrays and lists; enums as numbers; fields missing from the text keep their values; references to
+// engine objects are not written.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +18,42 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(json)) return null;
             using var doc = JsonDocument.Parse(json);
             return Read(doc.RootElement, type, null);
+        }
+
+        public static string ToJson(object obj)
+        {
+            if (obj == null) return "";
+            using var stream = new System.IO.MemoryStream();
+            using (var w = new Utf8JsonWriter(stream)) Write(w, obj);
+            return System.Text.Encoding.UTF8.GetString(stream.ToArray());
+        }
+
+        static void Write(Utf8JsonWriter w, object value)
+        {
+            switch (value)
+            {
+                case null: w.WriteNullValue(); return;
+                case string s: w.WriteStringValue(s); return;
+                case bool b: w.WriteBooleanValue(b); return;
+                case Enum en: w.WriteNumberValue(Convert.ToInt64(en, CultureInfo.InvariantCulture)); return;
+                case float f: w.WriteNumberValue(f); return;
+                case double d: w.WriteNumberValue(d); return;
+                case IList list:
+                    w.WriteStartArray();
+                    foreach (var item in list) Write(w, item);
+                    w.WriteEndArray();
+                    return;
+            }
+            if (value.GetType().IsPrimitive) { w.WriteNumberValue(Convert.ToDecimal(value, CultureInfo.InvariantCulture)); return; }
+            w.WriteStartObject();
+            foreach (var f in Fields(value.GetType()))
+            {
+                var v = f.GetValue(value);
+                if (typeof(Object).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                w.WritePropertyName(f.Name);
+                Write(w, v);
+            }
+            w.WriteEndObject();
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)
