@@ -55,10 +55,11 @@ namespace Game.Tests
 
             var host = new GameHost();
             host.Start("IslandMenu", data);
-            // The sandbox scene is not built: the menu stays.
+            // The sandbox button loads main.
             host.Click("MAINMENU/Menu/Sandbox");
             host.Frames(1);
-            Assert.Equal("IslandMenu", Engine.ActiveScene);
+            Assert.Equal("main", Engine.ActiveScene);
+            host.Start("IslandMenu", data);
 
             // An empty slot loads nothing.
             host.Click("MAINMENU/Menu/LoadGame");
