@@ -55,7 +55,6 @@ namespace Game.Tests
 
             var host = new GameHost();
             host.Start("IslandMenu", data);
-            // The sandbox button loads main.
             host.Click("MAINMENU/Menu/Sandbox");
             host.Frames(1);
             Assert.Equal("main", Engine.ActiveScene);
