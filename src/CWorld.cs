@@ -194,25 +194,9 @@ public class CWorld : dalvinia.world.UniversalWorld
         throw new NotImplementedException();
     }
 
-    /// <summary>
-    /// Puts a copy of the prefab at the place; with save, the world keeps it in its cell, so that it is saved with
-    /// the world.
-    /// </summary>
     public GameObject CreateObject(GameObject prefab, Transform place, bool save)
     {
-        GameObject created = Instantiate(prefab, cellsTransform);
-        created.transform.position = place.position;
-        created.transform.rotation = place.rotation;
-        if (save)
-        {
-            CWorldGameObject kept = new CWorldGameObject();
-            kept.prefab = prefab;
-            kept.prefabName = prefab.name;
-            kept.position = place.position;
-            kept.worldObject = created.GetComponent<CWorldObjectBase>();
-            cells[Mathf.RoundToInt(place.position.x / cellSize)][Mathf.RoundToInt(place.position.z / cellSize)].objects.Add(kept);
-        }
-        return created;
+        throw new NotImplementedException();
     }
 
     public Vector3 FindColorCellAround(Vector3 point, float color, bool equal, int radius, out bool found)
