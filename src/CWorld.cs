@@ -20,11 +20,16 @@ public class CWorld : dalvinia.world.UniversalWorld
     }
 
     /// <summary>
-    /// A new island: generated, the player set on its shore, then saved to the slot.
+    /// A new island: generated, the player set on its shore, saved to the slot, then loaded as a saved game, whose
+    /// level takes the autosave-once path (isLoadSaveNeeded and isAutoSaveNeeded) and starts.
     /// </summary>
     public void StartNewGame()
     {
-        StartNewGameWithoutSave(() => SaveGame());
+        StartNewGameWithoutSave(() => SaveGame(() =>
+        {
+            CMainMenu.Instance.isLoadSaveNeeded = true;
+            LoadMainIsland();
+        }));
     }
 
     /// <summary>
