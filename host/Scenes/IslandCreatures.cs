@@ -30,10 +30,10 @@ namespace Host.Scenes
             npcPrefab = Npc();
             // On the land cells: zombies on poison, wolves on rock, boars and survivors on grass, pigeons on sand.
             Spawn(p, zombiePrefab, 0.75f, 150);
-            Spawn(p, wolfPrefab, 1f, 150);
+            Spawn(p, wolfPrefab, 1f, 600);
             Spawn(p, simplePrefab, 0.5f, 1500);
             Spawn(p, npcPrefab, 0.5f, 3000);
-            Spawn(p, pigeonPrefab, 0.25f, 150);
+            Spawn(p, pigeonPrefab, 0.25f, 600);
 
             // The pet starts beside the player and follows it to the shore.
             var petPrefab = Creature("Pet", 40f, 1f);
@@ -41,6 +41,9 @@ namespace Host.Scenes
             petAi.graphicModel = petPrefab.transform.Find("Model").gameObject;
             petAi.animController = petAi.graphicModel.GetComponent<Animator>();
             petAi.parameters.health = 40f;
+            petAi.aiTickRate = 0.5f;
+            // The pause after each wander, hit or pickup counts frame times once a tick: about two ticks.
+            petAi.idleAfterPointOfInterest = 0.04f;
             petAi.enemyName = "White wolf";
             var pet = Object.Instantiate(petPrefab, new Vector3(2, 0, 0), Quaternion.identity);
             pet.name = "Pet";
@@ -263,8 +266,8 @@ namespace Host.Scenes
             ai.collideMask = LayerMask.GetMask("Obstacle");
             ai.weaponType = ZPlayerWeaponType.gunsimple;
             ai.floatingTextColorHealth = Color.red;
-            ai.neutralPhrasesToSay = new List<string> { "Hello there. Keep away from the zombies." };
-            ai.agressivePhrasesToSay = new List<string> { "Back off!" };
+            ai.neutralPhrasesToSay = new List<string> { "Are you all right?" };
+            ai.agressivePhrasesToSay = new List<string> { "Stay away from me!" };
             var speech = Child(go, "Speech");
             ai.speechController = speech.AddComponent<CSpeech>();
             ai.speechController.speechController = Panel(speech, "Bubble");
