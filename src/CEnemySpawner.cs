@@ -86,7 +86,8 @@ public class CEnemySpawner : MonoBehaviour
         // Iterates backwards so RemoveAt does not skip the next element.
         for (int i = enemies.Count-1; i >= 0; i--)
         {
-            if (forced || Vector3.Distance(enemies[i].transform.position, gameManager.playerObjectTransform.position) > 100)
+            // A spawned zombie that destroyed itself after its death leaves the list too.
+            if (forced || !enemies[i] || Vector3.Distance(enemies[i].transform.position, gameManager.playerObjectTransform.position) > 100)
             {
                 Destroy(enemies[i]);
                 enemies.RemoveAt(i);

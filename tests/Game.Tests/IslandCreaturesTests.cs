@@ -57,8 +57,40 @@ namespace Game.Tests
             host.Frames(5);
             Assert.True(zombie.parameters.health <= 0);
             Assert.NotNull(GameHost.Find("Bandage(Clone)", false));
-            host.Frames(600);
+            host.Frames(450);
             Assert.True(zombie == null);
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
+        public void SurvivorGreetsThePlayerAndShootsBackWhenHit()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "creatures-" + Path.GetRandomFileName());
+            var host = NewIsland(data);
+            var player = CGameManager.manager.playerObject;
+            var stats = player.GetComponent<CPlayerStats>();
+            var npc = Engine.AllObjects(false).Select(g => g.GetComponent<CAINPC>()).First(n => n != null);
+            var said = npc.speechController.speechText;
+
+            // Seen in its view cone, the player gets the neutral line; a blow makes it shoot, and the bullet hits.
+            npc.transform.position = player.transform.position + new Vector3(0, 0, 6);
+            npc.transform.rotation = Quaternion.LookRotation(Vector3.back);
+            host.Frames(60);
+            Assert.Equal("你还好吗?", said.text);
+            npc.SendMessage("TakeDamage", new CDamage(10, player));
+            GameObject bullet = null;
+            for (int i = 0; i < 150 && bullet == null; i++)
+            {
+                host.Frames(1);
+                bullet = GameHost.Find("Bullet(Clone)", false);
+            }
+            Assert.NotNull(bullet);
+            Assert.True(npc.isAlarmedAgainstPlayer);
+            host.Frames(30);
+            Assert.True(bullet == null);
+            Assert.True(stats.parameters.healthCurrent < 100);
+            host.Frames(150);
+            Assert.Equal("离我远点!", said.text);
             Directory.Delete(data, true);
         }
     }
