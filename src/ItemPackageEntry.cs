@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// One slot of a package: an item id (below 0 when empty), its count and durability.
 /// </summary>
@@ -18,9 +16,12 @@ public class ItemPackageEntry
         this.count = count;
     }
 
+    /// <summary>
+    /// The item's price (Item.GetItemPrice): 0 for an empty slot or an unknown item.
+    /// </summary>
     public int Price
     {
-        get { throw new NotImplementedException(); }
+        get { return Item.GetItemPrice(id); }
     }
 
     public void Clone(ItemPackageEntry entry)
@@ -31,5 +32,15 @@ public class ItemPackageEntry
         this.maxDurability = entry.maxDurability;
     }
 
-    public void ReduceDurability() { throw new NotImplementedException(); }
+    /// <summary>
+    /// One use of a tool: durability goes down by one and stops at 0. Callers take the item away
+    /// when it reaches 0.
+    /// </summary>
+    public void ReduceDurability()
+    {
+        if (durability > 0)
+        {
+            durability--;
+        }
+    }
 }

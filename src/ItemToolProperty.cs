@@ -6,6 +6,10 @@ public class ItemToolProperty : ItemCommonProperty
     public ToolType toolType;
     public int defense;
     public ItemMaterial itemMaterial;
+    /// <summary>
+    /// Uses a new one has (0: it does not wear); the item table sets it.
+    /// </summary>
+    public int maxDurability;
 
     public ItemToolProperty(ItemType itemType, ToolType toolType, int defense, ItemMaterial itemMaterial) : base(itemType, false)
     {

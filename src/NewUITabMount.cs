@@ -1,8 +1,8 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// The mount tab: tamed creatures, feeding and summoning.
+/// The mount tab: tamed creatures, feeding and summoning. Its feed dialog (opened by a tap on
+/// imgFeedItem unless forbidFeed) lists the flower package's feed in feedEntrys.
 /// </summary>
 public class NewUITabMount : NewUITabBase
 {
@@ -17,8 +17,37 @@ public class NewUITabMount : NewUITabBase
     public UISprite imgFavorBack2;
     public UISprite uiSummoningFavorability;
     public UISprite imgFeedItem;
+    public NewUIItemPackageEntry[] feedEntrys;
 
-    public NewUIItemPackageEntry GetFeedEntry(int itemID) { throw new NotImplementedException(); }
+    public NewUIItemPackageEntry GetFeedEntry(int itemID)
+    {
+        ItemPackageEntry[] flowerEntrys = MonoInstance<World>.instance.flowerPackage.flowerEntrys;
+        for (int i = 0; i < feedEntrys.Length && i < flowerEntrys.Length; i++)
+        {
+            if (flowerEntrys[i].id == itemID)
+            {
+                return feedEntrys[i];
+            }
+        }
+        return null;
+    }
 
-    public void HideDialogFeed() { throw new NotImplementedException(); }
+    public void ShowDialogFeed()
+    {
+        if (forbidFeed)
+        {
+            return;
+        }
+        ItemPackageEntry[] flowerEntrys = MonoInstance<World>.instance.flowerPackage.flowerEntrys;
+        for (int i = 0; i < feedEntrys.Length; i++)
+        {
+            feedEntrys[i].SetEntry(i < flowerEntrys.Length ? flowerEntrys[i] : null);
+        }
+        NGUITools.SetActive(ojDialogFeedList, true);
+    }
+
+    public void HideDialogFeed()
+    {
+        NGUITools.SetActive(ojDialogFeedList, false);
+    }
 }

@@ -1,14 +1,24 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// The bar under a tool's icon that shows its durability left.
+/// The bar under a tool's icon that shows its durability left: imgFore's fill is the share left.
 /// </summary>
 public class UIDurabilityBar : MonoBehaviour
 {
-    public void Show() { throw new NotImplementedException(); }
+    public UISprite imgFore;
 
-    public void Hide() { throw new NotImplementedException(); }
+    public void Show()
+    {
+        NGUITools.SetActive(base.gameObject, true);
+    }
 
-    public void SetDurability(float ratio) { throw new NotImplementedException(); }
+    public void Hide()
+    {
+        NGUITools.SetActive(base.gameObject, false);
+    }
+
+    public void SetDurability(float ratio)
+    {
+        imgFore.fillAmount = ratio;
+    }
 }
