@@ -72,7 +72,6 @@ public class NewUITabCrafting : NewUITabBase
 
     private void OnCraftEntryClick(GameObject go)
     {
-        MonoInstance<AudioManager>.instance.PlayButtonSound();
         selectedCompound = go.GetComponent<NewUIItemCraftEntry>().compound;
         if (MonoInstance<World>.instance.isTutorial)
         {
