@@ -146,7 +146,7 @@ namespace Host
                     break;
                 case "mouse" when words.Length >= 3:
                     Input.SetMouse(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0),
-                        0, words.Length > 3 ? words[3] == "down" : (bool?)null);
+                        words.Length > 4 ? int.Parse(words[4]) : 0, words.Length > 3 ? words[3] == "down" : (bool?)null);
                     break;
                 case "text":
                     foreach (var (path, text) in Texts()) output.WriteLine(path + ": " + text);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -13,7 +12,13 @@ public class AABB
     public float MaxY;
     public float MaxZ;
 
-    public Vector3 getPos() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The box's low corner; flooring it gives the block the box stands in.
+    /// </summary>
+    public Vector3 getPos()
+    {
+        return new Vector3(MinX, MinY, MinZ);
+    }
 
     public bool intersectWith(AABB other)
     {

@@ -1,9 +1,10 @@
-using System;
-
 /// <summary>
 /// The outline around the block being aimed at.
 /// </summary>
 public class AABBWireFrame : MonoInstance<AABBWireFrame>
 {
-    public void Hide() { throw new NotImplementedException(); }
+    public void Hide()
+    {
+        base.gameObject.SetActive(false);
+    }
 }

@@ -1,12 +1,17 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// The ring that fills while a block is dug.
+/// The ring that fills while a block is dug; it is shown while digging goes on.
 /// </summary>
 public class DiggingProgress : MonoBehaviour
 {
-    public bool IsPlaying() { throw new NotImplementedException(); }
+    public bool IsPlaying()
+    {
+        return base.gameObject.activeSelf;
+    }
 
-    public void Stop() { throw new NotImplementedException(); }
+    public void Stop()
+    {
+        base.gameObject.SetActive(false);
+    }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -15,19 +14,80 @@ public class HandHolder : MonoBehaviour
     public float MagicCoolTimeRatio;
     public float GainCoolTimeRatio;
 
-    public bool IsDurability() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The package slot in hand, or null for an empty hand.
+    /// </summary>
+    internal ItemPackageEntry holdEntry;
 
-    public int GetCurrentHoldItemCount() { throw new NotImplementedException(); }
+    private void Awake()
+    {
+        _instance = this;
+        ResetStates();
+    }
 
-    public void ChangeCurrentHoldItem(int itemID) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Whether the item in hand still has durability left.
+    /// </summary>
+    public bool IsDurability()
+    {
+        return holdEntry != null && holdEntry.durability > 0;
+    }
 
-    public void ChangeCurrentHoldItemMaterial() { throw new NotImplementedException(); }
+    public int GetCurrentHoldItemCount()
+    {
+        return holdEntry == null ? 0 : holdEntry.count;
+    }
 
-    public void RemoveCurrentHoldItem() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The slot in hand becomes another item, count and place kept: a bucket filled or emptied.
+    /// </summary>
+    public void ChangeCurrentHoldItem(int itemID)
+    {
+        World world = MonoInstance<World>.instance;
+        if (holdEntry.id >= 0)
+        {
+            world.itemPackage.itemCountList[holdEntry.id] -= holdEntry.count;
+        }
+        holdEntry.id = itemID;
+        world.itemPackage.itemCountList[itemID] += holdEntry.count;
+        currentHoldItemId = itemID;
+        world.currentHoldItemId = itemID;
+        MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
+    }
 
-    public void SetHoldItem(ItemPackageEntry entry) { throw new NotImplementedException(); }
+    public void ChangeCurrentHoldItemMaterial() { throw new System.NotImplementedException(); }
 
-    public void CancelDropItem() { throw new NotImplementedException(); }
+    /// <summary>
+    /// One of the item in hand is used up; the slot stays in hand even when it reaches 0.
+    /// </summary>
+    public void RemoveCurrentHoldItem()
+    {
+        MonoInstance<World>.instance.itemPackage.RemoveItem(holdEntry, 1);
+        MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
+    }
 
-    public void ResetStates() { throw new NotImplementedException(); }
+    public void SetHoldItem(ItemPackageEntry entry)
+    {
+        holdEntry = entry;
+        currentHoldItemId = entry == null ? -1 : entry.id;
+        ojHand.SetActive(entry == null);
+    }
+
+    /// <summary>
+    /// Drops no item: the drop gauge on the hotbar goes away.
+    /// </summary>
+    public void CancelDropItem()
+    {
+        MonoInstance<GameSceneController>.instance.uiPlaying.HideDropPercentage();
+    }
+
+    /// <summary>
+    /// Back to the hand at rest: nothing dug, magic and gain ready.
+    /// </summary>
+    public void ResetStates()
+    {
+        state = new HandHolderState();
+        MagicCoolTimeRatio = 1f;
+        GainCoolTimeRatio = 1f;
+    }
 }

@@ -1,18 +1,183 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// How the hand answers the touches for what it holds.
+/// How the hand answers the touches for what it holds. A tap uses the block aimed at (its OnHit)
+/// or else places the held block against it; a hold digs the block aimed at until it breaks.
 /// </summary>
 public class HandHolderState
 {
-    public void OnInputClick(Vector2 position) { throw new NotImplementedException(); }
+    // Blocks within this distance of the eye can be reached.
+    private const float MAX_REACH = 6f;
 
-    public void OnInputTouchStayPre(Vector2 position) { throw new NotImplementedException(); }
+    private bool isDigging;
+    private Vector3i digBlockPos;
+    private float digTime;
+    private float digDuration;
 
-    public void OnInputTouchStayStart(Vector2 position) { throw new NotImplementedException(); }
+    public void OnInputClick(Vector2 position)
+    {
+        World world = MonoInstance<World>.instance;
+        int holdItemId = world.currentHoldItemId;
+        // Water is aimed at only with what uses it: an empty bucket, a lily pad.
+        bool hitWater = holdItemId == Item.emptyBucket.id || holdItemId == (int)BlockType.WaterLily || holdItemId == (int)BlockType.WaterLilyPad;
+        Ray ray;
+        PhysicsHelper.RayHitInfo hitInfo;
+        if (!Aim(position, hitWater, out ray, out hitInfo) || hitInfo.entity != null)
+        {
+            return;
+        }
+        world.cytarenVib_Man.OnActionComplete(PlayerAction.Swing, 1f);
+        Block block = world.cytarenVib_Map.GetBlock(hitInfo.blockPos.x, hitInfo.blockPos.y, hitInfo.blockPos.z);
+        if (block.OnHit(hitInfo.aabb))
+        {
+            return;
+        }
+        // Ids below 256 are blocks. The point is moved just inside the block hit, so the placer
+        // finds that block and the face from where the point lies in it.
+        if (holdItemId >= 0 && holdItemId < 256)
+        {
+            world.AddBlockAt(hitInfo.hitPoint + ray.direction * 0.001f);
+        }
+    }
 
-    public void OnInputTouchStay(Vector2 position) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Before a touch counts as a hold, the block aimed at is only outlined.
+    /// </summary>
+    public void OnInputTouchStayPre(Vector2 position)
+    {
+        Ray ray;
+        PhysicsHelper.RayHitInfo hitInfo;
+        if (Aim(position, false, out ray, out hitInfo) && hitInfo.entity == null)
+        {
+            ShowWireFrame(hitInfo.aabb);
+        }
+    }
 
-    public void OnInputTouchStayEnd(Vector2 position) { throw new NotImplementedException(); }
+    public void OnInputTouchStayStart(Vector2 position)
+    {
+        isDigging = false;
+        OnInputTouchStay(position);
+    }
+
+    /// <summary>
+    /// Digs the block aimed at; aiming at another block starts over on it. When the time for the
+    /// block has passed it is removed with its drops, a tool in hand loses one durability, and
+    /// digging goes on with the next block aimed at.
+    /// </summary>
+    public void OnInputTouchStay(Vector2 position)
+    {
+        World world = MonoInstance<World>.instance;
+        Ray ray;
+        PhysicsHelper.RayHitInfo hitInfo;
+        if (!Aim(position, false, out ray, out hitInfo) || hitInfo.entity != null)
+        {
+            StopDigging();
+            return;
+        }
+        Block block = world.cytarenVib_Map.GetBlock(hitInfo.blockPos.x, hitInfo.blockPos.y, hitInfo.blockPos.z);
+        if (!block.CanDigging())
+        {
+            StopDigging();
+            return;
+        }
+        ShowWireFrame(hitInfo.aabb);
+        if (!isDigging || hitInfo.blockPos != digBlockPos)
+        {
+            isDigging = true;
+            digBlockPos = hitInfo.blockPos;
+            digTime = 0f;
+            digDuration = GetDigDuration(block);
+            MonoInstance<GameSceneController>.instance.diggingProgress.gameObject.SetActive(true);
+            return;
+        }
+        digTime += Time.deltaTime;
+        if (digTime < digDuration)
+        {
+            return;
+        }
+        world.blockRemover.RemoveBlockAt(digBlockPos.x, digBlockPos.y, digBlockPos.z, true);
+        MonoInstance<AudioManager>.instance.PlayDigFinishAudio(block.material);
+        world.cytarenVib_Man.OnActionComplete(PlayerAction.Dig, 1f);
+        HandHolder handHolder = HandHolder._instance;
+        if (handHolder.holdEntry != null && Item.GetItemProperty(handHolder.holdEntry.id) is ItemToolProperty)
+        {
+            handHolder.holdEntry.ReduceDurability();
+            MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
+        }
+        StopDigging();
+    }
+
+    public void OnInputTouchStayEnd(Vector2 position)
+    {
+        StopDigging();
+        MonoInstance<AudioManager>.instance.StopDigAudio();
+    }
+
+    private void StopDigging()
+    {
+        isDigging = false;
+        if (MonoInstance<GameSceneController>.instance.diggingProgress.IsPlaying())
+        {
+            MonoInstance<GameSceneController>.instance.diggingProgress.Stop();
+        }
+    }
+
+    /// <summary>
+    /// Seconds to dig the block: by its material, shorter with the tool for it (a pickaxe for
+    /// stone, a saw for wood), the more so the better the tool's material and the skill for it.
+    /// </summary>
+    private float GetDigDuration(Block block)
+    {
+        float duration;
+        switch (block.material)
+        {
+            case DiggingType.Stone:
+                duration = 2f;
+                break;
+            case DiggingType.Wood:
+                duration = 1.2f;
+                break;
+            case DiggingType.Dirt:
+                duration = 0.6f;
+                break;
+            case DiggingType.Leaves:
+                duration = 0.3f;
+                break;
+            default:
+                duration = 0.4f;
+                break;
+        }
+        ItemToolProperty tool = Item.GetItemProperty(MonoInstance<World>.instance.currentHoldItemId) as ItemToolProperty;
+        if (tool != null)
+        {
+            SkillManager skill = MonoInstance<World>.instance.cytarenVib_Man.skillMgr_SM;
+            if (tool.toolType == ToolType.Pickaxe && block.material == DiggingType.Stone)
+            {
+                duration /= (1f + (int)tool.itemMaterial) * (1f + skill.PickaxeSpeedUp);
+            }
+            else if (tool.toolType == ToolType.Saw && block.material == DiggingType.Wood)
+            {
+                duration /= (1f + (int)tool.itemMaterial) * (1f + skill.SawSpeedUp);
+            }
+        }
+        return duration;
+    }
+
+    /// <summary>
+    /// The ray from the camera through the screen point, to the first block (or creature) within
+    /// reach.
+    /// </summary>
+    private bool Aim(Vector2 position, bool hitWater, out Ray ray, out PhysicsHelper.RayHitInfo hitInfo)
+    {
+        ray = Camera.main.ScreenPointToRay(new Vector3(position.x, position.y, 0f));
+        return PhysicsHelper.RayCast(ray, out hitInfo, MAX_REACH, MAX_REACH, hitWater, true);
+    }
+
+    private void ShowWireFrame(AABB aabb)
+    {
+        AABBWireFrame wireFrame = MonoInstance<AABBWireFrame>.instance;
+        wireFrame.transform.position = aabb.getPos();
+        wireFrame.transform.localScale = new Vector3(aabb.MaxX - aabb.MinX, aabb.MaxY - aabb.MinY, aabb.MaxZ - aabb.MinZ);
+        wireFrame.gameObject.SetActive(true);
+    }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -10,7 +9,18 @@ public class JoyStick : MonoBehaviour
     public int currentTouchID;
     public Vector2 position;
 
-    public void Show() { throw new NotImplementedException(); }
+    public void Show()
+    {
+        base.gameObject.SetActive(true);
+    }
 
-    public void Hide() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Hiding lets go of the stick, so the player stops.
+    /// </summary>
+    public void Hide()
+    {
+        isInActiveState = false;
+        position = Vector2.zero;
+        base.gameObject.SetActive(false);
+    }
 }

@@ -22,46 +22,266 @@ public class S_EssePlayer : Entity
     public NewUIPlayerStatus manStatus;
     public Transform camTransform;
 
+    // Gravity and jump in blocks per second: a jump rises about 1.4 blocks. The water lift in
+    // InputHandler (16, plus 7 while jump is held) is set against this gravity, so the player
+    // sinks slowly and swims up while jump is held.
+    private const float GRAVITY = 20f;
+    private const float JUMP_SPEED = 7.5f;
+    private const float MAX_FALL_SPEED = 40f;
+    // Same cap as InputHandler's, so a long frame moves no further than one of 1/15 s.
+    private const float MAX_DELTA_TIME = 0.06666667f;
+    // A fall of up to 3 blocks does no harm; each block more costs one health point.
+    private const float SAFE_FALL_DISTANCE = 3f;
+    private const float MAX_HEALTH = 20f;
+    // Seconds after a damage during which the player counts as hurt.
+    private const float HURT_DURATION = 5f;
+    // Movement in water is slowed to this part of the walking speed.
+    private const float WATER_SPEED_RATIO = 0.5f;
+    // Food exhaustion of each action, by PlayerAction.
+    private static readonly float[] actionExhaustion = new float[] { 0f, 0.1f, 0.2f, 0.025f, 0.3f, 0.3f, 0.3f, 0f };
+
+    private float health = MAX_HEALTH;
+    private float lastHurtTime = -100f;
+    private float fallStartY;
+
     public bool IsDead
     {
-        get { throw new NotImplementedException(); }
+        get { return health <= 0f; }
     }
 
     public bool IsInHurtState
     {
-        get { throw new NotImplementedException(); }
+        get { return Time.time - lastHurtTime < HURT_DURATION; }
     }
 
     public bool IsFullHealth
     {
-        get { throw new NotImplementedException(); }
+        get { return health >= MAX_HEALTH; }
     }
 
-    public float GetJumpSpeed() { throw new NotImplementedException(); }
+    public float GetJumpSpeed()
+    {
+        return JUMP_SPEED * (1f + skillMgr_SM.JumpSpeedUp);
+    }
 
-    public void OnActionComplete(PlayerAction action, float ratio) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Each action tires the player: its exhaustion, scaled by ratio and lessened by the hunger
+    /// skill, goes to the food level.
+    /// </summary>
+    public void OnActionComplete(PlayerAction action, float ratio)
+    {
+        hungerMgr.AddFoodExhuastion(actionExhaustion[(int)action] * ratio * (1f - skillMgr_SM.HungerExhuastionReduce));
+    }
 
-    public void SetVelocityByInput(Vector3 input, Transform cameraTransform) { throw new NotImplementedException(); }
+    /// <summary>
+    /// input is forward (z) and right (x) as seen by the camera; the move goes that way on the
+    /// ground at moveSpeed, or less for a stick pushed only part of the way.
+    /// </summary>
+    public void SetVelocityByInput(Vector3 input, Transform cameraTransform)
+    {
+        Vector3 forward = cameraTransform.forward;
+        forward.y = 0f;
+        forward.Normalize();
+        Vector3 right = cameraTransform.right;
+        right.y = 0f;
+        right.Normalize();
+        Vector3 direction = forward * input.z + right * input.x;
+        float amount = Mathf.Min(1f, direction.magnitude);
+        if (amount > 0f)
+        {
+            direction.Normalize();
+        }
+        float speed = moveSpeed * amount;
+        if (isOnWater)
+        {
+            speed *= WATER_SPEED_RATIO * skillMgr_SM.SwimSpeedUp;
+        }
+        velocity.x = direction.x * speed;
+        velocity.z = direction.z * speed;
+    }
 
-    public void StopMove() { throw new NotImplementedException(); }
+    public void StopMove()
+    {
+        velocity.x = 0f;
+        velocity.z = 0f;
+    }
 
     public void Mount(EntityLiving entity, bool playAnimation) { throw new NotImplementedException(); }
 
     public void Dismount() { throw new NotImplementedException(); }
 
-    public void Transport(Vector3 position) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Puts the player at position (relative to centerAxis) at rest.
+    /// </summary>
+    public void Transport(Vector3 position)
+    {
+        transform.position = position;
+        velocity = Vector3.zero;
+        ResetAABB();
+        fallStartY = pos.y;
+    }
 
-    public Quaternion GetRotation() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The player's rotation is the view's.
+    /// </summary>
+    public Quaternion GetRotation()
+    {
+        return camTransform.rotation;
+    }
 
-    public void SetRotation(Quaternion rotation) { throw new NotImplementedException(); }
+    public void SetRotation(Quaternion rotation)
+    {
+        camTransform.rotation = rotation;
+    }
 
-    public void OnStartDie() { throw new NotImplementedException(); }
+    public void OnStartDie()
+    {
+        velocity = Vector3.zero;
+        isGrounded = false;
+    }
 
-    public void OnRespawn() { throw new NotImplementedException(); }
+    public void OnRespawn()
+    {
+        OnRecoveryAll();
+        lastHurtTime = -100f;
+    }
 
-    public void OnRecoveryAll() { throw new NotImplementedException(); }
+    public void OnRecoveryAll()
+    {
+        health = MAX_HEALTH;
+        manStatus.SetHealthLevel((int)health);
+    }
 
-    public void ResetAABB() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Takes the position from the transform, as after the transform was set directly.
+    /// </summary>
+    public void ResetAABB()
+    {
+        pos = transform.position;
+        lastPosition = pos;
+        RefreshAABB();
+    }
 
     public void ResetOnPortalState() { throw new NotImplementedException(); }
+
+    public override void OnDamage(DamageType damageType, float amount)
+    {
+        if (IsDead)
+        {
+            return;
+        }
+        health = Mathf.Max(0f, health - amount);
+        lastHurtTime = Time.time;
+        manStatus.SetHealthLevel(Mathf.CeilToInt(health));
+        OnActionComplete(PlayerAction.Hurt, 1f);
+        if (IsDead)
+        {
+            MonoInstance<GameSceneController>.instance.ShowRevive();
+            OnStartDie();
+        }
+    }
+
+    protected override void AwakeInternal()
+    {
+        isGravity = true;
+        flyState = PlayerFlyState.nofly;
+        skillMgr_SM = new SkillManager(manStatus);
+        skillMgr_SM.Init();
+        ResetAABB();
+        fallStartY = pos.y;
+    }
+
+    protected override void StartInternal()
+    {
+        lastRotation = transform.rotation;
+    }
+
+    /// <summary>
+    /// Once the world is loaded: water state, gravity (not while flying or on a ladder), the move
+    /// against the blocks, landing with its fall damage, and auto jump at a one-block step.
+    /// </summary>
+    protected override void UpdateInternal()
+    {
+        if (!MonoInstance<World>.instance.isLoaded || IsDead || isRiding)
+        {
+            return;
+        }
+        float deltaTime = Mathf.Min(Time.deltaTime, MAX_DELTA_TIME);
+        lastPosition = pos;
+        lastRotation = transform.rotation;
+        isOnWater = IsWaterAt(pos.y + 0.1f);
+        isInWater = IsWaterAt(pos.y + Height * 0.9f);
+        if (isGravity && !isInLadder)
+        {
+            velocity.y = Mathf.Max(velocity.y - GRAVITY * deltaTime, -MAX_FALL_SPEED);
+        }
+        bool wasGrounded = isGrounded;
+        float fallSpeed = velocity.y;
+        float wantX = velocity.x;
+        float wantZ = velocity.z;
+        MoveEntity(velocity.x * deltaTime, velocity.y * deltaTime, velocity.z * deltaTime);
+        isGrounded = fallSpeed < 0f && velocity.y == 0f;
+        if (isGrounded)
+        {
+            isDoubleJumped = false;
+        }
+
+        if (!isGravity || isInLadder || isOnWater)
+        {
+            fallStartY = pos.y;
+        }
+        else if (!isGrounded)
+        {
+            fallStartY = Mathf.Max(fallStartY, pos.y);
+        }
+        else
+        {
+            float fallDistance = fallStartY - pos.y;
+            fallStartY = pos.y;
+            if (!wasGrounded && fallDistance > SAFE_FALL_DISTANCE)
+            {
+                OnDamage(DamageType.Fall, Mathf.Floor(fallDistance - SAFE_FALL_DISTANCE) * (1f - skillMgr_SM.FallDamageReduce));
+            }
+        }
+
+        // Auto jump: walking on the ground into a block whose top is free for the player's height.
+        if (GlobalData.autoJump && isGravity && isGrounded && !isOnWater && ((wantX != 0f && velocity.x == 0f) || (wantZ != 0f && velocity.z == 0f)))
+        {
+            Vector3 direction = new Vector3(wantX, 0f, wantZ).normalized;
+            Vector3 ahead = pos + direction * (Width * 0.5f + 0.5f);
+            if (IsCollideAt(ahead, 0) && !IsCollideAt(ahead, 1) && !IsCollideAt(ahead, 2) && !IsCollideAt(pos, 2))
+            {
+                velocity.y = GetJumpSpeed();
+                OnActionComplete(PlayerAction.Jump, 1f);
+            }
+        }
+    }
+
+    private bool IsWaterAt(float y)
+    {
+        Vector3i axis = MonoInstance<World>.instance.centerAxis;
+        Map map = MonoInstance<World>.instance.cytarenVib_Map;
+        int x = MathHelper.FastFloor(pos.x) + axis.x;
+        int by = MathHelper.FastFloor(y) + axis.y;
+        int z = MathHelper.FastFloor(pos.z) + axis.z;
+        return map.IsBlockExist(x, by, z) && map.GetBlock(x, by, z).IsWater();
+    }
+
+    /// <summary>
+    /// Whether the block dy above the feet level at point is one entities collide with.
+    /// </summary>
+    private bool IsCollideAt(Vector3 point, int dy)
+    {
+        Vector3i axis = MonoInstance<World>.instance.centerAxis;
+        Map map = MonoInstance<World>.instance.cytarenVib_Map;
+        int x = MathHelper.FastFloor(point.x) + axis.x;
+        int y = MathHelper.FastFloor(pos.y + 0.01f) + dy + axis.y;
+        int z = MathHelper.FastFloor(point.z) + axis.z;
+        if (!map.IsBlockExist(x, y, z))
+        {
+            return false;
+        }
+        Block block = map.GetBlock(x, y, z);
+        return block.IsSolid22() || block.blockProperty.isCollideWithEntity;
+    }
 }

@@ -7,9 +7,6 @@ public class UIPlayingFlyButtonEvent : MonoBehaviour
 {
 	public InputHandler inputHandler;		// Reference to the InputHandler object to talk to
 
-	/// <summary>
-	/// Not registered with any listener in this class, so it must be wired elsewhere to run.
-	/// </summary>
 	void FlyOnDoubleClick(GameObject obj) 
 	{
 		inputHandler.OnFlyBtnDoubleClick ();
@@ -17,6 +14,7 @@ public class UIPlayingFlyButtonEvent : MonoBehaviour
 
 	void Start () 
 	{
+		GetComponent<UIEventListener>().onDoubleClick = FlyOnDoubleClick;
 	}
 
 	void Update () 

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIEventListener: delegates for events on its object; a tap calls onClick.
+// Stand-in for NGUI's UIEventListener: delegates for events on its object; a tap calls onClick, and a
+// second tap within a quarter second also onDoubleClick.
 using UnityEngine;
 using UnityEngine.Hosting;
 
@@ -13,11 +14,16 @@ public class UIEventListener : MonoBehaviour, IClickTarget
     public ObjectDelegate onDragOver;
     public ObjectDelegate onDragOut;
     public VoidDelegate onDragEnd;
+    public VoidDelegate onDoubleClick;
+
+    float lastClickTime = float.NegativeInfinity;
 
     public void HostClick()
     {
         onPress?.Invoke(gameObject, true);
         onPress?.Invoke(gameObject, false);
         onClick?.Invoke(gameObject);
+        if (Time.unscaledTime - lastClickTime < 0.25f) onDoubleClick?.Invoke(gameObject);
+        lastClickTime = Time.unscaledTime;
     }
 }
