@@ -124,7 +124,7 @@ public class HandHolderState
 
     /// <summary>
     /// Seconds to dig the block: by its material, shorter with the tool for it (a pickaxe for
-    /// stone, a saw for wood), the more so the better the tool's material and the skill for it.
+    /// stone, a saw for wood), the more so the better the tool's material.
     /// </summary>
     private float GetDigDuration(Block block)
     {
@@ -150,14 +150,13 @@ public class HandHolderState
         ItemToolProperty tool = Item.GetItemProperty(MonoInstance<World>.instance.currentHoldItemId) as ItemToolProperty;
         if (tool != null)
         {
-            SkillManager skill = MonoInstance<World>.instance.cytarenVib_Man.skillMgr_SM;
             if (tool.toolType == ToolType.Pickaxe && block.material == DiggingType.Stone)
             {
-                duration /= (1f + (int)tool.itemMaterial) * (1f + skill.PickaxeSpeedUp);
+                duration /= 1f + (int)tool.itemMaterial;
             }
             else if (tool.toolType == ToolType.Saw && block.material == DiggingType.Wood)
             {
-                duration /= (1f + (int)tool.itemMaterial) * (1f + skill.SawSpeedUp);
+                duration /= 1f + (int)tool.itemMaterial;
             }
         }
         return duration;

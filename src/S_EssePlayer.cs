@@ -61,16 +61,15 @@ public class S_EssePlayer : Entity
 
     public float GetJumpSpeed()
     {
-        return JUMP_SPEED * (1f + skillMgr_SM.JumpSpeedUp);
+        return JUMP_SPEED;
     }
 
     /// <summary>
-    /// Each action tires the player: its exhaustion, scaled by ratio and lessened by the hunger
-    /// skill, goes to the food level.
+    /// Each action tires the player: its exhaustion, scaled by ratio, goes to the food level.
     /// </summary>
     public void OnActionComplete(PlayerAction action, float ratio)
     {
-        hungerMgr.AddFoodExhuastion(actionExhaustion[(int)action] * ratio * (1f - skillMgr_SM.HungerExhuastionReduce));
+        hungerMgr.AddFoodExhuastion(actionExhaustion[(int)action] * ratio);
     }
 
     /// <summary>
@@ -185,10 +184,10 @@ public class S_EssePlayer : Entity
     {
         isGravity = true;
         flyState = PlayerFlyState.nofly;
-        skillMgr_SM = new SkillManager(manStatus);
-        skillMgr_SM.Init();
         ResetAABB();
         fallStartY = pos.y;
+        skillMgr_SM = new SkillManager(manStatus);
+        skillMgr_SM.Init();
     }
 
     protected override void StartInternal()
@@ -240,7 +239,7 @@ public class S_EssePlayer : Entity
             fallStartY = pos.y;
             if (!wasGrounded && fallDistance > SAFE_FALL_DISTANCE)
             {
-                OnDamage(DamageType.Fall, Mathf.Floor(fallDistance - SAFE_FALL_DISTANCE) * (1f - skillMgr_SM.FallDamageReduce));
+                OnDamage(DamageType.Fall, Mathf.Floor(fallDistance - SAFE_FALL_DISTANCE));
             }
         }
 
