@@ -67,6 +67,16 @@ namespace Host
             return true;
         }
 
+        /// <summary>A finger held down on the object (down true) or let go; false when there is no active object at that path.</summary>
+        public bool Press(string path, bool down)
+        {
+            var go = Find(path, false);
+            if (go == null) return false;
+            foreach (var c in go.GetComponents<Component>())
+                if (c is IPressTarget t && (!(c is Behaviour b) || b.isActiveAndEnabled)) t.HostPress(down);
+            return true;
+        }
+
         /// <summary>Types into the active text field at the start of pathAndText; the words after the path are the text.</summary>
         public bool Type(string pathAndText)
         {
@@ -131,6 +141,10 @@ namespace Host
                     break;
                 case "click":
                     if (!Click(rest)) output.WriteLine("no active object at " + rest);
+                    break;
+                case "press" when words.Length >= 3 && (words[words.Length - 1] == "down" || words[words.Length - 1] == "up"):
+                    string pressPath = rest.Substring(0, rest.LastIndexOf(' ')).Trim();
+                    if (!Press(pressPath, words[words.Length - 1] == "down")) output.WriteLine("no active object at " + pressPath);
                     break;
                 case "type":
                     if (!Type(rest)) output.WriteLine("no active text field at the start of " + rest);

@@ -1,9 +1,9 @@
 // Stand-in for NGUI's UIEventListener: delegates for events on its object; a tap calls onClick, and a
-// second tap within a quarter second also onDoubleClick.
+// second tap within a quarter second also onDoubleClick; a held finger calls onPress.
 using UnityEngine;
 using UnityEngine.Hosting;
 
-public class UIEventListener : MonoBehaviour, IClickTarget
+public class UIEventListener : MonoBehaviour, IClickTarget, IPressTarget
 {
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
@@ -17,6 +17,8 @@ public class UIEventListener : MonoBehaviour, IClickTarget
     public VoidDelegate onDoubleClick;
 
     float lastClickTime = float.NegativeInfinity;
+
+    public void HostPress(bool pressed) => onPress?.Invoke(gameObject, pressed);
 
     public void HostClick()
     {
