@@ -7,7 +7,22 @@ using UnityEngine;
 /// </summary>
 public class AnimalCreator : MonoInstance<AnimalCreator>
 {
+    // How many of each kind may live at once before the map size adds to it.
+    private const int BASE_MAX_COUNT = 3;
+
     public List<EntityLiving>[] usingEntityTable;
+    private int[] maxCounts;
+
+    new void Awake()
+    {
+        base.Awake();
+        usingEntityTable = new List<EntityLiving>[(int)AnimalType.NULL_END];
+        maxCounts = new int[(int)AnimalType.NULL_END];
+        for (int i = 0; i < usingEntityTable.Length; i++) {
+            usingEntityTable[i] = new List<EntityLiving>();
+            maxCounts[i] = BASE_MAX_COUNT;
+        }
+    }
 
     public EntityLiving Create(AnimalCreateRequest request) { throw new NotImplementedException(); }
 
@@ -19,11 +34,25 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
 
     public EntityLiving GetTargetEntity(int entityID) { throw new NotImplementedException(); }
 
-    public int GetCurrentCount(AnimalType type) { throw new NotImplementedException(); }
+    public int GetCurrentCount(AnimalType type)
+    {
+        return usingEntityTable[(int)type].Count;
+    }
 
-    public int GetMaxCount(AnimalType type) { throw new NotImplementedException(); }
+    public int GetMaxCount(AnimalType type)
+    {
+        return maxCounts[(int)type];
+    }
 
-    public void IncreaseMaxCountByMapSize(int mapSizeLevel) { throw new NotImplementedException(); }
+    /// <summary>
+    /// A bigger map holds more creatures: one more of each kind per render level.
+    /// </summary>
+    public void IncreaseMaxCountByMapSize(int mapSizeLevel)
+    {
+        for (int i = 0; i < maxCounts.Length; i++) {
+            maxCounts[i] = BASE_MAX_COUNT + mapSizeLevel;
+        }
+    }
 
     public EntityBoss SpawnBoss(int monsterID, Vector3 position, List<DropoutUnion> dropoutItems, float healthRadio, float damageRadio, float defenseRadio) { throw new NotImplementedException(); }
 }

@@ -5,6 +5,10 @@ using System;
 /// </summary>
 public class Chunk
 {
+    public const int SIZE_X = 16;
+    public const int SIZE_Y = 128;
+    public const int SIZE_Z = 16;
+
     public int chunkX;
     public int chunkZ;
     public ChunkGameObject chunkGameObject;
@@ -14,25 +18,106 @@ public class Chunk
     public bool isLightDirt;
     public short maxPrecipitationHeight;
 
-    public void Unload() { throw new NotImplementedException(); }
+    // Indexed (x * 16 + z) * 128 + y.
+    public byte[] blocks = new byte[SIZE_X * SIZE_Y * SIZE_Z];
+    public byte[] metaData = new byte[SIZE_X * SIZE_Y * SIZE_Z];
+    public byte[] skyLight = new byte[SIZE_X * SIZE_Y * SIZE_Z];
+    public byte[] blockLight = new byte[SIZE_X * SIZE_Y * SIZE_Z];
+    // The y of the highest block that stops sky light in each column, by x * 16 + z.
+    public int[] heightMap = new int[SIZE_X * SIZE_Z];
+    // The biome index of each column, by x * 16 + z.
+    public byte[] biomes = new byte[SIZE_X * SIZE_Z];
 
-    public void Reset() { throw new NotImplementedException(); }
+    private static int Index(int x, int y, int z)
+    {
+        return ((x << 4) + z) * SIZE_Y + y;
+    }
 
-    public void SetPos(int chunkX, int chunkZ) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Drops what the chunk held for its old position: blocks, light and flags.
+    /// </summary>
+    public void Unload()
+    {
+        Array.Clear(blocks, 0, blocks.Length);
+        Array.Clear(metaData, 0, metaData.Length);
+        Array.Clear(skyLight, 0, skyLight.Length);
+        Array.Clear(blockLight, 0, blockLight.Length);
+        Array.Clear(heightMap, 0, heightMap.Length);
+        Array.Clear(biomes, 0, biomes.Length);
+        maxPrecipitationHeight = 0;
+    }
 
-    public Block GetBlock(int x, int y, int z) { throw new NotImplementedException(); }
+    public void Reset()
+    {
+        needGenMesh = false;
+        markedUpdate = false;
+        isBlockDirty = false;
+        isLightDirt = false;
+    }
 
-    public BlockType GetBlockType(int x, int y, int z) { throw new NotImplementedException(); }
+    public void SetPos(int chunkX, int chunkZ)
+    {
+        this.chunkX = chunkX;
+        this.chunkZ = chunkZ;
+    }
 
-    public void SetBlockType(int x, int y, int z, BlockType type) { throw new NotImplementedException(); }
+    public Block GetBlock(int x, int y, int z)
+    {
+        return Block.blocks[blocks[Index(x, y, z)]];
+    }
 
-    public int GetBlockMetaData(int x, int y, int z) { throw new NotImplementedException(); }
+    public BlockType GetBlockType(int x, int y, int z)
+    {
+        return (BlockType)blocks[Index(x, y, z)];
+    }
 
-    public void SetBlockMetaData(int x, int y, int z, int metaData) { throw new NotImplementedException(); }
+    public void SetBlockType(int x, int y, int z, BlockType type)
+    {
+        blocks[Index(x, y, z)] = (byte)type;
+    }
 
-    public int GetHeight(int x, int z) { throw new NotImplementedException(); }
+    public int GetBlockMetaData(int x, int y, int z)
+    {
+        return metaData[Index(x, y, z)];
+    }
 
-    public void SetHeight(int x, int z, int height) { throw new NotImplementedException(); }
+    public void SetBlockMetaData(int x, int y, int z, int metaData)
+    {
+        this.metaData[Index(x, y, z)] = (byte)metaData;
+    }
 
-    public void SetSkyLight(int x, int y, int z, int light) { throw new NotImplementedException(); }
+    public int GetHeight(int x, int z)
+    {
+        return heightMap[(x << 4) + z];
+    }
+
+    public void SetHeight(int x, int z, int height)
+    {
+        heightMap[(x << 4) + z] = height;
+    }
+
+    public int GetSkyLight(int x, int y, int z)
+    {
+        return skyLight[Index(x, y, z)];
+    }
+
+    public void SetSkyLight(int x, int y, int z, int light)
+    {
+        skyLight[Index(x, y, z)] = (byte)light;
+    }
+
+    public int GetBlockLight(int x, int y, int z)
+    {
+        return blockLight[Index(x, y, z)];
+    }
+
+    public void SetBlockLight(int x, int y, int z, int light)
+    {
+        blockLight[Index(x, y, z)] = (byte)light;
+    }
+
+    public override string ToString()
+    {
+        return "Chunk(" + chunkX + "," + chunkZ + ")";
+    }
 }

@@ -1,9 +1,13 @@
-using System;
-
 /// <summary>
 /// Reads the game scene's data tables.
 /// </summary>
 public class DataReader
 {
-    public static bool ReadInitialData() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The shop's sales; false if a table cannot be read.
+    /// </summary>
+    public static bool ReadInitialData()
+    {
+        return ShopFileReader.SetShopAttribute();
+    }
 }

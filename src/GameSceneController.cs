@@ -19,6 +19,10 @@ public class GameSceneController : MonoInstance<GameSceneController>
     public NewUITabTool newUITabItems;
     public AdDisplayManager adDisplayManager;
     public DiggingProgress diggingProgress;
+    // The loading cover: its bar and percentage.
+    public GameObject progress;
+    public UISlider progressBar;
+    public UILabel txtProgress;
 
     public void ShowCraftingInterface() { throw new NotImplementedException(); }
 
@@ -28,13 +32,45 @@ public class GameSceneController : MonoInstance<GameSceneController>
 
     public void HidePortalInterface() { throw new NotImplementedException(); }
 
-    public void ShowProgress() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The loading cover over the game.
+    /// </summary>
+    public void ShowProgress()
+    {
+        SetLoadedProgress(0f);
+        NGUITools.SetActive(progress, true);
+    }
 
-    public void HideProgress() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The HUD is shown from the start, under the loading cover, before the world starts.
+    /// </summary>
+    private void Start()
+    {
+        uiPlaying.Show();
+    }
 
-    public void SetLoadedProgress(float progress) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Loading is over: the cover goes and the HUD is seen.
+    /// </summary>
+    public void HideProgress()
+    {
+        NGUITools.SetActive(progress, false);
+    }
 
-    public void SetRenderLevel(int level) { throw new NotImplementedException(); }
+    public void SetLoadedProgress(float progress)
+    {
+        progressBar.value = progress;
+        txtProgress.text = (int)(progress * 100f) + "%";
+    }
+
+    /// <summary>
+    /// How far the camera sees: half the map size of the level, (level + 2) * 4 chunks, in
+    /// blocks.
+    /// </summary>
+    public void SetRenderLevel(int level)
+    {
+        Camera.main.farClipPlane = (level + 2) * 4 * 16 / 2;
+    }
 
     public void ShowRevive() { throw new NotImplementedException(); }
 

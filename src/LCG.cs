@@ -1,9 +1,12 @@
-using System;
-
 /// <summary>
-/// The seeded number generator of the world generation.
+/// The seeded number generator of the world generation: a linear congruential generator.
 /// </summary>
 public class LCG
 {
-    public static void SetSeed(int seed) { throw new NotImplementedException(); }
+    private static long state;
+
+    public static void SetSeed(int seed)
+    {
+        state = seed & 0xFFFFFFFFL;
+    }
 }

@@ -8,12 +8,40 @@ public class TamedEntityManager
     public NewUITabMount uiMount;
     public TamedEntity[] entitiesCanBeTamed;
     public int selectedEntity = -1;
+    // The creature summoned now, or null.
+    private EntityLiving summonedEntity;
 
-    public virtual void Initialize() { throw new NotImplementedException(); }
+    /// <summary>
+    /// One entry for each creature kind.
+    /// </summary>
+    public virtual void Initialize()
+    {
+        entitiesCanBeTamed = new TamedEntity[(int)AnimalType.NULL_END];
+        for (int i = 0; i < entitiesCanBeTamed.Length; i++) {
+            entitiesCanBeTamed[i] = new TamedEntity();
+        }
+    }
 
-    public virtual void UpdateTick() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Once a world tick; with nothing summoned there is nothing to do (the summoned creature's
+    /// tick belongs to taming).
+    /// </summary>
+    public virtual void UpdateTick()
+    {
+        if (summonedEntity == null) {
+            return;
+        }
+        throw new NotImplementedException();
+    }
 
-    public virtual void ResetUnlock() { throw new NotImplementedException(); }
+    /// <summary>
+    /// At the start of a session nothing is summoned yet.
+    /// </summary>
+    public virtual void ResetUnlock()
+    {
+        summonedEntity = null;
+        selectedEntity = -1;
+    }
 
     public void UnlockTamedEntity(int index) { throw new NotImplementedException(); }
 

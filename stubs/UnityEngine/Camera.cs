@@ -8,6 +8,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
+        public float farClipPlane { get; set; } = 1000f;
         public float[] layerCullDistances { get; set; } = new float[32];
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
