@@ -64,6 +64,8 @@ public class Block
         Add(new Block(BlockType.Cactus, DiggingType.Leaves));
         Add(new Block(BlockType.Fence, DiggingType.Wood));
         Add(new BlockTorch(BlockType.Torch));
+        Add(new BlockCrops(BlockType.Wheat));
+        Add(new BlockCrops(BlockType.Sugarbeet));
         Add(new BlockLadder(BlockType.Ladder, DiggingType.Wood));
         Add(new BlockWaterFlow(BlockType.WaterFlow));
         Add(new BlockWaterStill(BlockType.WaterStill));

@@ -143,7 +143,8 @@ public class BlockLavaFlow : BlockLavaStill
 				// so lava at 2 gives neighbours 1, and those stop spreading.
 				if (myMetaData >= 2)//内部元素必须大于1
 				{
-					for (int i = 0; i < directions.Length; i++)
+					// directions 2 to 5 are the four sides.
+					for (int i = 2; i < directions.Length; i++)
 					{
 						Vector3i blockNeighbour = blockWorldPos + directions[i];
 						OccupyType type = IsBlockLavaCanOccupy(world.cytarenVib_Map, blockNeighbour, myMetaData - 1);

@@ -106,7 +106,8 @@ public class BlockWaterFlow : BlockWaterStill {
 			}
 		}
 
-		for(int i=0;i<directions.Length;i++) {
+		// directions 2 to 5 are the four sides; up is counted above.
+		for(int i=2;i<directions.Length;i++) {
 			var sideBlockPos = v + directions[i];
 
 			if (world.cytarenVib_Map.IsBlockExist(sideBlockPos.x, sideBlockPos.y, sideBlockPos.z)) {
@@ -146,7 +147,7 @@ public class BlockWaterFlow : BlockWaterStill {
 					adjacentStillCount++;
 				}
 			}
-			for (int i=0;i<directions.Length;i++) {
+			for (int i=2;i<directions.Length;i++) {
 				var sideBlockPos = v + directions[i];
 				if (world.cytarenVib_Map.IsBlockExist(sideBlockPos.x, sideBlockPos.y, sideBlockPos.z)) {
 					var sideBlockType = world.cytarenVib_Map.GetBlockType(sideBlockPos.x, sideBlockPos.y, sideBlockPos.z);
@@ -181,7 +182,7 @@ public class BlockWaterFlow : BlockWaterStill {
 				} else if (needFlowDown == OccupyType.Forbid || needFlowDown == OccupyType.None) {
 					// Level 2 or more is needed so spread blocks get at least level 1.
 					if (farmWaterLevel >= 2){
-						for(int i=0;i<directions.Length;i++) {
+						for(int i=2;i<directions.Length;i++) {
 							var expandTo = v + directions[i];
 							switch (IsBlockWaterCanOccupy(world.cytarenVib_Map, expandTo, farmWaterLevel - 1)) {
 							case OccupyType.Override:

@@ -47,9 +47,12 @@ public class Chunk
         maxPrecipitationHeight = 0;
     }
 
+    /// <summary>
+    /// A chunk taken for a new place needs its mesh built (the rect's outer ring then says no).
+    /// </summary>
     public void Reset()
     {
-        needGenMesh = false;
+        needGenMesh = true;
         markedUpdate = false;
         isBlockDirty = false;
         isLightDirt = false;
@@ -74,6 +77,9 @@ public class Chunk
     public void SetBlockType(int x, int y, int z, BlockType type)
     {
         blocks[Index(x, y, z)] = (byte)type;
+        if (type != BlockType.Air && y > maxPrecipitationHeight) {
+            maxPrecipitationHeight = (short)y;
+        }
     }
 
     public int GetBlockMetaData(int x, int y, int z)

@@ -24,7 +24,7 @@ public class Map
     public Queue<Chunk> chunksNeedToMesh = new Queue<Chunk>();
 
     // Random block updates per visible chunk each frame by day.
-    private const int RANDOM_UPDATES_PER_CHUNK = 3;
+    private const int RANDOM_UPDATES_PER_CHUNK = 16;
     // A monster is tried about once in this many frames at night.
     private const int SPAWN_INTERVAL = 50;
     private static readonly AnimalType[] nightMonsters = new AnimalType[]

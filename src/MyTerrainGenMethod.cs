@@ -80,7 +80,7 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
                     chunk.SetBlockType(x, y, z, type);
                 }
                 for (int y = height + 1; y <= SEA_LEVEL; y++) {
-                    chunk.SetBlockType(x, y, z, biome == Biome.SNOW && y == SEA_LEVEL ? BlockType.Ice : BlockType.WaterStill);
+                    chunk.SetBlockType(x, y, z, biome == Biome.SNOW && y == SEA_LEVEL ? BlockType.Ice : BlockType.Water);
                 }
             }
         }
@@ -164,7 +164,7 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
                 map.SetBlockType(x, y + dy, z, BlockType.Cactus);
             }
         }
-        else if (ground == BlockType.WaterStill && random.Next(2) == 0) {
+        else if (ground == BlockType.Water && random.Next(2) == 0) {
             map.SetBlockType(x, y, z, BlockType.WaterLilyPad);
         }
     }

@@ -73,5 +73,145 @@ namespace Game.Tests
             Assert.Equal(farBlocks, world.cytarenVib_Map.GetRectLocalChunk(3, 12).blocks);
             Directory.Delete(data, true);
         }
+    
+        /// <summary>Frames until the background rect shift has ended and every queued chunk has its Unity mesh.</summary>
+        static void FramesUntilStreamed(GameHost host, World world)
+        {
+            for (int i = 0; i < 500 && (world.IsBackgroundThreadWorking || world.cytarenVib_Map.chunksNeedToMesh.Count > 0); i++)
+            {
+                host.Frames(1);
+                if (world.IsBackgroundThreadWorking) System.Threading.Thread.Sleep(5);
+            }
+            host.Frames(2);
+        }
+
+        [Fact]
+        public void WalkingPastAChunkBorderShiftsTheChunkRectAndTheFloatingOriginFollowsFarMoves()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var map = world.cytarenVib_Map;
+            int minX = map.chunkRectMinX, minZ = map.chunkRectMinZ;
+            // A changed chunk that stays in the rect is saved when the rect moves.
+            var changed = map.GetRectLocalChunk(5, 5);
+            changed.SetBlockType(0, 120, 0, BlockType.Stone);
+            changed.isBlockDirty = true;
+
+            // Two chunks on +x: the rect follows, the new column is generated, lit and the one that came inside is meshed.
+            var player = world.cytarenVib_Man;
+            player.Transport(new Vector3(player.pos.x + 32, 60, player.pos.z));
+            host.Frames(1);
+            FramesUntilStreamed(host, world);
+            Assert.Equal(minX + 2, map.chunkRectMinX);
+            Assert.Equal(minZ, map.chunkRectMinZ);
+            var newest = map.GetChunk(map.chunkRectMaxX - 1, minZ + 8);
+            Assert.NotNull(newest);
+            Assert.Equal(256, Count(map, newest, BlockType.BedRock));
+            Assert.Equal(15, map.GetBlockLightValue((newest.chunkX << 4) + 3, 127, (newest.chunkZ << 4) + 3));
+            var cameInside = map.GetChunk(map.chunkRectMaxX - 2, minZ + 8);
+            Assert.True(cameInside.chunkGameObject.hasConvertToUnityMesh);
+            Assert.True(File.Exists(ChunkProvider.GetChunkFile(changed.chunkX, changed.chunkZ)));
+            Assert.False(changed.isBlockDirty);
+
+            // A move of 512 blocks or more moves the origin in steps of 512: x 1300 gives 1024.
+            world.TransportPlayer(new Vector3(1300.5f, 70, 8.5f));
+            for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
+            Assert.True(world.isLoaded);
+            Assert.Equal(1024, world.centerAxis.x);
+            Assert.Equal(1300.5f - 1024, player.pos.x, 3);
+            Assert.Equal(1300 >> 4, map.chunkRectMinX + map.chunkRectWidthX / 2);
+            Assert.Equal(256, Count(map, map.GetChunk(1300 >> 4, 0), BlockType.BedRock));
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
+        public void BlockTicksFlowWaterAndLavaIntoStoneGrowGrassFarmlandBerriesAndWheat()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var map = world.cytarenVib_Map;
+
+            // World ticks (once a second): water falls from a fed flow onto the camp floor, spreads, and meets lava as stone.
+            int floor = map.GetPrecipitationHeight(8, 8) - 1;
+            map.SetBlockType(8, floor + 3, 8, BlockType.Water);
+            map.SetBlockType(8, floor + 2, 8, BlockType.WaterFlow);
+            map.SetBlockMetaData(8, floor + 2, 8, 7);
+            map.SetBlockType(10, floor + 1, 8, BlockType.LavaStill);
+            host.Frames(50 * 5);
+            Assert.Equal(BlockType.WaterFlow, map.GetBlockType(8, floor + 1, 8));
+            Assert.Equal(BlockType.WaterFlow, map.GetBlockType(9, floor + 1, 8));
+            Assert.Equal(BlockType.Stone, map.GetBlockType(10, floor + 1, 8));
+
+            // Random ticks by day: a buried dirt layer with one grass, dry and watered farmland, a bush, wheat.
+            var chunk = map.GetRectLocalChunk(10, 10);
+            int y = 4;
+            for (int x = 0; x < 16; x++)
+                for (int z = 0; z < 16; z++)
+                {
+                    chunk.SetBlockType(x, y, z, BlockType.Dirt);
+                    chunk.SetBlockType(x, y + 1, z, BlockType.Air);
+                }
+            chunk.SetBlockType(0, y, 0, BlockType.GrassLand);
+            chunk.SetBlockType(15, y, 15, BlockType.FarmLand);
+            chunk.SetBlockType(12, y, 0, BlockType.FarmLand);
+            chunk.SetBlockType(13, y, 0, BlockType.Water);
+            chunk.SetBlockType(12, y + 1, 0, BlockType.Wheat);
+            chunk.SetBlockType(8, y + 1, 8, BlockType.BerryTree);
+            chunk.maxPrecipitationHeight = (short)(y + 1);
+            bool wetSeen = false;
+            int grass = 0;
+            for (int i = 0; i < 3000; i++)
+            {
+                host.Frames(1);
+                wetSeen |= chunk.GetBlockMetaData(12, y, 0) == 1;
+                grass = 0;
+                for (int x = 0; x < 16; x++) for (int z = 0; z < 16; z++) if (chunk.GetBlockType(x, y, z) == BlockType.GrassLand) grass++;
+                // Dry farmland turns to dirt, which the grass may then take.
+                if (wetSeen && grass >= 3 && chunk.GetBlockType(15, y, 15) != BlockType.FarmLand
+                    && chunk.GetBlockMetaData(8, y + 1, 8) == 1 && chunk.GetBlockMetaData(12, y + 1, 0) >= 1) break;
+            }
+            Assert.True(grass >= 3);
+            Assert.NotEqual(BlockType.FarmLand, chunk.GetBlockType(15, y, 15));
+            Assert.True(wetSeen);
+            Assert.Equal(1, chunk.GetBlockMetaData(8, y + 1, 8));
+            Assert.True(chunk.GetBlockMetaData(12, y + 1, 0) >= 1);
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
+        public void TimeGoesByTicksIntoTheNightDarkeningTheSkyMovingSunAndMoonAndAskingForMonsters()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var map = world.cytarenVib_Map;
+            var cycle = DayNightCycleController.instance;
+            Assert.Equal(300, world.timeTicks);
+            Assert.False(cycle.IsAtNight());
+            // Noon: the sun above the camera, the moon below.
+            var camera = Camera.main.transform.position;
+            Assert.True(cycle.sun.transform.position.y > camera.y && cycle.moon.transform.position.y < camera.y);
+
+            // One tick a second: from just before dusk into the night.
+            world.timeTicks = 595;
+            Engine.Exceptions.Clear();
+            host.Frames(50 * 9);
+            Assert.True(world.timeTicks > 600);
+            Assert.True(cycle.IsAtNight());
+            Assert.True(cycle.IsSkyDark());
+            Assert.True(cycle.moon.transform.position.y > cycle.sun.transform.position.y);
+            FramesUntilStreamed(host, world);
+            // The sky light of the open sky is darkened, a torch's is not.
+            Assert.Equal(15 - cycle.skyDarkness, map.GetBlockLightValue(8, 127, 8));
+            Assert.True(map.GetBlockLightValue(8, 127, 8) < 15);
+            int floor = map.GetPrecipitationHeight(5, 5);
+            Assert.Equal(BlockType.Torch, map.GetBlockType(5, floor - 1, 5));
+            Assert.Equal(15, map.GetBlockLightValue(5, floor - 1, 5));
+            // At night the map asks the creature creator for monsters (creatures are not in the build yet).
+            Assert.Contains(Engine.Exceptions, e => e.ToString().Contains("AnimalCreator.AddCreateRequest"));
+            Directory.Delete(data, true);
+        }
     }
 }
