@@ -17,7 +17,7 @@ public class DayNightCycleController : MonoInstance<DayNightCycleController>
     public GameObject moon;
     // Levels taken off the sky light now: 0 by day, NIGHT_DARKNESS at night.
     public int skyDarkness;
-    public int currentTicks;
+    private int currentTicks;
 
     public void Initialize(int timeTicks)
     {

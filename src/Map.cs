@@ -106,8 +106,7 @@ public class Map
         if (y < 0) {
             return 0;
         }
-        int darkness = DayNightCycleController.instance != null ? DayNightCycleController.instance.skyDarkness : 0;
-        int sky = chunk.GetSkyLight(x & 0xF, y, z & 0xF) - darkness;
+        int sky = chunk.GetSkyLight(x & 0xF, y, z & 0xF) - DayNightCycleController.instance.skyDarkness;
         int block = chunk.GetBlockLight(x & 0xF, y, z & 0xF);
         return Mathf.Max(0, Mathf.Max(sky, block));
     }

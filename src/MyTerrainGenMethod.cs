@@ -184,8 +184,8 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
     /// </summary>
     private int GetBiome(int x, int z)
     {
-        float temperature = Fbm(x / 300f + 500f, z / 300f + 500f, 2);
-        float corrosion = Fbm(x / 200f - 700f, z / 200f - 700f, 2);
+        float temperature = Fbm(x / 120f + 500f, z / 120f + 500f, 2);
+        float corrosion = Fbm(x / 100f - 700f, z / 100f - 700f, 2);
         if (corrosion > 0.35f) {
             return Biome.CORRODED;
         }
