@@ -53,6 +53,9 @@ public class LightProcessor
         Array.Clear(chunk.blockLight, 0, chunk.blockLight.Length);
         Queue<int> skyQueue = new Queue<int>();
         Queue<int> blockQueue = new Queue<int>();
+        // Above the chunk's top every cell has full sky light and so has each cell beside it in
+        // the chunk: only the cells up to one over the top spread.
+        int spreadTop = chunk.maxPrecipitationHeight + 1;
         short top = 0;
         for (int x = 0; x < 16; x++) {
             for (int z = 0; z < 16; z++) {
@@ -76,7 +79,9 @@ public class LightProcessor
                     }
                     if (light > 0) {
                         chunk.SetSkyLight(x, y, z, light);
-                        skyQueue.Enqueue(Pack(x, y, z));
+                        if (y <= spreadTop) {
+                            skyQueue.Enqueue(Pack(x, y, z));
+                        }
                     }
                     int emission = GetLightEmission(type);
                     if (emission > 0) {
@@ -143,20 +148,35 @@ public class LightProcessor
     {
         Queue<Vector3i> skyQueue = new Queue<Vector3i>();
         Queue<Vector3i> blockQueue = new Queue<Vector3i>();
+        HashSet<Chunk> listed = new HashSet<Chunk>(chunks);
         for (int i = 0; i < chunks.Count; i++) {
             Chunk chunk = chunks[i];
             int baseX = chunk.chunkX << 4;
             int baseZ = chunk.chunkZ << 4;
+            // The neighbours' columns facing the chunk, unless the neighbour is listed and gives
+            // its own border.
+            bool west = !listed.Contains(map.GetChunk(chunk.chunkX - 1, chunk.chunkZ));
+            bool east = !listed.Contains(map.GetChunk(chunk.chunkX + 1, chunk.chunkZ));
+            bool south = !listed.Contains(map.GetChunk(chunk.chunkX, chunk.chunkZ - 1));
+            bool north = !listed.Contains(map.GetChunk(chunk.chunkX, chunk.chunkZ + 1));
             for (int a = 0; a < 16; a++) {
-                // The border columns of the chunk and the neighbours' columns facing it.
+                // The border columns of the chunk.
                 EnqueueColumn(baseX + a, baseZ, skyQueue, blockQueue);
                 EnqueueColumn(baseX + a, baseZ + 15, skyQueue, blockQueue);
                 EnqueueColumn(baseX, baseZ + a, skyQueue, blockQueue);
                 EnqueueColumn(baseX + 15, baseZ + a, skyQueue, blockQueue);
-                EnqueueColumn(baseX + a, baseZ - 1, skyQueue, blockQueue);
-                EnqueueColumn(baseX + a, baseZ + 16, skyQueue, blockQueue);
-                EnqueueColumn(baseX - 1, baseZ + a, skyQueue, blockQueue);
-                EnqueueColumn(baseX + 16, baseZ + a, skyQueue, blockQueue);
+                if (south) {
+                    EnqueueColumn(baseX + a, baseZ - 1, skyQueue, blockQueue);
+                }
+                if (north) {
+                    EnqueueColumn(baseX + a, baseZ + 16, skyQueue, blockQueue);
+                }
+                if (west) {
+                    EnqueueColumn(baseX - 1, baseZ + a, skyQueue, blockQueue);
+                }
+                if (east) {
+                    EnqueueColumn(baseX + 16, baseZ + a, skyQueue, blockQueue);
+                }
             }
         }
         SpreadInMap(skyQueue, true);
