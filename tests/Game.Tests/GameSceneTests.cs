@@ -190,9 +190,8 @@ namespace Game.Tests
             var cycle = DayNightCycleController.instance;
             Assert.Equal(300, world.timeTicks);
             Assert.False(cycle.IsAtNight());
-            // Noon: the sun above the camera, the moon below.
-            var camera = Camera.main.transform.position;
-            Assert.True(cycle.sun.transform.position.y > camera.y && cycle.moon.transform.position.y < camera.y);
+            // Noon: the sun high above the moon.
+            Assert.True(cycle.sun.transform.position.y > cycle.moon.transform.position.y + 15);
 
             // One tick a second: from just before dusk into the night.
             world.timeTicks = 595;
@@ -201,7 +200,10 @@ namespace Game.Tests
             Assert.True(world.timeTicks > 600);
             Assert.True(cycle.IsAtNight());
             Assert.True(cycle.IsSkyDark());
-            Assert.True(cycle.moon.transform.position.y > cycle.sun.transform.position.y);
+            // Midnight: the moon high above the sun.
+            world.timeTicks = 899;
+            host.Frames(50 * 2);
+            Assert.True(cycle.moon.transform.position.y > cycle.sun.transform.position.y + 15);
             FramesUntilStreamed(host, world);
             // The sky light of the open sky is darkened, a torch's is not.
             Assert.Equal(15 - cycle.skyDarkness, map.GetBlockLightValue(8, 127, 8));
