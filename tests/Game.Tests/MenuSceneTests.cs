@@ -127,24 +127,17 @@ namespace Game.Tests
             PassIntro(host);
             Assert.Equal(new[] { "Basics", "Building", "Combat", "Plants and food", "Portals", "Mounts" },
                 Enumerable.Range(0, 6).Select(i => GameHost.Find("UI Root/CourseSelect/List/Course" + i + "/Name", true).GetComponent<UILabel>().text));
-            var log = new StringWriter();
-            var stdout = Console.Out;
-            Console.SetOut(log);
-            try
+            foreach (var name in new[] { "Alpha", "Beta" })
             {
-                foreach (var name in new[] { "Alpha", "Beta" })
-                {
-                    Assert.True(host.Click("UI Root/MenuSelect/New"));
-                    Assert.True(host.Type("UI Root/CreateNewWorld/Name " + name));
-                    Assert.True(host.Click("UI Root/CreateNewWorld/Creative"));
-                    if (name == "Beta") Assert.True(host.Click("UI Root/CreateNewWorld/Difficulty/Right"));
-                    Assert.True(host.Click("UI Root/CreateNewWorld/Play"));
-                    host.Frames(1);
-                    Assert.True(host.Click("UI Root/CreateNewWorld/Back"));
-                }
+                Assert.True(host.Click("UI Root/MenuSelect/New"));
+                Assert.True(host.Type("UI Root/CreateNewWorld/Name " + name));
+                Assert.True(host.Click("UI Root/CreateNewWorld/Creative"));
+                if (name == "Beta") Assert.True(host.Click("UI Root/CreateNewWorld/Difficulty/Right"));
+                Assert.True(host.Click("UI Root/CreateNewWorld/Play"));
+                host.Frames(1);
+                Assert.Equal("interlude", Engine.ActiveScene);
+                host = Restart(data);
             }
-            finally { Console.SetOut(stdout); }
-            Assert.Equal(2, log.ToString().Split("Scene 'interlude' couldn't be loaded").Length - 1);
             Assert.Equal((1, 1, 1, false), (GlobalData.worldID, GlobalData.GameModel, GlobalData.GameDifficulty, GlobalData.isTutorial));
             Assert.Equal(new[] { "Alpha", "Beta" }, WorldNames(host));
 
