@@ -1,12 +1,10 @@
-using System;
-
 /// <summary>
-/// A combat skill node; its name and per-level stats come with the skills.
+/// A combat skill node that casts the route's gain (column 2 of a route). Its name and per-level stats come
+/// from the skill table through SetNode (DataReader).
 /// </summary>
 public class GainNode : NodeCombat
 {
     public GainNode()
     {
-        throw new NotImplementedException();
     }
 }

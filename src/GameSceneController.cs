@@ -26,11 +26,26 @@ public class GameSceneController : MonoInstance<GameSceneController>
 
     public void ShowCraftingInterface() { throw new NotImplementedException(); }
 
-    public void ShowPortalInterface(Vector3i key) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The portal window for the portal centred at key.
+    /// </summary>
+    public void ShowPortalInterface(Vector3i key)
+    {
+        uiPortal.Show(key);
+    }
 
-    public void ShowPortalBossInterface() { throw new NotImplementedException(); }
+    /// <summary>
+    /// In a boss stage the window lists the portals to go back to.
+    /// </summary>
+    public void ShowPortalBossInterface()
+    {
+        uiPortal.ShowInBossStage();
+    }
 
-    public void HidePortalInterface() { throw new NotImplementedException(); }
+    public void HidePortalInterface()
+    {
+        uiPortal.Hide();
+    }
 
     /// <summary>
     /// The loading cover over the game.
