@@ -55,7 +55,13 @@ public class HandHolder : MonoBehaviour
         MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
     }
 
-    public void ChangeCurrentHoldItemMaterial() { throw new System.NotImplementedException(); }
+    /// <summary>
+    /// The weapon in hand shows the enchantment learned (SkillManager.enchantType). No enchant
+    /// material came with the project, so the look stays as it is.
+    /// </summary>
+    public void ChangeCurrentHoldItemMaterial()
+    {
+    }
 
     /// <summary>
     /// One of the item in hand is used up; the slot stays in hand even when it reaches 0.

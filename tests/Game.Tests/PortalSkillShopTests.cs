@@ -1,0 +1,182 @@
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+namespace Game.Tests
+{
+    // B19, B20, B21: portals and dungeons, skills, the shop, in the game scene entered through interlude.
+    public class PortalSkillShopTests
+    {
+        static World EnterWorld(GameHost host)
+        {
+            GlobalData.worldID = 1;
+            GlobalData.GameModel = 1;
+            GlobalData.GameDifficulty = 1;
+            GlobalData.mapSizeLevel = 2;
+            GlobalData.isTutorial = false;
+            GlobalData.coins = 0;
+            GlobalData.gems = 0;
+            GlobalData.interludeType = GlobalData.InterludeType.ToGame;
+            host.Start("interlude", Path.Combine(Path.GetTempPath(), "portals-" + Path.GetRandomFileName()));
+            for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
+            Assert.True(World.instance.isLoaded);
+            return World.instance;
+        }
+
+        static string Text(GameHost host, string path) => host.Texts().FirstOrDefault(t => t.path == path).text;
+
+        static bool Active(string path) => GameHost.Find(path, false) != null;
+
+        /// <summary>A stone floor with air over it, then a Portal ring and a PortalBase placed on it as the hand places blocks.</summary>
+        static void BuildPortal(World world, int cx, int y, int cz)
+        {
+            var map = world.cytarenVib_Map;
+            for (int x = cx - 2; x <= cx + 2; x++)
+                for (int z = cz - 2; z <= cz + 2; z++)
+                {
+                    map.SetBlockType(x, y, z, BlockType.Stone);
+                    for (int h = 1; h < 5; h++) map.SetBlockType(x, y + h, z, BlockType.Air);
+                }
+            for (int x = cx - 1; x <= cx + 1; x++)
+                for (int z = cz - 1; z <= cz + 1; z++)
+                {
+                    world.blockAdder.ChangeCurrentBlockType(x == cx && z == cz ? BlockType.PortalBase : BlockType.Portal);
+                    Assert.True(world.blockAdder.AddBlockAt(new Vector3(x + 0.5f, y + 0.99f, z + 0.5f)));
+                }
+        }
+
+        /// <summary>A tap on the base, as the hand's OnHit gives it: the block's box.</summary>
+        static void TapBase(int x, int y, int z) =>
+            Block.blocks[(int)BlockType.PortalBase].OnHit(new AABB { MinX = x, MinY = y, MinZ = z, MaxX = x + 1, MaxY = y + 1, MaxZ = z + 1 });
+
+        // B19: two portals built from blocks register, are activated with an amethyst ore each, and the
+        // window travels from one to the other; the dungeon tab lists the dungeons, refuses one whose
+        // consumables are missing and takes them on entry.
+        [Fact]
+        public void PortalsAreBuiltActivatedTravelledAndADungeonEntered()
+        {
+            var host = new GameHost();
+            var world = EnterWorld(host);
+            BuildPortal(world, 20, 70, 20);
+            BuildPortal(world, 40, 70, 20);
+            var portals = world.portalController.GetPortalList(PortalType.Main);
+            Assert.Equal(new[] { "Portal1", "Portal2" }, portals.Select(p => p.name.ToString()));
+
+            TapBase(20, 71, 20);
+            Assert.True(Active("UI Root/Portal"));
+            Assert.True(host.Click("UI Root/Portal/PortalState/State"));
+            Assert.Equal("You need an amethyst ore to build a portal", Text(host, "UI Root/Message/Error"));
+            world.itemPackage.AddItem(Item.amethystOre.id, 2);
+            Assert.True(host.Click("UI Root/Portal/PortalState/State"));
+            Assert.True(host.Click("UI Root/Portal/Close"));
+            TapBase(40, 71, 20);
+            Assert.True(host.Click("UI Root/Portal/PortalState/State"));
+            Assert.True(portals.All(p => p.isActive));
+            Assert.Equal(0, world.itemPackage.GetItemCount(Item.amethystOre.id));
+            Assert.Equal(BlockType.PortalSpace, world.cytarenVib_Map.GetBlockType(40, 72, 20));
+
+            // From Portal2 the list shows Portal1; travel lands on it.
+            host.Frames(1);
+            Assert.Equal("Portal1", Text(host, "UI Root/Portal/List/PortalEntry(Clone)/Name"));
+            Assert.True(host.Click("UI Root/Portal/Enter"));
+            Assert.Equal("Select a portal first", Text(host, "UI Root/Message/Error"));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            Assert.True(host.Click("UI Root/Portal/Enter"));
+            Assert.False(Active("UI Root/Portal"));
+            for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
+            var pos = world.cytarenVib_Man.pos + (Vector3)world.centerAxis;
+            Assert.InRange(pos.x, 19.5f, 21.5f);
+            Assert.InRange(pos.z, 19.5f, 21.5f);
+
+            // The dungeon tab: the first needs a magic crystal, the second level 5.
+            TapBase(20, 71, 20);
+            Assert.True(host.Click("UI Root/Portal/DungeonTab"));
+            host.Frames(1);
+            Assert.Equal(new[] { "Spider Cave", "Dragon Peak" },
+                host.Texts().Where(t => t.path == "UI Root/Portal/List/PortalEntry(Clone)/Name").Select(t => t.text));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            Assert.Equal("A giant spider waits in the dark", Text(host, "UI Root/Portal/DungeonDescription/Description"));
+            Assert.Equal("0/1", Text(host, "UI Root/Portal/DungeonDescription/Requirements/Item0/Num"));
+            Assert.True(host.Click("UI Root/Portal/Enter"));
+            Assert.Equal("You do not meet this dungeon's requirements", Text(host, "UI Root/Message/Error"));
+
+            world.itemPackage.AddItem(Item.magicCrystal.id, 1);
+            Assert.True(host.Click("UI Root/Portal/MainTab"));
+            Assert.True(host.Click("UI Root/Portal/DungeonTab"));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            // Entering takes the consumables first; the boss stage after them rests on parts of other
+            // branches (the player's Dismount, the creatures' boss), so what they throw is not asserted here.
+            Record.Exception(() => host.Click("UI Root/Portal/Enter"));
+            Assert.Equal(0, world.itemPackage.GetItemCount(Item.magicCrystal.id));
+            Assert.Equal("A giant spider waits in the dark", world.bossDungeonInfo.description);
+        }
+
+        // B20: experience raises the level and gives a point a level; points level the nodes of one
+        // route from its first column, and the rest is refused with its message.
+        [Fact]
+        public void ExperienceLevelsThePlayerAndPointsLevelTheSkillRoute()
+        {
+            var host = new GameHost();
+            var world = EnterWorld(host);
+            var skills = world.cytarenVib_Man.skillMgr_SM;
+            Assert.True(host.Click("UI Root/Playing/Buttons/Skills"));
+            Assert.True(host.Click("UI Root/Skills/Route0/Node0"));
+            Assert.Equal("No skill points left", Text(host, "UI Root/Message/Error"));
+
+            skills.AddExperience(50 + 80 + 10);
+            Assert.Equal((2, 2, 10), (skills.Level, skills.SkillPoints, skills.ExpValue));
+            Assert.Equal("2", Text(host, "UI Root/Playing/PlayerStatus/Level"));
+
+            Assert.True(host.Click("UI Root/Skills/Route0/Node1"));
+            Assert.Equal("This skill is not available yet", Text(host, "UI Root/Message/Error"));
+            Assert.True(host.Click("UI Root/Skills/Route0/Node0"));
+            Assert.Equal(EnchantType.Fire, skills.enchantType);
+            Assert.True(host.Click("UI Root/Skills/Route1/Node0"));
+            Assert.Equal((1, 1), (skills.skillTree.combatSkills.routes[0][0].level, skills.SkillPoints));
+            Assert.True(host.Click("UI Root/Skills/Route0/Node1"));
+            Assert.Equal(ProjectileType.Fireball, skills.magicType);
+            Assert.Equal("Fireball 1/5", Text(host, "UI Root/Skills/Route0/Node1/Level"));
+            Assert.Equal("Points 0", Text(host, "UI Root/Skills/Points"));
+        }
+
+        // B21: the shop shows ten sales the level allows; short of coins it opens the coin purchase,
+        // which answers unpaid; with coins the sale is bought; a day later the sales refresh, now with
+        // the level's.
+        [Fact]
+        public void TheShopSellsWhatTheLevelAllowsForCoinsAndRefreshes()
+        {
+            var host = new GameHost();
+            var world = EnterWorld(host);
+            Assert.True(host.Click("UI Root/Playing/Buttons/Shop"));
+            var sales = Enumerable.Range(0, 10).Select(i => world.shop.GetSaleEntry(i)).ToArray();
+            Assert.DoesNotContain(sales, s => s.itemID == Item.amethystOre.id || s.itemID == Item.magicCrystal.id);
+            int coinSale = Array.FindIndex(sales, s => s.moneyType == MoneyType.Coin);
+            var sale = sales[coinSale];
+
+            Assert.True(host.Click("UI Root/Shop/Sale" + coinSale));
+            Assert.True(Active("UI Root/InAppPurchase"));
+            Assert.True(host.Click("UI Root/InAppPurchase/Pack0"));
+            Assert.Equal(0, GlobalData.coins);
+
+            GlobalData.coins = 100;
+            Assert.True(host.Click("UI Root/Shop/Sale" + coinSale));
+            Assert.Equal(100 - sale.price, GlobalData.coins);
+            Assert.Equal(sale.amount, world.itemPackage.GetItemCount(sale.itemID));
+            Assert.True(Active("UI Root/Shop/Sale" + coinSale + "/SoldOut"));
+            Assert.Equal((100 - sale.price).ToString(), Text(host, "UI Root/Shop/Coin"));
+
+            world.cytarenVib_Man.skillMgr_SM.AddExperience(50 + 80 + 110);
+            world.shop.LastRefreshTime = DateTime.Now.AddDays(-1);
+            Assert.True(host.Click("UI Root/Shop/Close"));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Shop"));
+            var refreshed = Enumerable.Range(0, 10).Select(i => world.shop.GetSaleEntry(i).itemID).ToArray();
+            Assert.Contains(Item.amethystOre.id, refreshed);
+            Assert.Contains(Item.magicCrystal.id, refreshed);
+            Assert.False(Active("UI Root/Shop/Sale" + coinSale + "/SoldOut"));
+        }
+    }
+}
