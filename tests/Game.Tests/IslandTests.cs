@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -71,7 +72,9 @@ namespace Game.Tests
             host.Frames(250);
             Assert.True(cycle.spottedEnemies > 20);
 
-            // Evening: night falls.
+            // Evening: night falls. The creatures are put away, so that no enemy is about.
+            foreach (var go in Engine.AllObjects(false).Where(o => o.GetComponent<CAIBase>() != null || o.name == "EnemySpawner").ToList())
+                go.SetActive(false);
             cycle.currentDayTime = 17.95f;
             host.Frames(250);
             Assert.InRange(cycle.directionalLight.intensity, 0.1f, 0.12f);
