@@ -174,6 +174,10 @@ namespace Host
                     if (!HasScene(rest)) output.WriteLine("no scene named " + rest);
                     else { Engine.LoadScene(rest); Frames(1); }
                     break;
+                case "pause":
+                    Engine.ApplicationPause(true);
+                    Engine.ApplicationPause(false);
+                    break;
                 case "quit":
                     Engine.QuitRequested = true;
                     break;

@@ -16,6 +16,8 @@ public class Chunk
     public bool markedUpdate;
     public bool isBlockDirty;
     public bool isLightDirt;
+    // Its blocks came from its saved file (ChunkProvider.LoadChunk), so it is not populated again.
+    public bool isLoadedFromFile;
     public short maxPrecipitationHeight;
 
     // Indexed (x * 16 + z) * 128 + y.

@@ -18,8 +18,8 @@ public class ChunkProvider
     }
 
     /// <summary>
-    /// Writes the chunk's blocks and metadata if it changed since it was loaded, or always when
-    /// forced; it is then clean.
+    /// Writes the chunk's blocks, metadata and biomes if it changed since it was loaded, or always
+    /// when forced; it is then clean.
     /// </summary>
     public void SaveChunk(Chunk chunk, bool force)
     {
@@ -29,8 +29,30 @@ public class ChunkProvider
         using (FileStream stream = File.Create(GetChunkFile(chunk.chunkX, chunk.chunkZ))) {
             stream.Write(chunk.blocks, 0, chunk.blocks.Length);
             stream.Write(chunk.metaData, 0, chunk.metaData.Length);
+            stream.Write(chunk.biomes, 0, chunk.biomes.Length);
         }
         chunk.isBlockDirty = false;
+    }
+
+    /// <summary>
+    /// Reads the chunk's saved blocks, metadata and biomes at its position; false when it was
+    /// never saved (it is then generated). Tutorial and boss-stage chunks are never saved, so
+    /// there they are always generated.
+    /// </summary>
+    public bool LoadChunk(Chunk chunk)
+    {
+        World world = MonoInstance<World>.instance;
+        string file = GetChunkFile(chunk.chunkX, chunk.chunkZ);
+        chunk.isLoadedFromFile = !world.isTutorial && !world.isInBossStage && File.Exists(file);
+        if (!chunk.isLoadedFromFile) {
+            return false;
+        }
+        using (FileStream stream = File.OpenRead(file)) {
+            stream.ReadExactly(chunk.blocks, 0, chunk.blocks.Length);
+            stream.ReadExactly(chunk.metaData, 0, chunk.metaData.Length);
+            stream.ReadExactly(chunk.biomes, 0, chunk.biomes.Length);
+        }
+        return true;
     }
 
     public void SaveChunks(List<Chunk> chunks, bool force)

@@ -74,6 +74,21 @@ public class ItemTimedConverter : ItemConverter
         return fuel;
     }
 
+    public int GetProgress()
+    {
+        return progress;
+    }
+
+    /// <summary>
+    /// A saved converter's fuel, progress and count of finished recipes, its queue filled first.
+    /// </summary>
+    public void SetState(int fuel, int progress, int finishedCount)
+    {
+        this.fuel = fuel;
+        this.progress = progress;
+        this.finishedCount = finishedCount;
+    }
+
     /// <summary>
     /// Queues the recipe and takes its materials; a full queue or missing materials (or a locked
     /// blueprint) take nothing.

@@ -59,6 +59,20 @@ public class S_EssePlayer : Entity
         get { return health >= MAX_HEALTH; }
     }
 
+    public float GetHealth()
+    {
+        return health;
+    }
+
+    /// <summary>
+    /// The saved health, shown on the status bar.
+    /// </summary>
+    public void SetHealth(float newHealth)
+    {
+        health = newHealth;
+        manStatus.SetHealthLevel(Mathf.CeilToInt(health));
+    }
+
     public float GetJumpSpeed()
     {
         return JUMP_SPEED;

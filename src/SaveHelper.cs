@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Text;
+using LibNbt;
+using LibNbt.Tags;
 using UnityEngine;
 
 /// <summary>
@@ -31,6 +35,15 @@ public class SaveHelper
         {
             Directory.Delete(GetWorldFolder(worldID), true);
         }
+    }
+
+    /// <summary>
+    /// A tutorial course is never saved, and its world ID (the course's place in the list) can be
+    /// a saved world's too, so it reads nothing.
+    /// </summary>
+    private static bool IsSaved(string file)
+    {
+        return !MonoInstance<World>.instance.isTutorial && File.Exists(file);
     }
 
     private static string GetWorldDataFile()
@@ -71,7 +84,7 @@ public class SaveHelper
     /// </summary>
     public static void LoadWorldData(World world)
     {
-        if (!File.Exists(GetWorldDataFile())) {
+        if (!IsSaved(GetWorldDataFile())) {
             return;
         }
         using (BinaryReader reader = new BinaryReader(File.OpenRead(GetWorldDataFile()))) {
@@ -82,71 +95,243 @@ public class SaveHelper
         }
     }
 
-    public static void SavePlayerData(S_EssePlayer player, ItemPackage package) { throw new NotImplementedException(); }
+    private static string GetFlowerPackageFile()
+    {
+        return GetWorldFolder(GlobalData.worldID) + "FlowerPackage.dat";
+    }
 
     /// <summary>
-    /// A new world has no saved player: the package keeps its start. Reading a saved one belongs
-    /// to save and load.
+    /// The player (health, food, experience, skill points, magic) and the item package: its
+    /// capacity, every grid slot, and for each hotbar slot the grid slot it shows (-1 for none).
+    /// </summary>
+    public static void SavePlayerData(S_EssePlayer player, ItemPackage package)
+    {
+        NbtFile nbtFile = new NbtFile();
+        nbtFile.RootTag = new NbtCompound("player");
+        nbtFile.RootTag.Tags.Add(new NbtFloat("health", player.GetHealth()));
+        nbtFile.RootTag.Tags.Add(new NbtInt("food", player.hungerMgr.GetFoodLevel()));
+        nbtFile.RootTag.Tags.Add(new NbtFloat("saturation", player.hungerMgr.GetFoodSaturationLevel()));
+        nbtFile.RootTag.Tags.Add(new NbtFloat("exhaustion", player.hungerMgr.GetFoodExhuastionLevel()));
+        nbtFile.RootTag.Tags.Add(new NbtInt("level", player.skillMgr_SM.Level));
+        nbtFile.RootTag.Tags.Add(new NbtInt("experience", player.skillMgr_SM.ExpValue));
+        nbtFile.RootTag.Tags.Add(new NbtInt("skillPoints", player.skillMgr_SM.SkillPoints));
+        nbtFile.RootTag.Tags.Add(new NbtInt("magic", player.skillMgr_SM.MagicValue));
+        nbtFile.RootTag.Tags.Add(new NbtInt("capacity", package.currentCapacity));
+        NbtList items = new NbtList("items", new NbtCompound[0], NbtTagType.TAG_Compound);
+        for (int i = ItemPackage.SHORT_PACKAGE_COUNT; i < package.currentCapacity; i++) {
+            items.Tags.Add(GetEntryNbt(package.itemEntrys[i]));
+        }
+        nbtFile.RootTag.Tags.Add(items);
+        for (int i = 0; i < ItemPackage.SHORT_PACKAGE_COUNT; i++) {
+            nbtFile.RootTag.Tags.Add(new NbtInt("short" + i, Array.IndexOf(package.itemEntrys, package.itemEntrys[i], ItemPackage.SHORT_PACKAGE_COUNT)));
+        }
+        nbtFile.SaveFile(GetPlayerDataFile());
+    }
+
+    /// <summary>
+    /// A new world has no saved player: the package keeps its start. A saved one gets back the
+    /// player's values and the package's slots; World.InitShortPack then relinks the hotbar.
     /// </summary>
     public static void LoadPlayerData(S_EssePlayer player, ItemPackage package)
     {
-        if (!File.Exists(GetPlayerDataFile())) {
+        if (!IsSaved(GetPlayerDataFile())) {
             return;
         }
-        throw new NotImplementedException();
+        NbtFile nbtFile = new NbtFile();
+        nbtFile.LoadFile(GetPlayerDataFile());
+        NbtCompound root = nbtFile.RootTag;
+        player.SetHealth(root.Get<NbtFloat>("health").Value);
+        player.hungerMgr.Reset(root.Get<NbtInt>("food").Value, root.Get<NbtFloat>("saturation").Value, root.Get<NbtFloat>("exhaustion").Value);
+        player.skillMgr_SM.ResetExperience(root.Get<NbtInt>("level").Value, root.Get<NbtInt>("experience").Value);
+        player.skillMgr_SM.SkillPoints = root.Get<NbtInt>("skillPoints").Value;
+        player.skillMgr_SM.MagicValue = root.Get<NbtInt>("magic").Value;
+        player.skillMgr_SM.RefreshUI();
+
+        package.currentCapacity = root.Get<NbtInt>("capacity").Value;
+        package.itemEntrys = new ItemPackageEntry[package.currentCapacity];
+        Array.Clear(package.itemCountList, 0, package.itemCountList.Length);
+        NbtList items = root.Get<NbtList>("items");
+        for (int i = ItemPackage.SHORT_PACKAGE_COUNT; i < package.currentCapacity; i++) {
+            ItemPackageEntry entry = GetEntry(items.Get<NbtCompound>(i - ItemPackage.SHORT_PACKAGE_COUNT));
+            package.itemEntrys[i] = entry;
+            if (entry.id >= 0) {
+                package.itemCountList[entry.id] += entry.count;
+            }
+        }
+        for (int i = 0; i < ItemPackage.SHORT_PACKAGE_COUNT; i++) {
+            int slot = root.Get<NbtInt>("short" + i).Value;
+            package.itemEntrys[i] = slot >= 0 ? package.itemEntrys[slot] : ItemPackageEntry.emptyPackageEntry;
+        }
     }
 
-    public static void SavePlayerData(S_EssePlayer player, FlowerPackage package) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The flower package's entries, in their order.
+    /// </summary>
+    public static void SavePlayerData(S_EssePlayer player, FlowerPackage package)
+    {
+        NbtFile nbtFile = new NbtFile();
+        nbtFile.RootTag = new NbtCompound("flowers");
+        NbtList flowers = new NbtList("entries", new NbtCompound[0], NbtTagType.TAG_Compound);
+        for (int i = 0; i < package.flowerEntrys.Length; i++) {
+            flowers.Tags.Add(GetEntryNbt(package.flowerEntrys[i]));
+        }
+        nbtFile.RootTag.Tags.Add(flowers);
+        nbtFile.SaveFile(GetFlowerPackageFile());
+    }
 
     public static void LoadPlayerData(S_EssePlayer player, FlowerPackage package)
     {
-        if (!File.Exists(GetPlayerDataFile())) {
+        if (!IsSaved(GetFlowerPackageFile())) {
             return;
         }
-        throw new NotImplementedException();
+        NbtFile nbtFile = new NbtFile();
+        nbtFile.LoadFile(GetFlowerPackageFile());
+        NbtList flowers = nbtFile.RootTag.Get<NbtList>("entries");
+        for (int i = 0; i < package.flowerEntrys.Length && i < flowers.Tags.Count; i++) {
+            package.flowerEntrys[i] = GetEntry(flowers.Get<NbtCompound>(i));
+        }
     }
 
-    public static void SavePlayerData(S_EssePlayer player, FurnaturePackage package) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The furniture package holds nothing of its own (World counts placed furniture in
+    /// PlayerPrefs), so there is nothing to write.
+    /// </summary>
+    public static void SavePlayerData(S_EssePlayer player, FurnaturePackage package)
+    {
+    }
 
     public static void LoadPlayerData(S_EssePlayer player, FurnaturePackage package)
     {
-        if (!File.Exists(GetPlayerDataFile())) {
-            return;
-        }
-        throw new NotImplementedException();
     }
 
-    public static void SavePlayerData(S_EssePlayer player, ToolPackage package) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The tool package is the item package seen by the tool tab; that one is saved.
+    /// </summary>
+    public static void SavePlayerData(S_EssePlayer player, ToolPackage package)
+    {
+    }
 
     public static void LoadPlayerData(S_EssePlayer player, ToolPackage package)
     {
-        if (!File.Exists(GetPlayerDataFile())) {
-            return;
-        }
-        throw new NotImplementedException();
     }
 
-    public static void SavePlayerData(S_EssePlayer player, FoodPackage package) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The food package holds nothing of its own (World counts placed food in PlayerPrefs), so
+    /// there is nothing to write.
+    /// </summary>
+    public static void SavePlayerData(S_EssePlayer player, FoodPackage package)
+    {
+    }
 
     public static void LoadPlayerData(S_EssePlayer player, FoodPackage package)
     {
-        if (!File.Exists(GetPlayerDataFile())) {
-            return;
-        }
-        throw new NotImplementedException();
     }
 
-    public static void SaveTileEntities(ItemConverterController converterController, PortalController portalController) { throw new NotImplementedException(); }
+    private static NbtCompound GetEntryNbt(ItemPackageEntry entry)
+    {
+        NbtCompound compound = new NbtCompound("entry");
+        compound.Tags.Add(new NbtInt("id", entry.id));
+        compound.Tags.Add(new NbtInt("count", entry.count));
+        compound.Tags.Add(new NbtInt("durability", entry.durability));
+        compound.Tags.Add(new NbtInt("maxDurability", entry.maxDurability));
+        return compound;
+    }
+
+    private static ItemPackageEntry GetEntry(NbtCompound compound)
+    {
+        ItemPackageEntry entry = new ItemPackageEntry(compound.Get<NbtInt>("id").Value, compound.Get<NbtInt>("count").Value);
+        entry.durability = compound.Get<NbtInt>("durability").Value;
+        entry.maxDurability = compound.Get<NbtInt>("maxDurability").Value;
+        return entry;
+    }
 
     /// <summary>
-    /// A new world has no converters or portals saved; reading saved ones belongs to save and load.
+    /// The converters in use (position, fuel, progress and their queue of oven recipes, by index
+    /// in CompundTable.converterCompounds) and the portals (name, centre, active), with the count
+    /// that names the next portal.
+    /// </summary>
+    public static void SaveTileEntities(ItemConverterController converterController, PortalController portalController)
+    {
+        NbtFile nbtFile = new NbtFile();
+        nbtFile.RootTag = new NbtCompound("tileEntities");
+        NbtList converters = new NbtList("converters", new NbtCompound[0], NbtTagType.TAG_Compound);
+        foreach (ItemTimedConverter converter in converterController.GetConverters()) {
+            if (!converter.IsConverterExist()) {
+                continue;
+            }
+            NbtCompound compound = new NbtCompound("converter");
+            AddPosition(compound, converter.GetPosition());
+            compound.Tags.Add(new NbtInt("fuel", converter.GetFuel()));
+            compound.Tags.Add(new NbtInt("progress", converter.GetProgress()));
+            NbtList queue = new NbtList("queue", new NbtCompound[0], NbtTagType.TAG_Compound);
+            int finished = 0;
+            for (int i = 0; i < converter.GetQueue().Count; i++) {
+                NbtCompound recipe = new NbtCompound("recipe");
+                recipe.Tags.Add(new NbtInt("index", Array.IndexOf(CompundTable.converterCompounds, converter.GetQueue()[i])));
+                queue.Tags.Add(recipe);
+                if (converter.IsFinished(i)) {
+                    finished++;
+                }
+            }
+            compound.Tags.Add(new NbtInt("finished", finished));
+            compound.Tags.Add(queue);
+            converters.Tags.Add(compound);
+        }
+        nbtFile.RootTag.Tags.Add(converters);
+        NbtList portals = new NbtList("portals", new NbtCompound[0], NbtTagType.TAG_Compound);
+        foreach (PortalInfo portal in portalController.GetPortalList(PortalType.Main)) {
+            NbtCompound compound = new NbtCompound("portal");
+            compound.Tags.Add(new NbtString("name", portal.name.ToString()));
+            AddPosition(compound, portal.key);
+            compound.Tags.Add(new NbtInt("active", portal.isActive ? 1 : 0));
+            portals.Tags.Add(compound);
+        }
+        nbtFile.RootTag.Tags.Add(portals);
+        nbtFile.RootTag.Tags.Add(new NbtInt("createdPortals", portalController.CreatedPortalCount));
+        nbtFile.SaveFile(GetTileEntitiesFile());
+    }
+
+    /// <summary>
+    /// A new world has no converters or portals saved; a saved world gets its own back.
     /// </summary>
     public static void LoadTileEntities(ItemConverterController converterController, PortalController portalController)
     {
-        if (!File.Exists(GetTileEntitiesFile())) {
+        if (!IsSaved(GetTileEntitiesFile())) {
             return;
         }
-        throw new NotImplementedException();
+        NbtFile nbtFile = new NbtFile();
+        nbtFile.LoadFile(GetTileEntitiesFile());
+        NbtList converters = nbtFile.RootTag.Get<NbtList>("converters");
+        for (int i = 0; i < converters.Tags.Count; i++) {
+            NbtCompound compound = converters.Get<NbtCompound>(i);
+            Vector3i position = GetPosition(compound);
+            converterController.Register(position);
+            ItemTimedConverter converter = converterController.GetItemConverterByPos(position);
+            NbtList queue = compound.Get<NbtList>("queue");
+            for (int j = 0; j < queue.Tags.Count; j++) {
+                converter.GetQueue().Add(CompundTable.converterCompounds[queue.Get<NbtCompound>(j).Get<NbtInt>("index").Value]);
+            }
+            converter.SetState(compound.Get<NbtInt>("fuel").Value, compound.Get<NbtInt>("progress").Value, compound.Get<NbtInt>("finished").Value);
+        }
+        NbtList portals = nbtFile.RootTag.Get<NbtList>("portals");
+        List<PortalInfo> portalList = portalController.GetPortalList(PortalType.Main);
+        for (int i = 0; i < portals.Tags.Count; i++) {
+            NbtCompound compound = portals.Get<NbtCompound>(i);
+            portalList.Add(new PortalInfo(new StringBuilder(compound.Get<NbtString>("name").Value), GetPosition(compound), compound.Get<NbtInt>("active").Value == 1));
+        }
+        portalController.CreatedPortalCount = nbtFile.RootTag.Get<NbtInt>("createdPortals").Value;
+    }
+
+    private static void AddPosition(NbtCompound compound, Vector3i position)
+    {
+        compound.Tags.Add(new NbtInt("x", position.x));
+        compound.Tags.Add(new NbtInt("y", position.y));
+        compound.Tags.Add(new NbtInt("z", position.z));
+    }
+
+    private static Vector3i GetPosition(NbtCompound compound)
+    {
+        return new Vector3i(compound.Get<NbtInt>("x").Value, compound.Get<NbtInt>("y").Value, compound.Get<NbtInt>("z").Value);
     }
 
     public static void SaveTestNbt(int chunkX, int chunkZ, byte[] data) { throw new NotImplementedException(); }

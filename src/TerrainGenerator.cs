@@ -18,11 +18,14 @@ public class TerrainGenerator : ITerrainGenerator
     }
 
     /// <summary>
-    /// The chunk's blocks from the method, then its height map and top.
+    /// The chunk's blocks from its saved file, or else from the method; then its height map and
+    /// top.
     /// </summary>
     public void GenChunkTerrain(Chunk chunk)
     {
-        method.GenerateTerrain(map, chunk, 0);
+        if (!ChunkProvider.instance.LoadChunk(chunk)) {
+            method.GenerateTerrain(map, chunk, 0);
+        }
         short top = 0;
         for (int x = 0; x < 16; x++) {
             for (int z = 0; z < 16; z++) {
@@ -60,8 +63,14 @@ public class TerrainGenerator : ITerrainGenerator
         }
     }
 
+    /// <summary>
+    /// A chunk read from its saved file was populated before it was saved.
+    /// </summary>
     public void Populate(Chunk chunk)
     {
+        if (chunk.isLoadedFromFile) {
+            return;
+        }
         method.Populate(map, chunk);
     }
 }

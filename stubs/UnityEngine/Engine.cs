@@ -113,6 +113,13 @@ namespace UnityEngine.Hosting
             }
         }
 
+        /// <summary>The app sent to the background (true) or brought back (false): OnApplicationPause to every running behaviour.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var b in behaviours.ToArray())
+                if (b.running && !b.destroyed) CallMessage(b, "OnApplicationPause", paused, true);
+        }
+
         static void Call(string message)
         {
             foreach (var b in behaviours.ToArray())
