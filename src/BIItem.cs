@@ -126,8 +126,8 @@ public class BIItem
     }
 
     /// <summary>
-    /// Copies only a subset. Durability, sounds, weapon fields, speeds and the other unlisted
-    /// fields keep what the target already held. A null data argument throws.
+    /// Copies only a subset. Sounds, weapon fields, speeds and the other unlisted fields keep what
+    /// the target already held. A null data argument throws.
     /// </summary>
     public void CopyValuesFrom(JItemData data)
     {
@@ -144,6 +144,9 @@ public class BIItem
         worldRepresentationPrefab       = Resources.Load<GameObject>(data.worldRepresentationPrefab);
         handsRepresentationPrefab       = Resources.Load<GameObject>(data.handsRepresentationPrefab);
         healAmount                      = data.healAmount;
+        foodAmount                      = data.foodAmount;
+        waterAmount                     = data.waterAmount;
+        durability                      = data.durability;
         damageGathering                 = data.damageGathering;
         damageFight                     = data.damageFight;
         itemType                        = data.itemType;

@@ -17,6 +17,9 @@ public class JItemData
     public string worldRepresentationPrefab;
     public string handsRepresentationPrefab;
     public float healAmount;
+    public float foodAmount;
+    public float waterAmount;
+    public float durability;
     public float damageGathering;
     public float damageFight;
     public EBIItemType itemType;
