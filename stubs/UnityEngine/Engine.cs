@@ -174,10 +174,19 @@ namespace UnityEngine.Hosting
             return methods[(type, name, argCount)] = found;
         }
 
+        /// <summary>Of a message's one-argument overloads, the one whose parameter takes the value, else the first.</summary>
+        static MethodInfo FindMethod(Type type, string name, object arg)
+        {
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && arg != null; t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == name && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) return m;
+            return FindMethod(type, name, 1);
+        }
+
         /// <summary>Calls a method by name on a behaviour, as the engine calls its messages; true when the behaviour has it.</summary>
         public static bool CallMessage(MonoBehaviour b, string name, object arg = null, bool withArg = false)
         {
-            var m = withArg ? FindMethod(b.GetType(), name, 1) ?? FindMethod(b.GetType(), name, 0) : FindMethod(b.GetType(), name, 0);
+            var m = withArg ? FindMethod(b.GetType(), name, arg) ?? FindMethod(b.GetType(), name, 0) : FindMethod(b.GetType(), name, 0);
             if (m == null) return false;
             try
             {
@@ -423,6 +432,7 @@ namespace UnityEngine.Hosting
         {
             if (value == null || depth > 10) return value;
             if (value is Object o) return map.TryGetValue(o, out var n) ? n : o;
+            if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out var t2)) return Delegate.CreateDelegate(d.GetType(), t2, d.Method);
             var type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || value is string) return value;
             if (value is Array a)
