@@ -232,8 +232,8 @@ public class CQuestDialogueDataBase : MonoBehaviour {
 		int openTagCount = 0;
 		int each3 = 3;
 		while(symbols > 0) {
-			field.text = text.Substring(0, text.Length - symbols);
 			symbols--;
+			field.text = text.Substring(0, text.Length - symbols);
             FMODEventInstance_speech_sound.start();
 			// Once a '<' appears, pauses are skipped until the second '>' so a rich-text pair like
 			// <b>..</b> is shown whole rather than as raw markup.
