@@ -110,9 +110,34 @@ public class CWorld : dalvinia.world.UniversalWorld
         throw new NotImplementedException();
     }
 
-    public Vector3 FindColorCellAround(Vector3 point, float color, bool equal, int radius, out bool found)
+    /// <summary>
+    /// The nearest cell within radius cells of point whose surface is another than color (otherColor; land, when
+    /// color is water) or is color, at the cell's place and point's height; found is false when there is none.
+    /// </summary>
+    public Vector3 FindColorCellAround(Vector3 point, float color, bool otherColor, int radius, out bool found)
     {
-        throw new NotImplementedException();
+        int cx = Mathf.RoundToInt(point.x / cellSize);
+        int cz = Mathf.RoundToInt(point.z / cellSize);
+        for (int r = 0; r <= radius; r++)
+        {
+            for (int x = cx - r; x <= cx + r; x++)
+            {
+                for (int z = cz - r; z <= cz + r; z++)
+                {
+                    if (Mathf.Max(Mathf.Abs(x - cx), Mathf.Abs(z - cz)) != r || x < 0 || z < 0 || x >= worldSize || z >= worldSize)
+                    {
+                        continue;
+                    }
+                    if ((cellColorsMap[x][z].cellType != color) == otherColor)
+                    {
+                        found = true;
+                        return new Vector3(x * cellSize, point.y, z * cellSize);
+                    }
+                }
+            }
+        }
+        found = false;
+        return point;
     }
 
     public void UpdateNavigation(float delay = 0f)
