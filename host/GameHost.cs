@@ -51,7 +51,25 @@ namespace Host
         }
 
         public static GameObject Find(string path, bool includeInactive) =>
+            path.Contains('#') ? FindNth(path, includeInactive) :
             Engine.Find("/" + path.Trim('/'), includeInactive) ?? Engine.Find(path, includeInactive);
+
+        /// <summary>A path from a root where a name may end in #N: the N-th (from 0) of the children so named.</summary>
+        static GameObject FindNth(string path, bool includeInactive)
+        {
+            IEnumerable<Transform> level = Engine.AllObjects(true).Where(g => g.transform.parent == null).Select(g => g.transform);
+            GameObject found = null;
+            foreach (var part in path.Trim('/').Split('/'))
+            {
+                int cut = part.LastIndexOf('#'), n = 0;
+                string name = cut >= 0 && int.TryParse(part.Substring(cut + 1), out n) ? part.Substring(0, cut) : part;
+                var match = level.Where(t => t.name == name).Skip(n).FirstOrDefault();
+                if (match == null) return null;
+                found = match.gameObject;
+                level = match.Cast<Transform>().ToList();
+            }
+            return found != null && (includeInactive || found.activeInHierarchy) ? found : null;
+        }
 
         /// <summary>What a tap on the object does; false when there is no active object at that path.</summary>
         public bool Click(string path)
@@ -80,6 +98,35 @@ namespace Host
             return false;
         }
 
+        /// <summary>A drag from one active UI object to another: begin drag on the first, drop on the second, end drag on the first.</summary>
+        public bool Drag(string from, string to)
+        {
+            var a = Find(from, false);
+            var b = Find(to, false);
+            if (a == null || b == null) return false;
+            var data = new PointerEventData { position = Input.mousePosition };
+            foreach (var h in Handlers<IBeginDragHandler>(a)) h.OnBeginDrag(data);
+            foreach (var h in Handlers<IDropHandler>(b)) h.OnDrop(data);
+            foreach (var h in Handlers<IEndDragHandler>(a)) h.OnEndDrag(data);
+            return true;
+        }
+
+        static IEnumerable<T> Handlers<T>(GameObject go) =>
+            go.GetComponents<Component>().Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)).Cast<T>().ToList();
+
+        /// <summary>A tap on a world object: the mouse goes over it on the main camera's screen, presses and lets go within the next frame.</summary>
+        public bool Tap(string path)
+        {
+            var go = Find(path, false);
+            var camera = Camera.main;
+            if (go == null || camera == null) return false;
+            var collider = go.GetComponent<Collider>();
+            var screen = camera.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
+            Input.SetMouse(new Vector3(screen.x, screen.y, 0), 0, true);
+            Input.SetMouse(new Vector3(screen.x, screen.y, 0), 0, false);
+            return true;
+        }
+
         /// <summary>Every active text with its path.</summary>
         public List<(string path, string text)> Texts()
         {
@@ -97,6 +144,7 @@ namespace Host
             var sb = new StringBuilder();
             sb.AppendLine($"{Engine.PathOf(go)} activeSelf={go.activeSelf} activeInHierarchy={go.activeInHierarchy} tag={go.tag} position={go.transform.position}");
             foreach (Transform child in go.transform) sb.AppendLine("  child " + child.name + (child.gameObject.activeSelf ? "" : " (inactive)"));
+            if (go.transform is RectTransform rect) sb.AppendLine("  RectTransform sizeDelta=" + rect.sizeDelta);
             foreach (var c in go.GetComponents<Component>())
             {
                 if (c is Transform) continue;
@@ -134,6 +182,12 @@ namespace Host
                     break;
                 case "type":
                     if (!Type(rest)) output.WriteLine("no active text field at the start of " + rest);
+                    break;
+                case "drag" when words.Length == 3:
+                    if (!Drag(words[1], words[2])) output.WriteLine("no active object at " + (Find(words[1], false) == null ? words[1] : words[2]));
+                    break;
+                case "tap":
+                    if (!Tap(rest)) output.WriteLine("no active object or camera for " + rest);
                     break;
                 case "key" when words.Length == 3:
                     Input.SetKey(words[1], words[2] == "down");

@@ -1,14 +1,14 @@
 // Stand-in for UnityEngine.Animator and Animation: they keep their parameters and the clip asked for; no
-// state machine or clip runs, so no state is ever current.
+// state machine or clip runs, so an animator stays in the state its controller rests in (none unless the host sets one).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        internal string state;
+        internal string state, stateTag;
         public bool IsName(string name) => state != null && state == name;
-        public bool IsTag(string tag) => false;
+        public bool IsTag(string tag) => stateTag != null && stateTag == tag;
     }
 
     public class Animator : Behaviour
@@ -23,7 +23,10 @@ namespace UnityEngine
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetTrigger(string name) => parameters[name] = true;
         public void Play(string stateName) { }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
+        string restingState, restingTag;
+        /// <summary>The host: the controller's default state and its tag, where the animator stays.</summary>
+        public void SetRestingState(string name, string tag) { restingState = name; restingTag = tag; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = restingState, stateTag = restingTag };
         internal override Object CloneAsset()
         {
             var a = (Animator)base.CloneAsset();

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: data files from src/Resources (copied beside the program) as TextAsset;
-// objects the host registers under a path; any other missing asset is a blank placeholder.
+// objects the host registers under a path; any other missing asset is a blank placeholder; no path, no asset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
+            if (string.IsNullOrEmpty(path)) return null;
             if (registered.TryGetValue(path, out var asset) && type.IsInstanceOfType(asset)) return asset;
             if (cache.TryGetValue((path, type), out var cached)) return cached;
             Object result = null;

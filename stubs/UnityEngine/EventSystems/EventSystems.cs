@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.EventSystems: the pointer-click interface that the host's click command calls.
+// Stand-in for UnityEngine.EventSystems: the pointer-click and drag interfaces that the host's click and drag commands call.
 namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
@@ -10,5 +10,17 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler
     {
         void OnPointerClick(PointerEventData eventData);
+    }
+    public interface IBeginDragHandler : IEventSystemHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+    public interface IDropHandler : IEventSystemHandler
+    {
+        void OnDrop(PointerEventData eventData);
+    }
+    public interface IEndDragHandler : IEventSystemHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
     }
 }
