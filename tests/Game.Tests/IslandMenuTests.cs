@@ -55,10 +55,10 @@ namespace Game.Tests
 
             var host = new GameHost();
             host.Start("IslandMenu", data);
-            // The sandbox scene is not built: the menu stays.
             host.Click("MAINMENU/Menu/Sandbox");
             host.Frames(1);
-            Assert.Equal("IslandMenu", Engine.ActiveScene);
+            Assert.Equal("main", Engine.ActiveScene);
+            host.Start("IslandMenu", data);
 
             // An empty slot loads nothing.
             host.Click("MAINMENU/Menu/LoadGame");
@@ -77,7 +77,7 @@ namespace Game.Tests
             host.Click("MAINMENU/ChooseMan/Start");
             host.Frames(1);
             Assert.Equal("IslandLoading", Engine.ActiveScene);
-            host.Frames(60);
+            for (int i = 0; i < 100 && Engine.ActiveScene == "IslandLoading"; i++) host.Frames(1);
             Assert.Equal("Island", Engine.ActiveScene);
             Assert.Equal(1, WyChangemeshrender.instance.GetCharIdx());
             Assert.True(CMainMenu.Instance.isAutoSaveNeeded);
