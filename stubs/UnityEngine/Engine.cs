@@ -71,6 +71,13 @@ namespace UnityEngine.Hosting
         /// <summary>Clears everything, for a new run (tests), with saved data under the given folder.</summary>
         public static void Reset(string dataRoot)
         {
+            // What the last run left is gone, as in a new process: Unity's == null holds for it (a static instance too).
+            foreach (var root in roots)
+                foreach (var t in root.GetComponentsInChildren<Transform>(true))
+                {
+                    t.go.destroyed = true;
+                    foreach (var c in t.go.components) c.destroyed = true;
+                }
             roots.Clear(); kept.Clear(); behaviours.Clear(); startQueue.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); Exceptions.Clear(); pendingScene = null; deferDepth = 0; QuitRequested = false; ActiveScene = "";
             if (dataRoot != null) DataRoot = dataRoot;
