@@ -220,6 +220,7 @@ namespace Host.Scenes
             fishing.fishItemId = 15;
             fishing.spawnChance = 2;
             fishing.fishEffect = grid.AddComponent<ParticleSystem>();
+            fishing.parameters.ItemsContentById = new BIITemShort[0];
 
             // Floor spikes: they rise against whatever attackable stands on them.
             var spikes = Child(site, "FloorSpikes");
