@@ -1,0 +1,168 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // I13 and I14: quests, dialogues and the world helpers at the crash site of a new island.
+    public class IslandQuestsTests
+    {
+        const string Answers = "CanvasPlayer/Dialogue/Answers/";
+
+        static GameHost NewIsland(out Transform site)
+        {
+            var host = new GameHost();
+            host.Start("IslandMenu", Path.Combine(Path.GetTempPath(), "island-quests-" + Path.GetRandomFileName()));
+            host.Click("MAINMENU/Menu/NewGame");
+            host.Click("MAINMENU/ChooseHistory/Slot1");
+            host.Click("MAINMENU/ChooseMan/Start");
+            host.Frames(60);
+            site = GameHost.Find("WORLD/Monuments/CrashSite(Clone)", false).transform;
+            return host;
+        }
+
+        /// <summary>The player walks up to a spot of the site, with the camera behind.</summary>
+        static void StandAt(GameHost host, Transform site, float x, float z)
+        {
+            var gm = CGameManager.manager;
+            gm.playerObject.transform.position = site.position + new Vector3(x, 0, z);
+            gm.playerCamera.transform.position = gm.playerObject.transform.position + gm.smoothCamera.shiftNormal;
+            host.Frames(2);
+        }
+
+        /// <summary>A tap on a world object, where the camera sees it.</summary>
+        static void Tap(GameHost host, GameObject go)
+        {
+            var at = Camera.main.WorldToScreenPoint(go.GetComponent<Collider>().bounds.center);
+            host.Execute(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1} down", at.x, at.y), TextWriter.Null);
+            host.Frames(1);
+            host.Execute(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1} up", at.x, at.y), TextWriter.Null);
+            host.Frames(1);
+        }
+
+        static string Text(GameHost host, string path) => host.Texts().FirstOrDefault(t => t.path == path).text;
+
+        static int Count(BITemContainer container, int id) => container.CountItems(new BIItem { id = id });
+
+        [Fact]
+        public void ScientistGivesTheQuestAndRewardsTheBandage()
+        {
+            var host = NewIsland(out var site);
+            var quests = CGameManager.manager.questDataBase;
+            var backpack = CGameManager.manager.playerInventory.inventoryBackpack;
+            int wood = Count(backpack, 10);
+            StandAt(host, site, 4, 2);
+            Tap(host, site.Find("Scientist").gameObject);
+            host.Frames(60);
+            Assert.Equal("Scientist", Text(host, "CanvasPlayer/Dialogue/Name"));
+            Assert.Equal("Help me... I am hurt. The convoy crashed and I am the only one left.", Text(host, "CanvasPlayer/Dialogue/Story"));
+            Assert.Equal("What can I do?", Text(host, Answers + "Option1/Text"));
+            Assert.Null(GameHost.Find(Answers + "Option2", false));
+
+            // Taking the quest: it pops up, and the way to it is shut while the way to the bandage opens.
+            host.Click(Answers + "Option1");
+            host.Frames(60);
+            host.Click(Answers + "Option1");
+            host.Frames(60);
+            Assert.True(quests.IsQuestActive(1));
+            Assert.Equal("找到急救箱", Text(host, "CanvasPlayer/NewQuest/Name"));
+            host.Click("CanvasPlayer/NewQuest/Close");
+            host.Click(Answers + "Option2");
+            host.Frames(60);
+            Assert.Null(GameHost.Find(Answers + "Option1", false));
+            Assert.Equal("I have brought a bandage.", Text(host, Answers + "Option2/Text"));
+
+            // The bandage in the backpack is taken, the quest done, the wood given and the dialogue goes on anew.
+            host.Click(Answers + "Option2");
+            host.Frames(60);
+            Assert.Equal("Thank you! Take this wood, you will need it.", Text(host, "CanvasPlayer/Dialogue/Story"));
+            host.Click(Answers + "Option1");
+            host.Frames(60);
+            Assert.True(quests.IsQuestDone(1));
+            Assert.Equal(0, Count(backpack, 14));
+            Assert.Equal(wood + 3, Count(backpack, 10));
+            Assert.NotNull(GameHost.Find("CanvasPlayer/Rewards", false));
+            Assert.Equal("Good to see you again, friend.", Text(host, "CanvasPlayer/Dialogue/Story"));
+            Assert.Equal("Quests/ScientistThanks", site.Find("Scientist").GetComponent<CWorldObjectBase>().parameters.stringVarible01);
+        }
+
+        [Fact]
+        public void RaftIsRiddenAndLeftAndTheBunkerEnteredAndLeft()
+        {
+            var host = NewIsland(out var site);
+            var player = CGameManager.manager.playerObject.transform;
+            var raft = site.Find("Raft").GetComponent<CRaftBase>();
+            StandAt(host, site, 2, 10);
+            var use = GameHost.Find("UseButton", false);
+            Assert.Equal(raft.transform.position + new Vector3(0, 2, 0), use.transform.position);
+            Tap(host, use);
+            Assert.True(raft.isOnRaft);
+            Assert.NotNull(GameHost.Find("CanvasPlayer/HUD/RaftLeave", false));
+
+            // Two seconds to the east at 2 units a second, with the player aboard.
+            var from = raft.transform.position;
+            host.Execute("axis Horizontal 1", TextWriter.Null);
+            host.Frames(100);
+            host.Execute("axis Horizontal 0", TextWriter.Null);
+            Assert.Equal(from.x + 4, raft.transform.position.x, 1);
+            Assert.Equal(raft.transform.position + Vector3.up * 0.9f, player.position);
+
+            // Off onto the land under the raft.
+            host.Click("CanvasPlayer/HUD/RaftLeave");
+            Assert.False(raft.isOnRaft);
+            Assert.True(CGameManager.manager.world.GetSurfaceColorAt(player.position) > 0);
+            Assert.True(player.GetComponent<Rigidbody>().useGravity);
+
+            // The bunker's door takes the player in, its exit back out before the door.
+            StandAt(host, site, 10, 6);
+            Tap(host, site.Find("BunkerDoor").gameObject);
+            var bunker = GameHost.Find("INTERIORS/Bunker", false).transform;
+            Assert.Equal(bunker.Find("EntrancePoint").position, player.position);
+            Assert.True(CGameManager.manager.dayNightCycle.isInHouse);
+            host.Frames(60);
+            Tap(host, bunker.Find("Exit").gameObject);
+            Assert.Equal(site.Find("BunkerDoor/ExitPoint").position, player.position);
+            Assert.False(CGameManager.manager.dayNightCycle.isInHouse);
+        }
+        [Fact]
+        public void QuestsCountAndAreNotTakenTwiceAndTheRaftKeepsThePlayerAtSea()
+        {
+            var host = NewIsland(out var site);
+            var quests = CGameManager.manager.questDataBase;
+            // The old map picked up adds its quest, once.
+            StandAt(host, site, 4, 6);
+            Tap(host, site.Find("OldMap").gameObject);
+            host.Frames(60);
+            Assert.True(quests.IsQuestActive(2));
+            quests.AddQuest(2);
+            Assert.Single(quests.questsActive, q => q.id == 2);
+
+            // Two workbenches placed do the placing quest, other buildings do not count; a done quest is not taken again.
+            quests.AddQuest(3);
+            quests.InformItemPlaced(50);
+            quests.InformItemPlaced(55);
+            Assert.True(quests.IsQuestActive(3));
+            quests.InformItemPlaced(50);
+            Assert.True(quests.IsQuestDone(3));
+            quests.AddQuest(3);
+            Assert.False(quests.IsQuestActive(3));
+            // The horde's end does the kill quest.
+            quests.AddQuest(4);
+            quests.InformKill(1);
+            Assert.True(quests.IsQuestDone(4));
+
+            // Out at sea, with no land within 4 cells, the raft keeps the player aboard.
+            StandAt(host, site, 2, 10);
+            Tap(host, GameHost.Find("UseButton", false));
+            var raft = site.Find("Raft").GetComponent<CRaftBase>();
+            raft.transform.position = Vector3.zero;
+            host.Frames(2);
+            host.Click("CanvasPlayer/HUD/RaftLeave");
+            Assert.True(raft.isOnRaft);
+            Assert.Equal(new Vector3(0, 0.9f, 0), CGameManager.manager.playerObject.transform.position);
+        }
+    }
+}
