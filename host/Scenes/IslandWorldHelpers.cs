@@ -1,10 +1,10 @@
 // The island level's world helpers (I14), added to Island and ChristmasIslandScene through the AddWorldHelpers hook:
-// the player's paddle (and watch trigger and speech bubble, unless the player's part made them); on the HUD the territory text, the leave-map question, the raft's leave
-// button, and the world's use button; the tips on the loading screen; the bunker interior with
-// its items; and on the crash site (made in IslandQuests.cs, placed by the world as a monument on grass) the raft, the
-// bunker door, the fishing grid, floor spikes, the wreck and generator that react to a click, the territory, speech,
-// tech and tutorial triggers with the tutorial's board, and the timed effects. The level's vehicle (the boat to the other island) opens the
-// leave-map question.
+// the player's paddle (and watch trigger and speech bubble, unless the player's part made them); on the HUD the
+// territory text, the leave-map question, the raft's leave button and the tutorial's hints, and the world's use button;
+// the tips on the loading screen; the bunker interior with its items and the tutorial's triggers; and on the crash site
+// (made in IslandQuests.cs, placed by the world as a monument on grass) the raft, the bunker door, the fishing grid,
+// floor spikes, the wreck and generator that react to a click, the territory, speech and tech triggers, and the timed
+// effects. The level's vehicle (the boat to the other island) opens the leave-map question.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -86,6 +86,20 @@ namespace Host.Scenes
             kitItem.itemId = 14;
             kitItem.isWorldItem = true;
             kitItem.graphicObject = Child(kit, "Graphic");
+            // The tutorial's hints on the HUD: the first steps into the bunker show the hint to move; a few steps on, the
+            // hint to attack. Its skip button shows once the tutorial was done before. The triggers answer any collider:
+            // in the bunker only the player comes by.
+            var hints = Child(p.hud, "TutorialHints");
+            var tutorial = hints.AddComponent<CTutorialScript>();
+            tutorial.tutorialAnimator = hints.AddComponent<Animator>();
+            tutorial.skipButton = Child(hints, "Skip");
+            Trigger(bunker, "TutorialMove", new Vector3(0, 1, 1), new Vector3(2, 2, 2)).AddComponent<CTutorialTrigger>()
+                .eventToDo.AddListener(tutorial.TutorialMovement);
+            var moved = Trigger(bunker, "TutorialMoved", new Vector3(0, 1, 6), new Vector3(2, 2, 2)).AddComponent<CTutorialTrigger>();
+            moved.destroySelf = true;
+            moved.delay = 0.5f;
+            moved.eventToDo.AddListener(tutorial.MovementStarted);
+            moved.eventToDo.AddListener(tutorial.TutorialAttack);
             var exit = Child(bunker, "Exit");
             exit.transform.localPosition = new Vector3(0, 0, -2);
             exit.layer = clickable;
@@ -142,22 +156,6 @@ namespace Host.Scenes
             var smokeRise = area.AddComponent<CTriggerObjectActivator>();
             smokeRise.timer = 1f;
             smokeRise.objectsToActivate = new List<GameObject> { smoke };
-            // The tutorial's board: the first steps towards the site show the hint to move; a few steps on, the hint to
-            // attack. Its skip button shows once the tutorial was done before. The triggers lie outside the site's area, as
-            // they answer any collider.
-            var board = Child(site, "TutorialBoard");
-            board.transform.localPosition = new Vector3(1, 2, 3);
-            var tutorial = board.AddComponent<CTutorialScript>();
-            tutorial.tutorialAnimator = board.AddComponent<Animator>();
-            tutorial.skipButton = Child(board, "Skip");
-            Trigger(site, "TutorialMove", new Vector3(2, 1, -2), new Vector3(2, 2, 2)).AddComponent<CTutorialTrigger>()
-                .eventToDo.AddListener(tutorial.TutorialMovement);
-            var moved = Trigger(site, "TutorialMoved", new Vector3(6, 1, -2), new Vector3(2, 2, 2)).AddComponent<CTutorialTrigger>();
-            moved.destroySelf = true;
-            moved.delay = 0.5f;
-            moved.eventToDo.AddListener(tutorial.MovementStarted);
-            moved.eventToDo.AddListener(tutorial.TutorialAttack);
-
             // The scientist calls out when the player comes near; the player wonders aloud at the wreck.
             var scientist = site.transform.Find("Scientist").gameObject;
             var call = Trigger(scientist, "SpeechZone", Vector3.zero, new Vector3(8, 2, 8)).AddComponent<CSpeechZone>();

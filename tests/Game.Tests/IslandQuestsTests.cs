@@ -128,7 +128,7 @@ namespace Game.Tests
             Assert.False(CGameManager.manager.dayNightCycle.isInHouse);
         }
         [Fact]
-        public void QuestsCountAndAreNotTakenTwiceAndTheRaftKeepsThePlayerAtSea()
+        public void QuestsCountAndAreNotTakenTwiceTechZoneAndTheRaftAtSea()
         {
             var host = NewIsland(out var site);
             var quests = CGameManager.manager.questDataBase;
@@ -153,6 +153,12 @@ namespace Game.Tests
             quests.AddQuest(4);
             quests.InformKill(1);
             Assert.True(quests.IsQuestDone(4));
+
+            // At the workbench the player has its tech level, and none again away from it.
+            StandAt(host, site, 14, 8);
+            Assert.Equal(EBIItemTechType.workbench, CGameManager.manager.playerInteraction.techLevelAround);
+            StandAt(host, site, 14, 2);
+            Assert.Equal(EBIItemTechType.none, CGameManager.manager.playerInteraction.techLevelAround);
 
             // Out at sea, with no land within 4 cells, the raft keeps the player aboard.
             StandAt(host, site, 2, 10);
