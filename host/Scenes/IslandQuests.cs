@@ -1,8 +1,8 @@
 // The island level's quests and dialogues (I13), added to Island and ChristmasIslandScene through the AddQuests hook:
 // the quest database QUEST_BASE (CQuestDataBase) with its quests, the new-quest popup, the journal, the reward panel and
-// the dialogue panel with its six options on CanvasPlayer; and the crash site, a monument the world places on the
+// the dialogue panel with its six options on CanvasPlayer; and the crash site, a monument the world places on the main
 // island (see IslandWorldHelpers.cs), with the scientist whose dialogue comes from Resources/Quests/Scientist.json, the
-// crate his dialogue puts out and takes away, and the secret file whose pickup adds a quest.
+// crate his dialogue puts out and takes away, and the old map whose pickup adds a quest.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -104,7 +104,12 @@ namespace Host.Scenes
             // Found by name by the dialogue trigger.
             canvas.AddComponent<MyUIHoverListener>();
 
-            // The crash site: a block of 8 by 8 grass cells that the world places on the island.
+            // The crash site, on the main island only: a block of 8 by 8 grass cells that the world places there.
+            crashSite = null;
+            if (p.separateIsland)
+            {
+                return;
+            }
             var site = crashSite = Prefab("CrashSite");
             var siteBase = site.AddComponent<CWorldObjectBase>();
             siteBase.searchForSurface = true;

@@ -2,9 +2,9 @@
 // the player's paddle (and watch trigger and speech bubble, unless the player's part made them); on the HUD the
 // territory text, the leave-map question, the raft's leave button and the tutorial's hints, and the world's use button;
 // the tips on the loading screen; the bunker interior with its items and the tutorial's triggers; and on the crash site
-// (made in IslandQuests.cs, placed by the world as a monument on grass) the raft, the bunker door, the fishing grid,
-// floor spikes, the wreck and generator that react to a click, the territory, speech and tech triggers, and the timed
-// effects. The level's vehicle (the boat to the other island) opens the leave-map question.
+// (made in IslandQuests.cs, a monument the world places on the main island's grass) the raft, the bunker door, the
+// fishing grid, floor spikes, the wreck and generator that react to a click, the territory, speech and tech triggers,
+// and the timed effects. The level's vehicle (the boat to the other island, or back) opens the leave-map question.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -115,9 +115,12 @@ namespace Host.Scenes
             else
                 boat.AddComponent<CClickableLevelLoader>().questActiveNeeded = new[] { 5 };
 
-            CrashSiteHelpers(p, crashSite, clickable);
-            p.world.monuments = (p.world.monuments ?? new CWorldGameObject[0])
-                .Append(new CWorldGameObject { prefab = crashSite, monumentsMaxCount = 1 }).ToArray();
+            if (crashSite != null)
+            {
+                CrashSiteHelpers(p, crashSite, clickable);
+                p.world.monuments = (p.world.monuments ?? new CWorldGameObject[0])
+                    .Append(new CWorldGameObject { prefab = crashSite, monumentsMaxCount = 1 }).ToArray();
+            }
         }
 
         static void CrashSiteHelpers(Parts p, GameObject site, int clickable)
