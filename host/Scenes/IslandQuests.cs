@@ -36,10 +36,12 @@ namespace Host.Scenes
                 new CQuest { id = 3, name = "Set up fortifications.", type = EQuestType.place,
                     description = "Build the defenses that Liek taught you. (you need to put at least 4 wooden bappikadb)",
                     neededItems = new[] { new BIItem { id = 50, count = 2 } } },
-                // Done when the zombie horde with id 1 is gone.
+                // Asked for by the scientist: its script (the creatures' bunker defence) sends three waves, and the quest is
+                // done when the last (id 1001) is gone.
                 new CQuest { id = 4, name = "Destroy zombie wave.", type = EQuestType.kill,
                     description = "To the bunker moving crowds of zombies, destroy them all. (each wave will be marked on the map)",
-                    neededItems = new[] { new BIItem { id = 1, count = 1 } } },
+                    neededItems = new[] { new BIItem { id = 1001, count = 1 } },
+                    questScript = bunkerScriptPrefab != null ? bunkerScriptPrefab.GetComponent<CQuestBaseScript>() : null },
                 // Asked for by the scientist once he is healed; the boat leaves for the other island while it is on.
                 new CQuest { id = 5, name = "Picking trees", type = EQuestType.get,
                     description = "A man in elvish costume asked you to get a Christmas tree on a nearby island, so scientists can celebrate the new year. A boat to the south." },

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Host;
@@ -10,7 +9,7 @@ namespace Game.Tests
     // I13 and I14: quests, dialogues and the world helpers at the crash site of a new island.
     public class IslandQuestsTests
     {
-        const string Answers = "CanvasPlayer/Dialogue/Answers/";
+        const string Answers = "CanvasPlayer/Dialogue/Answers/", Site = "WORLD/Monuments/CrashSite(Clone)/";
 
         static GameHost NewIsland(out Transform site)
         {
@@ -33,14 +32,11 @@ namespace Game.Tests
             host.Frames(2);
         }
 
-        /// <summary>A tap on a world object, where the camera sees it.</summary>
-        static void Tap(GameHost host, GameObject go)
+        /// <summary>A tap on a world object of the site (or elsewhere, from a root).</summary>
+        static void Tap(GameHost host, string path)
         {
-            var at = Camera.main.WorldToScreenPoint(go.GetComponent<Collider>().bounds.center);
-            host.Execute(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1} down", at.x, at.y), TextWriter.Null);
-            host.Frames(1);
-            host.Execute(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1} up", at.x, at.y), TextWriter.Null);
-            host.Frames(1);
+            host.Tap(path.StartsWith("/") ? path.Substring(1) : Site + path);
+            host.Frames(2);
         }
 
         static string Text(GameHost host, string path) => host.Texts().FirstOrDefault(t => t.path == path).text;
@@ -55,7 +51,7 @@ namespace Game.Tests
             var backpack = CGameManager.manager.playerInventory.inventoryBackpack;
             int wood = Count(backpack, 10);
             StandAt(host, site, 4, 2);
-            Tap(host, site.Find("Scientist").gameObject);
+            Tap(host, "Scientist");
             host.Frames(60);
             Assert.Equal("Scientist", Text(host, "CanvasPlayer/Dialogue/Name"));
             Assert.Equal("Help me... I am hurt. The convoy crashed and I am the only one left.", Text(host, "CanvasPlayer/Dialogue/Story"));
@@ -98,7 +94,7 @@ namespace Game.Tests
             StandAt(host, site, 2, 10);
             var use = GameHost.Find("UseButton", false);
             Assert.Equal(raft.transform.position + new Vector3(0, 2, 0), use.transform.position);
-            Tap(host, use);
+            Tap(host, "/UseButton");
             Assert.True(raft.isOnRaft);
             Assert.NotNull(GameHost.Find("CanvasPlayer/HUD/RaftLeave", false));
 
@@ -118,12 +114,12 @@ namespace Game.Tests
 
             // The bunker's door takes the player in, its exit back out before the door.
             StandAt(host, site, 10, 6);
-            Tap(host, site.Find("BunkerDoor").gameObject);
+            Tap(host, "BunkerDoor");
             var bunker = GameHost.Find("INTERIORS/Bunker", false).transform;
             Assert.Equal(bunker.Find("EntrancePoint").position, player.position);
             Assert.True(CGameManager.manager.dayNightCycle.isInHouse);
             host.Frames(60);
-            Tap(host, bunker.Find("Exit").gameObject);
+            Tap(host, "/INTERIORS/Bunker/Exit");
             Assert.Equal(site.Find("BunkerDoor/ExitPoint").position, player.position);
             Assert.False(CGameManager.manager.dayNightCycle.isInHouse);
         }
@@ -134,7 +130,7 @@ namespace Game.Tests
             var quests = CGameManager.manager.questDataBase;
             // The old map picked up adds its quest, once.
             StandAt(host, site, 4, 6);
-            Tap(host, site.Find("OldMap").gameObject);
+            Tap(host, "OldMap");
             host.Frames(60);
             Assert.True(quests.IsQuestActive(2));
             quests.AddQuest(2);
@@ -149,9 +145,11 @@ namespace Game.Tests
             Assert.True(quests.IsQuestDone(3));
             quests.AddQuest(3);
             Assert.False(quests.IsQuestActive(3));
-            // The horde's end does the kill quest.
+            // The last wave's end does the kill quest, an earlier wave's does not.
             quests.AddQuest(4);
-            quests.InformKill(1);
+            quests.InformKill(101);
+            Assert.True(quests.IsQuestActive(4));
+            quests.InformKill(1001);
             Assert.True(quests.IsQuestDone(4));
 
             // At the workbench the player has its tech level, and none again away from it.
@@ -162,7 +160,7 @@ namespace Game.Tests
 
             // Out at sea, with no land within 4 cells, the raft keeps the player aboard.
             StandAt(host, site, 2, 10);
-            Tap(host, GameHost.Find("UseButton", false));
+            Tap(host, "/UseButton");
             var raft = site.Find("Raft").GetComponent<CRaftBase>();
             raft.transform.position = Vector3.zero;
             host.Frames(2);
