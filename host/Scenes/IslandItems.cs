@@ -241,7 +241,7 @@ namespace Host.Scenes
         {
             var tree = Gatherable(Prefab("Tree"), collection, Wood, 3, 10f);
             tree.cellSpawnType = 0.5f;
-            tree.spawnChance = 10;
+            tree.spawnChance = 100;
             p.mapObjectsPlacer.gatherableObjects.Add(tree);
 
             var camp = Prefab("Camp");
@@ -265,15 +265,15 @@ namespace Host.Scenes
             gatherBush.graphicGathered = Child(bush, "Leaves");
             gatherBush.objectForShake = bush;
 
-            // A tree gives wood for every 10 damage, 3 times, then regrows; a rock gives its loot only when broken.
-            At(Gatherable(new GameObject("Tree"), collection, Wood, 3, 10f).gameObject, camp, 6, 6);
+            // A tree gives wood for every 10 damage, 3 times, then regrows after 3 s; a rock gives its loot only when broken.
+            At(Gatherable(new GameObject("Tree"), collection, Wood, 3, 10f).gameObject, camp, 6, 6).GetComponent<CGatherableObject>().regrowTimer = 3f;
             var rock = Gatherable(At(new GameObject("Rock"), camp, 2, 6), collection, Stone, 1, 20f);
             rock.spawnResourceOnlyAfterFullDeath = true;
             rock.canRegrow = false;
             rock.lootTable.Add(new CGatherableObjectLoot { id = Stone, count = 2, chance = 100 });
 
             // A chest with some supplies, noticed when the player's watch zone reaches it.
-            var chestObject = At(new GameObject("Chest"), camp, 6, 2);
+            var chestObject = At(new GameObject("Chest"), camp, 7.5f, 4);
             chestObject.layer = LayerMask.NameToLayer("InteractiveContainers");
             var reach = chestObject.AddComponent<BoxCollider>();
             reach.isTrigger = true;
@@ -281,7 +281,7 @@ namespace Host.Scenes
             reach.size = new Vector3(2, 1, 2);
             var chest = chestObject.AddComponent<CChestContainer>();
             var content = chestObject.AddComponent<BITemContainer>();
-            content.nameContainer = "Chest";
+            content.nameContainer = "Case";
             content.eventContentUpdated = new UnityEngine.Events.UnityEvent();
             var stored = new[] { new BIITemShort { id = Stone, count = 4 }, new BIITemShort { id = Water, count = 1 }, new BIITemShort { id = Wood, count = 3 } };
             content.DefaultContentIDs = Enumerable.Range(0, 6).Select(i => i < stored.Length ? new BIITemShort { id = stored[i].id, count = stored[i].count } : new BIITemShort()).ToArray();
