@@ -3,6 +3,7 @@
 // arrow on the HUD and the map button with its unseen-updates badge; the player's marker (CSimpleMarkerPlacer, reveal
 // id 666, which the inventory focuses the map on) and a ruin monument whose marker shows once the player has come near
 // (CPersistentMarkerPlacer).
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -87,7 +88,7 @@ namespace Host.Scenes
             ruinMarker.surfaceBlockX = 3;
             ruinMarker.surfaceBlockY = 3;
             ruinMarker.surfaceBlock = true;
-            p.world.monuments = new[] { new CWorldGameObject { prefab = ruin, monumentsMaxCount = 1 } };
+            p.world.monuments = new[] { new CWorldGameObject { prefab = ruin, monumentsMaxCount = 1 } }.Concat(p.world.monuments).ToArray();
         }
 
         /// <summary>A map marker: an image (with the animator that "Highlight" triggers) and a text as its first child.</summary>
