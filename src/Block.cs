@@ -107,8 +107,8 @@ public class Block
         Add(new BlockPortalBoss(BlockType.PortalBoss));
         Add(new BlockDoorTop(BlockType.IronDoorTop));
         Add(new BlockDoorBottom(BlockType.IronDoor));
-        Add(new Block(BlockType.Oven, DiggingType.Stone));
-        Add(new Block(BlockType.Chest, DiggingType.Wood));
+        Add(new BlockOven(BlockType.Oven, DiggingType.Stone));
+        Add(new BlockChest(BlockType.Chest, DiggingType.Wood));
         Add(new BlockBedHead(BlockType.BedHead, DiggingType.Wood));
         Add(new BlockBedFeet(BlockType.BedFeet, DiggingType.Wood));
         Add(new Block(BlockType.FenceGate, DiggingType.Wood));

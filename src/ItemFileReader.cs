@@ -33,7 +33,7 @@ public class ItemFileReader
 
     /// <summary>
     /// The tools, weapons and armour into Item.itemPropertyList (columns: item id, item type,
-    /// tool type, defense, material); false if it cannot be read.
+    /// tool type, defense, material, durability); false if it cannot be read.
     /// </summary>
     public static bool SetItemMaterial()
     {
@@ -42,7 +42,7 @@ public class ItemFileReader
             for (int i = 1; i < lines.Length; i++) {
                 string[] attrList = lines[i].Trim().Split(',');
                 Item.itemPropertyList[int.Parse(attrList[0])] = new ItemToolProperty((ItemType)int.Parse(attrList[1]),
-                    (ToolType)int.Parse(attrList[2]), int.Parse(attrList[3]), (ItemMaterial)int.Parse(attrList[4]));
+                    (ToolType)int.Parse(attrList[2]), int.Parse(attrList[3]), (ItemMaterial)int.Parse(attrList[4])) { maxDurability = int.Parse(attrList[5]) };
             }
         } catch (Exception e) {
             Debug.LogError(e.Message + "\n" + e.StackTrace);

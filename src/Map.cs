@@ -334,11 +334,16 @@ public class Map
     }
 
     /// <summary>
-    /// Every block that asks for it (flowing water and lava) gets its update, once a world tick.
+    /// Every oven and every block that asks for it (flowing water and lava) gets its update, once a
+    /// world tick.
     /// The blocks to update are gathered first, so a flow placed this tick moves on the next.
     /// </summary>
     public void UpdateTick(World world)
     {
+        List<ItemTimedConverter> converters = world.itemConverterCtrl.GetConverters();
+        for (int i = 0; i < converters.Count; i++) {
+            converters[i].UpdateTick();
+        }
         if (world.IsBackgroundThreadWorking) {
             return;
         }

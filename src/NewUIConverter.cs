@@ -57,18 +57,11 @@ public class NewUIConverter : NewUIBase
     }
 
     /// <summary>
-    /// Opens the window for the converter at this world block position, registering one there if
-    /// there is none yet.
+    /// Opens the window of this oven's converter.
     /// </summary>
-    public void Show(Vector3i pos)
+    public void Show(ItemTimedConverter converter)
     {
-        ItemConverterController controller = MonoInstance<World>.instance.itemConverterCtrl;
-        converter = controller.GetItemConverterByPos(pos);
-        if (converter == null)
-        {
-            controller.Register(pos);
-            converter = controller.GetItemConverterByPos(pos);
-        }
+        this.converter = converter;
         selectedCompound = null;
         base.Show();
         HideDialogFuel();

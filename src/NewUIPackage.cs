@@ -106,6 +106,7 @@ public class NewUIPackage : NewUIBase
 	public void ShowCrafting()
 	{
 		this.itemPackage = MonoInstance<World>.instance.itemPackage;
+		this.toolPackage = MonoInstance<World>.instance.toolPackage;
 		// Marks the crafting tab as opened from a crafting table; the plain Show and ShowMount
 		// clear this flag.
 		this.uiTabCrafting.isInCraftingTable = true;
