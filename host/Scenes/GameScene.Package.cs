@@ -50,7 +50,7 @@ namespace Host.Scenes
         }
 
         /// <summary>
-        /// The HUD's package button and a durability bar under each hotbar slot. Hiding the HUD hides the drop
+        /// The HUD's package button, and a durability bar and selection mark on each hotbar slot. Hiding the HUD hides the drop
         /// gauge over the hotbar, and a hotbar slot chosen in the package shows the bare hand or not: the play
         /// part makes both (this part is named to run after it); without it, they are made here.
         /// </summary>
@@ -60,7 +60,11 @@ namespace Host.Scenes
             var hud = controller.uiPlaying;
             hud.btPackage = Tap(hud.buttons, "Package", hud.ShowUIPackage);
             hud.imgPackage = hud.btPackage.GetComponent<UISprite>();
-            foreach (var entry in hud.itemEntrys) entry.durabilityBar = DurabilityBar(entry.gameObject);
+            foreach (var entry in hud.itemEntrys)
+            {
+                entry.durabilityBar = DurabilityBar(entry.gameObject);
+                entry.ojSelected = Child(entry.gameObject, "Selected", false);
+            }
             if (hud.dropPercentageMask == null) hud.dropPercentageMask = Sprite(hud.shortPackage, "DropPercentage");
             if (player.handHolder_hh.ojHand == null) player.handHolder_hh.ojHand = Child(cameraObject, "Hand");
         }

@@ -73,6 +73,7 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/Package/Close"));
             Assert.False(Active("UI Root/Package"));
             Assert.True(Active("UI Root/Playing/ShortPackage/Item2/Durability"));
+            Assert.True(Active("UI Root/Playing/ShortPackage/Item2/Selected"));
             Assert.Equal("item260", GameHost.Find("UI Root/Playing/ShortPackage/Item2", false).GetComponent<UISprite>().spriteName);
             Assert.Equal(Item.woodSword.id, world.handHolder.currentHoldItemId);
             Assert.Empty(Engine.Exceptions);
