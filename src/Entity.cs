@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using LibNbt.Tags;
 using UnityEngine;
@@ -9,9 +8,20 @@ using UnityEngine;
 /// </summary>
 public class Entity : MonoBehaviour
 {
+    /// <summary>
+    /// Who a shot hits: the player, or the creatures.
+    /// </summary>
     public enum CollideLayer
     {
+        Player,
+        Animal
     }
+
+    // Gravity and the fastest fall of a creature, in blocks per second.
+    private const float GRAVITY = 20f;
+    private const float MAX_FALL_SPEED = 40f;
+    // A push fades to this part of itself each second.
+    private const float PUSH_DAMPING = 0.05f;
 
     public int entityID;
     public Vector3 pos;
@@ -42,15 +52,72 @@ public class Entity : MonoBehaviour
         UpdateInternal();
     }
 
-    protected virtual void AwakeInternal() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The box is taken from where the object stands; the body's material is cloned, so its
+    /// colour and light change for this entity alone.
+    /// </summary>
+    protected virtual void AwakeInternal()
+    {
+        Renderer body = GetComponentInChildren<Renderer>();
+        if (body != null)
+        {
+            clonedMaterial = body.material;
+        }
+        pos = transform.position;
+        lastPosition = pos;
+        lastRotation = transform.rotation;
+        RefreshAABB();
+    }
 
-    protected virtual void StartInternal() { throw new NotImplementedException(); }
+    protected virtual void StartInternal()
+    {
+        lastRotation = transform.rotation;
+    }
 
-    protected virtual void UpdateInternal() { throw new NotImplementedException(); }
+    /// <summary>
+    /// A frame of a creature's own motion: water state, gravity, the move by its velocity against
+    /// the blocks, and the push it was given fading away.
+    /// </summary>
+    protected virtual void UpdateInternal()
+    {
+        float deltaTime = Time.deltaTime;
+        lastPosition = pos;
+        lastRotation = transform.rotation;
+        isOnWater = IsWaterAt(pos.y + 0.1f);
+        isInWater = IsWaterAt(pos.y + Height * 0.9f);
+        velocity.y = Mathf.Max(velocity.y - GRAVITY * deltaTime, -MAX_FALL_SPEED);
+        if (isOnWater && velocity.y < 0f)
+        {
+            velocity.y *= 0.5f;
+        }
+        MoveEntity(velocity.x * deltaTime, velocity.y * deltaTime, velocity.z * deltaTime);
+        pushVelocity *= Mathf.Pow(PUSH_DAMPING, deltaTime);
+    }
 
-    public virtual void Create(NbtCompound entityCompound) { throw new NotImplementedException(); }
+    private bool IsWaterAt(float y)
+    {
+        World world = MonoInstance<World>.instance;
+        Vector3i axis = world.centerAxis;
+        int x = MathHelper.FastFloor(pos.x) + axis.x;
+        int by = MathHelper.FastFloor(y) + axis.y;
+        int z = MathHelper.FastFloor(pos.z) + axis.z;
+        return world.cytarenVib_Map.IsBlockExist(x, by, z) && world.cytarenVib_Map.GetBlock(x, by, z).IsWater();
+    }
 
-    public virtual NbtCompound GetNbtData() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Only creatures are saved with their chunk; other entities come back from nothing.
+    /// </summary>
+    public virtual void Create(NbtCompound entityCompound)
+    {
+    }
+
+    /// <summary>
+    /// null: the entity is not saved.
+    /// </summary>
+    public virtual NbtCompound GetNbtData()
+    {
+        return null;
+    }
 
     /// <summary>
     /// Moves the box by x, y, z against the boxes of the blocks entities collide with: y first,
@@ -176,15 +243,64 @@ public class Entity : MonoBehaviour
         return dz;
     }
 
-    public void PushEntity(float x, float y, float z) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The creatures this box now overlaps are pushed the way it moved (x, z in blocks this
+    /// frame), so two creatures do not stand in each other.
+    /// </summary>
+    public void PushEntity(float x, float y, float z)
+    {
+        float deltaTime = Time.deltaTime;
+        if (deltaTime <= 0f || (x == 0f && z == 0f))
+        {
+            return;
+        }
+        List<EntityLiving>[] table = MonoInstance<AnimalCreator>.instance.usingEntityTable;
+        for (int i = 0; i < table.Length; i++)
+        {
+            for (int j = 0; j < table[i].Count; j++)
+            {
+                EntityLiving other = table[i][j];
+                if (other != this && other.aabb.intersectWith(aabb))
+                {
+                    other.pushVelocity.x = x / deltaTime;
+                    other.pushVelocity.z = z / deltaTime;
+                }
+            }
+        }
+    }
 
-    public virtual void OnDamage(DamageType damageType, float amount) { throw new NotImplementedException(); }
+    public virtual void OnDamage(DamageType damageType, float amount)
+    {
+    }
 
-    public virtual void OnDamage(DamageType damageType, float amount, int buffLevel) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Without buffs of its own, an entity takes the damage alone.
+    /// </summary>
+    public virtual void OnDamage(DamageType damageType, float amount, int buffLevel)
+    {
+        OnDamage(damageType, amount);
+    }
 
-    public virtual void Recycle(bool removeFromChunk = false) { throw new NotImplementedException(); }
+    /// <summary>
+    /// An entity with no pool is simply put away.
+    /// </summary>
+    public virtual void Recycle(bool removeFromChunk = false)
+    {
+        gameObject.SetActive(false);
+    }
 
-    public virtual void Reset() { throw new NotImplementedException(); }
+    /// <summary>
+    /// At rest where the transform stands: used when a pooled entity is taken out again.
+    /// </summary>
+    public virtual void Reset()
+    {
+        velocity = Vector3.zero;
+        pushVelocity = Vector3.zero;
+        pos = transform.position;
+        lastPosition = pos;
+        lastRotation = transform.rotation;
+        RefreshAABB();
+    }
 
     /// <summary>
     /// Sets the box from pos: Width wide around it, Height tall from its feet.
@@ -203,5 +319,18 @@ public class Entity : MonoBehaviour
         aabb.MaxZ = pos.z + Width * 0.5f;
     }
 
-    public void ResetSavedChunk() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The chunk the entity stands in is marked changed, so its next save no longer holds it.
+    /// </summary>
+    public void ResetSavedChunk()
+    {
+        World world = MonoInstance<World>.instance;
+        int x = MathHelper.FastFloor(pos.x) + world.centerAxis.x;
+        int z = MathHelper.FastFloor(pos.z) + world.centerAxis.z;
+        Chunk chunk = world.cytarenVib_Map.GetChunk(x >> 4, z >> 4);
+        if (chunk != null)
+        {
+            chunk.isBlockDirty = true;
+        }
+    }
 }

@@ -146,7 +146,7 @@ public static class PhysicsHelper
                 {
                     EntityLiving entity = creator.usingEntityTable[i][j];
                     float d;
-                    if (IntersectRay(entity.aabb, origin, dir, out d) && d <= maxDistance && d < best)
+                    if (IntersectRay(entity.aabb, origin, dir, out d) && d > 0f && d <= maxDistance && d < best)
                     {
                         found = true;
                         best = d;

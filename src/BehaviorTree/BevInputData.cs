@@ -1,10 +1,9 @@
-using System;
-
 namespace BehaviorTree
 {
     /// <summary>
     /// What a creature's behaviour tree reads each frame.
     /// </summary>
+    [System.Serializable]
     public class BevInputData
     {
         public EntityLiving entity;
@@ -12,6 +11,13 @@ namespace BehaviorTree
         public float deltaTime;
         public bool isHited;
 
-        public void Reset() { throw new NotImplementedException(); }
+        /// <summary>
+        /// A creature taken from the pool again starts unhurt; its entity and player stay.
+        /// </summary>
+        public void Reset()
+        {
+            deltaTime = 0f;
+            isHited = false;
+        }
     }
 }

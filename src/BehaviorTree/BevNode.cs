@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace BehaviorTree
@@ -22,8 +21,34 @@ namespace BehaviorTree
             return this;
         }
 
-        public virtual bool Evaluate(BevInputData input) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Whether the node can run now; a plain node always can.
+        /// </summary>
+        public virtual bool Evaluate(BevInputData input)
+        {
+            return true;
+        }
 
-        public virtual BevRunningStatus Tick(BevInputData input) { throw new NotImplementedException(); }
+        /// <summary>
+        /// One frame of the node's action; a plain node has none and is done at once.
+        /// </summary>
+        public virtual BevRunningStatus Tick(BevInputData input)
+        {
+            return BevRunningStatus.k_BRS_Finish;
+        }
+
+        /// <summary>
+        /// The node is chosen after another one ran.
+        /// </summary>
+        public virtual void Enter(BevInputData input)
+        {
+        }
+
+        /// <summary>
+        /// Another node is chosen in place of this one.
+        /// </summary>
+        public virtual void Leave(BevInputData input)
+        {
+        }
     }
 }
