@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class AnimalCreator : MonoInstance<AnimalCreator>
 {
-    // Creatures of one kind at a time on the smallest map; each map size level adds as many.
-    private const int MAX_COUNT_PER_LEVEL = 2;
+    // How many of each kind may live at once before the map size adds to it.
+    private const int BASE_MAX_COUNT = 3;
     // By day an animal is tried this often, in seconds, between these distances from the player.
     private const float DAY_SPAWN_INTERVAL = 5f;
     private const int DAY_SPAWN_MIN_DISTANCE = 8;
@@ -35,7 +35,7 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
         {
             usingEntityTable[i] = new List<EntityLiving>();
             storedEntityTable[i] = new List<EntityLiving>();
-            maxCountTable[i] = MAX_COUNT_PER_LEVEL;
+            maxCountTable[i] = BASE_MAX_COUNT;
         }
         createRequest = new Queue<AnimalCreateRequest>();
         recycleRequest = new Queue<EntityLiving>();
@@ -186,11 +186,14 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
         return maxCountTable[(int)type];
     }
 
+    /// <summary>
+    /// A bigger map holds more creatures: one more of each kind per map size level.
+    /// </summary>
     public void IncreaseMaxCountByMapSize(int mapSizeLevel)
     {
         for (int i = 0; i < maxCountTable.Length; i++)
         {
-            maxCountTable[i] = MAX_COUNT_PER_LEVEL * (mapSizeLevel + 1);
+            maxCountTable[i] = BASE_MAX_COUNT + mapSizeLevel;
         }
     }
 
