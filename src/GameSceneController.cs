@@ -72,7 +72,15 @@ public class GameSceneController : MonoInstance<GameSceneController>
         Camera.main.farClipPlane = (level + 2) * 4 * 16 / 2;
     }
 
-    public void ShowRevive() { throw new NotImplementedException(); }
+    public UIRevive uiRevive;
+
+    /// <summary>
+    /// The player died: the revive panel asks to revive or respawn.
+    /// </summary>
+    public void ShowRevive()
+    {
+        uiRevive.Show();
+    }
 
     public void TweenBlackMask() { throw new NotImplementedException(); }
 

@@ -22,8 +22,13 @@ public class HandHolderState
         bool hitWater = holdItemId == Item.emptyBucket.id || holdItemId == (int)BlockType.WaterLily || holdItemId == (int)BlockType.WaterLilyPad;
         Ray ray;
         PhysicsHelper.RayHitInfo hitInfo;
-        if (!Aim(position, hitWater, out ray, out hitInfo) || hitInfo.entity != null)
+        if (!Aim(position, hitWater, out ray, out hitInfo))
         {
+            return;
+        }
+        if (hitInfo.entity != null)
+        {
+            OnHitEntity(hitInfo.entity, ray);
             return;
         }
         world.cytarenVib_Man.OnActionComplete(PlayerAction.Swing, 1f);
@@ -37,6 +42,60 @@ public class HandHolderState
         if (holdItemId >= 0 && holdItemId < 256)
         {
             world.AddBlockAt(hitInfo.hitPoint + ray.direction * 0.001f);
+        }
+    }
+
+    // A blow's damage with no weapon, and with a sword by its material's rank; a blow pushes
+    // the creature back at this speed.
+    private const float HAND_DAMAGE = 1f;
+    private const float SWORD_DAMAGE_PER_MATERIAL = 2f;
+    private const float KNOCK_BACK_SPEED = 5f;
+
+    /// <summary>
+    /// A tap on a creature: a tamed one is mounted, a ridable one is fed its food from the hand,
+    /// any other is struck with what the hand holds (a tool wears by one).
+    /// </summary>
+    private void OnHitEntity(EntityLiving entity, Ray ray)
+    {
+        World world = MonoInstance<World>.instance;
+        S_EssePlayer player = world.cytarenVib_Man;
+        HandHolder handHolder = HandHolder._instance;
+        if (entity.GetHealth() <= 0 || player.IsDead)
+        {
+            return;
+        }
+        if (entity.isTamed)
+        {
+            if (entity.isRidable && !player.isRiding && entity.CanBeRidden())
+            {
+                player.Mount(entity, true);
+                world.tamedEntityManager.SetSummonedEntity(entity);
+            }
+            return;
+        }
+        if (entity.isRidable && world.currentHoldItemId == entity.feedItemID && handHolder.GetCurrentHoldItemCount() > 0)
+        {
+            if (entity.AddFavorability())
+            {
+                handHolder.RemoveCurrentHoldItem();
+            }
+            return;
+        }
+        float damage = HAND_DAMAGE;
+        ItemToolProperty tool = Item.GetItemProperty(world.currentHoldItemId) as ItemToolProperty;
+        if (tool != null && tool.toolType == ToolType.Sword)
+        {
+            damage = SWORD_DAMAGE_PER_MATERIAL * (int)tool.itemMaterial;
+        }
+        entity.OnDamage(DamageType.Entity, damage);
+        Vector3 push = ray.direction;
+        push.y = 0f;
+        entity.pushVelocity = push.normalized * KNOCK_BACK_SPEED;
+        player.OnActionComplete(PlayerAction.Attack, 1f);
+        if (tool != null && handHolder.holdEntry != null)
+        {
+            handHolder.holdEntry.ReduceDurability();
+            MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
         }
     }
 

@@ -105,9 +105,48 @@ public class S_EssePlayer : Entity
         velocity.z = 0f;
     }
 
-    public void Mount(EntityLiving entity, bool playAnimation) { throw new NotImplementedException(); }
+    // The walking speed, kept while riding at the mount's speed.
+    private float walkSpeed;
 
-    public void Dismount() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The player gets on the creature: it goes along under the player, who moves at its riding
+    /// speed.
+    /// </summary>
+    public void Mount(EntityLiving entity, bool playAnimation)
+    {
+        if (isRiding)
+        {
+            return;
+        }
+        isRiding = true;
+        ridingEntity = entity;
+        entity.SetRidden(this);
+        entity.transform.parent = transform;
+        entity.transform.localPosition = Vector3.zero;
+        walkSpeed = moveSpeed;
+        moveSpeed = entity.ridingSpeedForward;
+        MonoInstance<GameSceneController>.instance.uiPlaying.SetMountButton(NewUIPlaying.MountState.Dismount);
+    }
+
+    /// <summary>
+    /// The player gets off; the creature stands where the player is.
+    /// </summary>
+    public void Dismount()
+    {
+        if (!isRiding)
+        {
+            return;
+        }
+        EntityLiving entity = ridingEntity;
+        isRiding = false;
+        ridingEntity = null;
+        moveSpeed = walkSpeed;
+        entity.transform.parent = MonoInstance<AnimalCreator>.instance.transform;
+        entity.transform.position = pos;
+        entity.pos = pos;
+        entity.ResetRidden();
+        MonoInstance<GameSceneController>.instance.uiPlaying.SetMountButton(NewUIPlaying.MountState.Summon);
+    }
 
     /// <summary>
     /// Puts the player at position (relative to centerAxis) at rest.
@@ -201,7 +240,7 @@ public class S_EssePlayer : Entity
     /// </summary>
     protected override void UpdateInternal()
     {
-        if (!MonoInstance<World>.instance.isLoaded || IsDead || isRiding)
+        if (!MonoInstance<World>.instance.isLoaded || IsDead)
         {
             return;
         }

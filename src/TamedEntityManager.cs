@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// The creatures the player has tamed, the one summoned, and the mount tab they show in.
 /// </summary>
@@ -10,6 +8,8 @@ public class TamedEntityManager
     public int selectedEntity = -1;
     // The creature summoned now, or null.
     private EntityLiving summonedEntity;
+    // The kinds (by AnimalType) the player has tamed.
+    private bool[] unlocked;
 
     /// <summary>
     /// One entry for each creature kind.
@@ -20,18 +20,61 @@ public class TamedEntityManager
         for (int i = 0; i < entitiesCanBeTamed.Length; i++) {
             entitiesCanBeTamed[i] = new TamedEntity();
         }
+        unlocked = new bool[entitiesCanBeTamed.Length];
     }
 
     /// <summary>
-    /// Once a world tick; with nothing summoned there is nothing to do (the summoned creature's
-    /// tick belongs to taming).
+    /// Once a world tick: a summoned creature that is gone (dead or put away) is no longer
+    /// summoned, and the HUD's mount button offers to summon or to dismount.
     /// </summary>
     public virtual void UpdateTick()
     {
         if (summonedEntity == null) {
             return;
         }
-        throw new NotImplementedException();
+        if (!summonedEntity.gameObject.activeSelf || summonedEntity.GetHealth() <= 0) {
+            summonedEntity = null;
+        }
+        S_EssePlayer player = MonoInstance<World>.instance.cytarenVib_Man;
+        MonoInstance<GameSceneController>.instance.uiPlaying.SetMountButton(player.isRiding ? NewUIPlaying.MountState.Dismount : NewUIPlaying.MountState.Summon);
+    }
+
+    public bool IsUnlocked(int index)
+    {
+        return unlocked[index];
+    }
+
+    /// <summary>
+    /// The selected kind comes to the player, who rides it. Refused while riding, in a boss
+    /// stage, without the mount skill, with no tamed kind selected or while its summoning
+    /// favour is below what it needs.
+    /// </summary>
+    public bool Summon()
+    {
+        World world = MonoInstance<World>.instance;
+        S_EssePlayer player = world.cytarenVib_Man;
+        if (player.isRiding || player.IsDead || world.isInBossStage || !player.skillMgr_SM.CanUseMount() || selectedEntity < 0 || !unlocked[selectedEntity]) {
+            return false;
+        }
+        TamedEntity tamed = entitiesCanBeTamed[selectedEntity];
+        if (tamed.summoningFavorability < tamed.summoningSucceedFavorability) {
+            return false;
+        }
+        if (summonedEntity != null && !summonedEntity.isRiding) {
+            summonedEntity.Recycle();
+        }
+        EntityLiving entity = MonoInstance<AnimalCreator>.instance.Create(new AnimalCreateRequest((AnimalType)selectedEntity, player.pos, player.transform.rotation, 1));
+        entity.SetHealth(entity.maxHealth);
+        entity.isTamed = true;
+        if (entity.saddle != null) {
+            entity.saddle.enabled = true;
+        }
+        player.Mount(entity, true);
+        SetSummonedEntity(entity);
+        if (world.isTutorial) {
+            MonoInstance<TutorialManager>.instance.IsSummoned = true;
+        }
+        return true;
     }
 
     /// <summary>
@@ -43,11 +86,35 @@ public class TamedEntityManager
         selectedEntity = -1;
     }
 
-    public void UnlockTamedEntity(int index) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The kind (an AnimalType) can be summoned from now on.
+    /// </summary>
+    public void UnlockTamedEntity(int index)
+    {
+        unlocked[index] = true;
+    }
 
-    public void SetSummonedEntity(EntityLiving entity) { throw new NotImplementedException(); }
+    public void SetSummonedEntity(EntityLiving entity)
+    {
+        summonedEntity = entity;
+        MonoInstance<GameSceneController>.instance.uiPlaying.SetMountButton(NewUIPlaying.MountState.Dismount);
+    }
 
-    public bool IsEntityTamed(int entityID) { throw new NotImplementedException(); }
+    /// <summary>
+    /// Whether the kind of the entity with this id (in the entity list) has been tamed.
+    /// </summary>
+    public bool IsEntityTamed(int entityID)
+    {
+        EntityLiving entity = MonoInstance<cytarenClass_EsseFactory>.instance.GetEntityByID(entityID) as EntityLiving;
+        return entity != null && unlocked[(int)entity.animalType];
+    }
 
-    public void AddTamedEntity(EntityLiving entity) { throw new NotImplementedException(); }
+    /// <summary>
+    /// A creature tamed in the world: its kind is unlocked and selected in the mount tab.
+    /// </summary>
+    public void AddTamedEntity(EntityLiving entity)
+    {
+        UnlockTamedEntity((int)entity.animalType);
+        selectedEntity = (int)entity.animalType;
+    }
 }

@@ -101,7 +101,29 @@ public class cytarenClass_HungerHolder : MonoBehaviour
 		this.foodExhuastionLevel = foodExhuastionLevel;
 	}
 	
+	/// <summary>
+	/// Each 4 of exhaustion costs a point of saturation, or of food once saturation is gone; with
+	/// no food left the player loses a health point each tick of the food timer.
+	/// </summary>
 	private void Update()
 	{
+		if(foodExhuastionLevel >= 4.0f)
+		{
+			foodExhuastionLevel -= 4.0f;
+			if(foodSaturationLevel > 0.0f)
+			{
+				foodSaturationLevel = Mathf.Max(foodSaturationLevel - 1.0f, 0.0f);
+			}
+			else
+			{
+				foodLevel = Mathf.Max(foodLevel - 1, 0);
+				cytarenVib_menuPlayerStatus.SetFoodLevel(foodLevel);
+			}
+		}
+
+		if(foodLevel <= 0 && foodTickTimer.IsReady(Time.deltaTime))
+		{
+			cytarenVib_Man.OnDamage(DamageType.Hunger, 1.0f);
+		}
 	}
 }
