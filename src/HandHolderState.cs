@@ -102,6 +102,12 @@ public class HandHolderState
         if (handHolder.holdEntry != null && Item.GetItemProperty(handHolder.holdEntry.id) is ItemToolProperty)
         {
             handHolder.holdEntry.ReduceDurability();
+            // A worn-out tool goes, except the wood sword and the dark iron pickaxe, which stay in
+            // hand to be mended through the purchase dialog.
+            if (handHolder.holdEntry.durability == 0 && handHolder.holdEntry.id != Item.woodSword.id && handHolder.holdEntry.id != Item.darkIronPickaxe.id)
+            {
+                handHolder.RemoveCurrentHoldItem();
+            }
             MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
         }
         StopDigging();

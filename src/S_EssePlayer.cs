@@ -30,8 +30,6 @@ public class S_EssePlayer : Entity
     private const float MAX_FALL_SPEED = 40f;
     // Same cap as InputHandler's, so a long frame moves no further than one of 1/15 s.
     private const float MAX_DELTA_TIME = 0.06666667f;
-    // A fall of up to 3 blocks does no harm; each block more costs one health point.
-    private const float SAFE_FALL_DISTANCE = 3f;
     private const float MAX_HEALTH = 20f;
     // Seconds after a damage during which the player counts as hurt.
     private const float HURT_DURATION = 5f;
@@ -42,7 +40,6 @@ public class S_EssePlayer : Entity
 
     private float health = MAX_HEALTH;
     private float lastHurtTime = -100f;
-    private float fallStartY;
 
     public bool IsDead
     {
@@ -117,7 +114,6 @@ public class S_EssePlayer : Entity
         transform.position = position;
         velocity = Vector3.zero;
         ResetAABB();
-        fallStartY = pos.y;
     }
 
     /// <summary>
@@ -185,7 +181,6 @@ public class S_EssePlayer : Entity
         isGravity = true;
         flyState = PlayerFlyState.nofly;
         ResetAABB();
-        fallStartY = pos.y;
         skillMgr_SM = new SkillManager(manStatus);
         skillMgr_SM.Init();
     }
@@ -197,7 +192,7 @@ public class S_EssePlayer : Entity
 
     /// <summary>
     /// Once the world is loaded: water state, gravity (not while flying or on a ladder), the move
-    /// against the blocks, landing with its fall damage, and auto jump at a one-block step.
+    /// against the blocks, landing, and auto jump at a one-block step.
     /// </summary>
     protected override void UpdateInternal()
     {
@@ -214,7 +209,6 @@ public class S_EssePlayer : Entity
         {
             velocity.y = Mathf.Max(velocity.y - GRAVITY * deltaTime, -MAX_FALL_SPEED);
         }
-        bool wasGrounded = isGrounded;
         float fallSpeed = velocity.y;
         float wantX = velocity.x;
         float wantZ = velocity.z;
@@ -223,24 +217,6 @@ public class S_EssePlayer : Entity
         if (isGrounded)
         {
             isDoubleJumped = false;
-        }
-
-        if (!isGravity || isInLadder || isOnWater)
-        {
-            fallStartY = pos.y;
-        }
-        else if (!isGrounded)
-        {
-            fallStartY = Mathf.Max(fallStartY, pos.y);
-        }
-        else
-        {
-            float fallDistance = fallStartY - pos.y;
-            fallStartY = pos.y;
-            if (!wasGrounded && fallDistance > SAFE_FALL_DISTANCE)
-            {
-                OnDamage(DamageType.Fall, Mathf.Floor(fallDistance - SAFE_FALL_DISTANCE));
-            }
         }
 
         // Auto jump: walking on the ground into a block whose top is free for the player's height.
