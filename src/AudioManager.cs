@@ -1,26 +1,44 @@
-using System;
 using UnityEngine;
 
 /// <summary>
-/// The game scene's sounds: blocks, doors, digging, animals and the dungeon music.
+/// The game scene's sounds: blocks, doors, digging, animals and the dungeon music. No sound clip came
+/// with the project, so each sound is asked for and none plays.
 /// </summary>
 public class AudioManager : MonoInstance<AudioManager>
 {
-    public void PlayButtonSound() { throw new NotImplementedException(); }
+    public void PlayButtonSound()
+    {
+    }
 
-    public void PlayBlockInterface() { throw new NotImplementedException(); }
+    public void PlayBlockInterface()
+    {
+    }
 
-    public void PlayBlockWater() { throw new NotImplementedException(); }
+    public void PlayBlockWater()
+    {
+    }
 
-    public void PlayDoor() { throw new NotImplementedException(); }
+    public void PlayDoor()
+    {
+    }
 
-    public void PlayDigFinishAudio(DiggingType type) { throw new NotImplementedException(); }
+    public void PlayDigFinishAudio(DiggingType type)
+    {
+    }
 
-    public void StopDigAudio() { throw new NotImplementedException(); }
+    public void StopDigAudio()
+    {
+    }
 
-    public void PlayAnimalAudio(AudioClip clip) { throw new NotImplementedException(); }
+    public void PlayAnimalAudio(AudioClip clip)
+    {
+    }
 
-    public void PlayDungeonMusic() { throw new NotImplementedException(); }
+    public void PlayDungeonMusic()
+    {
+    }
 
-    public void StopDungeonMusic() { throw new NotImplementedException(); }
+    public void StopDungeonMusic()
+    {
+    }
 }

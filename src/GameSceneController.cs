@@ -24,7 +24,14 @@ public class GameSceneController : MonoInstance<GameSceneController>
     public UISlider progressBar;
     public UILabel txtProgress;
 
-    public void ShowCraftingInterface() { throw new NotImplementedException(); }
+    /// <summary>
+    /// A crafting table was tapped: the HUD makes way for the package on its crafting tab.
+    /// </summary>
+    public void ShowCraftingInterface()
+    {
+        uiPlaying.Hide();
+        uiPackage.ShowCrafting();
+    }
 
     public void ShowPortalInterface(Vector3i key) { throw new NotImplementedException(); }
 

@@ -32,5 +32,30 @@ public class UIMessage : MonoBehaviour
 
     public void ShowMessage(string text, bool isError) { throw new NotImplementedException(); }
 
-    public void ShowErrorMessage(string text) { throw new NotImplementedException(); }
+    // An error message stays up this many seconds.
+    private const float ERROR_SHOW_TIME = 2f;
+
+    private UILabel errorLabel;
+
+    /// <summary>
+    /// The text on the error line for a moment; a new error replaces the one shown.
+    /// </summary>
+    public void ShowErrorMessage(string text)
+    {
+        if (errorLabel == null)
+        {
+            GameObject go = new GameObject("Error");
+            go.transform.SetParent(base.transform, false);
+            errorLabel = go.AddComponent<UILabel>();
+        }
+        errorLabel.text = text;
+        errorLabel.gameObject.SetActive(true);
+        CancelInvoke("HideErrorMessage");
+        Invoke("HideErrorMessage", ERROR_SHOW_TIME);
+    }
+
+    private void HideErrorMessage()
+    {
+        errorLabel.gameObject.SetActive(false);
+    }
 }
