@@ -14,7 +14,7 @@ namespace Game.Tests
 
         /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built
         /// and the player stands on the ground.</summary>
-        static World EnterWorld(GameHost host, string data)
+        static World EnterWorld(GameHost host, string data, bool flat = true)
         {
             GlobalData.worldID = 1;
             GlobalData.GameModel = 1;
@@ -25,8 +25,20 @@ namespace Game.Tests
             host.Start("interlude", data);
             for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
             Assert.True(World.instance.isLoaded);
-            host.Frames(100);
-            return World.instance;
+            var world = World.instance;
+            if (flat)
+            {
+                // A stone floor at 59 with air above it, 21 blocks square round the player.
+                var axis = world.centerAxis;
+                for (int x = -10; x <= 10; x++)
+                    for (int z = -10; z <= 10; z++)
+                        for (int y = 58; y <= 64; y++)
+                            world.cytarenVib_Map.SetBlockType(8 + x + axis.x, y, 8 + z + axis.z, y <= 59 ? BlockType.Stone : BlockType.Air);
+                world.cytarenVib_Man.Transport(new Vector3(8.5f, 60f, 8.5f));
+            }
+            // A second of play, as before anything is fed.
+            host.Frames(55);
+            return world;
         }
 
         static EntityLiving[] Creatures() => AnimalCreator.instance.usingEntityTable.SelectMany(l => l).ToArray();
@@ -41,19 +53,22 @@ namespace Game.Tests
             return entity;
         }
 
-        static void LookAt(S_EssePlayer player, EntityLiving entity)
+        /// <summary>The view turned to the creature's middle.</summary>
+        static void LookAt(S_EssePlayer player, EntityLiving entity) =>
+            player.SetRotation(Quaternion.LookRotation(entity.pos + Vector3.up * (entity.Height / 2) - player.camTransform.position));
+
+        /// <summary>A tap in the middle of the screen.</summary>
+        static void Tap(GameHost host)
         {
-            var camera = Camera.main.transform;
-            camera.position = player.pos + Vector3.up * 1.6f;
-            camera.rotation = Quaternion.LookRotation(entity.pos + Vector3.up * (entity.Height / 2) - camera.position);
+            Input.SetMouse(new Vector3(640, 360, 0), 0, true);
+            host.Frames(1);
+            Input.SetMouse(new Vector3(640, 360, 0), 0, false);
+            host.Frames(1);
         }
 
-        /// <summary>A tap in the middle of the screen, as InputHandler passes it to the hand.</summary>
-        static void Tap(World world) => world.handHolder.state.OnInputClick(new Vector2(640, 360));
-
-        static void Hold(World world, int itemID, int count)
+        static void Hold(World world, int itemID, int count, int durability = -1)
         {
-            world.itemPackage.AddItem(itemID, count);
+            world.itemPackage.AddItem(itemID, count, durability);
             int slot = Enumerable.Range(0, 6).First(i => world.itemPackage.itemEntrys[i].id == itemID);
             world.OnSetItemSelect(slot);
         }
@@ -67,7 +82,7 @@ namespace Game.Tests
         {
             var data = NewDataRoot();
             var host = new GameHost();
-            var world = EnterWorld(host, data);
+            var world = EnterWorld(host, data, flat: false);
             for (int i = 0; i < 100 && Creatures().Length == 0; i++) host.Frames(50);
             Assert.Contains(Creatures(), e => !e.isDarkMonster);
             Assert.DoesNotContain(Creatures(), e => e.isDarkMonster);
@@ -110,6 +125,157 @@ namespace Game.Tests
             DayNightCycleController.instance.SetTime(world.timeTicks);
             for (int i = 0; i < 100 && !Creatures().Any(e => e.isDarkMonster); i++) host.Frames(50);
             Assert.Contains(Creatures(), e => e.isDarkMonster);
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
+        public void TheHeldSwordStrikesAMonsterThatBitesBackHungerStarvesAndDeathOpensTheRevivePanel()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var player = world.cytarenVib_Man;
+            player.OnRecoveryAll();
+            // The level table is B20's; without it experience cannot be counted.
+            player.skillMgr_SM.SetLevelUpExperience(Enumerable.Repeat(100, 61).ToArray());
+
+            // A wood sword strikes for 2 (bare hands 1) and wears by one. (The item table gives no durability, so
+            // the sword comes with some.)
+            Hold(world, 260, 1, 50);
+            var spider = Beside(world, AnimalType.spider);
+            spider.SetHealth(spider.maxHealth);
+            Tap(host);
+            Assert.Equal(6, spider.GetHealth());
+            Assert.Equal(49, world.itemPackage.itemEntrys.First(e => e.id == 260).durability);
+            // A second tap within a second is not felt; the spider bites back.
+            Tap(host);
+            Assert.Equal(6, spider.GetHealth());
+            host.Frames(60);
+            Assert.True(ShownHealth() < 20);
+            for (int i = 0; i < 3; i++)
+            {
+                LookAt(player, spider);
+                Tap(host);
+                host.Frames(55);
+            }
+            Assert.Equal(0, spider.GetHealth());
+            Assert.Equal(8, player.skillMgr_SM.ExpValue);
+
+            // Exhaustion uses up food; with none left the player starves to death and the revive panel opens.
+            player.hungerMgr.AddFoodExhuastion(40);
+            host.Frames(1);
+            Assert.Equal(20, player.hungerMgr.GetFoodLevel());
+            Assert.Equal(4f, player.hungerMgr.GetFoodSaturationLevel());
+            player.hungerMgr.Reset(0, 0f, 0f);
+            float health = ShownHealth();
+            host.Frames(205);
+            Assert.True(ShownHealth() < health);
+            player.OnDamage(DamageType.Entity, 100);
+            Assert.True(player.IsDead);
+            Assert.True(GameHost.Find("UI Root/Revive", false) != null);
+            host.Click("UI Root/Revive/Revive");
+            Assert.False(player.IsDead);
+            Assert.Equal(20f, ShownHealth(), 3);
+            Assert.Null(GameHost.Find("UI Root/Revive", false));
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
+        public void FedOrangesTameAHorseThatIsRiddenDismountedAndSummonedFromTheMountTab()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var player = world.cytarenVib_Man;
+            Hold(world, Item.orange.id, 5);
+            var horse = Beside(world, AnimalType.horse);
+
+            // Each orange, a second apart, raises its favour (which wanes a little between feeds); at three it is
+            // tamed and saddled.
+            Tap(host);
+            Tap(host);
+            Assert.Equal(4, world.itemPackage.GetItemCount(Item.orange.id));
+            for (int i = 0; i < 3; i++)
+            {
+                host.Frames(55);
+                LookAt(player, horse);
+                Tap(host);
+                Assert.Equal(i == 2, horse.isTamed);
+            }
+            Assert.True(horse.saddle.enabled);
+            Assert.Equal(1, world.itemPackage.GetItemCount(Item.orange.id));
+            Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.selectedEntity);
+
+            // A tap on the tamed horse mounts it; the player rides at its speed, the horse under it.
+            host.Frames(55);
+            LookAt(player, horse);
+            Tap(host);
+            Assert.True(player.isRiding && horse.isRiding);
+            var start = player.pos;
+            Input.SetAxis("Vertical", 1);
+            host.Frames(25);
+            Input.SetAxis("Vertical", 0);
+            Assert.True(Vector3.Distance(horse.transform.position, player.transform.position) < 0.01f);
+            // Half a second at the horse's 8 blocks a second, where walking goes 4.3.
+            Assert.True(Vector3.Distance(start, player.pos) > 3f);
+
+            // The HUD's mount button gets off; the horse stands where the player was.
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding || horse.isRiding);
+            Assert.Equal(player.pos, horse.pos);
+
+            // The mount tab shows the horse; the button summons it back under the player.
+            var tab = world.tamedEntityManager.uiMount;
+            tab.Show();
+            Assert.Equal("horse", GameHost.Find("UI Root/Package/Mount/Name", true).GetComponent<UILabel>().text);
+            host.Click("UI Root/Package/Mount/Summoning");
+            Assert.True(tab.selectedMountFlag.enabled);
+            host.Frames(55);
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.True(player.isRiding);
+            Assert.Equal(AnimalType.horse, player.ridingEntity.animalType);
+            Assert.True(player.ridingEntity.isTamed);
+            Directory.Delete(data, true);
+        }
+
+        [Fact]
+        public void ASkeletonsArrowsHitThePlayerAndGoBackToTheirPoolAndATorchBurnsWithItsFire()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var player = world.cytarenVib_Man;
+            player.OnRecoveryAll();
+
+            // The skeleton shoots from 6 blocks; the arrow hits, hurts and is put away, and the next shot reuses it.
+            var skeleton = Beside(world, AnimalType.skeleton, 6f);
+            skeleton.SetHealth(skeleton.maxHealth);
+            Transform[] Arrows() => GameHost.Find("Effects", false).transform.Cast<Transform>().Where(t => t.name == "ProjectileArrow(Clone)").ToArray();
+            for (int i = 0; i < 50 && Arrows().Length == 0; i++) host.Frames(1);
+            var arrow = Assert.Single(Arrows());
+            Assert.True(arrow.gameObject.activeSelf);
+            host.Frames(40);
+            Assert.False(arrow.gameObject.activeSelf);
+            Assert.Equal(18f, ShownHealth(), 3);
+            host.Frames(100);
+            Assert.Same(arrow, Assert.Single(Arrows()));
+            Assert.True(ShownHealth() < 18f);
+            skeleton.OnDamage(DamageType.Entity, 100);
+
+            // A torch placed on the floor gets its fire from ParticleController; dug up, the fire goes back.
+            Transform[] Fires() => GameHost.Find("Managers", false).transform.Cast<Transform>().Where(t => t.name == "TorchFire(Clone)" && t.gameObject.activeSelf).ToArray();
+            int fires = Fires().Length;
+            Hold(world, 10, 1);
+            player.SetRotation(Quaternion.LookRotation(new Vector3(10.5f, 60f, 8.5f) - player.camTransform.position));
+            Tap(host);
+            host.Frames(5);
+            var axis = world.centerAxis;
+            Assert.Equal(BlockType.Torch, world.cytarenVib_Map.GetBlockType(10 + axis.x, 60, 8 + axis.z));
+            Assert.Equal(fires + 1, Fires().Length);
+            Assert.Contains(Fires(), t => Vector3.Distance(t.position, new Vector3(10.5f, 60.5f, 8.5f)) < 1f);
+            world.blockRemover.RemoveBlockAt(10 + axis.x, 60, 8 + axis.z, true);
+            host.Frames(2);
+            Assert.Equal(fires, Fires().Length);
             Directory.Delete(data, true);
         }
     }
