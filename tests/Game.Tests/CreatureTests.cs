@@ -36,8 +36,8 @@ namespace Game.Tests
                             world.cytarenVib_Map.SetBlockType(8 + x + axis.x, y, 8 + z + axis.z, y <= 59 ? BlockType.Stone : BlockType.Air);
                 world.cytarenVib_Man.Transport(new Vector3(8.5f, 60f, 8.5f));
             }
-            // A second of play, as before anything is fed.
-            host.Frames(55);
+            // Two seconds of play (the game clock starts with the world), as before anything is fed.
+            host.Frames(100);
             return world;
         }
 
@@ -57,12 +57,13 @@ namespace Game.Tests
         static void LookAt(S_EssePlayer player, EntityLiving entity) =>
             player.SetRotation(Quaternion.LookRotation(entity.pos + Vector3.up * (entity.Height / 2) - player.camTransform.position));
 
-        /// <summary>A tap in the middle of the screen.</summary>
+        /// <summary>A tap in the middle of the screen (whose size an earlier scene may have set).</summary>
         static void Tap(GameHost host)
         {
-            Input.SetMouse(new Vector3(640, 360, 0), 0, true);
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
             host.Frames(1);
-            Input.SetMouse(new Vector3(640, 360, 0), 0, false);
+            Input.SetMouse(middle, 0, false);
             host.Frames(1);
         }
 
