@@ -24,7 +24,7 @@ public class Map
     public Queue<Chunk> chunksNeedToMesh = new Queue<Chunk>();
 
     // Random block updates per visible chunk each frame by day.
-    private const int RANDOM_UPDATES_PER_CHUNK = 3;
+    private const int RANDOM_UPDATES_PER_CHUNK = 16;
     // A monster is tried about once in this many frames at night.
     private const int SPAWN_INTERVAL = 50;
     private static readonly AnimalType[] nightMonsters = new AnimalType[]
@@ -106,8 +106,7 @@ public class Map
         if (y < 0) {
             return 0;
         }
-        int darkness = DayNightCycleController.instance != null ? DayNightCycleController.instance.skyDarkness : 0;
-        int sky = chunk.GetSkyLight(x & 0xF, y, z & 0xF) - darkness;
+        int sky = chunk.GetSkyLight(x & 0xF, y, z & 0xF) - DayNightCycleController.instance.skyDarkness;
         int block = chunk.GetBlockLight(x & 0xF, y, z & 0xF);
         return Mathf.Max(0, Mathf.Max(sky, block));
     }
