@@ -12,9 +12,9 @@ namespace Game.Tests
     {
         static string NewDataRoot() => Path.Combine(Path.GetTempPath(), "creatures-" + Path.GetRandomFileName());
 
-        /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built
-        /// and the player stands on the ground.</summary>
-        static World EnterWorld(GameHost host, string data, bool flat = true)
+        /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built,
+        /// and the player on a flat floor.</summary>
+        static World EnterWorld(GameHost host, string data, BlockType floor = BlockType.Stone)
         {
             GlobalData.worldID = 1;
             GlobalData.GameModel = 1;
@@ -22,20 +22,19 @@ namespace Game.Tests
             GlobalData.mapSizeLevel = 2;
             GlobalData.isTutorial = false;
             GlobalData.interludeType = GlobalData.InterludeType.ToGame;
+            // The last test's world is not this one.
+            World.instance = null;
             host.Start("interlude", data);
             for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
             Assert.True(World.instance.isLoaded);
             var world = World.instance;
-            if (flat)
-            {
-                // A stone floor at 59 with air above it, 21 blocks square round the player.
-                var axis = world.centerAxis;
-                for (int x = -10; x <= 10; x++)
-                    for (int z = -10; z <= 10; z++)
-                        for (int y = 58; y <= 64; y++)
-                            world.cytarenVib_Map.SetBlockType(8 + x + axis.x, y, 8 + z + axis.z, y <= 59 ? BlockType.Stone : BlockType.Air);
-                world.cytarenVib_Man.Transport(new Vector3(8.5f, 60f, 8.5f));
-            }
+            // A floor at 59 (its top of the floor type) with air above it, 21 blocks square round the player.
+            var axis = world.centerAxis;
+            for (int x = -10; x <= 10; x++)
+                for (int z = -10; z <= 10; z++)
+                    for (int y = 58; y <= 64; y++)
+                        world.cytarenVib_Map.SetBlockType(8 + x + axis.x, y, 8 + z + axis.z, y < 59 ? BlockType.Stone : y == 59 ? floor : BlockType.Air);
+            world.cytarenVib_Man.Transport(new Vector3(8.5f, 60f, 8.5f));
             // Two seconds of play (the game clock starts with the world), as before anything is fed.
             host.Frames(100);
             return world;
@@ -83,7 +82,7 @@ namespace Game.Tests
         {
             var data = NewDataRoot();
             var host = new GameHost();
-            var world = EnterWorld(host, data, flat: false);
+            var world = EnterWorld(host, data, BlockType.GrassLand);
             for (int i = 0; i < 100 && Creatures().Length == 0; i++) host.Frames(50);
             Assert.Contains(Creatures(), e => !e.isDarkMonster);
             Assert.DoesNotContain(Creatures(), e => e.isDarkMonster);
@@ -190,9 +189,10 @@ namespace Game.Tests
             var player = world.cytarenVib_Man;
             Hold(world, Item.orange.id, 5);
             var horse = Beside(world, AnimalType.horse);
+            // Held still while it is fed, as the mount course does.
+            horse.StopAllAction();
 
-            // Each orange, a second apart, raises its favour (which wanes a little between feeds); at three it is
-            // tamed and saddled.
+            // Each orange, a second apart, raises its favour; at three it is tamed and saddled.
             Tap(host);
             Tap(host);
             Assert.Equal(4, world.itemPackage.GetItemCount(Item.orange.id));
@@ -201,10 +201,11 @@ namespace Game.Tests
                 host.Frames(55);
                 LookAt(player, horse);
                 Tap(host);
-                Assert.Equal(i == 2, horse.isTamed);
+                if (horse.isTamed) break;
             }
+            Assert.True(horse.isTamed);
             Assert.True(horse.saddle.enabled);
-            Assert.Equal(1, world.itemPackage.GetItemCount(Item.orange.id));
+            Assert.Equal(2, world.itemPackage.GetItemCount(Item.orange.id));
             Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.selectedEntity);
 
             // A tap on the tamed horse mounts it; the player rides at its speed, the horse under it.

@@ -211,8 +211,6 @@ namespace Game.Tests
             int floor = map.GetPrecipitationHeight(5, 5);
             Assert.Equal(BlockType.Torch, map.GetBlockType(5, floor - 1, 5));
             Assert.Equal(15, map.GetBlockLightValue(5, floor - 1, 5));
-            // At night the map asks the creature creator for monsters (creatures are not in the build yet).
-            Assert.Contains(Engine.Exceptions, e => e.ToString().Contains("AnimalCreator.AddCreateRequest"));
             Directory.Delete(data, true);
         }
     }
