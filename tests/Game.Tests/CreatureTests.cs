@@ -136,8 +136,6 @@ namespace Game.Tests
             var world = EnterWorld(host, data);
             var player = world.cytarenVib_Man;
             player.OnRecoveryAll();
-            // The level table is B20's; without it experience cannot be counted.
-            player.skillMgr_SM.SetLevelUpExperience(Enumerable.Repeat(100, 61).ToArray());
 
             // A wood sword strikes for 2 (bare hands 1) and wears by one. (The item table gives no durability, so
             // the sword comes with some.)
