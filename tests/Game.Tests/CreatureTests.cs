@@ -278,5 +278,39 @@ namespace Game.Tests
             Assert.Equal(fires, Fires().Length);
             Directory.Delete(data, true);
         }
+
+        // The mount button's summon refuses with nothing tamed and selected, or while the kind's summoning favour is
+        // short; pressed again while riding it dismounts.
+        [Fact]
+        public void SummoningIsRefusedUntilAKindIsTamedSelectedAndFondEnough()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var player = world.cytarenVib_Man;
+            var tamed = world.tamedEntityManager;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+
+            int horse = (int)AnimalType.horse;
+            tamed.UnlockTamedEntity(horse);
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+            tamed.selectedEntity = horse;
+            tamed.entitiesCanBeTamed[horse].summoningSucceedFavorability = 2;
+            tamed.entitiesCanBeTamed[horse].summoningFavorability = 1;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+
+            tamed.entitiesCanBeTamed[horse].summoningFavorability = 2;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.True(player.isRiding);
+            var summoned = player.ridingEntity;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+            Assert.False(summoned.isRiding);
+            Assert.Contains(summoned, Creatures());
+            Directory.Delete(data, true);
+        }
     }
 }
