@@ -24,8 +24,10 @@ namespace Game.Tests
             GlobalData.mapSizeLevel = 2;
             GlobalData.isTutorial = false;
             GlobalData.interludeType = GlobalData.InterludeType.ToGame;
+            // World.instance still names the last test's world until the new one wakes.
+            var last = World.instance;
             host.Execute("scene interlude", TextWriter.Null);
-            for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
+            for (int i = 0; i < 300 && (World.instance == null || World.instance == last || !World.instance.isLoaded); i++) host.Frames(1);
             var world = World.instance;
             Assert.True(world.isLoaded);
             var map = world.cytarenVib_Map;
@@ -53,8 +55,11 @@ namespace Game.Tests
             return World.instance.cytarenVib_Map.GetBlockType(x + axis.x, y, z + axis.z);
         }
 
-        static void Tap(GameHost host, float x = 640, float y = 360)
+        // A tap at the screen's middle, or dy pixels above it (screen sizes differ between runs: another scene may
+        // have set the resolution).
+        static void Tap(GameHost host, float dy = 0)
         {
+            float x = Screen.width / 2f, y = Screen.height / 2f + dy;
             Input.SetMouse(new Vector3(x, y, 0), 0, true);
             host.Frames(1);
             Input.SetMouse(new Vector3(x, y, 0), 0, false);
@@ -144,12 +149,13 @@ namespace Game.Tests
             var player = World.instance.cytarenVib_Man;
             int stones = World.instance.itemPackage.GetItemCount(4);
             Turn(host, 0, -450);
-            Input.SetMouse(new Vector3(640, 360, 0), 0, true);
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
             host.Frames(60);
             Assert.Equal(BlockType.Stone, BlockAt(8, 59, 8));
             Assert.True(GameSceneController.instance.diggingProgress.IsPlaying());
             host.Frames(80);
-            Input.SetMouse(new Vector3(640, 360, 0), 0, false);
+            Input.SetMouse(middle, 0, false);
             host.Frames(1);
             Assert.Equal(BlockType.Air, BlockAt(8, 59, 8));
             Assert.False(GameSceneController.instance.diggingProgress.IsPlaying());
@@ -209,7 +215,7 @@ namespace Game.Tests
             // A chair turns: its facing 2 becomes 6. Its seat is in the middle of the cell, so the tap is a little
             // higher on the screen.
             SetBlock(8, 60, 10, BlockType.Chair, 2);
-            Tap(host, 640, 430);
+            Tap(host, 70 * Screen.height / 720f);
             Assert.Equal(6, map.GetBlockMetaData(8 + axis.x, 60, 10 + axis.z));
             NoExceptionsButTheSkills();
             Directory.Delete(data, true);
