@@ -156,7 +156,11 @@ public class Block
             block.isNormalBlock = block.isSolid;
             block.isReplaceable = empty || liquid || t == BlockType.Grass || t == BlockType.Fire;
             block.canDigging = !empty && !liquid && t != BlockType.BedRock && t != BlockType.AirWall && t != BlockType.PortalSpace && t != BlockType.Fire;
-            block.hasFrontFace = t == BlockType.Oven || t == BlockType.Furnance || t == BlockType.Chest;
+            // Placed facing the player: doors, beds and chairs too (a door opens, a bed's head lies
+            // beyond its feet and a chair turns by this facing).
+            block.hasFrontFace = t == BlockType.Oven || t == BlockType.Furnance || t == BlockType.Chest
+                || t == BlockType.WoodDoor || t == BlockType.IronDoor || t == BlockType.BedFeet || t == BlockType.NEW_BED_01_FEET
+                || t == BlockType.NEW_BED_02_FEET || t == BlockType.Furinature6 || t == BlockType.Furinature8 || t == BlockType.Chair;
             block.blockProperty.isCollideWithEntity = shaped && t != BlockType.Torch && t != BlockType.Vine && t != BlockType.Photo
                 && t != BlockType.WaterLilyPad && t != BlockType.Fire && t != BlockType.PortalSpace && t != BlockType.Grass
                 || t == BlockType.AirWall;

@@ -220,5 +220,36 @@ namespace Game.Tests
             NoExceptionsButTheSkills();
             Directory.Delete(data, true);
         }
+        // Placing and digging by the blocks' rules: a door goes in two halves facing the player, and digging its
+        // bottom takes the top too; no block goes where the player stands.
+        [Fact]
+        public void ADoorIsPlacedAndDugInTwoHalvesAndNoBlockGoesIntoThePlayer()
+        {
+            var host = EnterWorld(out var data);
+            var map = World.instance.cytarenVib_Map;
+            var axis = World.instance.centerAxis;
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give((int)BlockType.WoodDoor, 1)));
+            Turn(host, 0, -225);
+            Tap(host);
+            Assert.Equal(BlockType.WoodDoor, BlockAt(8, 60, 10));
+            Assert.Equal(BlockType.WoodDoorTop, BlockAt(8, 61, 10));
+            Assert.Equal(2, map.GetBlockMetaData(8 + axis.x, 61, 10 + axis.z));
+
+            Input.SetMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0), 0, true);
+            host.Frames(60);
+            Input.SetMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0), 0, false);
+            host.Frames(1);
+            Assert.Equal(BlockType.Air, BlockAt(8, 60, 10));
+            Assert.Equal(BlockType.Air, BlockAt(8, 61, 10));
+
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give((int)BlockType.Stone, 1)));
+            int stones = World.instance.itemPackage.GetItemCount((int)BlockType.Stone);
+            Turn(host, 0, -225);
+            Tap(host);
+            Assert.Equal(BlockType.Air, BlockAt(8, 60, 8));
+            Assert.Equal(stones, World.instance.itemPackage.GetItemCount((int)BlockType.Stone));
+            NoExceptionsButTheSkills();
+            Directory.Delete(data, true);
+        }
     }
 }
