@@ -194,7 +194,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B8_TappingADoorABedAndAChairUsesThem()
+        public void B8_TappingADoorABedAChairAndWaterWithABucketUsesThem()
         {
             var host = EnterWorld(out var data);
             Turn(host, 0, -225);
@@ -217,9 +217,18 @@ namespace Game.Tests
             SetBlock(8, 60, 10, BlockType.Chair, 2);
             Tap(host, 70 * Screen.height / 720f);
             Assert.Equal(6, map.GetBlockMetaData(8 + axis.x, 60, 10 + axis.z));
+
+            // An empty bucket takes the water it is tapped on and becomes a water bucket.
+            SetBlock(8, 60, 10, BlockType.Water);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give(Item.emptyBucket.id, 1)));
+            Tap(host);
+            Assert.Equal(BlockType.Air, BlockAt(8, 60, 10));
+            Assert.Equal(Item.waterBucket.id, World.instance.currentHoldItemId);
+            Assert.Equal(1, World.instance.itemPackage.GetItemCount(Item.waterBucket.id));
             NoExceptionsButTheSkills();
             Directory.Delete(data, true);
         }
+
         // Placing and digging by the blocks' rules: a door goes in two halves facing the player, and digging its
         // bottom takes the top too; no block goes where the player stands.
         [Fact]
