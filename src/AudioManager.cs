@@ -1,44 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// The game scene's sounds: blocks, doors, digging, animals and the dungeon music. No sound clip came
-/// with the project, so each sound is asked for and none plays.
+/// The game scene's sounds: blocks, doors, digging, animals and the dungeon music. Sounds are
+/// stand-ins here: each call is heard by no one.
 /// </summary>
 public class AudioManager : MonoInstance<AudioManager>
 {
-    public void PlayButtonSound()
-    {
-    }
+    public void PlayButtonSound() { }
 
-    public void PlayBlockInterface()
-    {
-    }
+    public void PlayBlockInterface() { }
 
-    public void PlayBlockWater()
-    {
-    }
+    public void PlayBlockWater() { }
 
-    public void PlayDoor()
-    {
-    }
+    public void PlayDoor() { }
 
-    public void PlayDigFinishAudio(DiggingType type)
-    {
-    }
+    public void PlayDigFinishAudio(DiggingType type) { }
 
-    public void StopDigAudio()
-    {
-    }
+    public void StopDigAudio() { }
 
-    public void PlayAnimalAudio(AudioClip clip)
-    {
-    }
+    public void PlayAnimalAudio(AudioClip clip) { }
 
-    public void PlayDungeonMusic()
-    {
-    }
+    public void PlayDungeonMusic() { }
 
-    public void StopDungeonMusic()
-    {
-    }
+    public void StopDungeonMusic() { }
 }
