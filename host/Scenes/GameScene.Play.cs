@@ -57,9 +57,8 @@ namespace Host.Scenes
                 }));
             }
 
-            // Drops; the outline of the block aimed at (hidden on the first frame nothing is touched); the dig
-            // ring, shown while digging.
-            new GameObject("FallObjects").AddComponent<FallObjectController>();
+            // The outline of the block aimed at (hidden on the first frame nothing is touched); the dig ring, shown
+            // while digging. (Drops lie under Managers' FallObjectController.)
             new GameObject("AABBWireFrame").AddComponent<AABBWireFrame>();
             controller.diggingProgress = Sprite(hud.gameObject, "DiggingProgress").gameObject.AddComponent<DiggingProgress>();
             controller.diggingProgress.gameObject.SetActive(false);

@@ -49,6 +49,7 @@ namespace Host.Scenes
             managers.AddComponent<AudioManager>();
             managers.AddComponent<IndicatorManager>();
             managers.AddComponent<AnimalCreator>();
+            managers.AddComponent<FallObjectController>();
             managers.AddComponent<ParticleController>().prefabList = new[] { Prefab("TorchFire"), Prefab("PortalLight") };
             managers.AddComponent<UIItemIconFactory>().spriteNames = new string[1024];
 
