@@ -22,6 +22,7 @@ public class HandHolder : MonoBehaviour
     private void Awake()
     {
         _instance = this;
+        currentHoldItemId = -1;
         ResetStates();
     }
 
