@@ -47,7 +47,7 @@ namespace Host.Scenes
             var managers = new GameObject("Managers");
             managers.AddComponent<TimeManager>();
             managers.AddComponent<AudioManager>();
-            managers.AddComponent<IndicatorManager>();
+            new GameObject("Indicators").AddComponent<IndicatorManager>();
             managers.AddComponent<AnimalCreator>();
             managers.AddComponent<FallObjectController>();
             managers.AddComponent<ParticleController>().prefabList = new[] { Prefab("TorchFire"), Prefab("PortalLight") };
