@@ -81,7 +81,13 @@ public class GameSceneController : MonoInstance<GameSceneController>
 
     public void ShowRevive() { throw new NotImplementedException(); }
 
-    public void TweenBlackMask() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The screen fades through black while a night is slept away. No black mask came with the
+    /// project's UI and nothing is drawn here, so there is nothing to fade.
+    /// </summary>
+    public void TweenBlackMask()
+    {
+    }
 
     public void BackToTitle() { throw new NotImplementedException(); }
 }

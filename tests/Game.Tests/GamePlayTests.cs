@@ -93,6 +93,15 @@ namespace Game.Tests
             Input.SetAxis("Vertical", 0);
             host.Frames(1);
             Assert.Equal(10.7f, player.pos.z, 2);
+            // With its top block gone the wall is a step, which auto jump climbs.
+            SetBlock(8, 61, 11, BlockType.Air);
+            Input.SetAxis("Vertical", 1);
+            host.Frames(25);
+            Input.SetAxis("Vertical", 0);
+            host.Frames(10);
+            Assert.Equal(61f, player.pos.y, 3);
+            Assert.True(player.pos.z > 11f);
+            player.Transport(new Vector3(8.5f, 60f, 8.5f));
 
             // A tap on the jump button jumps and lands again.
             host.Click("UI Root/Playing/Buttons/Jump");
@@ -257,6 +266,35 @@ namespace Game.Tests
             Tap(host);
             Assert.Equal(BlockType.Air, BlockAt(8, 60, 8));
             Assert.Equal(stones, World.instance.itemPackage.GetItemCount((int)BlockType.Stone));
+            NoExceptionsButTheSkills();
+            Directory.Delete(data, true);
+        }
+        // A bed at night: refused while the player is hurt; once the hurt has passed the night is slept away to
+        // the next morning. (Few frames pass at night: night spawns creatures, which are not in this build yet.)
+        [Fact]
+        public void ABedAtNightRefusesAHurtPlayerThenSleepsToMorning()
+        {
+            var host = EnterWorld(out var data);
+            var world = World.instance;
+            Turn(host, 0, -225);
+            SetBlock(8, 60, 10, BlockType.BedFeet, 2);
+            world.timeTicks = 900;
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks);
+            Assert.True(DayNightCycleController.instance.IsSkyDark());
+            world.cytarenVib_Man.OnDamage(DamageType.Entity, 1f);
+            Tap(host);
+            Assert.Contains(host.Texts(), t => t.text == GlobalStringManager.dict["error_sleep_hurt"]);
+            Assert.Equal(900, world.timeTicks);
+
+            world.timeTicks = 300;
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks);
+            host.Frames(250);
+            Assert.False(world.cytarenVib_Man.IsInHurtState);
+            world.timeTicks = 900;
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks);
+            Tap(host);
+            Assert.Equal(1200, world.timeTicks);
+            Assert.False(DayNightCycleController.instance.IsSkyDark());
             NoExceptionsButTheSkills();
             Directory.Delete(data, true);
         }
