@@ -132,8 +132,16 @@ namespace Game.Tests
             Turn(host, 100, 0);
             Assert.Equal(20f, player.GetRotation().eulerAngles.y, 1);
             NoExceptionsButTheSkills();
+            Cleanup(data);
+        }
+        // The world's background build (a rect shift, or the relighting after a night slept) may still be saving
+        // chunks into the data folder: it ends before the folder goes.
+        static void Cleanup(string data)
+        {
+            while (World.instance.IsBackgroundThreadWorking) System.Threading.Thread.Sleep(10);
             Directory.Delete(data, true);
         }
+
         // The skill tree's nodes are not written yet (B20): building the player's skills throws, and so does
         // World.Start's experience refresh. Nothing else may.
         static void NoExceptionsButTheSkills()
@@ -172,7 +180,7 @@ namespace Game.Tests
             Assert.Equal(59f, player.pos.y, 3);
             Assert.Equal(stones + 1, World.instance.itemPackage.GetItemCount(4));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
 
         [Fact]
@@ -199,7 +207,7 @@ namespace Game.Tests
             Assert.Equal(10, World.instance.itemPackage.GetItemCount((int)BlockType.WoodPlank));
             Assert.Equal(0, World.instance.itemPackage.GetItemCount(5));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
 
         [Fact]
@@ -235,7 +243,7 @@ namespace Game.Tests
             Assert.Equal(Item.waterBucket.id, World.instance.currentHoldItemId);
             Assert.Equal(1, World.instance.itemPackage.GetItemCount(Item.waterBucket.id));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
 
         // Placing and digging by the blocks' rules: a door goes in two halves facing the player, and digging its
@@ -267,7 +275,7 @@ namespace Game.Tests
             Assert.Equal(BlockType.Air, BlockAt(8, 60, 8));
             Assert.Equal(stones, World.instance.itemPackage.GetItemCount((int)BlockType.Stone));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
         // A bed at night: refused while the player is hurt; once the hurt has passed the night is slept away to
         // the next morning. (Few frames pass at night: night spawns creatures, which are not in this build yet.)
@@ -296,7 +304,7 @@ namespace Game.Tests
             Assert.Equal(1200, world.timeTicks);
             Assert.False(DayNightCycleController.instance.IsSkyDark());
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
     }
 }
