@@ -104,7 +104,13 @@ public class GameSceneController : MonoInstance<GameSceneController>
         uiRevive.Show();
     }
 
-    public void TweenBlackMask() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The screen fades through black while a night is slept away. No black mask came with the
+    /// project's UI and nothing is drawn here, so there is nothing to fade.
+    /// </summary>
+    public void TweenBlackMask()
+    {
+    }
 
     public void BackToTitle() { throw new NotImplementedException(); }
 }

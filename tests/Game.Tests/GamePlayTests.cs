@@ -24,8 +24,10 @@ namespace Game.Tests
             GlobalData.mapSizeLevel = 2;
             GlobalData.isTutorial = false;
             GlobalData.interludeType = GlobalData.InterludeType.ToGame;
+            // World.instance still names the last test's world until the new one wakes.
+            var last = World.instance;
             host.Execute("scene interlude", TextWriter.Null);
-            for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
+            for (int i = 0; i < 300 && (World.instance == null || World.instance == last || !World.instance.isLoaded); i++) host.Frames(1);
             var world = World.instance;
             Assert.True(world.isLoaded);
             var map = world.cytarenVib_Map;
@@ -53,8 +55,11 @@ namespace Game.Tests
             return World.instance.cytarenVib_Map.GetBlockType(x + axis.x, y, z + axis.z);
         }
 
-        static void Tap(GameHost host, float x = 640, float y = 360)
+        // A tap at the screen's middle, or dy pixels above it (screen sizes differ between runs: another scene may
+        // have set the resolution).
+        static void Tap(GameHost host, float dy = 0)
         {
+            float x = Screen.width / 2f, y = Screen.height / 2f + dy;
             Input.SetMouse(new Vector3(x, y, 0), 0, true);
             host.Frames(1);
             Input.SetMouse(new Vector3(x, y, 0), 0, false);
@@ -88,6 +93,15 @@ namespace Game.Tests
             Input.SetAxis("Vertical", 0);
             host.Frames(1);
             Assert.Equal(10.7f, player.pos.z, 2);
+            // With its top block gone the wall is a step, which auto jump climbs.
+            SetBlock(8, 61, 11, BlockType.Air);
+            Input.SetAxis("Vertical", 1);
+            host.Frames(25);
+            Input.SetAxis("Vertical", 0);
+            host.Frames(10);
+            Assert.Equal(61f, player.pos.y, 3);
+            Assert.True(player.pos.z > 11f);
+            player.Transport(new Vector3(8.5f, 60f, 8.5f));
 
             // A tap on the jump button jumps and lands again.
             host.Click("UI Root/Playing/Buttons/Jump");
@@ -118,8 +132,16 @@ namespace Game.Tests
             Turn(host, 100, 0);
             Assert.Equal(20f, player.GetRotation().eulerAngles.y, 1);
             NoExceptionsButTheSkills();
+            Cleanup(data);
+        }
+        // The world's background build (a rect shift, or the relighting after a night slept) may still be saving
+        // chunks into the data folder: it ends before the folder goes.
+        static void Cleanup(string data)
+        {
+            while (World.instance.IsBackgroundThreadWorking) System.Threading.Thread.Sleep(10);
             Directory.Delete(data, true);
         }
+
         // The skill tree's nodes are not written yet (B20): building the player's skills throws, and so does
         // World.Start's experience refresh. Nothing else may.
         static void NoExceptionsButTheSkills()
@@ -144,12 +166,13 @@ namespace Game.Tests
             var player = World.instance.cytarenVib_Man;
             int stones = World.instance.itemPackage.GetItemCount(4);
             Turn(host, 0, -450);
-            Input.SetMouse(new Vector3(640, 360, 0), 0, true);
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
             host.Frames(60);
             Assert.Equal(BlockType.Stone, BlockAt(8, 59, 8));
             Assert.True(GameSceneController.instance.diggingProgress.IsPlaying());
             host.Frames(80);
-            Input.SetMouse(new Vector3(640, 360, 0), 0, false);
+            Input.SetMouse(middle, 0, false);
             host.Frames(1);
             Assert.Equal(BlockType.Air, BlockAt(8, 59, 8));
             Assert.False(GameSceneController.instance.diggingProgress.IsPlaying());
@@ -157,7 +180,7 @@ namespace Game.Tests
             Assert.Equal(59f, player.pos.y, 3);
             Assert.Equal(stones + 1, World.instance.itemPackage.GetItemCount(4));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
 
         [Fact]
@@ -184,11 +207,11 @@ namespace Game.Tests
             Assert.Equal(10, World.instance.itemPackage.GetItemCount((int)BlockType.WoodPlank));
             Assert.Equal(0, World.instance.itemPackage.GetItemCount(5));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
         }
 
         [Fact]
-        public void B8_TappingADoorABedAndAChairUsesThem()
+        public void B8_TappingADoorABedAChairAndWaterWithABucketUsesThem()
         {
             var host = EnterWorld(out var data);
             Turn(host, 0, -225);
@@ -209,10 +232,79 @@ namespace Game.Tests
             // A chair turns: its facing 2 becomes 6. Its seat is in the middle of the cell, so the tap is a little
             // higher on the screen.
             SetBlock(8, 60, 10, BlockType.Chair, 2);
-            Tap(host, 640, 430);
+            Tap(host, 70 * Screen.height / 720f);
             Assert.Equal(6, map.GetBlockMetaData(8 + axis.x, 60, 10 + axis.z));
+
+            // An empty bucket takes the water it is tapped on and becomes a water bucket.
+            SetBlock(8, 60, 10, BlockType.Water);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give(Item.emptyBucket.id, 1)));
+            Tap(host);
+            Assert.Equal(BlockType.Air, BlockAt(8, 60, 10));
+            Assert.Equal(Item.waterBucket.id, World.instance.currentHoldItemId);
+            Assert.Equal(1, World.instance.itemPackage.GetItemCount(Item.waterBucket.id));
             NoExceptionsButTheSkills();
-            Directory.Delete(data, true);
+            Cleanup(data);
+        }
+
+        // Placing and digging by the blocks' rules: a door goes in two halves facing the player, and digging its
+        // bottom takes the top too; no block goes where the player stands.
+        [Fact]
+        public void ADoorIsPlacedAndDugInTwoHalvesAndNoBlockGoesIntoThePlayer()
+        {
+            var host = EnterWorld(out var data);
+            var map = World.instance.cytarenVib_Map;
+            var axis = World.instance.centerAxis;
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give((int)BlockType.WoodDoor, 1)));
+            Turn(host, 0, -225);
+            Tap(host);
+            Assert.Equal(BlockType.WoodDoor, BlockAt(8, 60, 10));
+            Assert.Equal(BlockType.WoodDoorTop, BlockAt(8, 61, 10));
+            Assert.Equal(2, map.GetBlockMetaData(8 + axis.x, 61, 10 + axis.z));
+
+            Input.SetMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0), 0, true);
+            host.Frames(60);
+            Input.SetMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0), 0, false);
+            host.Frames(1);
+            Assert.Equal(BlockType.Air, BlockAt(8, 60, 10));
+            Assert.Equal(BlockType.Air, BlockAt(8, 61, 10));
+
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give((int)BlockType.Stone, 1)));
+            int stones = World.instance.itemPackage.GetItemCount((int)BlockType.Stone);
+            Turn(host, 0, -225);
+            Tap(host);
+            Assert.Equal(BlockType.Air, BlockAt(8, 60, 8));
+            Assert.Equal(stones, World.instance.itemPackage.GetItemCount((int)BlockType.Stone));
+            NoExceptionsButTheSkills();
+            Cleanup(data);
+        }
+        // A bed at night: refused while the player is hurt; once the hurt has passed the night is slept away to
+        // the next morning. (Few frames pass at night: night spawns creatures, which are not in this build yet.)
+        [Fact]
+        public void ABedAtNightRefusesAHurtPlayerThenSleepsToMorning()
+        {
+            var host = EnterWorld(out var data);
+            var world = World.instance;
+            Turn(host, 0, -225);
+            SetBlock(8, 60, 10, BlockType.BedFeet, 2);
+            world.timeTicks = 900;
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks);
+            Assert.True(DayNightCycleController.instance.IsSkyDark());
+            world.cytarenVib_Man.OnDamage(DamageType.Entity, 1f);
+            Tap(host);
+            Assert.Contains(host.Texts(), t => t.text == GlobalStringManager.dict["error_sleep_hurt"]);
+            Assert.Equal(900, world.timeTicks);
+
+            world.timeTicks = 300;
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks);
+            host.Frames(250);
+            Assert.False(world.cytarenVib_Man.IsInHurtState);
+            world.timeTicks = 900;
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks);
+            Tap(host);
+            Assert.Equal(1200, world.timeTicks);
+            Assert.False(DayNightCycleController.instance.IsSkyDark());
+            NoExceptionsButTheSkills();
+            Cleanup(data);
         }
     }
 }
