@@ -107,7 +107,19 @@ public class CWorld : dalvinia.world.UniversalWorld
 
     public GameObject CreateObject(GameObject prefab, Transform place, bool save)
     {
-        throw new NotImplementedException();
+        // A copy of the prefab where the marker stands, turned as it is; a saved one is kept on the cell under it
+        // (prefab, name, position and its parameters), as the world's other objects are.
+        GameObject created = Instantiate(prefab, place.position, place.rotation, cellsTransform);
+        if (save)
+        {
+            CWorldGameObject placed = new CWorldGameObject();
+            placed.prefab = prefab;
+            placed.prefabName = prefab.name;
+            placed.position = created.transform.position;
+            placed.worldObject = created.GetComponent<CWorldObjectBase>();
+            cells[Mathf.RoundToInt(placed.position.x / cellSize)][Mathf.RoundToInt(placed.position.z / cellSize)].objects.Add(placed);
+        }
+        return created;
     }
 
     public Vector3 FindColorCellAround(Vector3 point, float color, bool equal, int radius, out bool found)

@@ -29,9 +29,12 @@ public class CWorldObjectBase : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Buildings stand on land: any surface but water (0).
+    /// </summary>
     public bool CheckIfCanBuildOnThisSurface(float surfaceColor)
     {
-        throw new NotImplementedException();
+        return surfaceColor > 0f;
     }
 
     public void AddHealth(float amount, GameObject sender)
