@@ -215,12 +215,13 @@ namespace UnityEngine
         static void Triggers()
         {
             var live = new List<Collider>(Live(AllLayers, QueryTriggerInteraction.Collide));
+            var boxes = live.ConvertAll(c => c.bounds);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     var a = live[i]; var b = live[j];
-                    if ((a.isTrigger || b.isTrigger) && a.go != b.go && a.bounds.Intersects(b.bounds))
+                    if ((a.isTrigger || b.isTrigger) && a.go != b.go && boxes[i].Intersects(boxes[j]))
                         now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             foreach (var p in now) if (!touching.Contains(p)) Tell(p, "OnTriggerEnter");
