@@ -152,6 +152,12 @@ public class BIItem
         itemType                        = data.itemType;
         itemGatheringGroup              = data.itemGatheringGroup;
         craftingIngridients             = data.craftingIngridients;
+        // What building recipes and buildings need: the recipe's kind, the tech it needs, and the
+        // marker's preview and the placed building.
+        recipeType                      = data.recipeType;
+        techType                        = data.techType;
+        buildingRepresentationPrefab    = Resources.Load<GameObject>(data.buildingRepresentationPrefab);
+        craftRepresentationPrefab       = Resources.Load<GameObject>(data.craftRepresentationPrefab);
     }
 
     /// <summary>

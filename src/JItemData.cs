@@ -25,4 +25,8 @@ public class JItemData
     public EBIItemType itemType;
     public EBIItemGatheringGroup itemGatheringGroup;
     public BIItemIngridient[] craftingIngridients;
+    public EBIItemType recipeType;
+    public EBIItemTechType techType;
+    public string buildingRepresentationPrefab;
+    public string craftRepresentationPrefab;
 }
