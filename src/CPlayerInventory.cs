@@ -910,7 +910,7 @@ public class CPlayerInventory : MonoBehaviour
     {
       return;
     }
-    if ((uiBuildingInventoryBackpackUI.currentSelectionAlt > 0) && (inventoryBackpack.Content[uiBuildingInventoryBackpackUI.currentSelectionAlt].count > 0) && (inventoryBackpack.Content[uiBuildingInventoryBackpackUI.currentSelectionAlt].itemType == EBIItemType.Building))
+    if ((uiBuildingInventoryBackpackUI.currentSelectionAlt >= 0) && (inventoryBackpack.Content[uiBuildingInventoryBackpackUI.currentSelectionAlt].count > 0) && (inventoryBackpack.Content[uiBuildingInventoryBackpackUI.currentSelectionAlt].itemType == EBIItemType.Building))
     {
       int itemId = inventoryBackpack.Content[uiBuildingInventoryBackpackUI.currentSelectionAlt].id;
       // The item is copied before removal so the placed item's data survives TakeItem changing the
@@ -955,7 +955,7 @@ public class CPlayerInventory : MonoBehaviour
     {
       return;
     }
-    if (uiPlacementRecepies.currentSelectionAlt > 0)
+    if (uiPlacementRecepies.currentSelectionAlt >= 0)
     {
       if (((inventoryRecepies.Content[uiPlacementRecepies.currentSelectionAlt].itemType == EBIItemType.Building)) || ((inventoryRecepies.Content[uiPlacementRecepies.currentSelectionAlt].itemType == EBIItemType.Recipe))||(inventoryRecepies.Content[uiPlacementRecepies.currentSelectionAlt].itemType == EBIItemType.AutoRecipe))
       {
