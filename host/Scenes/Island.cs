@@ -53,6 +53,7 @@ namespace Host.Scenes
             AddMap(p);
             AddSaveLoad(p);
             AddWorldHelpers(p);
+            AddCraft(p);
             return p;
         }
 
@@ -64,6 +65,7 @@ namespace Host.Scenes
         static partial void AddMap(Parts p);
         static partial void AddSaveLoad(Parts p);
         static partial void AddWorldHelpers(Parts p);
+        static partial void AddCraft(Parts p);
 
         // ---------------------------------------------------------------- core
         static void Core(Parts p)
