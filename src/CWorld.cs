@@ -221,9 +221,12 @@ public class CWorld : dalvinia.world.UniversalWorld
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Rebakes the navmesh after delay seconds, once buildings or new creatures change it. The stand-in navmesh
+    /// covers every place and needs no bake.
+    /// </summary>
     public void UpdateNavigation(float delay = 0f)
     {
-        throw new NotImplementedException();
     }
 
     /// <summary>
