@@ -98,15 +98,19 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null };
+        // The engine's built-in layers, and the three that the island scripts test by number (CProjectile, CDraggableBuildMarker).
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
+            null, null, null, "Building", "Attackable", null, null, null, null, null, null, "Obstacle" };
         public int value { get; set; }
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-        /// <summary>The project's layer settings did not come with the scripts: a layer name first asked for gets the next free number.</summary>
+        /// <summary>The project's layer settings did not come with the scripts: a layer name first asked for gets the next free number from 8.</summary>
         public static int NameToLayer(string layerName)
         {
             int i = names.IndexOf(layerName);
             if (i >= 0) return i;
+            int free = names.IndexOf(null, 8);
+            if (free >= 0) { names[free] = layerName; return free; }
             if (names.Count >= 32) return -1;
             names.Add(layerName);
             return names.Count - 1;
