@@ -16,8 +16,6 @@ namespace Host.Scenes
     {
         // Item ids of Resources/Items.json.
         const int Lockpick = 70, RawMeat = 71, CookedMeat = 72, Stew = 73, WorkbenchRecipe = 60, SpikeWallRecipe = 65, LockpickRecipe = 66;
-        // The project's layer for buildings: the marker is blocked by it, projectiles stick in it.
-        const int BuildingLayer = 11;
 
         static partial void AddCraft(Parts p)
         {
@@ -29,8 +27,10 @@ namespace Host.Scenes
                 slot.id = recipe;
                 slot.count = 1;
             }
-            // Taps on a building (repair) are not caught by the zones around the player.
+            // Taps on a building (repair) are not caught by the zones around the player, nor by the wall round the
+            // island, whose mesh collider is as big as the island to the stand-in's physics.
             p.player.transform.Find("Watch").gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
+            p.mapObjectsPlacer.borderMeshObject.layer = LayerMask.NameToLayer("Ignore Raycast");
             Craft(p, inventory);
             Placement(p, inventory);
             Locker(p, inventory);
@@ -72,7 +72,8 @@ namespace Host.Scenes
         {
             var go = Prefab(name);
             go.tag = "BuildableItem";
-            go.layer = BuildingLayer;
+            // The layer the marker is blocked by (11).
+            go.layer = LayerMask.NameToLayer("Building");
             var box = go.AddComponent<BoxCollider>();
             box.center = new Vector3(0, size.y / 2, 0);
             box.size = size;

@@ -24,9 +24,6 @@ namespace Game.Tests
 
         static string Data() => Path.Combine(Path.GetTempPath(), "icraft-" + Path.GetRandomFileName());
 
-        // The new game's save (CWorld.SaveGame) is not in this build yet: nothing else may fail.
-        static void NoErrors() => Assert.All(Engine.Exceptions, e => Assert.Contains("CWorld.SaveGame", e.StackTrace));
-
         static int Count(BITemContainer container, int id) => container.Content.Where(i => i.id == id).Sum(i => i.count);
 
         static void Drag(GameHost host, Vector3 from, Vector3 to)
@@ -50,6 +47,10 @@ namespace Game.Tests
             var inventory = CGameManager.manager.playerInventory;
             var world = CGameManager.manager.world;
             int wood = Count(inventory.inventoryBackpack, 10);
+            // The building site is cleared of trees, which would stand in the way of a tap on what is built there.
+            var site = CGameManager.manager.playerObject.transform.position;
+            foreach (var tree in Engine.AllObjects(false).Where(g => g.GetComponent<CGatherableObject>() && Vector3.Distance(g.transform.position, site) < 12).ToList())
+                Object.Destroy(tree);
 
             // Away from a workbench the lockpick (a workbench recipe) is refused.
             Assert.True(host.Click("CanvasPlayer/HUD/OpenInventory"));
@@ -59,8 +60,8 @@ namespace Game.Tests
             Assert.Equal(0, Count(inventory.inventoryBackpack, 70));
             host.Click("CanvasPlayer/Inventory/Close");
 
-            // The marker stands beside the player; the workbench recipe is picked, the marker turned and dragged 2 east
-            // (on its grid of 1).
+            // The marker stands beside the player; the workbench recipe is picked, the marker turned and dragged 2 north
+            // (on its grid of 1, so the cursor is let go half a step past the spot).
             Assert.True(host.Click("CanvasPlayer/HUD/Build"));
             Assert.True(host.Click("CanvasPlayer/HUD/Placement/Recipes"));
             var marker = inventory.buildingMarker.transform;
@@ -69,8 +70,8 @@ namespace Game.Tests
             host.Frames(2);
             Assert.Equal(90f, inventory.buildingMarker.contentTransform.localRotation.eulerAngles.y, 1);
             var start = marker.position;
-            Drag(host, start, start + new Vector3(2.5f, 0, 0));
-            Assert.Equal(start + new Vector3(2, 0, 0), marker.position);
+            Drag(host, start, start + new Vector3(0.5f, 0, 2.5f));
+            Assert.Equal(start + new Vector3(0, 0, 2), marker.position);
 
             // Placed: the workbench stands there, turned, kept on its cell, and four wood are spent.
             Assert.True(host.Tap("BuildMarker/Check"));
@@ -91,8 +92,64 @@ namespace Game.Tests
             host.Click("CanvasPlayer/Inventory/Craft/Craft");
             Assert.Equal(1, Count(inventory.inventoryBackpack, 70));
             Assert.Equal(wood - 5, Count(inventory.inventoryBackpack, 10));
-            NoErrors();
+            host.Click("CanvasPlayer/Inventory/Close");
+
+            // A creature's hit wears the workbench down (red in builder mode); a tap there repairs it for the wood its
+            // missing health is worth: 60 of 100 gone costs 4 - round(4 * 40 / 100) = 2.
+            var creature = new GameObject("Creature").AddComponent<Hitter>();
+            var bench = workbench.GetComponent<CBuildableItem>();
+            workbench.SendMessage("TakeDamage", new CDamage(60, creature.gameObject));
+            Assert.Equal(40f, bench.parameters.health);
+            host.Click("CanvasPlayer/HUD/Build");
+            Assert.Equal(Color.red, bench.grapicObject.GetComponent<Renderer>().material.color);
+            Assert.True(host.Tap("WORLD/Cells/Workbench(Clone)"));
+            host.Frames(2);
+            Assert.Equal(100f, bench.parameters.health);
+            Assert.Equal(Color.green, bench.grapicObject.GetComponent<Renderer>().material.color);
+            Assert.Equal(wood - 7, Count(inventory.inventoryBackpack, 10));
+
+            // The spike wall: refused while the marker stands on the workbench, built once it is dragged off; a creature
+            // hitting it takes 15 back, the player nothing.
+            host.Click("CanvasPlayer/HUD/Placement/Recipes");
+            Assert.True(host.Click("CanvasPlayer/HUD/Placement/Placing/Grid/Cells/Cell(Clone)#1"));
+            Drag(host, marker.position, workbench.transform.position + new Vector3(0.5f, 0, 0.5f));
+            Assert.True(inventory.buildingMarker.isBlocked);
+            host.Tap("BuildMarker/Check");
+            host.Frames(2);
+            Assert.Null(GameHost.Find("WORLD/Cells/SpikeWall(Clone)", false));
+            Assert.Equal(wood - 7, Count(inventory.inventoryBackpack, 10));
+            // Pressed where it stands, the marker is dragged off; the press is a tap on the workbench too, and a
+            // repair costs at least one wood, even at full health.
+            Drag(host, marker.position, start + new Vector3(0.5f, 0, 7.5f));
+            Assert.False(inventory.buildingMarker.isBlocked);
+            Assert.Equal(wood - 8, Count(inventory.inventoryBackpack, 10));
+            host.Tap("BuildMarker/Check");
+            host.Frames(2);
+            var spikeWall = GameHost.Find("WORLD/Cells/SpikeWall(Clone)", false).GetComponent<CBuildableSpikeWall>();
+            Assert.Equal(wood - 13, Count(inventory.inventoryBackpack, 10));
+            spikeWall.SendMessage("TakeDamage", new CDamage(20, creature.gameObject));
+            spikeWall.SendMessage("TakeDamage", new CDamage(20, CGameManager.manager.playerObject));
+            Assert.Equal(15f, creature.taken);
+            Assert.Equal(20f, spikeWall.parameters.health);
+
+            // The hideout's barricade only gives to hits of 55 or more, and falls at no health.
+            var barricade = GameHost.Find("WORLD/Monuments/Hideout(Clone)/Barricade", false);
+            barricade.SendMessage("TakeDamage", new CDamage(30, creature.gameObject));
+            Assert.Equal(100f, barricade.GetComponent<CWorldObjectBase>().parameters.health);
+            barricade.SendMessage("TakeDamage", new CDamage(60, creature.gameObject));
+            Assert.Equal(40f, barricade.GetComponent<CWorldObjectBase>().parameters.health);
+            barricade.SendMessage("TakeDamage", new CDamage(60, creature.gameObject));
+            host.Frames(1);
+            Assert.Null(GameHost.Find("WORLD/Monuments/Hideout(Clone)/Barricade", true));
+            Assert.Empty(Engine.Exceptions);
             Directory.Delete(data, true);
+        }
+
+        /// <summary>What a creature hit back by a spike wall takes.</summary>
+        class Hitter : MonoBehaviour
+        {
+            public float taken;
+            void TakeDamage(CDamage damage) => taken += damage.damage;
         }
         [Fact]
         public void LockedChestOpensWithTheLockpickGameAndKeepsItsContents()
@@ -148,7 +205,7 @@ namespace Game.Tests
             host.Frames(60);
             Assert.Equal(0, Count(chest.itemContainer, 13) + Count(chest.itemContainer, 14));
             Assert.False(chest.locked);
-            NoErrors();
+            Assert.Empty(Engine.Exceptions);
             Directory.Delete(data, true);
         }
 
@@ -182,7 +239,7 @@ namespace Game.Tests
             Assert.Equal(0, campfire.parameters.intVarible01);
             Assert.False(campfire.particlesFire.activeSelf);
             Assert.False(furnace.particlesFire.activeSelf);
-            NoErrors();
+            Assert.Empty(Engine.Exceptions);
             Directory.Delete(data, true);
         }
     }
