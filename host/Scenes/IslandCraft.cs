@@ -15,7 +15,7 @@ namespace Host.Scenes
     public partial class Island
     {
         // Item ids of Resources/Items.json.
-        const int Lockpick = 70, RawMeat = 71, CookedMeat = 72, Stew = 73, WorkbenchRecipe = 60, SpikeWallRecipe = 65, LockpickRecipe = 66;
+        const int Lockpick = 70, Meat = 71, Steak = 72, MushroomSoup = 73, Mushroom = 74, WorkbenchRecipe = 60, SpikeWallRecipe = 65, LockpickRecipe = 66;
 
         static partial void AddCraft(Parts p)
         {
@@ -245,7 +245,7 @@ namespace Host.Scenes
 
         /// <summary>
         /// A hideout the world places: a locked chest with supplies, a barricade, and three fires with wood that burn one
-        /// piece every 2 s: a campfire, a furnace that cooks raw meat and a pot that makes stew of meat and water.
+        /// piece every 2 s: a campfire, a furnace that cooks meat into steak and a pot that makes mushroom soup of a mushroom and water.
         /// </summary>
         static void Hideout(Parts p)
         {
@@ -261,19 +261,19 @@ namespace Host.Scenes
             var campfire = Fire<CCampFire>(hideout, "Campfire", 6, 2, (Wood, 5));
             campfire.parameters.intVarible01 = 1;
 
-            var furnace = Fire<CFurnace>(hideout, "Furnace", 2, 6, (Wood, 2), (RawMeat, 2));
+            var furnace = Fire<CFurnace>(hideout, "Furnace", 2, 6, (Wood, 2), (Meat, 2));
             furnace.cookTime = 2;
             furnace.particlesSmoke = Child(furnace.gameObject, "Smoke").AddComponent<ParticleSystem>();
-            furnace.cookPairs = new List<CFurnaceCookPair> { new CFurnaceCookPair { itemFromID = RawMeat, itemFromCOUNT = 1, itemToID = CookedMeat, itemToCOUNT = 1 } };
+            furnace.cookPairs = new List<CFurnaceCookPair> { new CFurnaceCookPair { itemFromID = Meat, itemFromCOUNT = 1, itemToID = Steak, itemToCOUNT = 1 } };
 
-            var pot = Fire<CCampFireWithPot>(hideout, "Pot", 6, 6, (Wood, 3), (RawMeat, 1), (Water, 1));
+            var pot = Fire<CCampFireWithPot>(hideout, "Pot", 6, 6, (Wood, 3), (Mushroom, 1), (Water, 1));
             pot.cookTimer = 0;
             pot.recipeIngridients = new List<CPotRecipe>
             {
                 new CPotRecipe
                 {
-                    recipeIngridients = new List<BIItem> { new BIItem { id = RawMeat, count = 1 }, new BIItem { id = Water, count = 1 } },
-                    result = new BIItem { id = Stew, count = 1 },
+                    recipeIngridients = new List<BIItem> { new BIItem { id = Mushroom, count = 1 }, new BIItem { id = Water, count = 1 } },
+                    result = new BIItem { id = MushroomSoup, count = 1 },
                 },
             };
 

@@ -227,11 +227,12 @@ namespace Game.Tests
             host.Frames(55);
             Assert.Equal(wood - 2, Count(campfire.itemContainer, 10));
 
-            // The furnace has cooked its two pieces of raw meat, one a burn; the pot has made stew of meat and water.
+            // The furnace has cooked its two pieces of meat into steak, one a burn; the pot has made mushroom soup of a
+            // mushroom and water.
             Assert.Equal(2, Count(furnace.itemContainer, 72));
             Assert.Equal(0, Count(furnace.itemContainer, 71) + Count(furnace.itemContainer, 10));
             Assert.Equal(1, Count(pot.itemContainer, 73));
-            Assert.Equal(0, Count(pot.itemContainer, 71) + Count(pot.itemContainer, 13));
+            Assert.Equal(0, Count(pot.itemContainer, 74) + Count(pot.itemContainer, 13));
 
             // Out of wood the fires go out.
             host.Frames(400);
