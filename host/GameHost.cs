@@ -86,6 +86,16 @@ namespace Host
             return true;
         }
 
+        /// <summary>A finger held down on the object (down true) or let go; false when there is no active object at that path.</summary>
+        public bool Press(string path, bool down)
+        {
+            var go = Find(path, false);
+            if (go == null) return false;
+            foreach (var c in go.GetComponents<Component>())
+                if (c is IPressTarget t && (!(c is Behaviour b) || b.isActiveAndEnabled)) t.HostPress(down);
+            return true;
+        }
+
         /// <summary>Types into the active text field at the start of pathAndText; the words after the path are the text.</summary>
         public bool Type(string pathAndText)
         {
@@ -182,6 +192,10 @@ namespace Host
                 case "click":
                     if (!Click(rest)) output.WriteLine("no active object at " + rest);
                     break;
+                case "press" when words.Length >= 3 && (words[words.Length - 1] == "down" || words[words.Length - 1] == "up"):
+                    string pressPath = rest.Substring(0, rest.LastIndexOf(' ')).Trim();
+                    if (!Press(pressPath, words[words.Length - 1] == "down")) output.WriteLine("no active object at " + pressPath);
+                    break;
                 case "type":
                     if (!Type(rest)) output.WriteLine("no active text field at the start of " + rest);
                     break;
@@ -202,7 +216,7 @@ namespace Host
                     break;
                 case "mouse" when words.Length >= 3:
                     Input.SetMouse(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0),
-                        0, words.Length > 3 ? words[3] == "down" : (bool?)null);
+                        words.Length > 4 ? int.Parse(words[4]) : 0, words.Length > 3 ? words[3] == "down" : (bool?)null);
                     break;
                 case "text":
                     foreach (var (path, text) in Texts()) output.WriteLine(path + ": " + text);
@@ -213,6 +227,10 @@ namespace Host
                 case "scene":
                     if (!HasScene(rest)) output.WriteLine("no scene named " + rest);
                     else { Engine.LoadScene(rest); Frames(1); }
+                    break;
+                case "pause":
+                    Engine.ApplicationPause(true);
+                    Engine.ApplicationPause(false);
                     break;
                 case "quit":
                     Engine.QuitRequested = true;

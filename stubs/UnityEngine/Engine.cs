@@ -71,6 +71,13 @@ namespace UnityEngine.Hosting
         /// <summary>Clears everything, for a new run (tests), with saved data under the given folder.</summary>
         public static void Reset(string dataRoot)
         {
+            // What the last run left is gone, as in a new process: Unity's == null holds for it (a static instance too).
+            foreach (var root in roots)
+                foreach (var t in root.GetComponentsInChildren<Transform>(true))
+                {
+                    t.go.destroyed = true;
+                    foreach (var c in t.go.components) c.destroyed = true;
+                }
             roots.Clear(); kept.Clear(); behaviours.Clear(); startQueue.Clear(); coroutines.Clear(); invokes.Clear();
             destroyQueue.Clear(); Exceptions.Clear(); pendingScene = null; deferDepth = 0; QuitRequested = false; ActiveScene = "";
             if (dataRoot != null) DataRoot = dataRoot;
@@ -111,6 +118,13 @@ namespace UnityEngine.Hosting
                     CallMessage(b, "Start");
                 }
             }
+        }
+
+        /// <summary>The app sent to the background (true) or brought back (false): OnApplicationPause to every running behaviour.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var b in behaviours.ToArray())
+                if (b.running && !b.destroyed) CallMessage(b, "OnApplicationPause", paused, true);
         }
 
         static void Call(string message)
@@ -174,10 +188,19 @@ namespace UnityEngine.Hosting
             return methods[(type, name, argCount)] = found;
         }
 
+        /// <summary>Of a message's one-argument overloads, the one whose parameter takes the value, else the first.</summary>
+        static MethodInfo FindMethod(Type type, string name, object arg)
+        {
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && arg != null; t = t.BaseType)
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == name && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) return m;
+            return FindMethod(type, name, 1);
+        }
+
         /// <summary>Calls a method by name on a behaviour, as the engine calls its messages; true when the behaviour has it.</summary>
         public static bool CallMessage(MonoBehaviour b, string name, object arg = null, bool withArg = false)
         {
-            var m = withArg ? FindMethod(b.GetType(), name, 1) ?? FindMethod(b.GetType(), name, 0) : FindMethod(b.GetType(), name, 0);
+            var m = withArg ? FindMethod(b.GetType(), name, arg) ?? FindMethod(b.GetType(), name, 0) : FindMethod(b.GetType(), name, 0);
             if (m == null) return false;
             try
             {
@@ -423,6 +446,7 @@ namespace UnityEngine.Hosting
         {
             if (value == null || depth > 10) return value;
             if (value is Object o) return map.TryGetValue(o, out var n) ? n : o;
+            if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out var t2)) return Delegate.CreateDelegate(d.GetType(), t2, d.Method);
             var type = value.GetType();
             if (type.IsPrimitive || type.IsEnum || value is string) return value;
             if (value is Array a)
