@@ -47,7 +47,12 @@ namespace Game.Tests
             var inventory = CGameManager.manager.playerInventory;
             var world = CGameManager.manager.world;
             int wood = Count(inventory.inventoryBackpack, 10);
-            // The building site is cleared of trees, which would stand in the way of a tap on what is built there.
+            // The player walks inland, off the shore where the raft lies; the site is cleared of trees, which would
+            // stand in the way of a tap on what is built there.
+            Input.SetAxis("Vertical", 1);
+            host.Frames(75);
+            Input.SetAxis("Vertical", 0);
+            host.Frames(150);
             var site = CGameManager.manager.playerObject.transform.position;
             foreach (var tree in Engine.AllObjects(false).Where(g => g.GetComponent<CGatherableObject>() && Vector3.Distance(g.transform.position, site) < 12).ToList())
                 Object.Destroy(tree);
