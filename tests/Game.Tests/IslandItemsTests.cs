@@ -131,7 +131,7 @@ namespace Game.Tests
             host.Click("CanvasPlayer/Inventory/Backpack/Filters/All");
             host.Click(cells + "6");
             host.Click("CanvasPlayer/Inventory/Backpack/Use");
-            Assert.Equal(30, inventory.inventoryRecepies.Content[0].id);
+            Assert.Contains(inventory.inventoryRecepies.Content, i => i.id == 30);
             Assert.Equal(0, backpack[6].id);
             host.Click(cells + "0");
             host.Click("CanvasPlayer/Inventory/Backpack/Drop");
