@@ -11,12 +11,28 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class CWorld : dalvinia.world.UniversalWorld
 {
+    int islandSeed;
+
     /// <summary>
     /// The island is made when the level asks for it (StartNewGame, StartGame, StartNewGameWithoutSave), from the
     /// map that MapObjectsPlacer has MapGenerator generate on this object, not on Start as the sandbox world is.
     /// </summary>
     void Start()
     {
+        // MapObjectsPlacer generates the island on its Start, after this one: a saved game has it generate the slot's
+        // island again (its size and random seed), so the ground, its objects and creatures match the saved cells.
+        MapGenerator generator = GetComponent<MapGenerator>();
+        CWorldSaveData saved = null;
+        if (CMainMenu.Instance && CMainMenu.Instance.isLoadSaveNeeded && SceneManager.GetActiveScene().name == CMainMenu.Instance.gameSceneLoad)
+        {
+            saved = ReadSave<CWorldSaveData>(SaveFilePath("quick", "World"));
+        }
+        islandSeed = saved != null ? saved.islandSeed : Environment.TickCount;
+        if (saved != null)
+        {
+            generator.mapSize = saved.worldSize;
+        }
+        UnityEngine.Random.seed = islandSeed;
     }
 
     /// <summary>
@@ -313,6 +329,7 @@ public class CWorld : dalvinia.world.UniversalWorld
         CWorldSaveData data = new CWorldSaveData();
         data.worldSize = worldSize;
         data.cellSize = cellSize;
+        data.islandSeed = islandSeed;
         data.cellTypes = new float[worldSize * worldSize];
         data.discovered = new bool[worldSize * worldSize];
         for (int x = 0; x < worldSize; x++)

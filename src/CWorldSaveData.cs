@@ -12,6 +12,10 @@ public class CWorldSaveData
     public int worldSize;
     public float cellSize;
     /// <summary>
+    /// The random seed MapObjectsPlacer generated the island from.
+    /// </summary>
+    public int islandSeed;
+    /// <summary>
     /// Cell types and discovered flags, cell (x, y) at x * worldSize + y.
     /// </summary>
     public float[] cellTypes;

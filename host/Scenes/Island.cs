@@ -123,6 +123,8 @@ namespace Host.Scenes
             p.mapGenerator = go.AddComponent<MapGenerator>();
             p.mapGenerator.isIsland = true;
             p.mapGenerator.Ramp = Ramp();
+            // CWorld starts between MapGenerator (the map's size) and MapObjectsPlacer (the generation).
+            var world = p.world = p.manager.world = go.AddComponent<CWorld>();
             go.AddComponent<MeshRenderer>();
             p.mapObjectsPlacer = go.AddComponent<MapObjectsPlacer>();
             p.mapObjectsPlacer.cellGap = 2f;
@@ -142,7 +144,6 @@ namespace Host.Scenes
             grassSway.rend = grass.AddComponent<MeshRenderer>();
             p.mapObjectsPlacer.nonInteractiveObjects.Add(grassSpawn);
 
-            var world = p.world = p.manager.world = go.AddComponent<CWorld>();
             world.cellSize = 2f;
             world.cellsTransform = Child(go, "Cells").transform;
             world.monumentsTransform = Child(go, "Monuments").transform;

@@ -86,7 +86,9 @@ namespace Game.Tests
             gm = CGameManager.manager;
             world = gm.world;
             Assert.Equal(size, world.worldSize);
-            for (int i = 0; i < size * size; i++) Assert.Equal(cells[i], world.cellColorsMap[i / size][i % size].cellType);
+            // The ground is generated again as the saved island: the same cells.
+            var ground = world.GetComponent<MapGenerator>().cellMap;
+            for (int i = 0; i < size * size; i++) Assert.Equal((cells[i], cells[i]), (world.cellColorsMap[i / size][i % size].cellType, ground[i / size][i % size].cellType));
             Assert.Equal(playerAt, gm.playerObject.transform.position);
             Assert.Equal(2, gm.dayNightCycle.currentDay);
             Assert.InRange(gm.playerStats.parameters.foodCurrent, 45, 50);
