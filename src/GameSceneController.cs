@@ -24,7 +24,14 @@ public class GameSceneController : MonoInstance<GameSceneController>
     public UISlider progressBar;
     public UILabel txtProgress;
 
-    public void ShowCraftingInterface() { throw new NotImplementedException(); }
+    /// <summary>
+    /// A crafting table was tapped: the HUD makes way for the package on its crafting tab.
+    /// </summary>
+    public void ShowCraftingInterface()
+    {
+        uiPlaying.Hide();
+        uiPackage.ShowCrafting();
+    }
 
     /// <summary>
     /// The portal window for the portal centred at key.
@@ -89,7 +96,13 @@ public class GameSceneController : MonoInstance<GameSceneController>
 
     public void ShowRevive() { throw new NotImplementedException(); }
 
-    public void TweenBlackMask() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The screen fades through black while a night is slept away. No black mask came with the
+    /// project's UI and nothing is drawn here, so there is nothing to fade.
+    /// </summary>
+    public void TweenBlackMask()
+    {
+    }
 
     public void BackToTitle() { throw new NotImplementedException(); }
 }
