@@ -112,5 +112,11 @@ public class GameSceneController : MonoInstance<GameSceneController>
     {
     }
 
-    public void BackToTitle() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Leaves the world for the title menu.
+    /// </summary>
+    public void BackToTitle()
+    {
+        Application.LoadLevel("MenuScene");
+    }
 }

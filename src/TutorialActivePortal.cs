@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Tutorial step: activate the portal just built.
 /// </summary>
@@ -10,9 +8,23 @@ public class TutorialActivePortal : Tutorial
         this.description = description;
     }
 
-    public override void Enter() { throw new NotImplementedException(); }
+    private UIMessage.MessageEntry messageEntry;
 
-    public override bool CheckComplete() { throw new NotImplementedException(); }
+    public override void Enter()
+    {
+        messageEntry = MonoInstance<GameSceneController>.instance.uiMessage.ShowMessage(description, UIMessage.MessageSize.Medium, UIMessage.MessagePosition.Top);
+    }
 
-    public override void OnComplete() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Done once the portal shown in the window is active (its state button builds it).
+    /// </summary>
+    public override bool CheckComplete()
+    {
+        return MonoInstance<GameSceneController>.instance.uiPortal.IsActived();
+    }
+
+    public override void OnComplete()
+    {
+        messageEntry.ShowOver();
+    }
 }

@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Tutorial step: put the material of the chosen product into the oven.
 /// </summary>
@@ -13,9 +11,23 @@ public class TutorialAddMaterialInOven : Tutorial
         this.itemID = itemID;
     }
 
-    public override void Enter() { throw new NotImplementedException(); }
+    private UIMessage.MessageEntry messageEntry;
 
-    public override bool CheckComplete() { throw new NotImplementedException(); }
+    public override void Enter()
+    {
+        messageEntry = MonoInstance<GameSceneController>.instance.uiMessage.ShowMessage(description, UIMessage.MessageSize.Small, UIMessage.MessagePosition.Center);
+    }
 
-    public override void OnComplete() { throw new NotImplementedException(); }
+    /// <summary>
+    /// Done once the oven has queued the recipe of the item, which takes its materials.
+    /// </summary>
+    public override bool CheckComplete()
+    {
+        return MonoInstance<TutorialManager>.instance.CheckConverterCompound(itemID);
+    }
+
+    public override void OnComplete()
+    {
+        messageEntry.ShowOver();
+    }
 }

@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Tutorial step: close the chest window.
 /// </summary>
@@ -9,9 +7,18 @@ public class TutorialCloseChest : Tutorial
     {
     }
 
-    public override void Enter() { throw new NotImplementedException(); }
+    public override void Enter()
+    {
+        // The chest's buttons are freed, so its close button can be tapped.
+        MonoInstance<GameSceneController>.instance.uiChest.buttonMask.active = false;
+    }
 
-    public override bool CheckComplete() { throw new NotImplementedException(); }
+    public override bool CheckComplete()
+    {
+        return !MonoInstance<GameSceneController>.instance.uiChest.gameObject.active;
+    }
 
-    public override void OnComplete() { throw new NotImplementedException(); }
+    public override void OnComplete()
+    {
+    }
 }

@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Tutorial step: close the oven window.
 /// </summary>
@@ -10,9 +8,20 @@ public class TutorialCloseOven : Tutorial
         this.description = description;
     }
 
-    public override void Enter() { throw new NotImplementedException(); }
+    private UIMessage.MessageEntry messageEntry;
 
-    public override bool CheckComplete() { throw new NotImplementedException(); }
+    public override void Enter()
+    {
+        messageEntry = MonoInstance<GameSceneController>.instance.uiMessage.ShowMessage(description, UIMessage.MessageSize.Small, UIMessage.MessagePosition.Top);
+    }
 
-    public override void OnComplete() { throw new NotImplementedException(); }
+    public override bool CheckComplete()
+    {
+        return !MonoInstance<GameSceneController>.instance.uiConverter.gameObject.active;
+    }
+
+    public override void OnComplete()
+    {
+        messageEntry.ShowOver();
+    }
 }

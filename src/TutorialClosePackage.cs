@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// Tutorial step: close the package window.
 /// </summary>
@@ -13,9 +11,20 @@ public class TutorialClosePackage : Tutorial
         this.size = size;
     }
 
-    public override void Enter() { throw new NotImplementedException(); }
+    private UIMessage.MessageEntry messageEntry;
 
-    public override bool CheckComplete() { throw new NotImplementedException(); }
+    public override void Enter()
+    {
+        messageEntry = MonoInstance<GameSceneController>.instance.uiMessage.ShowMessage(description, size, UIMessage.MessagePosition.Top);
+    }
 
-    public override void OnComplete() { throw new NotImplementedException(); }
+    public override bool CheckComplete()
+    {
+        return !MonoInstance<GameSceneController>.instance.uiPackage.gameObject.active;
+    }
+
+    public override void OnComplete()
+    {
+        messageEntry.ShowOver();
+    }
 }

@@ -23,12 +23,40 @@ public class UIMessage : MonoBehaviour
     /// </summary>
     public class MessageEntry : MonoBehaviour
     {
-        public void ShowOver() { throw new NotImplementedException(); }
+        public UILabel txtMessage;
+
+        public UISprite imgIcon;
+
+        public void ShowOver()
+        {
+            Destroy(base.gameObject);
+        }
     }
 
-    public MessageEntry ShowMessage(string text, MessageSize size, MessagePosition position) { throw new NotImplementedException(); }
+    /// <summary>
+    /// A hint that stays up until its caller ends it.
+    /// </summary>
+    public MessageEntry ShowMessage(string text, MessageSize size, MessagePosition position)
+    {
+        GameObject go = new GameObject(position.ToString() + size.ToString());
+        go.transform.SetParent(base.transform, false);
+        MessageEntry entry = go.AddComponent<MessageEntry>();
+        entry.txtMessage = go.AddComponent<UILabel>();
+        entry.txtMessage.text = text;
+        return entry;
+    }
 
-    public MessageEntry ShowMessage(string text, string spriteName, MessagePosition position) { throw new NotImplementedException(); }
+    /// <summary>
+    /// A hint with an item's icon beside the text.
+    /// </summary>
+    public MessageEntry ShowMessage(string text, string spriteName, MessagePosition position)
+    {
+        MessageEntry entry = ShowMessage(text, MessageSize.Medium, position);
+        entry.imgIcon = new GameObject("Icon").AddComponent<UISprite>();
+        entry.imgIcon.transform.SetParent(entry.transform, false);
+        entry.imgIcon.spriteName = spriteName;
+        return entry;
+    }
 
     public void ShowMessage(string text, bool isError) { throw new NotImplementedException(); }
 
