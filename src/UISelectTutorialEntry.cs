@@ -11,7 +11,7 @@ public class UISelectTutorialEntry : MonoBehaviour
 	/// </summary>
 	private void ButtonClick(GameObject go)
 	{
-		uiTutorialSelect.EnterTutorialToTwo();
+		uiTutorialSelect.SelectWorld(this);
 		MonoInstance<ButtonSoundController>.instance.Play();
 	}
 
