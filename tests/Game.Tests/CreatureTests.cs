@@ -136,8 +136,6 @@ namespace Game.Tests
             var world = EnterWorld(host, data);
             var player = world.cytarenVib_Man;
             player.OnRecoveryAll();
-            // The level table is B20's; without it experience cannot be counted.
-            player.skillMgr_SM.SetLevelUpExperience(Enumerable.Repeat(100, 61).ToArray());
 
             // A wood sword strikes for 2 (bare hands 1) and wears by one. (The item table gives no durability, so
             // the sword comes with some.)
@@ -278,6 +276,40 @@ namespace Game.Tests
             world.blockRemover.RemoveBlockAt(10 + axis.x, 60, 8 + axis.z, true);
             host.Frames(2);
             Assert.Equal(fires, Fires().Length);
+            Directory.Delete(data, true);
+        }
+
+        // The mount button's summon refuses with nothing tamed and selected, or while the kind's summoning favour is
+        // short; pressed again while riding it dismounts.
+        [Fact]
+        public void SummoningIsRefusedUntilAKindIsTamedSelectedAndFondEnough()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var player = world.cytarenVib_Man;
+            var tamed = world.tamedEntityManager;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+
+            int horse = (int)AnimalType.horse;
+            tamed.UnlockTamedEntity(horse);
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+            tamed.selectedEntity = horse;
+            tamed.entitiesCanBeTamed[horse].summoningSucceedFavorability = 2;
+            tamed.entitiesCanBeTamed[horse].summoningFavorability = 1;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+
+            tamed.entitiesCanBeTamed[horse].summoningFavorability = 2;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.True(player.isRiding);
+            var summoned = player.ridingEntity;
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
+            Assert.False(summoned.isRiding);
+            Assert.Contains(summoned, Creatures());
             Directory.Delete(data, true);
         }
     }
