@@ -29,6 +29,8 @@ public class TutorialBasicInitializor : ITutorialInitializor
         tutorialList.Add(new TutorialRotateCamera(90f));
         tutorialList.Add(new TutorialMove(5f));
         tutorialList.Add(new TutorialShowPickaxe());
+        // Stone collecting turns on moving, turning and tapping; digging is turned on here.
+        tutorialList.Add(new TutorialSetInputState(false, false, false, false, false, false, false, true));
         tutorialList.Add(new TutorialStoneCollect(4));
 
         MonoInstance<TutorialManager>.instance.tutorialList = tutorialList;

@@ -1,0 +1,94 @@
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+namespace Game.Tests
+{
+    // B23: the tutorial courses, entered from the menu's course list and played to their quit menu.
+    public class TutorialTests
+    {
+        // Menu → Tutorial → course N, played until the course's world has loaded; then (the tutorial maps did not
+        // come with the project) a stone floor at y 28-33 round the start, air above, the player standing on it.
+        static GameHost EnterCourse(int course, out string data)
+        {
+            data = Path.Combine(Path.GetTempPath(), "tutorial-" + Path.GetRandomFileName());
+            var host = new GameHost();
+            host.Start("MenuScene", data);
+            host.Frames(1);
+            Assert.True(host.Click("UI Root/MenuMain/Tutorial"));
+            host.Frames(2);
+            var last = World.instance;
+            Assert.True(host.Click("UI Root/CourseSelect/List/Course" + course));
+            for (int i = 0; i < 400 && (World.instance == null || World.instance == last || !World.instance.isLoaded); i++) host.Frames(1);
+            Assert.True(World.instance.isLoaded);
+            var map = World.instance.cytarenVib_Map;
+            var player = World.instance.cytarenVib_Man;
+            int px = Mathf.FloorToInt(player.pos.x), pz = Mathf.FloorToInt(player.pos.z);
+            for (int x = -10; x <= 10; x++)
+                for (int z = -10; z <= 10; z++)
+                    for (int y = 28; y <= 40; y++)
+                        map.SetBlockType(px + x, y, pz + z, y <= 33 ? BlockType.Stone : BlockType.Air);
+            player.Transport(new Vector3(px + 0.5f, 34f, pz + 0.5f));
+            host.Frames(150);
+            return host;
+        }
+
+        static string Message() => GameHost.Find("UI Root/Message", true).GetComponentsInChildren<UILabel>().Select(l => l.text).LastOrDefault();
+
+        static void Turn(GameHost host, float dx, float dy)
+        {
+            Input.SetMouse(new Vector3(640, 360, 0), 1, true);
+            host.Frames(1);
+            Input.SetMouse(new Vector3(640 + dx, 360 + dy, 0), 1, null);
+            host.Frames(1);
+            Input.SetMouse(new Vector3(640 + dx, 360 + dy, 0), 1, false);
+            host.Frames(1);
+        }
+
+        static void Tap(GameHost host)
+        {
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
+            host.Frames(1);
+            Input.SetMouse(middle, 0, false);
+            host.Frames(1);
+        }
+
+        [Fact]
+        public void B23_BasicCourseTurnsWalksDigsStoneToTheQuitMenu()
+        {
+            var host = EnterCourse(0, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_change_view"], Message());
+            Turn(host, 600, 0);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move"], Message());
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(120);
+            Input.SetAxis("Vertical", 0f);
+            host.Frames(70);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_pickaxe"], Message());
+            Tap(host);
+            Assert.Equal(string.Format(GlobalStringManager.dict["tutorial_collect_stone"], 4), Message());
+            // Straight down: four stones dug one under another, each drop picked up where the player falls.
+            Turn(host, 0, -450);
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            for (int i = 0; i < 4; i++)
+            {
+                Input.SetMouse(middle, 0, true);
+                host.Frames(150);
+                Input.SetMouse(middle, 0, false);
+                host.Frames(90);
+            }
+            Assert.Equal(4, World.instance.itemPackage.GetItemCount(4));
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
+            Assert.True(host.Click("UI Root/TutorialQuit/Title"));
+            host.Frames(2);
+            Assert.NotNull(GameHost.Find("UI Root/MenuMain", false));
+            Directory.Delete(data, true);
+        }
+    }
+}
