@@ -11,7 +11,7 @@ namespace Game.Tests
     public class TutorialTests
     {
         // Menu → Tutorial → course N, played until the course's world has loaded; then (the tutorial maps did not
-        // come with the project) a stone floor at y 28-33 round the start, air above, the player standing on it.
+        // come with the project) a stone floor at y 26-32 round the start (the courses stand on y 33), air above, the player standing on it.
         static GameHost EnterCourse(int course, out string data)
         {
             data = Path.Combine(Path.GetTempPath(), "tutorial-" + Path.GetRandomFileName());
@@ -29,9 +29,9 @@ namespace Game.Tests
             int px = Mathf.FloorToInt(player.pos.x), pz = Mathf.FloorToInt(player.pos.z);
             for (int x = -10; x <= 10; x++)
                 for (int z = -10; z <= 10; z++)
-                    for (int y = 28; y <= 40; y++)
-                        map.SetBlockType(px + x, y, pz + z, y <= 33 ? BlockType.Stone : BlockType.Air);
-            player.Transport(new Vector3(px + 0.5f, 34f, pz + 0.5f));
+                    for (int y = 26; y <= 40; y++)
+                        map.SetBlockType(px + x, y, pz + z, y <= 32 ? BlockType.Stone : BlockType.Air);
+            player.Transport(new Vector3(px + 0.5f, 33f, pz + 0.5f));
             host.Frames(150);
             return host;
         }
