@@ -155,6 +155,7 @@ public class HandHolderState
             return;
         }
         world.blockRemover.RemoveBlockAt(digBlockPos.x, digBlockPos.y, digBlockPos.z, true);
+        if (world.isTutorial) MonoInstance<TutorialManager>.instance.InsertBlock(block.type);
         MonoInstance<AudioManager>.instance.PlayDigFinishAudio(block.material);
         world.cytarenVib_Man.OnActionComplete(PlayerAction.Dig, 1f);
         HandHolder handHolder = HandHolder._instance;

@@ -29,12 +29,14 @@ public class TutorialBuildInitializor : ITutorialInitializor
         var tutorialList = new List<Tutorial>();
         tutorialList.Add(new TutorialMove(5f));
         tutorialList.Add(new TutorialShowHoles());
-        // The holes in the ground before the start.
+        // The holes in the ground ahead of where the walk ends.
         var holes = new List<Vector3i>();
         for (int x = 69; x <= 71; x++)
         {
-            holes.Add(new Vector3i(x, 32, 73));
+            holes.Add(new Vector3i(x, 32, 78));
         }
+        // The walk handed out the wood the holes are filled with.
+        tutorialList.Add(new TutorialSelectItem(GlobalStringManager.dict["tutorial_select_wood"], (int)BlockType.New_Wood_23));
         tutorialList.Add(new TutorialCompleteBuilding(holes));
 
         MonoInstance<TutorialManager>.instance.tutorialList = tutorialList;

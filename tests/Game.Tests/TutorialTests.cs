@@ -57,6 +57,18 @@ namespace Game.Tests
             host.Frames(1);
         }
 
+        // Turns the view (as Turn does) to look at a point.
+        static void AimAt(GameHost host, Vector3 target)
+        {
+            var cam = Camera.main.transform;
+            var forward = cam.rotation * Vector3.forward;
+            var want = target - cam.position;
+            float yaw(Vector3 v) => Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg;
+            float pitch(Vector3 v) => Mathf.Atan2(v.y, Mathf.Sqrt(v.x * v.x + v.z * v.z)) * Mathf.Rad2Deg;
+            float turn = (yaw(want) - yaw(forward) + 540f) % 360f - 180f;
+            Turn(host, turn / 0.2f, (pitch(want) - pitch(forward)) / 0.2f);
+        }
+
         [Fact]
         public void B23_BasicCourseTurnsWalksDigsStoneToTheQuitMenu()
         {
@@ -88,6 +100,41 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/TutorialQuit/Title"));
             host.Frames(2);
             Assert.NotNull(GameHost.Find("UI Root/MenuMain", false));
+            Directory.Delete(data, true);
+        }
+    
+        [Fact]
+        public void B23_BuildCourseWalksThenFillsTheHolesWithWood()
+        {
+            var host = EnterCourse(1, out var data);
+            var map = World.instance.cytarenVib_Map;
+            for (int x = 69; x <= 71; x++) map.SetBlockType(x, 32, 78, BlockType.Air);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move"], Message());
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(75);
+            Input.SetAxis("Vertical", 0f);
+            host.Frames(70);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_holes"], Message());
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_wood"], Message());
+            int slot = System.Array.FindIndex(GameSceneController.instance.uiPlaying.itemEntrys, e => e.gameObject.activeInHierarchy && World.instance.itemPackage.itemEntrys[System.Array.IndexOf(GameSceneController.instance.uiPlaying.itemEntrys, e)].id == 80);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + slot));
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_complete_building"], Message());
+            for (int x = 69; x <= 71; x++)
+            {
+                // The far side of the hole: a tap on it puts the wood in the hole.
+                AimAt(host, new Vector3(x + 0.5f, 32.5f, 79f));
+                Tap(host);
+                Assert.Equal(BlockType.New_Wood_23, map.GetBlockType(x, 32, 78));
+            }
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
+            Assert.True(host.Click("UI Root/TutorialQuit/Continue"));
+            host.Frames(2);
+            Assert.False(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
+            Assert.True(World.instance.handHolder != null && TutorialManager.instance.inputHandler.isMovable);
             Directory.Delete(data, true);
         }
     }
