@@ -137,5 +137,74 @@ namespace Game.Tests
             Assert.True(World.instance.handHolder != null && TutorialManager.instance.inputHandler.isMovable);
             Directory.Delete(data, true);
         }
+    
+        // Frames until the hint changes from the one shown (at most n).
+        static string Next(GameHost host, int n = 300)
+        {
+            var shown = Message();
+            for (int i = 0; i < n && Message() == shown; i++) host.Frames(1);
+            return Message();
+        }
+
+        // Frames until the hint is the one asked for (at most n).
+        static string WaitFor(GameHost host, string key, int n = 300)
+        {
+            for (int i = 0; i < n && Message() != GlobalStringManager.dict[key]; i++) host.Frames(1);
+            return Message();
+        }
+
+        [Fact]
+        public void B23_CombatCourseTakesFromTheChestAndCraftsTheSwordUpToTheEnemy()
+        {
+            var host = EnterCourse(2, out var data);
+            // The course's map (it did not come with the project): a chest with planks and sticks and a crafting table beside it.
+            var world = World.instance;
+            world.cytarenVib_Map.SetBlockType(75, 33, 64, BlockType.Chest);
+            var chest = world.chestPackageController.GetChestPackage(new Vector3i(75, 33, 64));
+            chest[0] = new ItemPackageEntry((int)BlockType.WoodPlank, 4);
+            chest[1] = new ItemPackageEntry(Item.woodStick.id, 2);
+            world.cytarenVib_Map.SetBlockType(70, 33, 64, BlockType.CraftingTable);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], Next(host));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_chest"], Next(host, 200));
+            Tap(host);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_select_woodplank"], Message());
+            var ui = GameSceneController.instance;
+            int Empty() => System.Array.FindIndex(ui.uiChest.uiChestPlayerPackage.entrys, e => e.id < 0);
+            Assert.True(host.Click("UI Root/Chest/ChestItems/Item0/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_swap_woodplank"], Next(host));
+            Assert.True(host.Click("UI Root/Chest/PackageItems/Item" + Empty() + "/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_select_woodstick"], Next(host));
+            Assert.True(host.Click("UI Root/Chest/ChestItems/Item1/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_swap_woodstick"], Next(host));
+            Assert.True(host.Click("UI Root/Chest/PackageItems/Item" + Empty() + "/Icon"));
+            host.Frames(2);
+            Assert.True(host.Click("UI Root/Chest/Close"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], WaitFor(host, "tutorial_move_to_target"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_crafttable"], Next(host, 200));
+            Tap(host);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_craft_select_woodsword"], Message());
+            Assert.True(host.Click("UI Root/Package/Crafting/List/" + ui.uiPackage.uiTabCrafting.GetCraftEntry(Item.woodSword.id).name));
+            Assert.Equal(GlobalStringManager.dict["tutorial_craft_woodsworld"], Next(host));
+            Assert.True(host.Click("UI Root/Package/Crafting/Craft"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_close_package"], Next(host));
+            Assert.True(host.Click("UI Root/Package/Close"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], WaitFor(host, "tutorial_move_to_target"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 400);
+            Input.SetAxis("Vertical", 0f);
+            // The enemy is to come here, but the game scene has no snowman to make (its creatures are a cow, a
+            // horse, a skeleton and a spider): the course goes no further.
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_enemy"], WaitFor(host, "tutorial_show_enemy"));
+            Assert.Null(TutorialManager.instance.entityEnemy);
+            Directory.Delete(data, true);
+        }
     }
 }
