@@ -210,7 +210,13 @@ public class S_EssePlayer : Entity
         RefreshAABB();
     }
 
-    public void ResetOnPortalState() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The player keeps no portal state in these scripts (travel goes through the portal window's
+    /// Enter), so there is nothing to reset.
+    /// </summary>
+    public void ResetOnPortalState()
+    {
+    }
 
     public override void OnDamage(DamageType damageType, float amount)
     {

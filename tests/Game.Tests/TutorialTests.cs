@@ -206,5 +206,29 @@ namespace Game.Tests
             Assert.Null(TutorialManager.instance.entityEnemy);
             Directory.Delete(data, true);
         }
+    
+        [Fact]
+        public void B23_PortalCourseShowsThePortalsAndLeadsToWhereOneIsBuilt()
+        {
+            var host = EnterCourse(4, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_introduction"], Message());
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_portal"], WaitFor(host, "tutorial_show_portal"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_build_portal"], WaitFor(host, "tutorial_build_portal"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], WaitFor(host, "tutorial_move_to_target"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            // The portal and its base are the course map's player's (that file did not come with the project): the
+            // package holds none, so the course waits here.
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_portal"], WaitFor(host, "tutorial_select_portal"));
+            Assert.Equal(0, World.instance.itemPackage.GetItemCount(250));
+            Directory.Delete(data, true);
+        }
     }
 }
