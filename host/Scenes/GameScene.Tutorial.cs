@@ -1,6 +1,7 @@
 // GameScene's tutorial part: TutorialManager on `Tutorial` with the pointers its steps show (finger, circle,
 // arrows, masks, indicate light) under `UI Root/Tutorial`, the skip button on the HUD and the quit menu
-// (`Continue`, `Next`, `Title`) that the end of a course opens. The player's spawn in a course is set here too.
+// (`Continue`, `Next`, `Title`) that the end of a course opens; the portal window's Enter title. The player's spawn
+// in a course is set here too.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -50,6 +51,10 @@ namespace Host.Scenes
             Tap(quit, "Continue", tutorial.Continue);
             Tap(quit, "Next", tutorial.EnterNext);
             Tap(quit, "Title", () => { tutorial.RecordTutorialQuit(); controller.BackToTitle(); });
+            // The portal window's Enter button and its title, which the portal course raises over its mask.
+            var enter = controller.uiPortal.transform.Find("Enter").gameObject;
+            controller.uiPortal.imgPortalEnter = enter.GetComponent<UISprite>();
+            controller.uiPortal.imgPortalEnterTitle = Sprite(enter, "Title");
             go.SetActive(true);
         }
     }

@@ -27,8 +27,8 @@ namespace Game.Tests
             var map = World.instance.cytarenVib_Map;
             var player = World.instance.cytarenVib_Man;
             int px = Mathf.FloorToInt(player.pos.x), pz = Mathf.FloorToInt(player.pos.z);
-            for (int x = -10; x <= 10; x++)
-                for (int z = -10; z <= 10; z++)
+            for (int x = -16; x <= 16; x++)
+                for (int z = -16; z <= 16; z++)
                     for (int y = 26; y <= 40; y++)
                         map.SetBlockType(px + x, y, pz + z, y <= 32 ? BlockType.Stone : BlockType.Air);
             player.Transport(new Vector3(px + 0.5f, 33f, pz + 0.5f));
@@ -208,7 +208,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_PortalCourseShowsThePortalsAndLeadsToWhereOneIsBuilt()
+        public void B23_PortalCourseBuildsActivatesAndTravelsToTheOldPortal()
         {
             var host = EnterCourse(4, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_portal_introduction"], Message());
@@ -224,10 +224,66 @@ namespace Game.Tests
             Input.SetAxis("Vertical", 1f);
             Next(host, 200);
             Input.SetAxis("Vertical", 0f);
-            // The portal and its base are the course map's player's (that file did not come with the project): the
-            // package holds none, so the course waits here.
             Assert.Equal(GlobalStringManager.dict["tutorial_select_portal"], WaitFor(host, "tutorial_select_portal"));
-            Assert.Equal(0, World.instance.itemPackage.GetItemCount(250));
+            // The course map's player (that file did not come with the project) holds the portal blocks, the base
+            // and an amethyst ore; the map holds the old portal the new one leads to.
+            var world = World.instance;
+            world.itemPackage.AddItem(250, 8);
+            world.itemPackage.AddItem(248, 1);
+            world.itemPackage.AddItem(Item.amethystOre.id, 2);
+            GameSceneController.instance.uiPlaying.RefreshShortPackage();
+            var old = new Vector3i(55, 33, 49);
+            for (int x = -2; x <= 2; x++)
+                for (int z = -2; z <= 2; z++)
+                    for (int y = 30; y <= 40; y++)
+                        world.cytarenVib_Map.SetBlockType(55 + x, y, 49 + z, y <= 32 ? BlockType.Stone : BlockType.Air);
+            for (int x = -1; x <= 1; x++)
+                for (int z = -1; z <= 1; z++)
+                    world.cytarenVib_Map.SetBlockType(55 + x, 33, 49 + z, x == 0 && z == 0 ? BlockType.PortalBase : BlockType.Portal);
+            world.portalController.Register(old);
+            world.portalController.TryCreate(old);
+            int Slot(int id) => System.Array.FindIndex(world.itemPackage.itemEntrys, e => e.id == id);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(250)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_complete"], WaitFor(host, "tutorial_portal_complete"));
+            // A step nearer, to reach the frame's far side; the far row first, so no block stands in the way.
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(20);
+            Input.SetAxis("Vertical", 0f);
+            host.Frames(20);
+            foreach (var (x, z) in new[] { (69, 81), (70, 81), (71, 81), (69, 80), (71, 80), (69, 79), (70, 79), (71, 79) })
+            {
+                AimAt(host, new Vector3(x + 0.5f, 33f, z + 0.5f));
+                Tap(host);
+                Assert.Equal(BlockType.Portal, world.cytarenVib_Map.GetBlockType(x, 33, z));
+            }
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_portal_core"], WaitFor(host, "tutorial_select_portal_core"));
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(248)));
+            host.Frames(2);
+            // The far side's inner face, over the near side: the base goes in the middle.
+            AimAt(host, new Vector3(70.5f, 33.95f, 81f));
+            Tap(host);
+            Assert.Equal(BlockType.PortalBase, world.cytarenVib_Map.GetBlockType(70, 33, 80));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_attention"], WaitFor(host, "tutorial_portal_attention"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_portal"], WaitFor(host, "tutorial_open_portal"));
+            host.Frames(30);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_portal_active"], WaitFor(host, "tutorial_message_portal_active"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_active"], WaitFor(host, "tutorial_portal_active"));
+            Assert.True(host.Click("UI Root/Portal/PortalState/State"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_select_target"], WaitFor(host, "tutorial_portal_select_target"));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_transport"], WaitFor(host, "tutorial_portal_transport"));
+            Assert.True(host.Click("UI Root/Portal/Enter"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_old_portal"], WaitFor(host, "tutorial_message_old_portal"));
+            Assert.True((world.cytarenVib_Man.pos - new Vector3(55f, 34f, 49f)).sqrMagnitude < 5f);
+            host.Frames(60);
+            Tap(host);
+            // Standing in the old portal, a tap at the view's middle does not open it: the course stops here.
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_portal_again"], WaitFor(host, "tutorial_open_portal_again"));
             Directory.Delete(data, true);
         }
     }
