@@ -286,5 +286,16 @@ namespace Game.Tests
             Assert.Equal(GlobalStringManager.dict["tutorial_open_portal_again"], WaitFor(host, "tutorial_open_portal_again"));
             Directory.Delete(data, true);
         }
+    
+        // The plant and food course opens on digging tall grass (BlockType.Grass); no block of the game is that
+        // kind (the blocks list has none for it and nothing places it), so the course goes no further than here.
+        [Fact]
+        public void B23_PlantAndFoodCourseAsksForGrassToBeDug()
+        {
+            var host = EnterCourse(3, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_digging_grass"], WaitFor(host, "tutorial_digging_grass"));
+            Assert.True(TutorialManager.instance.inputHandler.isDiggable);
+            Directory.Delete(data, true);
+        }
     }
 }
