@@ -1,7 +1,7 @@
 // GameScene's tutorial part: TutorialManager on `Tutorial` with the pointers its steps show (finger, circle,
 // arrows, masks, indicate light) under `UI Root/Tutorial`, the skip button on the HUD and the quit menu
 // (`Continue`, `Next`, `Title`) that the end of a course opens; the portal window's Enter title. The player's spawn
-// in a course is set here too.
+// in a course is set here too, and a stand-in for the courses' maps.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -18,6 +18,7 @@ namespace Host.Scenes
             go.SetActive(false);
             var tutorial = go.AddComponent<TutorialManager>();
             go.AddComponent<TutorialSpawnSetter>();
+            go.AddComponent<TutorialMapStandIn>();
             tutorial.inputHandler = GameObject.Find("InputHandler").GetComponent<InputHandler>();
 
             var panel = Child(uiRoot, "Tutorial");
@@ -65,6 +66,60 @@ namespace Host.Scenes
         void Start()
         {
             World.instance.cytarenVib_TutorialPlayerSpawnPosition = GameScene.TutorialSpawnPosition;
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the courses' maps and players, which did not come with the project: once a course's world has
+    /// loaded, a flat stone ground (top at y 32) round the start, and what the course's fixed places name: the build
+    /// course's holes, the combat course's chest (planks and sticks) and crafting table, the portal course's old
+    /// portal and the portal blocks, base and amethyst ore its player holds.
+    /// </summary>
+    public class TutorialMapStandIn : MonoBehaviour
+    {
+        void Update()
+        {
+            var world = World.instance;
+            if (!world.isLoaded) return;
+            enabled = false;
+            var map = world.cytarenVib_Map;
+            Ground(map, 54, 86, 54, 86);
+            switch (GlobalData.worldID)
+            {
+                case 1:
+                    for (int x = 69; x <= 71; x++) map.SetBlockType(x, 32, 78, BlockType.Air);
+                    break;
+                case 2:
+                    map.SetBlockType(75, 33, 64, BlockType.Chest);
+                    var chest = world.chestPackageController.GetChestPackage(new Vector3i(75, 33, 64));
+                    chest[0] = new ItemPackageEntry((int)BlockType.WoodPlank, 4);
+                    chest[1] = new ItemPackageEntry(Item.woodStick.id, 2);
+                    map.SetBlockType(70, 33, 64, BlockType.CraftingTable);
+                    break;
+                case 4:
+                    world.itemPackage.AddItem(250, 8);
+                    world.itemPackage.AddItem(248, 1);
+                    world.itemPackage.AddItem(Item.amethystOre.id, 2);
+                    GameSceneController.instance.uiPlaying.RefreshShortPackage();
+                    Ground(map, 53, 57, 47, 51);
+                    for (int x = -1; x <= 1; x++)
+                        for (int z = -1; z <= 1; z++)
+                            map.SetBlockType(55 + x, 33, 49 + z, x == 0 && z == 0 ? BlockType.PortalBase : BlockType.Portal);
+                    world.portalController.Register(new Vector3i(55, 33, 49));
+                    world.portalController.TryCreate(new Vector3i(55, 33, 49));
+                    break;
+            }
+            world.cytarenVib_Man.Transport(new Vector3(70.5f, 33f, 70.5f));
+        }
+
+        // Stone up to y 32, air from 33 to 40 (air walls stay).
+        static void Ground(Map map, int x0, int x1, int z0, int z1)
+        {
+            for (int x = x0; x <= x1; x++)
+                for (int z = z0; z <= z1; z++)
+                    for (int y = 26; y <= 40; y++)
+                        if (map.GetBlockType(x, y, z) != BlockType.AirWall)
+                            map.SetBlockType(x, y, z, y <= 32 ? BlockType.Stone : BlockType.Air);
         }
     }
 }

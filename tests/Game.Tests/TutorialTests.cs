@@ -10,8 +10,7 @@ namespace Game.Tests
     // B23: the tutorial courses, entered from the menu's course list and played to their quit menu.
     public class TutorialTests
     {
-        // Menu → Tutorial → course N, played until the course's world has loaded; then (the tutorial maps did not
-        // come with the project) a stone floor at y 26-32 round the start (the courses stand on y 33), air above, the player standing on it.
+        // Menu → Tutorial → course N, played until the course's world has loaded and its map stand-in is laid.
         static GameHost EnterCourse(int course, out string data)
         {
             data = Path.Combine(Path.GetTempPath(), "tutorial-" + Path.GetRandomFileName());
@@ -24,14 +23,6 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/CourseSelect/List/Course" + course));
             for (int i = 0; i < 400 && (World.instance == null || World.instance == last || !World.instance.isLoaded); i++) host.Frames(1);
             Assert.True(World.instance.isLoaded);
-            var map = World.instance.cytarenVib_Map;
-            var player = World.instance.cytarenVib_Man;
-            int px = Mathf.FloorToInt(player.pos.x), pz = Mathf.FloorToInt(player.pos.z);
-            for (int x = -16; x <= 16; x++)
-                for (int z = -16; z <= 16; z++)
-                    for (int y = 26; y <= 40; y++)
-                        map.SetBlockType(px + x, y, pz + z, y <= 32 ? BlockType.Stone : BlockType.Air);
-            player.Transport(new Vector3(px + 0.5f, 33f, pz + 0.5f));
             host.Frames(150);
             return host;
         }
@@ -108,8 +99,6 @@ namespace Game.Tests
         {
             var host = EnterCourse(1, out var data);
             var map = World.instance.cytarenVib_Map;
-            for (int x = 69; x <= 71; x++) map.SetBlockType(x, 32, 78, BlockType.Air);
-            host.Frames(2);
             Assert.Equal(GlobalStringManager.dict["tutorial_move"], Message());
             Input.SetAxis("Vertical", 1f);
             host.Frames(75);
@@ -157,13 +146,6 @@ namespace Game.Tests
         public void B23_CombatCourseTakesFromTheChestAndCraftsTheSwordUpToTheEnemy()
         {
             var host = EnterCourse(2, out var data);
-            // The course's map (it did not come with the project): a chest with planks and sticks and a crafting table beside it.
-            var world = World.instance;
-            world.cytarenVib_Map.SetBlockType(75, 33, 64, BlockType.Chest);
-            var chest = world.chestPackageController.GetChestPackage(new Vector3i(75, 33, 64));
-            chest[0] = new ItemPackageEntry((int)BlockType.WoodPlank, 4);
-            chest[1] = new ItemPackageEntry(Item.woodStick.id, 2);
-            world.cytarenVib_Map.SetBlockType(70, 33, 64, BlockType.CraftingTable);
             Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], Next(host));
             Input.SetAxis("Vertical", 1f);
             Next(host, 200);
@@ -225,23 +207,7 @@ namespace Game.Tests
             Next(host, 200);
             Input.SetAxis("Vertical", 0f);
             Assert.Equal(GlobalStringManager.dict["tutorial_select_portal"], WaitFor(host, "tutorial_select_portal"));
-            // The course map's player (that file did not come with the project) holds the portal blocks, the base
-            // and an amethyst ore; the map holds the old portal the new one leads to.
             var world = World.instance;
-            world.itemPackage.AddItem(250, 8);
-            world.itemPackage.AddItem(248, 1);
-            world.itemPackage.AddItem(Item.amethystOre.id, 2);
-            GameSceneController.instance.uiPlaying.RefreshShortPackage();
-            var old = new Vector3i(55, 33, 49);
-            for (int x = -2; x <= 2; x++)
-                for (int z = -2; z <= 2; z++)
-                    for (int y = 30; y <= 40; y++)
-                        world.cytarenVib_Map.SetBlockType(55 + x, y, 49 + z, y <= 32 ? BlockType.Stone : BlockType.Air);
-            for (int x = -1; x <= 1; x++)
-                for (int z = -1; z <= 1; z++)
-                    world.cytarenVib_Map.SetBlockType(55 + x, 33, 49 + z, x == 0 && z == 0 ? BlockType.PortalBase : BlockType.Portal);
-            world.portalController.Register(old);
-            world.portalController.TryCreate(old);
             int Slot(int id) => System.Array.FindIndex(world.itemPackage.itemEntrys, e => e.id == id);
             Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(250)));
             Assert.Equal(GlobalStringManager.dict["tutorial_portal_complete"], WaitFor(host, "tutorial_portal_complete"));
