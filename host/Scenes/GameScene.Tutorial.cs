@@ -80,6 +80,11 @@ namespace Host.Scenes
         void Update()
         {
             var world = World.instance;
+            if (!world.isTutorial)
+            {
+                enabled = false;
+                return;
+            }
             if (!world.isLoaded) return;
             enabled = false;
             var map = world.cytarenVib_Map;
