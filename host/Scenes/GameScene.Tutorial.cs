@@ -72,7 +72,7 @@ namespace Host.Scenes
     /// <summary>
     /// Stands in for the courses' maps and players, which did not come with the project: once a course's world has
     /// loaded, a flat stone ground (top at y 32) round the start, and what the course's fixed places name: the build
-    /// course's holes, the combat course's chest (planks and sticks) and crafting table, the portal course's old
+    /// course's holes, the plant course's tall grass, the combat course's chest (planks and sticks) and crafting table, the portal course's old
     /// portal and the portal blocks, base and amethyst ore its player holds.
     /// </summary>
     public class TutorialMapStandIn : MonoBehaviour
@@ -100,6 +100,9 @@ namespace Host.Scenes
                     chest[0] = new ItemPackageEntry((int)BlockType.WoodPlank, 4);
                     chest[1] = new ItemPackageEntry(Item.woodStick.id, 2);
                     map.SetBlockType(70, 33, 64, BlockType.CraftingTable);
+                    break;
+                case 3:
+                    map.SetBlockType(69, 33, 74, BlockType.Grass);
                     break;
                 case 4:
                     world.itemPackage.AddItem(250, 8);

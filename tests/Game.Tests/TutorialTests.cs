@@ -253,14 +253,19 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
     
-        // The plant and food course opens on digging tall grass (BlockType.Grass); no block of the game is that
-        // kind (the blocks list has none for it and nothing places it), so the course goes no further than here.
+        // The plant and food course: the tall grass is dug, then its seeds are asked for; the game's tall grass (BlockType.Grass,
+        // a plain block) drops itself, not seeds (item 12), so the course goes no further than here.
         [Fact]
-        public void B23_PlantAndFoodCourseAsksForGrassToBeDug()
+        public void B23_PlantAndFoodCourseDigsTheGrassThenAsksForSeeds()
         {
             var host = EnterCourse(3, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_digging_grass"], WaitFor(host, "tutorial_digging_grass"));
-            Assert.True(TutorialManager.instance.inputHandler.isDiggable);
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
+            host.Frames(150);
+            Input.SetMouse(middle, 0, false);
+            Assert.Equal(GlobalStringManager.dict["tutorial_collect_seed"], WaitFor(host, "tutorial_collect_seed"));
+            Assert.Equal(BlockType.Air, World.instance.cytarenVib_Map.GetBlockType(69, 33, 74));
             Directory.Delete(data, true);
         }
     }
