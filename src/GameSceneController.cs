@@ -106,10 +106,12 @@ public class GameSceneController : MonoInstance<GameSceneController>
 
     /// <summary>
     /// The screen fades through black while a night is slept away. No black mask came with the
-    /// project's UI and nothing is drawn here, so there is nothing to fade.
+    /// project's UI and nothing is drawn here, so there is nothing to fade: it is dark from the next
+    /// frame, when a tutorial's wheat grows.
     /// </summary>
     public void TweenBlackMask()
     {
+        if (MonoInstance<World>.instance.isTutorial) MonoInstance<TutorialManager>.instance.Invoke("ChangeAfterDark", 0f);
     }
 
     /// <summary>

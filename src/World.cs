@@ -1193,6 +1193,7 @@ public class World : MonoInstance<World>
 					chunk.SetBlockType( x, y, z, BlockType.FarmLand );
 					chunk.SetBlockMetaData( x, y, z, 0 );
 					chunk.markedUpdate = true;
+					if (isTutorial) TutorialManager.instance.IsPloughed = true;
 				}
 			}
 		}
