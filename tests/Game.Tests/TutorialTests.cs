@@ -1,0 +1,272 @@
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+namespace Game.Tests
+{
+    // B23: the tutorial courses, entered from the menu's course list and played to their quit menu.
+    public class TutorialTests
+    {
+        // Menu → Tutorial → course N, played until the course's world has loaded and its map stand-in is laid.
+        static GameHost EnterCourse(int course, out string data)
+        {
+            data = Path.Combine(Path.GetTempPath(), "tutorial-" + Path.GetRandomFileName());
+            var host = new GameHost();
+            host.Start("MenuScene", data);
+            host.Frames(1);
+            Assert.True(host.Click("UI Root/MenuMain/Tutorial"));
+            host.Frames(2);
+            var last = World.instance;
+            Assert.True(host.Click("UI Root/CourseSelect/List/Course" + course));
+            for (int i = 0; i < 400 && (World.instance == null || World.instance == last || !World.instance.isLoaded); i++) host.Frames(1);
+            Assert.True(World.instance.isLoaded);
+            host.Frames(150);
+            return host;
+        }
+
+        static string Message() => GameHost.Find("UI Root/Message", true).GetComponentsInChildren<UILabel>().Select(l => l.text).LastOrDefault();
+
+        static void Turn(GameHost host, float dx, float dy)
+        {
+            Input.SetMouse(new Vector3(640, 360, 0), 1, true);
+            host.Frames(1);
+            Input.SetMouse(new Vector3(640 + dx, 360 + dy, 0), 1, null);
+            host.Frames(1);
+            Input.SetMouse(new Vector3(640 + dx, 360 + dy, 0), 1, false);
+            host.Frames(1);
+        }
+
+        static void Tap(GameHost host)
+        {
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
+            host.Frames(1);
+            Input.SetMouse(middle, 0, false);
+            host.Frames(1);
+        }
+
+        // Turns the view (as Turn does) to look at a point.
+        static void AimAt(GameHost host, Vector3 target)
+        {
+            var cam = Camera.main.transform;
+            var forward = cam.rotation * Vector3.forward;
+            var want = target - cam.position;
+            float yaw(Vector3 v) => Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg;
+            float pitch(Vector3 v) => Mathf.Atan2(v.y, Mathf.Sqrt(v.x * v.x + v.z * v.z)) * Mathf.Rad2Deg;
+            float turn = (yaw(want) - yaw(forward) + 540f) % 360f - 180f;
+            Turn(host, turn / 0.2f, (pitch(want) - pitch(forward)) / 0.2f);
+        }
+
+        [Fact]
+        public void B23_BasicCourseTurnsWalksDigsStoneToTheQuitMenu()
+        {
+            var host = EnterCourse(0, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_change_view"], Message());
+            Turn(host, 600, 0);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move"], Message());
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(120);
+            Input.SetAxis("Vertical", 0f);
+            host.Frames(70);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_pickaxe"], Message());
+            Tap(host);
+            Assert.Equal(string.Format(GlobalStringManager.dict["tutorial_collect_stone"], 4), Message());
+            // Straight down: four stones dug one under another, each drop picked up where the player falls.
+            Turn(host, 0, -450);
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            for (int i = 0; i < 4; i++)
+            {
+                Input.SetMouse(middle, 0, true);
+                host.Frames(150);
+                Input.SetMouse(middle, 0, false);
+                host.Frames(90);
+            }
+            Assert.Equal(4, World.instance.itemPackage.GetItemCount(4));
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
+            Assert.True(host.Click("UI Root/TutorialQuit/Title"));
+            host.Frames(2);
+            Assert.NotNull(GameHost.Find("UI Root/MenuMain", false));
+            Directory.Delete(data, true);
+        }
+    
+        [Fact]
+        public void B23_BuildCourseWalksThenFillsTheHolesWithWood()
+        {
+            var host = EnterCourse(1, out var data);
+            var map = World.instance.cytarenVib_Map;
+            Assert.Equal(GlobalStringManager.dict["tutorial_move"], Message());
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(75);
+            Input.SetAxis("Vertical", 0f);
+            host.Frames(70);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_holes"], Message());
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_wood"], Message());
+            int slot = System.Array.FindIndex(GameSceneController.instance.uiPlaying.itemEntrys, e => e.gameObject.activeInHierarchy && World.instance.itemPackage.itemEntrys[System.Array.IndexOf(GameSceneController.instance.uiPlaying.itemEntrys, e)].id == 80);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + slot));
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_complete_building"], Message());
+            for (int x = 69; x <= 71; x++)
+            {
+                // The far side of the hole: a tap on it puts the wood in the hole.
+                AimAt(host, new Vector3(x + 0.5f, 32.5f, 79f));
+                Tap(host);
+                Assert.Equal(BlockType.New_Wood_23, map.GetBlockType(x, 32, 78));
+            }
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
+            Assert.True(host.Click("UI Root/TutorialQuit/Continue"));
+            host.Frames(2);
+            Assert.False(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
+            Assert.True(World.instance.handHolder != null && TutorialManager.instance.inputHandler.isMovable);
+            Directory.Delete(data, true);
+        }
+    
+        // Frames until the hint changes from the one shown (at most n).
+        static string Next(GameHost host, int n = 300)
+        {
+            var shown = Message();
+            for (int i = 0; i < n && Message() == shown; i++) host.Frames(1);
+            return Message();
+        }
+
+        // Frames until the hint is the one asked for (at most n).
+        static string WaitFor(GameHost host, string key, int n = 300)
+        {
+            for (int i = 0; i < n && Message() != GlobalStringManager.dict[key]; i++) host.Frames(1);
+            return Message();
+        }
+
+        [Fact]
+        public void B23_CombatCourseTakesFromTheChestAndCraftsTheSwordUpToTheEnemy()
+        {
+            var host = EnterCourse(2, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], Next(host));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_chest"], Next(host, 200));
+            Tap(host);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_select_woodplank"], Message());
+            var ui = GameSceneController.instance;
+            int Empty() => System.Array.FindIndex(ui.uiChest.uiChestPlayerPackage.entrys, e => e.id < 0);
+            Assert.True(host.Click("UI Root/Chest/ChestItems/Item0/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_swap_woodplank"], Next(host));
+            Assert.True(host.Click("UI Root/Chest/PackageItems/Item" + Empty() + "/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_select_woodstick"], Next(host));
+            Assert.True(host.Click("UI Root/Chest/ChestItems/Item1/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_chest_swap_woodstick"], Next(host));
+            Assert.True(host.Click("UI Root/Chest/PackageItems/Item" + Empty() + "/Icon"));
+            host.Frames(2);
+            Assert.True(host.Click("UI Root/Chest/Close"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], WaitFor(host, "tutorial_move_to_target"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_crafttable"], Next(host, 200));
+            Tap(host);
+            host.Frames(2);
+            Assert.Equal(GlobalStringManager.dict["tutorial_craft_select_woodsword"], Message());
+            Assert.True(host.Click("UI Root/Package/Crafting/List/" + ui.uiPackage.uiTabCrafting.GetCraftEntry(Item.woodSword.id).name));
+            Assert.Equal(GlobalStringManager.dict["tutorial_craft_woodsworld"], Next(host));
+            Assert.True(host.Click("UI Root/Package/Crafting/Craft"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_close_package"], Next(host));
+            Assert.True(host.Click("UI Root/Package/Close"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], WaitFor(host, "tutorial_move_to_target"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 400);
+            Input.SetAxis("Vertical", 0f);
+            // The enemy is to come here, but the game scene has no snowman to make (its creatures are a cow, a
+            // horse, a skeleton and a spider): the course goes no further.
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_enemy"], WaitFor(host, "tutorial_show_enemy"));
+            Assert.Null(TutorialManager.instance.entityEnemy);
+            Directory.Delete(data, true);
+        }
+    
+        [Fact]
+        public void B23_PortalCourseBuildsActivatesAndTravelsToTheOldPortal()
+        {
+            var host = EnterCourse(4, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_introduction"], Message());
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_portal"], WaitFor(host, "tutorial_show_portal"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_build_portal"], WaitFor(host, "tutorial_build_portal"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], WaitFor(host, "tutorial_move_to_target"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_portal"], WaitFor(host, "tutorial_select_portal"));
+            var world = World.instance;
+            int Slot(int id) => System.Array.FindIndex(world.itemPackage.itemEntrys, e => e.id == id);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(250)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_complete"], WaitFor(host, "tutorial_portal_complete"));
+            // A step nearer, to reach the frame's far side; the far row first, so no block stands in the way.
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(20);
+            Input.SetAxis("Vertical", 0f);
+            host.Frames(20);
+            foreach (var (x, z) in new[] { (69, 81), (70, 81), (71, 81), (69, 80), (71, 80), (69, 79), (70, 79), (71, 79) })
+            {
+                AimAt(host, new Vector3(x + 0.5f, 33f, z + 0.5f));
+                Tap(host);
+                Assert.Equal(BlockType.Portal, world.cytarenVib_Map.GetBlockType(x, 33, z));
+            }
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_portal_core"], WaitFor(host, "tutorial_select_portal_core"));
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(248)));
+            host.Frames(2);
+            // The far side's inner face, over the near side: the base goes in the middle.
+            AimAt(host, new Vector3(70.5f, 33.95f, 81f));
+            Tap(host);
+            Assert.Equal(BlockType.PortalBase, world.cytarenVib_Map.GetBlockType(70, 33, 80));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_attention"], WaitFor(host, "tutorial_portal_attention"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_portal"], WaitFor(host, "tutorial_open_portal"));
+            host.Frames(30);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_portal_active"], WaitFor(host, "tutorial_message_portal_active"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_active"], WaitFor(host, "tutorial_portal_active"));
+            Assert.True(host.Click("UI Root/Portal/PortalState/State"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_select_target"], WaitFor(host, "tutorial_portal_select_target"));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_portal_transport"], WaitFor(host, "tutorial_portal_transport"));
+            Assert.True(host.Click("UI Root/Portal/Enter"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_old_portal"], WaitFor(host, "tutorial_message_old_portal"));
+            Assert.True((world.cytarenVib_Man.pos - new Vector3(55f, 34f, 49f)).sqrMagnitude < 5f);
+            host.Frames(60);
+            Tap(host);
+            // Standing in the old portal, a tap at the view's middle does not open it: the course stops here.
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_portal_again"], WaitFor(host, "tutorial_open_portal_again"));
+            Directory.Delete(data, true);
+        }
+    
+        // The plant and food course: the tall grass is dug, then its seeds are asked for; the game's tall grass (BlockType.Grass,
+        // a plain block) drops itself, not seeds (item 12), so the course goes no further than here.
+        [Fact]
+        public void B23_PlantAndFoodCourseDigsTheGrassThenAsksForSeeds()
+        {
+            var host = EnterCourse(3, out var data);
+            Assert.Equal(GlobalStringManager.dict["tutorial_digging_grass"], WaitFor(host, "tutorial_digging_grass"));
+            var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+            Input.SetMouse(middle, 0, true);
+            host.Frames(150);
+            Input.SetMouse(middle, 0, false);
+            Assert.Equal(GlobalStringManager.dict["tutorial_collect_seed"], WaitFor(host, "tutorial_collect_seed"));
+            Assert.Equal(BlockType.Air, World.instance.cytarenVib_Map.GetBlockType(69, 33, 74));
+            Directory.Delete(data, true);
+        }
+    }
+}
