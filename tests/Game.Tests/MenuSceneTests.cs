@@ -117,7 +117,7 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
 
-        // B2: worlds made with a typed name, mode and difficulty, entered, deleted, and listed again
+        // B2: worlds made with a typed name, mode and difficulty, entered, renamed, deleted, and listed again
         // from the NBT file after a restart; creative stays locked; the course list.
         [Fact]
         public void WorldsAreMadeDeletedAndListedAfterARestart()
@@ -136,17 +136,23 @@ namespace Game.Tests
                 Assert.True(host.Click("UI Root/CreateNewWorld/Play"));
                 host.Frames(1);
                 Assert.Equal("interlude", Engine.ActiveScene);
+                if (name == "Beta")
+                {
+                    // In the world, the village name field renames it.
+                    host.Frames(150);
+                    Assert.True(host.Type("UI Root/Playing/VillageName Beta Town"));
+                }
                 host = Restart(data);
             }
             Assert.Equal((1, 1, 1, false), (GlobalData.worldID, GlobalData.GameModel, GlobalData.GameDifficulty, GlobalData.isTutorial));
-            Assert.Equal(new[] { "Alpha", "Beta" }, WorldNames(host));
+            Assert.Equal(new[] { "Alpha", "Beta Town" }, WorldNames(host));
 
             Assert.True(host.Click("UI Root/MenuSelect/Edit"));
             Assert.True(host.Click("UI Root/MenuSelect/List/WorldEntry(Clone)"));
-            Assert.Equal(new[] { "Beta" }, WorldNames(host));
+            Assert.Equal(new[] { "Beta Town" }, WorldNames(host));
 
             host = Restart(data);
-            Assert.Equal(new[] { "Beta" }, WorldNames(host));
+            Assert.Equal(new[] { "Beta Town" }, WorldNames(host));
             Assert.True(host.Click("UI Root/MenuSelect/List/WorldEntry(Clone)"));
             Assert.Contains(("UI Root/MenuSelect/BigSelect/Difficulty", "Easy"), host.Texts());
             GlobalData.worldID = -1;
