@@ -210,9 +210,12 @@ public class CWorld : dalvinia.world.UniversalWorld
         SceneManager.LoadScene(CMainMenu.Instance.gameSceneLoad);
     }
 
+    /// <summary>
+    /// Sets the player where the monument of that number was placed.
+    /// </summary>
     public void MovePlayerToMonument(int monumentId)
     {
-        throw new NotImplementedException();
+        player.transform.position = monumentsObjects[monumentId].position;
     }
 
     public GameObject CreateObject(GameObject prefab, Transform place, bool save)
