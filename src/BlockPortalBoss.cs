@@ -17,4 +17,15 @@ public class BlockPortalBoss : Block
 	{
 		return -1;
 	}
+
+	/// <summary>
+	/// A hit on the boss stage's portal opens its window (PortalController.OpenPortal shows the
+	/// boss-stage list there), as BlockPortalBase's does outside.
+	/// </summary>
+	public override bool OnHit(AABB hitAABB)
+	{
+		MonoInstance<AudioManager>.instance.PlayBlockInterface();
+		MonoInstance<World>.instance.portalController.OpenPortal((Vector3i)hitAABB.getPos() + MonoInstance<World>.instance.centerAxis);
+		return true;
+	}
 }

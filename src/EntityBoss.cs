@@ -7,4 +7,9 @@ public class EntityBoss : EntityLiving
     {
         get { return health <= 0; }
     }
+
+    public override bool IsBoss()
+    {
+        return true;
+    }
 }

@@ -27,6 +27,8 @@ public class Map
     private const int RANDOM_UPDATES_PER_CHUNK = 16;
     // A monster is tried about once in this many frames at night.
     private const int SPAWN_INTERVAL = 50;
+    // The boss stage's width in chunks, in the middle of the rect.
+    private const int BOSS_STAGE_WIDTH = 8;
     private static readonly AnimalType[] nightMonsters = new AnimalType[]
     {
         AnimalType.hag, AnimalType.mummy, AnimalType.spider, AnimalType.vampire, AnimalType.werewolf, AnimalType.skeleton,
@@ -136,7 +138,16 @@ public class Map
         return 0;
     }
 
-    public int GetPrecipitationHeightInBossStage(int x, int z) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The same height, for a column of the boss stage's chunks; 0 outside the stage.
+    /// </summary>
+    public int GetPrecipitationHeightInBossStage(int x, int z)
+    {
+        if (!IsInBossStage(GetChunk(x >> 4, z >> 4), 0)) {
+            return 0;
+        }
+        return GetPrecipitationHeight(x, z);
+    }
 
     public int GetBiomeAt(int x, int z)
     {
@@ -200,9 +211,48 @@ public class Map
         return list;
     }
 
-    public List<Chunk> GetAllChunksInBossStage() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The boss stage is the rect's middle square of BOSS_STAGE_WIDTH chunks; the rest of the rect
+    /// stays empty and hidden.
+    /// </summary>
+    public List<Chunk> GetAllChunksInBossStage()
+    {
+        return GetChunksInBossStage(0);
+    }
 
-    public List<Chunk> GetAllVisibleChunksInBossStage() { throw new NotImplementedException(); }
+    /// <summary>
+    /// The stage's chunks inside its outer ring: the ring is generated and lit but never shown.
+    /// </summary>
+    public List<Chunk> GetAllVisibleChunksInBossStage()
+    {
+        return GetChunksInBossStage(1);
+    }
+
+    private List<Chunk> GetChunksInBossStage(int ring)
+    {
+        List<Chunk> list = new List<Chunk>();
+        for (int x = 0; x < chunkRectWidthX; x++) {
+            for (int z = 0; z < chunkRectWidthZ; z++) {
+                if (IsInBossStage(chunks[x, z], ring)) {
+                    list.Add(chunks[x, z]);
+                }
+            }
+        }
+        return list;
+    }
+
+    // Whether the chunk lies in the boss stage less ring chunks from its edge.
+    private bool IsInBossStage(Chunk chunk, int ring)
+    {
+        if (chunk == null) {
+            return false;
+        }
+        int min = (chunkRectWidthX - BOSS_STAGE_WIDTH) / 2 + ring;
+        int max = (chunkRectWidthX + BOSS_STAGE_WIDTH) / 2 - ring;
+        int x = chunk.chunkX - chunkRectMinX;
+        int z = chunk.chunkZ - chunkRectMinZ;
+        return x >= min && x < max && z >= min && z < max;
+    }
 
     public float GetChunkRectCenterX()
     {

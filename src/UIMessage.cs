@@ -58,10 +58,22 @@ public class UIMessage : MonoBehaviour
         return entry;
     }
 
-    public void ShowMessage(string text, bool isError) { throw new NotImplementedException(); }
-
     // An error message stays up this many seconds.
     private const float ERROR_SHOW_TIME = 2f;
+
+    /// <summary>
+    /// An error on the error line, or a hint in the centre that goes by itself after the same time.
+    /// </summary>
+    public void ShowMessage(string text, bool isError)
+    {
+        if (isError)
+        {
+            ShowErrorMessage(text);
+            return;
+        }
+        MessageEntry entry = ShowMessage(text, MessageSize.Medium, MessagePosition.Center);
+        Destroy(entry.gameObject, ERROR_SHOW_TIME);
+    }
 
     private UILabel errorLabel;
 

@@ -1,6 +1,6 @@
 // GameScene's creature parts: the entity list (cytarenClass_EsseFactory) with the creature prefabs AnimalCreator
-// makes (a cow and a horse by day, a skeleton and a spider at night), the projectile and effect pools, the mission
-// kill counter, the player's armour, the HUD's mount button, the mount tab's widgets and the revive panel.
+// makes (a cow and a horse by day, a skeleton and a spider at night, the dungeons' bosses), the projectile and
+// effect pools, the mission kill counter, the player's armour, the HUD's mount button, the mount tab's widgets and the revive panel.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,6 +20,9 @@ namespace Host.Scenes
                 Horse(),
                 Skeleton(),
                 Creature<EntityMonster>("Spider", AnimalType.spider, 3, 8, 2f, 1f, 1.2f, 0.8f, 8, new[] { (258, 50) }),
+                // The dungeons' bosses, at the monster ids of Dungeon_Info.
+                Creature<EntityBoss>("SpiderBoss", AnimalType.spider, 4, 60, 4f, 1f, 2.4f, 1.6f, 50, new (int, int)[0]),
+                Creature<EntityBoss>("Dragon", AnimalType.dragon, 5, 100, 6f, 1f, 3f, 3f, 100, new (int, int)[0]),
             };
             creatures.SetActive(true);
 

@@ -110,6 +110,9 @@ namespace Host.Scenes
             world.cytarenVib_Man = player;
             world.handHolder = player.handHolder_hh;
             world.cytarenVib_PlayerSpawnPosition = new Vector3(8.5f, 56f, 8.5f);
+            // The boss stage is built round chunk 0,0: the player on its portal, the boss a little way off.
+            world.playerSpawnPositionInBossStage = new Vector3(0.5f, 0f, 0.5f);
+            world.bossSpawnPosition = new Vector3(12.5f, 100f, 0.5f);
             go.SetActive(true);
         }
     }

@@ -108,11 +108,51 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/Portal/MainTab"));
             Assert.True(host.Click("UI Root/Portal/DungeonTab"));
             Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
-            // Entering takes the consumables first; the boss stage after them rests on parts of other
-            // branches (the player's Dismount, the creatures' boss), so what they throw is not asserted here.
-            Record.Exception(() => host.Click("UI Root/Portal/Enter"));
+            // Entering takes the consumables, builds the boss stage round its portal and spawns the boss
+            // with its bar full.
+            Assert.True(host.Click("UI Root/Portal/Enter"));
             Assert.Equal(0, world.itemPackage.GetItemCount(Item.magicCrystal.id));
             Assert.Equal("A giant spider waits in the dark", world.bossDungeonInfo.description);
+            Assert.True(world.isInBossStage);
+            for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
+            Assert.True(world.isLoaded);
+            var map = world.cytarenVib_Map;
+            int floor = map.GetPrecipitationHeightInBossStage(-1, -1) - 3;
+            Assert.Equal(BlockType.PortalBoss, map.GetBlockType(0, floor, 0));
+            Assert.Equal(BlockType.PortalSpace, map.GetBlockType(0, floor + 1, 0));
+            Assert.Equal(BlockType.Air, map.GetBlockType(-100, floor, -100));
+            Assert.Equal(floor + 2, world.cytarenVib_Man.pos.y, 0.5f);
+            var boss = world.cytarenVib_BossEsse;
+            Assert.Equal("SpiderBoss(Clone)", boss.name);
+            var hud = GameSceneController.instance.uiPlaying;
+            Assert.True(hud.bossHealthFore.enabled);
+            Assert.Equal(1f, hud.bossHealthFore.fillAmount);
+
+            // Hits as the hand gives them (a second apart) lower the bar; the last one kills the boss and hides it.
+            host.Frames(70);
+            boss.OnDamage(DamageType.Entity, 30f);
+            Assert.InRange(hud.bossHealthFore.fillAmount, 0.01f, 0.99f);
+            host.Frames(70);
+            boss.OnDamage(DamageType.Entity, 1000f);
+            Assert.True(boss.IsDead);
+            Assert.False(hud.bossHealthFore.enabled);
+            Assert.Contains(host.Texts(), t => t.text == "You defeated the boss!");
+
+            // The boss portal lists the portals; going through it brings the player back to Portal1.
+            Block.blocks[(int)BlockType.PortalBoss].OnHit(new AABB { MinX = 0, MinY = floor, MinZ = 0, MaxX = 1, MaxY = floor + 1, MaxZ = 1 });
+            Assert.True(Active("UI Root/Portal"));
+            host.Frames(1);
+            Assert.Equal(new[] { "Portal1", "Portal2" },
+                host.Texts().Where(t => t.path == "UI Root/Portal/List/PortalEntry(Clone)/Name").Select(t => t.text));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            Assert.True(host.Click("UI Root/Portal/Enter"));
+            Assert.False(world.isInBossStage);
+            for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
+            pos = world.cytarenVib_Man.pos + (Vector3)world.centerAxis;
+            Assert.InRange(pos.x, 19.5f, 21.5f);
+            Assert.InRange(pos.z, 19.5f, 21.5f);
+            Assert.Equal(BlockType.PortalBase, world.cytarenVib_Map.GetBlockType(20, 71, 20));
+            Assert.False(hud.bossHealthFore.enabled);
         }
 
         // B20: experience raises the level and gives a point a level; points level the nodes of one
