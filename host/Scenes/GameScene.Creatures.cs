@@ -1,5 +1,5 @@
 // GameScene's creature parts: the entity list (cytarenClass_EsseFactory) with the creature prefabs AnimalCreator
-// makes (a cow and a horse by day, a skeleton and a spider at night), the projectile and effect pools, the mission
+// makes (a cow and a horse by day, a skeleton and a spider at night, the combat course's snowman), the projectile and effect pools, the mission
 // kill counter, the player's armour, the HUD's mount button, the mount tab's widgets and the revive panel.
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +20,8 @@ namespace Host.Scenes
                 Horse(),
                 Skeleton(),
                 Creature<EntityMonster>("Spider", AnimalType.spider, 3, 8, 2f, 1f, 1.2f, 0.8f, 8, new[] { (258, 50) }),
+                // The combat course's enemy.
+                Creature<EntityMonster>("Snowman", AnimalType.snowman, 4, 6, 1f, 1f, 0.8f, 1.6f, 5, new (int, int)[0]),
             };
             creatures.SetActive(true);
 

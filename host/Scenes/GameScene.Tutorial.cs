@@ -52,6 +52,14 @@ namespace Host.Scenes
             Tap(quit, "Continue", tutorial.Continue);
             Tap(quit, "Next", tutorial.EnterNext);
             Tap(quit, "Title", () => { tutorial.RecordTutorialQuit(); controller.BackToTitle(); });
+            // The HUD's health and food bars, which the combat and food courses raise over their masks.
+            var hud = controller.uiPlaying.gameObject;
+            controller.uiPlaying.imgHealthContainer = Sprite(hud, "HealthContainer");
+            controller.uiPlaying.imgHealthBack = Sprite(hud, "HealthBack");
+            controller.uiPlaying.imgHealth = Sprite(hud, "HealthBar");
+            controller.uiPlaying.imgFoodContainer = Sprite(hud, "FoodContainer");
+            controller.uiPlaying.imgFoodBack = Sprite(hud, "FoodBack");
+            controller.uiPlaying.imgFood = Sprite(hud, "FoodBar");
             // The portal window's Enter button and its title, which the portal course raises over its mask.
             var enter = controller.uiPortal.transform.Find("Enter").gameObject;
             controller.uiPortal.imgPortalEnter = enter.GetComponent<UISprite>();

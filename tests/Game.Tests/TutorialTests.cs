@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B23_CombatCourseTakesFromTheChestAndCraftsTheSwordUpToTheEnemy()
+        public void B23_CombatCourseTakesFromTheChestCraftsTheSwordAndFightsTheSnowmanToTheQuitMenu()
         {
             var host = EnterCourse(2, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], Next(host));
@@ -182,10 +182,30 @@ namespace Game.Tests
             Input.SetAxis("Vertical", 1f);
             Next(host, 400);
             Input.SetAxis("Vertical", 0f);
-            // The enemy is to come here, but the game scene has no snowman to make (its creatures are a cow, a
-            // horse, a skeleton and a spider): the course goes no further.
             Assert.Equal(GlobalStringManager.dict["tutorial_show_enemy"], WaitFor(host, "tutorial_show_enemy"));
-            Assert.Null(TutorialManager.instance.entityEnemy);
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_health"], WaitFor(host, "tutorial_show_health"));
+            host.Frames(60);
+            Tap(host);
+            // The snowman comes and strikes until the player has lost health.
+            Assert.Equal(GlobalStringManager.dict["tutorial_lose_health"], WaitFor(host, "tutorial_lose_health", 1200));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_woodsword"], WaitFor(host, "tutorial_select_woodsword"));
+            int slot = System.Array.FindIndex(World.instance.itemPackage.itemEntrys, e => e.id == Item.woodSword.id);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + slot));
+            host.Frames(2);
+            var enemy = TutorialManager.instance.entityEnemy;
+            for (int i = 0; i < 40 && enemy.GetHealth() > 0; i++)
+            {
+                AimAt(host, enemy.pos + new Vector3(0, enemy.Height / 2, 0));
+                Tap(host);
+                host.Frames(70);
+            }
+            Assert.True(enemy.GetHealth() <= 0);
+            for (int i = 0; i < 300 && !GameHost.Find("UI Root/TutorialQuit", true).activeSelf; i++) host.Frames(1);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
             Directory.Delete(data, true);
         }
     
