@@ -14,15 +14,19 @@ namespace Host.Scenes
         {
             var creatures = new GameObject("Creatures");
             creatures.SetActive(false);
-            creatures.AddComponent<cytarenClass_EsseFactory>().cytarenVib_Esse_List = new Entity[]
+            // An entity's id is its place in the list; the mount course names its horse by id 12, so the places
+            // before it are filled with more cows (only the first creature of a kind is made).
+            var list = new List<Entity>
             {
-                Creature<EntityAnimal>("Cow", AnimalType.cow, 0, 10, 0f, 0f, 0.9f, 1.4f, 5, new[] { (283, 100) }),
-                Horse(),
+                Cow(),
                 Skeleton(),
                 Creature<EntityMonster>("Spider", AnimalType.spider, 3, 8, 2f, 1f, 1.2f, 0.8f, 8, new[] { (258, 50) }),
                 // The combat course's enemy.
                 Creature<EntityMonster>("Snowman", AnimalType.snowman, 4, 6, 1f, 1f, 0.8f, 1.6f, 5, new (int, int)[0]),
             };
+            while (list.Count < 12) list.Add(Cow());
+            list.Add(Horse());
+            creatures.AddComponent<cytarenClass_EsseFactory>().cytarenVib_Esse_List = list.ToArray();
             creatures.SetActive(true);
 
             var effects = new GameObject("Effects");
@@ -87,6 +91,8 @@ namespace Host.Scenes
                 creature.dropoutItems.Add(new DropoutUnion { id = id, probabilityPercentage = percent });
             return creature;
         }
+
+        static EntityAnimal Cow() => Creature<EntityAnimal>("Cow", AnimalType.cow, 0, 10, 0f, 0f, 0.9f, 1.4f, 5, new[] { (283, 100) });
 
         /// <summary>A horse: fed oranges it may be tamed (three feeds, a second apart), then ridden with its saddle.</summary>
         static EntityAnimal Horse()

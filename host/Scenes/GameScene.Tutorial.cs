@@ -81,7 +81,7 @@ namespace Host.Scenes
     /// Stands in for the courses' maps and players, which did not come with the project: once a course's world has
     /// loaded, a flat stone ground (top at y 32) round the start, and what the course's fixed places name: the build
     /// course's holes, the plant course's tall grass, the combat course's chest (planks and sticks) and crafting table, the portal course's old
-    /// portal and the portal blocks, base and amethyst ore its player holds.
+    /// portal and the portal blocks, base and amethyst ore its player holds, the mount course's oranges.
     /// </summary>
     public class TutorialMapStandIn : MonoBehaviour
     {
@@ -123,6 +123,10 @@ namespace Host.Scenes
                             map.SetBlockType(55 + x, 33, 49 + z, x == 0 && z == 0 ? BlockType.PortalBase : BlockType.Portal);
                     world.portalController.Register(new Vector3i(55, 33, 49));
                     world.portalController.TryCreate(new Vector3i(55, 33, 49));
+                    break;
+                case 5:
+                    world.itemPackage.AddItem(Item.orange.id, 10);
+                    GameSceneController.instance.uiPlaying.RefreshShortPackage();
                     break;
             }
             world.cytarenVib_Man.Transport(new Vector3(70.5f, 33f, 70.5f));

@@ -288,5 +288,42 @@ namespace Game.Tests
             Assert.Equal(BlockType.Air, World.instance.cytarenVib_Map.GetBlockType(69, 33, 74));
             Directory.Delete(data, true);
         }
+    
+        [Fact]
+        public void B23_MountCourseShowsFeedsTamesAndMountsTheHorse()
+        {
+            var host = EnterCourse(5, out var data);
+            var world = World.instance;
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_target"], WaitFor(host, "tutorial_mount_target"));
+            var horse = TutorialManager.instance.entityToBeTamed;
+            Assert.Equal(AnimalType.horse, horse.animalType);
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_get_close"], WaitFor(host, "tutorial_mount_get_close"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 400);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_select_apple"], WaitFor(host, "tutorial_mount_select_apple"));
+            int Slot(int id) => System.Array.FindIndex(world.itemPackage.itemEntrys, e => e.id == id);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(Item.orange.id)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_feed"], WaitFor(host, "tutorial_mount_feed"));
+            // Fed until tamed: a feed a second.
+            for (int i = 0; i < 10 && !horse.isTamed; i++)
+            {
+                AimAt(host, horse.pos + new Vector3(0, horse.Height / 2, 0));
+                Tap(host);
+                host.Frames(70);
+            }
+            Assert.True(horse.isTamed);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_tame_over"], WaitFor(host, "tutorial_mount_tame_over"));
+            host.Frames(60);
+            Tap(host);
+            // The tap that ends the message, on the horse still in view, mounts it.
+            Assert.True(world.cytarenVib_Man.isRiding);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_move"], WaitFor(host, "tutorial_mount_move"));
+            // Riding 30 blocks: the rider does not get anywhere here (the player stays by the standing horse), so the course
+            // goes no further.
+            Directory.Delete(data, true);
+        }
     }
 }
