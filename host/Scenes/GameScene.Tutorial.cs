@@ -60,6 +60,10 @@ namespace Host.Scenes
             controller.uiPlaying.imgFoodContainer = Sprite(hud, "FoodContainer");
             controller.uiPlaying.imgFoodBack = Sprite(hud, "FoodBack");
             controller.uiPlaying.imgFood = Sprite(hud, "FoodBar");
+            // The package's mount tab button and its title, which the mount course raises over its mask.
+            var mountTab = controller.uiPackage.transform.Find("Tabs/Mount").gameObject;
+            controller.uiPackage.imgMount = mountTab.GetComponent<UISprite>();
+            controller.uiPackage.imgMountTitle = Sprite(mountTab, "Title");
             // The portal window's Enter button and its title, which the portal course raises over its mask.
             var enter = controller.uiPortal.transform.Find("Enter").gameObject;
             controller.uiPortal.imgPortalEnter = enter.GetComponent<UISprite>();

@@ -290,7 +290,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_MountCourseShowsFeedsTamesAndMountsTheHorse()
+        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTab()
         {
             var host = EnterCourse(5, out var data);
             var world = World.instance;
@@ -321,8 +321,26 @@ namespace Game.Tests
             // The tap that ends the message, on the horse still in view, mounts it.
             Assert.True(world.cytarenVib_Man.isRiding);
             Assert.Equal(GlobalStringManager.dict["tutorial_mount_move"], WaitFor(host, "tutorial_mount_move"));
-            // Riding 30 blocks: the rider does not get anywhere here (the player stays by the standing horse), so the course
-            // goes no further.
+            // 30 blocks ridden over the open ground: turned round (the horse stands at its west edge), then on north.
+            Turn(host, 900, 0);
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(120);
+            Turn(host, -450, 0);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_dismount"], WaitFor(host, "tutorial_mount_dismount"));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Mount"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_mount_favor"], WaitFor(host, "tutorial_message_mount_favor"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_open_package"], WaitFor(host, "tutorial_mount_open_package"));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Package"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_mount"], WaitFor(host, "tutorial_open_mount"));
+            Assert.True(host.Click("UI Root/Package/Tabs/Mount"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_mount"], WaitFor(host, "tutorial_select_mount"));
+            // The step waits for page 4 (the first-commit course's index of the horse), but the mount tab's pages are kinds
+            // by AnimalType, the horse's page 6: the course goes no further.
+            Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.uiMount.selectedPage);
             Directory.Delete(data, true);
         }
     }
