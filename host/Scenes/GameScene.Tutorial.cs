@@ -52,6 +52,18 @@ namespace Host.Scenes
             Tap(quit, "Continue", tutorial.Continue);
             Tap(quit, "Next", tutorial.EnterNext);
             Tap(quit, "Title", () => { tutorial.RecordTutorialQuit(); controller.BackToTitle(); });
+            // The HUD's health and food bars, which the combat and food courses raise over their masks.
+            var hud = controller.uiPlaying.gameObject;
+            controller.uiPlaying.imgHealthContainer = Sprite(hud, "HealthContainer");
+            controller.uiPlaying.imgHealthBack = Sprite(hud, "HealthBack");
+            controller.uiPlaying.imgHealth = Sprite(hud, "HealthBar");
+            controller.uiPlaying.imgFoodContainer = Sprite(hud, "FoodContainer");
+            controller.uiPlaying.imgFoodBack = Sprite(hud, "FoodBack");
+            controller.uiPlaying.imgFood = Sprite(hud, "FoodBar");
+            // The package's mount tab button and its title, which the mount course raises over its mask.
+            var mountTab = controller.uiPackage.transform.Find("Tabs/Mount").gameObject;
+            controller.uiPackage.imgMount = mountTab.GetComponent<UISprite>();
+            controller.uiPackage.imgMountTitle = Sprite(mountTab, "Title");
             // The portal window's Enter button and its title, which the portal course raises over its mask.
             var enter = controller.uiPortal.transform.Find("Enter").gameObject;
             controller.uiPortal.imgPortalEnter = enter.GetComponent<UISprite>();
@@ -73,7 +85,7 @@ namespace Host.Scenes
     /// Stands in for the courses' maps and players, which did not come with the project: once a course's world has
     /// loaded, a flat stone ground (top at y 32) round the start, and what the course's fixed places name: the build
     /// course's holes, the plant course's tall grass, the combat course's chest (planks and sticks) and crafting table, the portal course's old
-    /// portal and the portal blocks, base and amethyst ore its player holds.
+    /// portal and the portal blocks, base and amethyst ore its player holds, the mount course's oranges.
     /// </summary>
     public class TutorialMapStandIn : MonoBehaviour
     {
@@ -115,6 +127,10 @@ namespace Host.Scenes
                             map.SetBlockType(55 + x, 33, 49 + z, x == 0 && z == 0 ? BlockType.PortalBase : BlockType.Portal);
                     world.portalController.Register(new Vector3i(55, 33, 49));
                     world.portalController.TryCreate(new Vector3i(55, 33, 49));
+                    break;
+                case 5:
+                    world.itemPackage.AddItem(Item.orange.id, 10);
+                    GameSceneController.instance.uiPlaying.RefreshShortPackage();
                     break;
             }
             world.cytarenVib_Man.Transport(new Vector3(70.5f, 33f, 70.5f));

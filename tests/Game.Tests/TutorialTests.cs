@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B23_CombatCourseTakesFromTheChestAndCraftsTheSwordUpToTheEnemy()
+        public void B23_CombatCourseTakesFromTheChestCraftsTheSwordAndFightsTheSnowmanToTheQuitMenu()
         {
             var host = EnterCourse(2, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], Next(host));
@@ -182,10 +182,30 @@ namespace Game.Tests
             Input.SetAxis("Vertical", 1f);
             Next(host, 400);
             Input.SetAxis("Vertical", 0f);
-            // The enemy is to come here, but the game scene has no snowman to make (its creatures are a cow, a
-            // horse, a skeleton and a spider): the course goes no further.
             Assert.Equal(GlobalStringManager.dict["tutorial_show_enemy"], WaitFor(host, "tutorial_show_enemy"));
-            Assert.Null(TutorialManager.instance.entityEnemy);
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_health"], WaitFor(host, "tutorial_show_health"));
+            host.Frames(60);
+            Tap(host);
+            // The snowman comes and strikes until the player has lost health.
+            Assert.Equal(GlobalStringManager.dict["tutorial_lose_health"], WaitFor(host, "tutorial_lose_health", 1200));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_woodsword"], WaitFor(host, "tutorial_select_woodsword"));
+            int slot = System.Array.FindIndex(World.instance.itemPackage.itemEntrys, e => e.id == Item.woodSword.id);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + slot));
+            host.Frames(2);
+            var enemy = TutorialManager.instance.entityEnemy;
+            for (int i = 0; i < 40 && enemy.GetHealth() > 0; i++)
+            {
+                AimAt(host, enemy.pos + new Vector3(0, enemy.Height / 2, 0));
+                Tap(host);
+                host.Frames(70);
+            }
+            Assert.True(enemy.GetHealth() <= 0);
+            for (int i = 0; i < 300 && !GameHost.Find("UI Root/TutorialQuit", true).activeSelf; i++) host.Frames(1);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
             Directory.Delete(data, true);
         }
     
@@ -266,6 +286,61 @@ namespace Game.Tests
             Input.SetMouse(middle, 0, false);
             Assert.Equal(GlobalStringManager.dict["tutorial_collect_seed"], WaitFor(host, "tutorial_collect_seed"));
             Assert.Equal(BlockType.Air, World.instance.cytarenVib_Map.GetBlockType(69, 33, 74));
+            Directory.Delete(data, true);
+        }
+    
+        [Fact]
+        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTab()
+        {
+            var host = EnterCourse(5, out var data);
+            var world = World.instance;
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_target"], WaitFor(host, "tutorial_mount_target"));
+            var horse = TutorialManager.instance.entityToBeTamed;
+            Assert.Equal(AnimalType.horse, horse.animalType);
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_get_close"], WaitFor(host, "tutorial_mount_get_close"));
+            Input.SetAxis("Vertical", 1f);
+            Next(host, 400);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_select_apple"], WaitFor(host, "tutorial_mount_select_apple"));
+            int Slot(int id) => System.Array.FindIndex(world.itemPackage.itemEntrys, e => e.id == id);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(Item.orange.id)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_feed"], WaitFor(host, "tutorial_mount_feed"));
+            // Fed until tamed: a feed a second.
+            for (int i = 0; i < 10 && !horse.isTamed; i++)
+            {
+                AimAt(host, horse.pos + new Vector3(0, horse.Height / 2, 0));
+                Tap(host);
+                host.Frames(70);
+            }
+            Assert.True(horse.isTamed);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_tame_over"], WaitFor(host, "tutorial_mount_tame_over"));
+            host.Frames(60);
+            Tap(host);
+            // The tap that ends the message, on the horse still in view, mounts it.
+            Assert.True(world.cytarenVib_Man.isRiding);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_move"], WaitFor(host, "tutorial_mount_move"));
+            // 30 blocks ridden over the open ground: turned round (the horse stands at its west edge), then on north.
+            Turn(host, 900, 0);
+            Input.SetAxis("Vertical", 1f);
+            host.Frames(120);
+            Turn(host, -450, 0);
+            Next(host, 200);
+            Input.SetAxis("Vertical", 0f);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_dismount"], WaitFor(host, "tutorial_mount_dismount"));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Mount"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_mount_favor"], WaitFor(host, "tutorial_message_mount_favor"));
+            host.Frames(60);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_open_package"], WaitFor(host, "tutorial_mount_open_package"));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Package"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_mount"], WaitFor(host, "tutorial_open_mount"));
+            Assert.True(host.Click("UI Root/Package/Tabs/Mount"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_mount"], WaitFor(host, "tutorial_select_mount"));
+            // The step waits for page 4 (the first-commit course's index of the horse), but the mount tab's pages are kinds
+            // by AnimalType, the horse's page 6: the course goes no further.
+            Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.uiMount.selectedPage);
             Directory.Delete(data, true);
         }
     }
