@@ -184,6 +184,12 @@ namespace Game.Tests
         public void TimeGoesByTicksIntoTheNightDarkeningTheSkyMovingSunAndMoonAndAskingForMonsters()
         {
             var data = NewDataRoot();
+            // A world saved before it was played (its seed, 300 ticks, no base camp yet, the scene's spawn), so the
+            // trees round the base camp are the same each run (a new world's seed comes from the clock).
+            var folder = Path.Combine(data, "persistent", "MyData", "World1");
+            Directory.CreateDirectory(folder);
+            using (var w = new BinaryWriter(File.Create(Path.Combine(folder, "World.dat"))))
+            { w.Write(12345); w.Write(300); w.Write(false); w.Write(8.5f); w.Write(56f); w.Write(8.5f); }
             var host = new GameHost();
             var world = EnterWorld(host, data);
             var map = world.cytarenVib_Map;

@@ -69,7 +69,8 @@ namespace Game.Tests
             var host = NewIsland(data);
             var player = CGameManager.manager.playerObject;
             var stats = player.GetComponent<CPlayerStats>();
-            var npc = Engine.AllObjects(false).Select(g => g.GetComponent<CAINPC>()).First(n => n != null);
+            // A survivor as MapObjectsPlacer puts one (the island's grass cells get one by chance, at times none).
+            var npc = Object.Instantiate(Island.npcPrefab).GetComponent<CAINPC>();
             var said = npc.speechController.speechText;
 
             // Seen in its view cone, the player gets the neutral line; a blow makes it shoot, and the bullet hits.
