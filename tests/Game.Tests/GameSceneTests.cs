@@ -29,6 +29,16 @@ namespace Game.Tests
             return World.instance;
         }
 
+        /// <summary>World 1 saved before it was played (its seed, 300 ticks, no base camp yet, the scene's spawn), as
+        /// SaveHelper.SaveWorldData writes it: its terrain is the same each run (a new world's seed comes from the clock).</summary>
+        internal static void SaveNewWorld(string data, int seed)
+        {
+            var folder = Path.Combine(data, "persistent", "MyData", "World1");
+            Directory.CreateDirectory(folder);
+            using (var w = new BinaryWriter(File.Create(Path.Combine(folder, "World.dat"))))
+            { w.Write(seed); w.Write(300); w.Write(false); w.Write(8.5f); w.Write(56f); w.Write(8.5f); }
+        }
+
         static int Count(Map map, Chunk chunk, BlockType type)
         {
             int n = 0;
@@ -184,12 +194,8 @@ namespace Game.Tests
         public void TimeGoesByTicksIntoTheNightDarkeningTheSkyMovingSunAndMoonAndAskingForMonsters()
         {
             var data = NewDataRoot();
-            // A world saved before it was played (its seed, 300 ticks, no base camp yet, the scene's spawn), so the
-            // trees round the base camp are the same each run (a new world's seed comes from the clock).
-            var folder = Path.Combine(data, "persistent", "MyData", "World1");
-            Directory.CreateDirectory(folder);
-            using (var w = new BinaryWriter(File.Create(Path.Combine(folder, "World.dat"))))
-            { w.Write(12345); w.Write(300); w.Write(false); w.Write(8.5f); w.Write(56f); w.Write(8.5f); }
+            // No tree stands over the base camp's torch for this seed.
+            SaveNewWorld(data, 12345);
             var host = new GameHost();
             var world = EnterWorld(host, data);
             var map = world.cytarenVib_Map;

@@ -37,6 +37,8 @@ namespace Game.Tests
         public void AWorldPausedAndEnteredAgainAfterARestartHasItsBlocksPackageConvertersPortalsAndTime()
         {
             var data = Path.Combine(Path.GetTempPath(), "saveload-" + Path.GetRandomFileName());
+            // The columns the blocks go on are plain ground for this seed (a plant on top takes the block in its place).
+            GameSceneTests.SaveNewWorld(data, 12345);
             var host = new GameHost();
             var world = EnterWorld(host, data);
             var map = world.cytarenVib_Map;
