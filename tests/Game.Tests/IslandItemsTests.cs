@@ -23,9 +23,11 @@ namespace Game.Tests
 
         static string Data() => Path.Combine(Path.GetTempPath(), "island-items-" + Path.GetRandomFileName());
 
-        /// <summary>The camp lies where the world put it; the player is set beside one of its spots.</summary>
+        /// <summary>The camp lies where the world put it; the player is set beside one of its spots. The island's
+        /// creatures are put away: one the island put there by chance would take the swing (a fight's noise is 100).</summary>
         static void StandAt(string campChild, float dx, float dz)
         {
+            foreach (var ai in Engine.AllObjects(false).Where(o => o.GetComponent<CAIBase>() != null).ToList()) ai.SetActive(false);
             var at = GameHost.Find("WORLD/Monuments/Camp(Clone)/" + campChild, false).transform.position;
             CGameManager.manager.playerObject.transform.position = at + new Vector3(dx, 0, dz);
         }
