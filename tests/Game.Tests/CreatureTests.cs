@@ -22,8 +22,9 @@ namespace Game.Tests
             GlobalData.mapSizeLevel = 2;
             GlobalData.isTutorial = false;
             GlobalData.interludeType = GlobalData.InterludeType.ToGame;
-            // The last test's world is not this one.
+            // The last test's world is not this one; its terrain is the same each run.
             World.instance = null;
+            GameSceneTests.SaveNewWorld(data, 12345);
             host.Start("interlude", data);
             for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
             Assert.True(World.instance.isLoaded);
