@@ -19,6 +19,13 @@ public class HandHolder : MonoBehaviour
     /// </summary>
     internal ItemPackageEntry holdEntry;
 
+    // A finger held this long on the selected hotbar slot throws one of the item in hand out; the
+    // drop lands this far ahead, past where drops fly back to the player.
+    private const float DROP_DURATION = 1f;
+    private const float DROP_DISTANCE = 3.5f;
+    // How long the finger has been held for the drop; below 0 when no drop is under way.
+    private float dropTime = -1f;
+
     private void Awake()
     {
         _instance = this;
@@ -81,11 +88,46 @@ public class HandHolder : MonoBehaviour
     }
 
     /// <summary>
+    /// A finger goes down on the selected hotbar slot: the drop gauge starts filling, if anything is in hand.
+    /// </summary>
+    public void StartDropItem()
+    {
+        if (holdEntry != null && holdEntry.count > 0)
+        {
+            dropTime = 0f;
+        }
+    }
+
+    /// <summary>
     /// Drops no item: the drop gauge on the hotbar goes away.
     /// </summary>
     public void CancelDropItem()
     {
+        dropTime = -1f;
         MonoInstance<GameSceneController>.instance.uiPlaying.HideDropPercentage();
+    }
+
+    /// <summary>
+    /// The drop gauge fills while the finger stays; full, one of the item in hand falls ahead of the player.
+    /// </summary>
+    private void Update()
+    {
+        if (dropTime < 0f)
+        {
+            return;
+        }
+        dropTime += Time.deltaTime;
+        if (dropTime < DROP_DURATION)
+        {
+            MonoInstance<GameSceneController>.instance.uiPlaying.ShowDropPercentage(dropTime / DROP_DURATION);
+            return;
+        }
+        CancelDropItem();
+        S_EssePlayer player = MonoInstance<World>.instance.cytarenVib_Man;
+        Vector3 ahead = player.transform.forward * DROP_DISTANCE;
+        AABB aabb = new AABB { MinX = player.aabb.MinX + ahead.x, MinY = player.aabb.MinY, MinZ = player.aabb.MinZ + ahead.z, MaxX = player.aabb.MaxX + ahead.x, MaxY = player.aabb.MaxY, MaxZ = player.aabb.MaxZ + ahead.z };
+        MonoInstance<FallObjectController>.instance.CreateFallObject(aabb, holdEntry.id, 1);
+        RemoveCurrentHoldItem();
     }
 
     /// <summary>

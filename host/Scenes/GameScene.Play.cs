@@ -45,11 +45,14 @@ namespace Host.Scenes
             jump.AddComponent<UIPlayingFlyButtonEvent>().inputHandler = input;
             flyDown.AddComponent<UIPlayingDownButtonEvent>().inputHandler = input;
 
-            // A tap on a hotbar slot is the slot last tapped, and selects it; the drop gauge sits over it.
+            // A tap on a hotbar slot is the slot last tapped, and selects it; the drop gauge sits over it and fills while
+            // a finger is held on the selected slot.
             hud.dropPercentageMask = Sprite(hud.shortPackage, "DropPercentage");
             for (int i = 0; i < hud.itemEntrys.Length; i++)
             {
                 int index = i;
+                hud.itemEntrys[i].gameObject.AddComponent<UIEventListener>();
+                hud.itemEntrys[i].gameObject.AddComponent<UIPlayingItemButtonEvent>();
                 hud.itemEntrys[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() =>
                 {
                     UIPlayingItemButtonEvent.currentIndex = index;

@@ -76,6 +76,22 @@ namespace Game.Tests
             Assert.True(Active("UI Root/Playing/ShortPackage/Item2/Selected"));
             Assert.Equal("item260", GameHost.Find("UI Root/Playing/ShortPackage/Item2", false).GetComponent<UISprite>().spriteName);
             Assert.Equal(Item.woodSword.id, world.handHolder.currentHoldItemId);
+
+            // Drop: a finger held on the selected slot fills the gauge and, full, throws the item in hand ahead; let go
+            // early, nothing falls.
+            var gauge = GameHost.Find("UI Root/Playing/ShortPackage/DropPercentage", false).GetComponent<UISprite>();
+            Assert.True(host.Press("UI Root/Playing/ShortPackage/Item2", true));
+            host.Frames(10);
+            Assert.True(gauge.enabled && gauge.fillAmount > 0f && gauge.fillAmount < 1f);
+            Assert.True(host.Press("UI Root/Playing/ShortPackage/Item2", false));
+            host.Frames(60);
+            Assert.False(gauge.enabled);
+            Assert.Equal(1, world.itemPackage.GetItemCount(Item.woodSword.id));
+            Assert.True(host.Press("UI Root/Playing/ShortPackage/Item2", true));
+            host.Frames(60);
+            Assert.False(gauge.enabled);
+            Assert.Equal(0, world.itemPackage.GetItemCount(Item.woodSword.id));
+            Assert.NotNull(GameHost.Find("FallObjects/FallObject" + Item.woodSword.id, false));
             Assert.Empty(Engine.Exceptions);
         }
 
