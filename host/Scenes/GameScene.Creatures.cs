@@ -58,8 +58,6 @@ namespace Host.Scenes
             }
 
             new GameObject("Missions").AddComponent<MissionController>().killCounter = new KillCounter();
-            if (GameObject.Find("FallObjects") == null)
-                new GameObject("FallObjects").AddComponent<FallObjectController>();
 
             var armor = player.gameObject.AddComponent<cytarenClass_ArmorMgr>();
             armor.menuManStatus = player.manStatus;

@@ -61,7 +61,7 @@ namespace Host.Scenes
             }
 
             // The outline of the block aimed at (hidden on the first frame nothing is touched); the dig ring, shown
-            // while digging. (Drops lie under Managers' FallObjectController.)
+            // while digging. (Drops lie under `FallObjects`.)
             new GameObject("AABBWireFrame").AddComponent<AABBWireFrame>();
             controller.diggingProgress = Sprite(hud.gameObject, "DiggingProgress").gameObject.AddComponent<DiggingProgress>();
             controller.diggingProgress.gameObject.SetActive(false);

@@ -49,7 +49,7 @@ namespace Host.Scenes
             managers.AddComponent<AudioManager>();
             new GameObject("Indicators").AddComponent<IndicatorManager>();
             managers.AddComponent<AnimalCreator>();
-            managers.AddComponent<FallObjectController>();
+            new GameObject("FallObjects").AddComponent<FallObjectController>();
             managers.AddComponent<ParticleController>().prefabList = new[] { Prefab("TorchFire"), Prefab("PortalLight") };
             managers.AddComponent<UIItemIconFactory>().spriteNames = new string[1024];
 
