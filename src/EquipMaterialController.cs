@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,5 +5,12 @@ using UnityEngine;
 /// </summary>
 public class EquipMaterialController : MonoBehaviour
 {
-    public void ChangeMaterial(int index, ItemMaterial material) { throw new NotImplementedException(); }
+    // The material each of the five body parts (helmet, chestplate, leggings, gauntlets, ring slots)
+    // shows; None is the bare body.
+    private ItemMaterial[] materials = new ItemMaterial[5];
+
+    public void ChangeMaterial(int index, ItemMaterial material)
+    {
+        materials[index] = material;
+    }
 }
