@@ -180,7 +180,7 @@ namespace Game.Tests
             // A helmet of defence 5 put on (no item table or window of the project offers one, so the test makes it
             // and puts it on through the armour manager): a hit of 10 takes 8, and the helmet leaves the package.
             Item.itemPropertyList[300] = new ItemToolProperty(ItemType.Armor, ToolType.Helmet, 5, ItemMaterial.Leather_Armor);
-            world.itemPackage.AddItem(300, 1, -1);
+            world.itemPackage.AddItem(300, 1, 10);
             var armour = player.GetComponent<cytarenClass_ArmorMgr>();
             armour.EquipArmor(0, world.itemPackage.itemEntrys.First(e => e.id == 300));
             Item.itemPropertyList[300] = null;
@@ -190,6 +190,7 @@ namespace Game.Tests
             AnimalBehavior_Attack.DamagePlayer(player, 10);
             host.Frames(1);
             Assert.Equal(12f, ShownHealth(), 3);
+            Assert.Equal(9, armour.GetPackageEntry(0).durability);
             Directory.Delete(data, true);
         }
 
