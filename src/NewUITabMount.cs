@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The mount tab: tamed creatures, feeding and summoning. A page shows one tamed kind (an
-/// AnimalType) with its summoning favour; the summoning button makes it the one the HUD's mount
+/// The mount tab: tamed creatures, feeding and summoning. A page shows one tamed kind (a
+/// tamed index) with its summoning favour; the summoning button makes it the one the HUD's mount
 /// button summons; the feed dialog lists the package's foods that raise that favour.
 /// </summary>
 public class NewUITabMount : NewUITabBase
@@ -44,7 +44,7 @@ public class NewUITabMount : NewUITabBase
     }
 
     /// <summary>
-    /// The tamed kinds, in AnimalType order.
+    /// The tamed kinds, in tamed index order.
     /// </summary>
     private List<int> GetPages()
     {
@@ -72,7 +72,7 @@ public class NewUITabMount : NewUITabBase
             return;
         }
         TamedEntity tamed = manager.entitiesCanBeTamed[selectedPage];
-        txtName.text = ((AnimalType)selectedPage).ToString();
+        txtName.text = TamedEntityManager.kinds[selectedPage].ToString();
         txtFavorability.text = tamed.summoningFavorability + "/" + tamed.summoningSucceedFavorability;
         uiSummoningFavorability.fillAmount = tamed.summoningSucceedFavorability > 0 ? Mathf.Min(1f, (float)tamed.summoningFavorability / tamed.summoningSucceedFavorability) : 1f;
         selectedMountFlag.enabled = manager.selectedEntity == selectedPage;

@@ -8,7 +8,10 @@ public class TamedEntityManager
     public int selectedEntity = -1;
     // The creature summoned now, or null.
     private EntityLiving summonedEntity;
-    // The kinds (by AnimalType) the player has tamed.
+    // The kind at each tamed index, as the tutorial's steps number them (horse 4, unicorn 7); no
+    // other index is named, so those slots hold no kind.
+    public static readonly AnimalType[] kinds = { AnimalType.NULL_START, AnimalType.NULL_START, AnimalType.NULL_START, AnimalType.NULL_START, AnimalType.horse, AnimalType.NULL_START, AnimalType.NULL_START, AnimalType.unicorn };
+    // The tamed indexes the player has tamed.
     private bool[] unlocked;
 
     /// <summary>
@@ -16,7 +19,7 @@ public class TamedEntityManager
     /// </summary>
     public virtual void Initialize()
     {
-        entitiesCanBeTamed = new TamedEntity[(int)AnimalType.NULL_END];
+        entitiesCanBeTamed = new TamedEntity[kinds.Length];
         for (int i = 0; i < entitiesCanBeTamed.Length; i++) {
             entitiesCanBeTamed[i] = new TamedEntity();
         }
@@ -63,7 +66,7 @@ public class TamedEntityManager
         if (summonedEntity != null && !summonedEntity.isRiding) {
             summonedEntity.Recycle();
         }
-        EntityLiving entity = MonoInstance<AnimalCreator>.instance.Create(new AnimalCreateRequest((AnimalType)selectedEntity, player.pos, player.transform.rotation, 1));
+        EntityLiving entity = MonoInstance<AnimalCreator>.instance.Create(new AnimalCreateRequest(kinds[selectedEntity], player.pos, player.transform.rotation, 1));
         entity.SetHealth(entity.maxHealth);
         entity.isTamed = true;
         if (entity.saddle != null) {
@@ -87,7 +90,7 @@ public class TamedEntityManager
     }
 
     /// <summary>
-    /// The kind (an AnimalType) can be summoned from now on.
+    /// The kind at this tamed index can be summoned from now on.
     /// </summary>
     public void UnlockTamedEntity(int index)
     {
@@ -101,12 +104,12 @@ public class TamedEntityManager
     }
 
     /// <summary>
-    /// Whether the kind of the entity with this id (in the entity list) has been tamed.
+    /// Whether the kind of the entity with this id (in the entity list) has been tamed, or has no tamed index.
     /// </summary>
     public bool IsEntityTamed(int entityID)
     {
         EntityLiving entity = MonoInstance<cytarenClass_EsseFactory>.instance.GetEntityByID(entityID) as EntityLiving;
-        return entity != null && unlocked[(int)entity.animalType];
+        return entity == null || System.Array.IndexOf(kinds, entity.animalType) < 0 || unlocked[System.Array.IndexOf(kinds, entity.animalType)];
     }
 
     /// <summary>
@@ -114,7 +117,7 @@ public class TamedEntityManager
     /// </summary>
     public void AddTamedEntity(EntityLiving entity)
     {
-        UnlockTamedEntity((int)entity.animalType);
-        selectedEntity = (int)entity.animalType;
+        selectedEntity = System.Array.IndexOf(kinds, entity.animalType);
+        UnlockTamedEntity(selectedEntity);
     }
 }

@@ -205,7 +205,7 @@ namespace Game.Tests
             Assert.True(horse.isTamed);
             Assert.True(horse.saddle.enabled);
             Assert.Equal(2, world.itemPackage.GetItemCount(Item.orange.id));
-            Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.selectedEntity);
+            Assert.Equal(System.Array.IndexOf(TamedEntityManager.kinds, AnimalType.horse), world.tamedEntityManager.selectedEntity);
 
             // A tap on the tamed horse mounts it; the player rides at its speed, the horse under it.
             host.Frames(55);
@@ -293,7 +293,7 @@ namespace Game.Tests
             host.Click("UI Root/Playing/Buttons/Mount");
             Assert.False(player.isRiding);
 
-            int horse = (int)AnimalType.horse;
+            int horse = System.Array.IndexOf(TamedEntityManager.kinds, AnimalType.horse);
             tamed.UnlockTamedEntity(horse);
             host.Click("UI Root/Playing/Buttons/Mount");
             Assert.False(player.isRiding);

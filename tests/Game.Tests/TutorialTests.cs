@@ -338,9 +338,8 @@ namespace Game.Tests
             Assert.Equal(GlobalStringManager.dict["tutorial_open_mount"], WaitFor(host, "tutorial_open_mount"));
             Assert.True(host.Click("UI Root/Package/Tabs/Mount"));
             Assert.Equal(GlobalStringManager.dict["tutorial_select_mount"], WaitFor(host, "tutorial_select_mount"));
-            // The step waits for page 4 (the first-commit course's index of the horse), but the mount tab's pages are kinds
-            // by AnimalType, the horse's page 6: the course goes no further.
-            Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.uiMount.selectedPage);
+            // The tamed horse's page is 4, the first-commit course's number for it.
+            Assert.Equal(4, world.tamedEntityManager.uiMount.selectedPage);
             Directory.Delete(data, true);
         }
     }
