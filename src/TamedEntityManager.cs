@@ -76,6 +76,7 @@ public class TamedEntityManager
         SetSummonedEntity(entity);
         if (world.isTutorial) {
             MonoInstance<TutorialManager>.instance.IsSummoned = true;
+            MonoInstance<TutorialManager>.instance.entitySummoned = entity;
         }
         return true;
     }

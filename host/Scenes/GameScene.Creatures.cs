@@ -30,6 +30,8 @@ namespace Host.Scenes
             };
             while (list.Count < 12) list.Add(Cow());
             list.Add(Horse());
+            // The unicorn the mount course summons (its tamed kind 7).
+            list.Add(Horse("Unicorn", AnimalType.unicorn));
             creatures.AddComponent<cytarenClass_EsseFactory>().cytarenVib_Esse_List = list.ToArray();
             creatures.SetActive(true);
 
@@ -99,9 +101,9 @@ namespace Host.Scenes
         static EntityAnimal Cow() => Creature<EntityAnimal>("Cow", AnimalType.cow, 0, 10, 0f, 0f, 0.9f, 1.4f, 5, new[] { (283, 100) });
 
         /// <summary>A horse: fed oranges it may be tamed (three feeds, a second apart), then ridden with its saddle.</summary>
-        static EntityAnimal Horse()
+        static EntityAnimal Horse(string name = "Horse", AnimalType type = AnimalType.horse)
         {
-            var horse = Creature<EntityAnimal>("Horse", AnimalType.horse, 1, 15, 0f, 0f, 1.2f, 1.6f, 5, new (int, int)[0]);
+            var horse = Creature<EntityAnimal>(name, type, 1, 15, 0f, 0f, 1.2f, 1.6f, 5, new (int, int)[0]);
             horse.isRidable = true;
             horse.feedItemID = 284;
             horse.tamingSucceedFavorability = 3;

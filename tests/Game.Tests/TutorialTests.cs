@@ -290,7 +290,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTab()
+        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTabOnItsPage()
         {
             var host = EnterCourse(5, out var data);
             var world = World.instance;
@@ -340,6 +340,18 @@ namespace Game.Tests
             Assert.Equal(GlobalStringManager.dict["tutorial_select_mount"], WaitFor(host, "tutorial_select_mount"));
             // The tamed horse's page is 4, the first-commit course's number for it.
             Assert.Equal(4, world.tamedEntityManager.uiMount.selectedPage);
+            Assert.Equal(GlobalStringManager.dict["tutorial_summoning_favor"], WaitFor(host, "tutorial_summoning_favor"));
+            host.Frames(120);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_favor"], WaitFor(host, "tutorial_message_favor"));
+            host.Frames(120);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_ui_feed"], WaitFor(host, "tutorial_ui_feed"));
+            Assert.True(host.Click("UI Root/Package/Mount/Feed"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_feed"], WaitFor(host, "tutorial_select_feed"));
+            // No item says how much summoning favour it gives (SetFeedProperty has no caller): the feed list
+            // is empty and the course goes no further.
+            Assert.Null(world.tamedEntityManager.uiMount.GetFeedEntry(Item.orange.id));
             Directory.Delete(data, true);
         }
     }
