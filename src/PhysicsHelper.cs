@@ -68,7 +68,7 @@ public static class PhysicsHelper
 
     /// <summary>
     /// Walks the ray cell by cell up to maxBlockDistance and stops at the first block whose box it
-    /// meets (water only when hitWater); with hitEntity, a creature's box nearer than that and
+    /// meets (water only when hitWater; a portal's empty space is passed through); with hitEntity, a creature's box nearer than that and
     /// within maxDistance is the hit instead.
     /// </summary>
     public static bool RayCast(Ray ray, out RayHitInfo hitInfo, float maxDistance, float maxBlockDistance, bool hitWater, bool hitEntity)
@@ -103,7 +103,7 @@ public static class PhysicsHelper
             if (map.IsBlockExist(mx, my, mz))
             {
                 Block block = map.GetBlock(mx, my, mz);
-                if (block.type != BlockType.Air && (hitWater || !block.IsWater()))
+                if (block.type != BlockType.Air && block.type != BlockType.PortalSpace && (hitWater || !block.IsWater()))
                 {
                     AABB box = GetBlockAABB(mx, my, mz, true);
                     float d;

@@ -68,6 +68,11 @@ namespace Host.Scenes
             var enter = controller.uiPortal.transform.Find("Enter").gameObject;
             controller.uiPortal.imgPortalEnter = enter.GetComponent<UISprite>();
             controller.uiPortal.imgPortalEnterTitle = Sprite(enter, "Title");
+            // Its dungeon tab and title, which the portal course raises to be tapped.
+            controller.uiPortal.imgTabDungeon = controller.uiPortal.dungeonBackground;
+            controller.uiPortal.imgDungeonTitle = controller.uiPortal.dungeonTitle;
+            // The portal list's own panel, redrawn when the dungeon tab drops back.
+            controller.uiPortal.portalList.gameObject.AddComponent<UIPanel>();
             go.SetActive(true);
         }
     }

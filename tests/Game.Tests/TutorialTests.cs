@@ -210,7 +210,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_PortalCourseBuildsActivatesAndTravelsToTheOldPortal()
+        public void B23_PortalCourseBuildsActivatesTravelsAndOpensTheOldPortalToTheQuitMenu()
         {
             var host = EnterCourse(4, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_portal_introduction"], Message());
@@ -268,8 +268,17 @@ namespace Game.Tests
             Assert.True((world.cytarenVib_Man.pos - new Vector3(55f, 34f, 49f)).sqrMagnitude < 5f);
             host.Frames(60);
             Tap(host);
-            // Standing in the old portal, a tap at the view's middle does not open it: the course stops here.
+            // Standing in the old portal, a tap at the view's middle (through the portal's space) opens it.
             Assert.Equal(GlobalStringManager.dict["tutorial_open_portal_again"], WaitFor(host, "tutorial_open_portal_again"));
+            host.Frames(30);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_dungeon"], WaitFor(host, "tutorial_open_dungeon"));
+            Assert.True(host.Click("UI Root/Portal/DungeonTab"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_dungeon"], WaitFor(host, "tutorial_message_dungeon"));
+            host.Frames(60);
+            Tap(host);
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
             Directory.Delete(data, true);
         }
     
