@@ -210,7 +210,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_PortalCourseBuildsActivatesAndTravelsToTheOldPortal()
+        public void B23_PortalCourseBuildsActivatesTravelsAndOpensTheOldPortalToTheQuitMenu()
         {
             var host = EnterCourse(4, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_portal_introduction"], Message());
@@ -268,8 +268,17 @@ namespace Game.Tests
             Assert.True((world.cytarenVib_Man.pos - new Vector3(55f, 34f, 49f)).sqrMagnitude < 5f);
             host.Frames(60);
             Tap(host);
-            // Standing in the old portal, a tap at the view's middle does not open it: the course stops here.
+            // Standing in the old portal, a tap at the view's middle (through the portal's space) opens it.
             Assert.Equal(GlobalStringManager.dict["tutorial_open_portal_again"], WaitFor(host, "tutorial_open_portal_again"));
+            host.Frames(30);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_dungeon"], WaitFor(host, "tutorial_open_dungeon"));
+            Assert.True(host.Click("UI Root/Portal/DungeonTab"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_dungeon"], WaitFor(host, "tutorial_message_dungeon"));
+            host.Frames(60);
+            Tap(host);
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
             Directory.Delete(data, true);
         }
     
@@ -290,7 +299,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTab()
+        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTabOnItsPage()
         {
             var host = EnterCourse(5, out var data);
             var world = World.instance;
@@ -338,9 +347,20 @@ namespace Game.Tests
             Assert.Equal(GlobalStringManager.dict["tutorial_open_mount"], WaitFor(host, "tutorial_open_mount"));
             Assert.True(host.Click("UI Root/Package/Tabs/Mount"));
             Assert.Equal(GlobalStringManager.dict["tutorial_select_mount"], WaitFor(host, "tutorial_select_mount"));
-            // The step waits for page 4 (the first-commit course's index of the horse), but the mount tab's pages are kinds
-            // by AnimalType, the horse's page 6: the course goes no further.
-            Assert.Equal((int)AnimalType.horse, world.tamedEntityManager.uiMount.selectedPage);
+            // The tamed horse's page is 4, the first-commit course's number for it.
+            Assert.Equal(4, world.tamedEntityManager.uiMount.selectedPage);
+            Assert.Equal(GlobalStringManager.dict["tutorial_summoning_favor"], WaitFor(host, "tutorial_summoning_favor"));
+            host.Frames(120);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_favor"], WaitFor(host, "tutorial_message_favor"));
+            host.Frames(120);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_ui_feed"], WaitFor(host, "tutorial_ui_feed"));
+            Assert.True(host.Click("UI Root/Package/Mount/Feed"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_feed"], WaitFor(host, "tutorial_select_feed"));
+            // No item says how much summoning favour it gives (SetFeedProperty has no caller): the feed list
+            // is empty and the course goes no further.
+            Assert.Null(world.tamedEntityManager.uiMount.GetFeedEntry(Item.orange.id));
             Directory.Delete(data, true);
         }
     }
