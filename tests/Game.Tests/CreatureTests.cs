@@ -16,19 +16,10 @@ namespace Game.Tests
         /// and the player on a flat floor.</summary>
         static World EnterWorld(GameHost host, string data, BlockType floor = BlockType.Stone)
         {
-            GlobalData.worldID = 1;
-            GlobalData.GameModel = 1;
-            GlobalData.GameDifficulty = 1;
-            GlobalData.mapSizeLevel = 2;
-            GlobalData.isTutorial = false;
-            GlobalData.interludeType = GlobalData.InterludeType.ToGame;
             // The last test's world is not this one; its terrain is the same each run.
             World.instance = null;
             GameSceneTests.SaveNewWorld(data, 12345);
-            host.Start("interlude", data);
-            for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
-            Assert.True(World.instance.isLoaded);
-            var world = World.instance;
+            var world = GameSceneTests.EnterWorld(host, data);
             // A floor at 59 (its top of the floor type) with air above it, 21 blocks square round the player.
             var axis = world.centerAxis;
             for (int x = -10; x <= 10; x++)

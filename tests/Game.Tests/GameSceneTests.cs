@@ -14,7 +14,7 @@ namespace Game.Tests
         static string NewDataRoot() => Path.Combine(Path.GetTempPath(), "gamescene-" + Path.GetRandomFileName());
 
         /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built.</summary>
-        static World EnterWorld(GameHost host, string data, bool fresh = true)
+        internal static World EnterWorld(GameHost host, string data, bool fresh = true)
         {
             GlobalData.worldID = 1;
             GlobalData.GameModel = 1;

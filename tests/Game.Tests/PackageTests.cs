@@ -12,16 +12,7 @@ namespace Game.Tests
     {
         static World EnterWorld(GameHost host)
         {
-            GlobalData.worldID = 1;
-            GlobalData.GameModel = 1;
-            GlobalData.GameDifficulty = 1;
-            GlobalData.mapSizeLevel = 2;
-            GlobalData.isTutorial = false;
-            GlobalData.interludeType = GlobalData.InterludeType.ToGame;
-            host.Start("interlude", Path.Combine(Path.GetTempPath(), "package-" + Path.GetRandomFileName()));
-            for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
-            Assert.True(World.instance.isLoaded);
-            return World.instance;
+            return GameSceneTests.EnterWorld(host, Path.Combine(Path.GetTempPath(), "package-" + Path.GetRandomFileName()));
         }
 
         static bool Active(string path) => GameHost.Find(path, false) != null;

@@ -11,14 +11,7 @@ namespace Game.Tests
         /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built.</summary>
         static World EnterWorld(GameHost host, string data)
         {
-            GlobalData.worldID = 1;
-            GlobalData.mapSizeLevel = 2;
-            GlobalData.isTutorial = false;
-            GlobalData.interludeType = GlobalData.InterludeType.ToGame;
-            host.Start("interlude", data);
-            for (int i = 0; i < 300 && (World.instance == null || !World.instance.isLoaded); i++) host.Frames(1);
-            Assert.True(World.instance.isLoaded);
-            return World.instance;
+            return GameSceneTests.EnterWorld(host, data);
         }
 
         /// <summary>Holds the item on the hotbar slot that shows it and places it on top of the column (x, z), as a tap does.</summary>
