@@ -53,8 +53,9 @@ public class ItemFileReader
 
     /// <summary>
     /// Every item's price, fuel and text (columns: item id, item type, stacks 0/1, price, fuel
-    /// energy, name, brief); an item not yet made is made, and one without a property from the
-    /// material table gets a common one. False if it cannot be read.
+    /// energy, name, brief, and for a feed its summoning favour and digest speed); an item not yet
+    /// made is made, and one without a property from the material table gets a common one. False
+    /// if it cannot be read.
     /// </summary>
     public static bool SetItemBasic()
     {
@@ -70,6 +71,9 @@ public class ItemFileReader
                     Item.itemPropertyList[id] = new ItemCommonProperty((ItemType)int.Parse(attrList[1]), fuelEnergy > 0, fuelEnergy);
                 }
                 Item.itemPropertyList[id].SetDescription(new ItemCommonProperty.ItemDescription(attrList[5], attrList[6], new List<ItemSpecific>()));
+                if (attrList.Length > 8) {
+                    Item.itemPropertyList[id].SetFeedProperty(int.Parse(attrList[7]), int.Parse(attrList[8]));
+                }
             }
         } catch (Exception e) {
             Debug.LogError(e.Message + "\n" + e.StackTrace);

@@ -299,7 +299,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_MountCourseTamesRidesTheHorseAndOpensTheMountTabOnItsPage()
+        public void B23_MountCourseTamesRidesFeedsAndSummonsToTheQuitMenu()
         {
             var host = EnterCourse(5, out var data);
             var world = World.instance;
@@ -358,9 +358,27 @@ namespace Game.Tests
             Assert.Equal(GlobalStringManager.dict["tutorial_ui_feed"], WaitFor(host, "tutorial_ui_feed"));
             Assert.True(host.Click("UI Root/Package/Mount/Feed"));
             Assert.Equal(GlobalStringManager.dict["tutorial_select_feed"], WaitFor(host, "tutorial_select_feed"));
-            // No item says how much summoning favour it gives (SetFeedProperty has no caller): the feed list
-            // is empty and the course goes no further.
-            Assert.Null(world.tamedEntityManager.uiMount.GetFeedEntry(Item.orange.id));
+            // The orange's summoning favour (Item_Basic.csv) puts it in the feed list.
+            var feed = world.tamedEntityManager.uiMount.GetFeedEntry(Item.orange.id);
+            Assert.NotNull(feed);
+            Assert.True(host.Click("UI Root/Package/Mount/FeedDialog/List/" + feed.name));
+            Assert.Equal(GlobalStringManager.dict["tutorial_feed_digestion"], WaitFor(host, "tutorial_feed_digestion"));
+            host.Frames(70);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_unicorn"], WaitFor(host, "tutorial_select_unicorn"));
+            Assert.True(host.Click("UI Root/Package/Mount/Next"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_summoning"], WaitFor(host, "tutorial_select_summoning"));
+            Assert.True(host.Click("UI Root/Package/Mount/Summoning"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_close_package"], WaitFor(host, "tutorial_close_package"));
+            Assert.True(host.Click("UI Root/Package/Close"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_message_summoning"], WaitFor(host, "tutorial_message_summoning"));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Mount"));
+            Assert.Equal(AnimalType.unicorn, TutorialManager.instance.entitySummoned.animalType);
+            Assert.Equal(GlobalStringManager.dict["tutorial_mount_summoned"], WaitFor(host, "tutorial_mount_summoned"));
+            host.Frames(70);
+            Tap(host);
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
             Directory.Delete(data, true);
         }
     }
