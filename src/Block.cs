@@ -76,6 +76,7 @@ public class Block
         Add(new Block(BlockType.SandStone, DiggingType.Stone));
         Add(new Block(BlockType.Ice, DiggingType.Stone));
         Add(new BlockGrassLand(BlockType.GrassLand, DiggingType.Dirt));
+        Add(new BlockGrass(BlockType.Grass));
         Add(new BlockWaterLilyPad(BlockType.WaterLilyPad));
         Add(new BlockVine(BlockType.Vine));
         Add(new BlockFarmLand(BlockType.FarmLand, DiggingType.Dirt));
@@ -219,6 +220,27 @@ public class Block
     public virtual int GetDropItem(int metaData)
     {
         return blockID;
+    }
+
+    /// <summary>
+    /// How many of the drop item fall: one, unless the kind drops a random number.
+    /// </summary>
+    public virtual int GetDropCount(int metaData)
+    {
+        return 1;
+    }
+
+    /// <summary>
+    /// A random count from min to most; while a tutorial's digging step sets fullDropProbability,
+    /// always the most.
+    /// </summary>
+    protected static int RandomDropCount(int min, int most)
+    {
+        if (MonoInstance<World>.instance.isTutorial && MonoInstance<TutorialManager>.instance.fullDropProbability)
+        {
+            return most;
+        }
+        return UnityEngine.Random.Range(min, most + 1);
     }
 
     public virtual int GetExtraDropItem(int metaData)

@@ -38,6 +38,14 @@ public class BlockCrops : Block
         return type == BlockType.Wheat ? Item.ripeWheat.id : Item.ripeSugarbeet.id;
     }
 
+    /// <summary>
+    /// A ripe crop gives one to four of its harvest.
+    /// </summary>
+    public override int GetDropCount(int metaData)
+    {
+        return metaData < RIPE_STAGE ? 1 : RandomDropCount(1, 4);
+    }
+
     public override bool NeedRandomUpdate()
     {
         return true;

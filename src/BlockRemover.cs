@@ -41,9 +41,10 @@ public class BlockRemover
         if (dropItem)
         {
             int dropItemID = block.GetDropItem(metaData);
-            if (dropItemID >= 0)
+            int dropCount = block.GetDropCount(metaData);
+            if (dropItemID >= 0 && dropCount > 0)
             {
-                MonoInstance<FallObjectController>.instance.CreateFallObject(aabb, dropItemID, 1);
+                MonoInstance<FallObjectController>.instance.CreateFallObject(aabb, dropItemID, dropCount);
             }
             int extraDropItemID = block.GetExtraDropItem(metaData);
             if (extraDropItemID >= 0)

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// How the hand answers the touches for what it holds. A tap uses the block aimed at (its OnHit)
-/// or else places the held block against it; a hold digs the block aimed at until it breaks.
+/// or else places the held block against it (a hoe ploughs it, food in hand is eaten); a hold
+/// digs the block aimed at until it breaks.
 /// </summary>
 public class HandHolderState
 {
@@ -22,13 +23,20 @@ public class HandHolderState
         bool hitWater = holdItemId == Item.emptyBucket.id || holdItemId == (int)BlockType.WaterLily || holdItemId == (int)BlockType.WaterLilyPad;
         Ray ray;
         PhysicsHelper.RayHitInfo hitInfo;
-        if (!Aim(position, hitWater, out ray, out hitInfo))
-        {
-            return;
-        }
-        if (hitInfo.entity != null)
+        bool isAimed = Aim(position, hitWater, out ray, out hitInfo);
+        if (isAimed && hitInfo.entity != null)
         {
             OnHitEntity(hitInfo.entity, ray);
+            return;
+        }
+        ItemCommonProperty property = Item.GetItemProperty(holdItemId);
+        if (property != null && property.itemType == ItemType.Food && HandHolder._instance.GetCurrentHoldItemCount() > 0)
+        {
+            Eat();
+            return;
+        }
+        if (!isAimed)
+        {
             return;
         }
         world.cytarenVib_Man.OnActionComplete(PlayerAction.Swing, 1f);
@@ -37,12 +45,34 @@ public class HandHolderState
         {
             return;
         }
+        // A hoe turns the grass land or dirt it taps into farmland.
+        ItemToolProperty tool = property as ItemToolProperty;
+        if (tool != null && tool.toolType == ToolType.Hoe)
+        {
+            world.SetDirtToFarmland(hitInfo.blockPos - world.centerAxis);
+            return;
+        }
         // Ids below 256 are blocks. The point is moved just inside the block hit, so the placer
         // finds that block and the face from where the point lies in it.
         if (holdItemId >= 0 && holdItemId < 256)
         {
             world.AddBlockAt(hitInfo.hitPoint + ray.direction * 0.001f);
         }
+    }
+
+    // What one food in hand gives when eaten: food level and saturation.
+    private const int EAT_FOOD_LEVEL = 4;
+    private const float EAT_FOOD_SATURATION = 2f;
+
+    /// <summary>
+    /// One of the food in hand is eaten and fills the player's food level.
+    /// </summary>
+    private void Eat()
+    {
+        World world = MonoInstance<World>.instance;
+        world.cytarenVib_Man.hungerMgr.OnRecovery(EAT_FOOD_LEVEL, EAT_FOOD_SATURATION);
+        HandHolder._instance.RemoveCurrentHoldItem();
+        if (world.isTutorial) MonoInstance<TutorialManager>.instance.IsEated = true;
     }
 
     // A blow's damage with no weapon, and with a sword by its material's rank; a blow pushes

@@ -89,7 +89,7 @@ namespace Host.Scenes
     /// <summary>
     /// Stands in for the courses' maps and players, which did not come with the project: once a course's world has
     /// loaded, a flat stone ground (top at y 32) round the start, and what the course's fixed places name: the build
-    /// course's holes, the plant course's tall grass, the combat course's chest (planks and sticks) and crafting table, the portal course's old
+    /// course's holes, the plant course's tall grass on grass land and its player's wood hoe, oven and planks, the combat course's chest (planks and sticks) and crafting table, the portal course's old
     /// portal and the portal blocks, base and amethyst ore its player holds, the mount course's oranges.
     /// </summary>
     public class TutorialMapStandIn : MonoBehaviour
@@ -119,7 +119,14 @@ namespace Host.Scenes
                     map.SetBlockType(70, 33, 64, BlockType.CraftingTable);
                     break;
                 case 3:
+                    for (int x = 66; x <= 72; x++)
+                        for (int z = 70; z <= 76; z++)
+                            map.SetBlockType(x, 32, z, BlockType.GrassLand);
                     map.SetBlockType(69, 33, 74, BlockType.Grass);
+                    world.itemPackage.AddItem(Item.woodHoe.id, 1);
+                    world.itemPackage.AddItem(241, 1);
+                    world.itemPackage.AddItem((int)BlockType.WoodPlank, 4);
+                    GameSceneController.instance.uiPlaying.RefreshShortPackage();
                     break;
                 case 4:
                     world.itemPackage.AddItem(250, 8);

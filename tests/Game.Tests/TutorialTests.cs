@@ -282,19 +282,89 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
     
-        // The plant and food course: the tall grass is dug, then its seeds are asked for; the game's tall grass (BlockType.Grass,
-        // a plain block) drops itself, not seeds (item 12), so the course goes no further than here.
+        // The plant and food course: seeds from the tall grass, a field ploughed and sown, the wheat dug, bread baked and eaten.
         [Fact]
-        public void B23_PlantAndFoodCourseDigsTheGrassThenAsksForSeeds()
+        public void B23_PlantAndFoodCourseSowsHarvestsBakesAndEatsToTheQuitMenu()
         {
             var host = EnterCourse(3, out var data);
-            Assert.Equal(GlobalStringManager.dict["tutorial_digging_grass"], WaitFor(host, "tutorial_digging_grass"));
+            var world = World.instance;
+            var map = world.cytarenVib_Map;
             var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-            Input.SetMouse(middle, 0, true);
-            host.Frames(150);
-            Input.SetMouse(middle, 0, false);
+            int Slot(int id) => System.Array.FindIndex(world.itemPackage.itemEntrys, e => e.id == id);
+            void Dig()
+            {
+                Input.SetMouse(middle, 0, true);
+                host.Frames(150);
+                Input.SetMouse(middle, 0, false);
+            }
+            // Walks on until the package holds count of the item.
+            void Collect(int id, int count)
+            {
+                Input.SetAxis("Vertical", 1f);
+                for (int i = 0; i < 200 && world.itemPackage.GetItemCount(id) < count; i++) host.Frames(1);
+                Input.SetAxis("Vertical", 0f);
+                Assert.Equal(count, world.itemPackage.GetItemCount(id));
+            }
+            Assert.Equal(GlobalStringManager.dict["tutorial_digging_grass"], WaitFor(host, "tutorial_digging_grass"));
+            Dig();
+            // In the course's digging step every drop falls: the tall grass gives all six seeds.
             Assert.Equal(GlobalStringManager.dict["tutorial_collect_seed"], WaitFor(host, "tutorial_collect_seed"));
-            Assert.Equal(BlockType.Air, World.instance.cytarenVib_Map.GetBlockType(69, 33, 74));
+            Collect(12, 6);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_woodhoe"], WaitFor(host, "tutorial_select_woodhoe"));
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(Item.woodHoe.id)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_plough"], WaitFor(host, "tutorial_plough"));
+            // A block of the grass land round the tall grass, two steps from the player.
+            var at = world.cytarenVib_Man.pos;
+            var field = new Vector3i(Mathf.FloorToInt(at.x) - 2, 32, Mathf.FloorToInt(at.z) - 1);
+            Assert.Equal(BlockType.GrassLand, map.GetBlockType(field.x, field.y, field.z));
+            var top = new Vector3(field.x + 0.5f, 33f, field.z + 0.5f);
+            AimAt(host, top);
+            Tap(host);
+            Assert.Equal(BlockType.FarmLand, map.GetBlockType(field.x, field.y, field.z));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_woodhoe"], Next(host));
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(12)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_sow"], WaitFor(host, "tutorial_sow"));
+            AimAt(host, top);
+            Tap(host);
+            Assert.Equal(BlockType.Wheat, map.GetBlockType(field.x, field.y + 1, field.z));
+            // The screen goes dark and the wheat is ripe.
+            Assert.Equal(GlobalStringManager.dict["tutorial_digging_wheat"], WaitFor(host, "tutorial_digging_wheat", 600));
+            AimAt(host, top + new Vector3(0, 0.3f, 0));
+            Dig();
+            // The ripe wheat falls at the player's feet: all four taken at once.
+            Collect(Item.ripeWheat.id, 4);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_oven"], WaitFor(host, "tutorial_select_oven"));
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(241)));
+            Assert.Equal(GlobalStringManager.dict["tutorial_place_oven"], WaitFor(host, "tutorial_place_oven"));
+            AimAt(host, world.cytarenVib_Man.pos + world.cytarenVib_Man.transform.forward * 2f + Vector3.down * 0.5f);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_oven"], WaitFor(host, "tutorial_open_oven"));
+            var oven = TutorialManager.instance.OvenPos;
+            AimAt(host, new Vector3(oven.x + 0.5f, oven.y + 0.5f, oven.z + 0.5f));
+            Tap(host);
+            var ui = GameSceneController.instance.uiConverter;
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_oven_bread"], WaitFor(host, "tutorial_select_oven_bread"));
+            Assert.True(host.Click("UI Root/Converter/List/" + ui.GetCraftEntry(Item.bread.id).name));
+            Assert.Equal(GlobalStringManager.dict["tutorial_add_bread"], WaitFor(host, "tutorial_add_bread"));
+            Assert.True(host.Click("UI Root/Converter/Add"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_open_fuel"], WaitFor(host, "tutorial_open_fuel"));
+            Assert.True(host.Click("UI Root/Converter/Fuel"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_fuel_woodplank"], WaitFor(host, "tutorial_select_fuel_woodplank"));
+            Assert.True(host.Click("UI Root/Converter/FuelDialog/Fuel0/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_oven_get_bread"], WaitFor(host, "tutorial_oven_get_bread", 1200));
+            Assert.True(host.Click("UI Root/Converter/Queue/Item0/Icon"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_close_oven"], WaitFor(host, "tutorial_close_oven"));
+            Assert.True(host.Click("UI Root/Converter/Close"));
+            Assert.Equal(GlobalStringManager.dict["tutorial_show_foodlevel"], WaitFor(host, "tutorial_show_foodlevel"));
+            host.Frames(70);
+            Tap(host);
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_bread"], WaitFor(host, "tutorial_select_bread"));
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(Item.bread.id)));
+            Assert.Equal(GlobalStringManager.dict["Tutorial_eat_bread"], WaitFor(host, "Tutorial_eat_bread"));
+            Tap(host);
+            Assert.Equal(12, world.cytarenVib_Man.hungerMgr.GetFoodLevel());
+            host.Frames(150);
+            Assert.True(GameHost.Find("UI Root/TutorialQuit", true).activeSelf);
             Directory.Delete(data, true);
         }
     
