@@ -210,6 +210,22 @@ namespace Game.Tests
             Cleanup(data);
         }
 
+        // A hoe's tap ploughs grass land (or dirt) only: stone stays.
+        [Fact]
+        public void AHoePloughsGrassLandButNotStone()
+        {
+            var host = EnterWorld(out var data);
+            Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Give(Item.woodHoe.id, 1)));
+            Turn(host, 0, -225);
+            Tap(host);
+            Assert.Equal(BlockType.Stone, BlockAt(8, 59, 10));
+            SetBlock(8, 59, 10, BlockType.GrassLand);
+            Tap(host);
+            Assert.Equal(BlockType.FarmLand, BlockAt(8, 59, 10));
+            NoExceptionsButTheSkills();
+            Cleanup(data);
+        }
+
         [Fact]
         public void B8_TappingADoorABedAChairAndWaterWithABucketUsesThem()
         {
