@@ -10,6 +10,11 @@ public class ChestPackageController
 
     private Dictionary<Vector3i, ItemPackageEntry[]> chests = new Dictionary<Vector3i, ItemPackageEntry[]>();
 
+    public Dictionary<Vector3i, ItemPackageEntry[]> GetChests()
+    {
+        return chests;
+    }
+
     public ItemPackageEntry[] GetChestPackage(Vector3i pos)
     {
         ItemPackageEntry[] entrys;

@@ -101,8 +101,9 @@ public class SaveHelper
     }
 
     /// <summary>
-    /// The player (health, food, experience, skill points, magic) and the item package: its
-    /// capacity, every grid slot, and for each hotbar slot the grid slot it shows (-1 for none).
+    /// The player (health, food, experience, skill points, magic, skills, tamed kinds), the item
+    /// package (its capacity, every grid slot, and for each hotbar slot the grid slot it shows, -1
+    /// for none) and the shop's sales.
     /// </summary>
     public static void SavePlayerData(S_EssePlayer player, ItemPackage package)
     {
@@ -125,6 +126,9 @@ public class SaveHelper
         for (int i = 0; i < ItemPackage.SHORT_PACKAGE_COUNT; i++) {
             nbtFile.RootTag.Tags.Add(new NbtInt("short" + i, Array.IndexOf(package.itemEntrys, package.itemEntrys[i], ItemPackage.SHORT_PACKAGE_COUNT)));
         }
+        AddSkills(nbtFile.RootTag, player.skillMgr_SM);
+        AddTamedEntities(nbtFile.RootTag, MonoInstance<World>.instance.tamedEntityManager);
+        AddShop(nbtFile.RootTag, MonoInstance<World>.instance.shop);
         nbtFile.SaveFile(GetPlayerDataFile());
     }
 
@@ -162,6 +166,9 @@ public class SaveHelper
             int slot = root.Get<NbtInt>("short" + i).Value;
             package.itemEntrys[i] = slot >= 0 ? package.itemEntrys[slot] : ItemPackageEntry.emptyPackageEntry;
         }
+        GetSkills(root, player.skillMgr_SM);
+        GetTamedEntities(root, MonoInstance<World>.instance.tamedEntityManager);
+        GetShop(root, MonoInstance<World>.instance.shop);
     }
 
     /// <summary>
@@ -246,9 +253,115 @@ public class SaveHelper
     }
 
     /// <summary>
+    /// The level of each combat node (by route and column) and passive node, and the route chosen
+    /// (-1 for none).
+    /// </summary>
+    private static void AddSkills(NbtCompound root, SkillManager skillManager)
+    {
+        SkillRoutes combatSkills = skillManager.skillTree.combatSkills;
+        for (int i = 0; i < combatSkills.routes.Length; i++) {
+            for (int j = 0; j < combatSkills.routes[i].Count; j++) {
+                root.Tags.Add(new NbtInt("combat" + i + "_" + j, combatSkills.routes[i][j].level));
+            }
+        }
+        for (int i = 0; i < skillManager.skillTree.passiveSkills.Count; i++) {
+            root.Tags.Add(new NbtInt("passive" + i, skillManager.skillTree.passiveSkills[i].level));
+        }
+        root.Tags.Add(new NbtInt("route", combatSkills.selected));
+    }
+
+    /// <summary>
+    /// The nodes get their levels back, and the learned columns of the chosen route set the
+    /// enchant, magic and gain kinds, as SkillManager.LevelUpSkill does.
+    /// </summary>
+    private static void GetSkills(NbtCompound root, SkillManager skillManager)
+    {
+        SkillRoutes combatSkills = skillManager.skillTree.combatSkills;
+        for (int i = 0; i < combatSkills.routes.Length; i++) {
+            for (int j = 0; j < combatSkills.routes[i].Count; j++) {
+                combatSkills.routes[i][j].level = root.Get<NbtInt>("combat" + i + "_" + j).Value;
+                combatSkills.routes[i][j].ChangeExtraDescription();
+            }
+        }
+        for (int i = 0; i < skillManager.skillTree.passiveSkills.Count; i++) {
+            skillManager.skillTree.passiveSkills[i].level = root.Get<NbtInt>("passive" + i).Value;
+        }
+        combatSkills.selected = root.Get<NbtInt>("route").Value;
+        if (combatSkills.selected >= 0) {
+            List<NodeCombat> route = combatSkills.routes[combatSkills.selected];
+            if (route[0].level > 0) {
+                skillManager.enchantType = (EnchantType)(combatSkills.selected + 1);
+            }
+            if (route[1].level > 0) {
+                skillManager.magicType = (ProjectileType)(combatSkills.selected + 1);
+            }
+            if (route[2].level > 0) {
+                skillManager.gainType = (GainType)(combatSkills.selected + 1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// For each tamed index whether it is tamed and its summoning favour, and the kind selected in
+    /// the mount tab (-1 for none).
+    /// </summary>
+    private static void AddTamedEntities(NbtCompound root, TamedEntityManager tamedEntityManager)
+    {
+        for (int i = 0; i < tamedEntityManager.entitiesCanBeTamed.Length; i++) {
+            root.Tags.Add(new NbtInt("tamed" + i, tamedEntityManager.IsUnlocked(i) ? 1 : 0));
+            root.Tags.Add(new NbtInt("favor" + i, tamedEntityManager.entitiesCanBeTamed[i].summoningFavorability));
+        }
+        root.Tags.Add(new NbtInt("selectedTamed", tamedEntityManager.selectedEntity));
+    }
+
+    private static void GetTamedEntities(NbtCompound root, TamedEntityManager tamedEntityManager)
+    {
+        for (int i = 0; i < tamedEntityManager.entitiesCanBeTamed.Length; i++) {
+            if (root.Get<NbtInt>("tamed" + i).Value == 1) {
+                tamedEntityManager.UnlockTamedEntity(i);
+            }
+            tamedEntityManager.entitiesCanBeTamed[i].summoningFavorability = root.Get<NbtInt>("favor" + i).Value;
+        }
+        tamedEntityManager.selectedEntity = root.Get<NbtInt>("selectedTamed").Value;
+    }
+
+    /// <summary>
+    /// The sales shown (their ids in Shop_Sales), whether each is sold out, and the last refresh
+    /// time (in ticks).
+    /// </summary>
+    private static void AddShop(NbtCompound root, Shop shop)
+    {
+        NbtList sales = new NbtList("sales", new NbtCompound[0], NbtTagType.TAG_Compound);
+        for (int i = 0; i < Shop.GROUP_CAPACITY; i++) {
+            NbtCompound compound = new NbtCompound("sale");
+            compound.Tags.Add(new NbtInt("id", shop.foregroundSaleEntrys[i].id));
+            compound.Tags.Add(new NbtInt("soldOut", shop.foregroundSaleEntrys[i].isSoldOut ? 1 : 0));
+            sales.Tags.Add(compound);
+        }
+        root.Tags.Add(sales);
+        root.Tags.Add(new NbtString("shopRefreshTime", shop.LastRefreshTime.Ticks.ToString()));
+    }
+
+    /// <summary>
+    /// The sales picked on entering (Shop.Init, before the level was loaded) give way to the saved
+    /// ones, which are the last shown for the next refresh; that refresh, when the saved time is a
+    /// day old, picks with the loaded level.
+    /// </summary>
+    private static void GetShop(NbtCompound root, Shop shop)
+    {
+        NbtList sales = root.Get<NbtList>("sales");
+        for (int i = 0; i < Shop.GROUP_CAPACITY; i++) {
+            NbtCompound compound = sales.Get<NbtCompound>(i);
+            shop.ResetSalesByID(i, compound.Get<NbtInt>("id").Value, compound.Get<NbtInt>("soldOut").Value == 1);
+            shop.lastSaleEntrys[i] = shop.foregroundSaleEntrys[i];
+        }
+        shop.LastRefreshTime = new DateTime(long.Parse(root.Get<NbtString>("shopRefreshTime").Value));
+    }
+
+    /// <summary>
     /// The converters in use (position, fuel, progress and their queue of oven recipes, by index
-    /// in CompundTable.converterCompounds) and the portals (name, centre, active), with the count
-    /// that names the next portal.
+    /// in CompundTable.converterCompounds), the portals (name, centre, active), with the count
+    /// that names the next portal, and the chests (block and slots).
     /// </summary>
     public static void SaveTileEntities(ItemConverterController converterController, PortalController portalController)
     {
@@ -288,11 +401,23 @@ public class SaveHelper
         }
         nbtFile.RootTag.Tags.Add(portals);
         nbtFile.RootTag.Tags.Add(new NbtInt("createdPortals", portalController.CreatedPortalCount));
+        NbtList chests = new NbtList("chests", new NbtCompound[0], NbtTagType.TAG_Compound);
+        foreach (KeyValuePair<Vector3i, ItemPackageEntry[]> chest in MonoInstance<World>.instance.chestPackageController.GetChests()) {
+            NbtCompound compound = new NbtCompound("chest");
+            AddPosition(compound, chest.Key);
+            NbtList slots = new NbtList("slots", new NbtCompound[0], NbtTagType.TAG_Compound);
+            for (int i = 0; i < chest.Value.Length; i++) {
+                slots.Tags.Add(GetEntryNbt(chest.Value[i]));
+            }
+            compound.Tags.Add(slots);
+            chests.Tags.Add(compound);
+        }
+        nbtFile.RootTag.Tags.Add(chests);
         nbtFile.SaveFile(GetTileEntitiesFile());
     }
 
     /// <summary>
-    /// A new world has no converters or portals saved; a saved world gets its own back.
+    /// A new world has no converters, portals or chests saved; a saved world gets its own back.
     /// </summary>
     public static void LoadTileEntities(ItemConverterController converterController, PortalController portalController)
     {
@@ -320,6 +445,15 @@ public class SaveHelper
             portalList.Add(new PortalInfo(new StringBuilder(compound.Get<NbtString>("name").Value), GetPosition(compound), compound.Get<NbtInt>("active").Value == 1));
         }
         portalController.CreatedPortalCount = nbtFile.RootTag.Get<NbtInt>("createdPortals").Value;
+        NbtList chests = nbtFile.RootTag.Get<NbtList>("chests");
+        for (int i = 0; i < chests.Tags.Count; i++) {
+            NbtCompound compound = chests.Get<NbtCompound>(i);
+            ItemPackageEntry[] chest = MonoInstance<World>.instance.chestPackageController.GetChestPackage(GetPosition(compound));
+            NbtList slots = compound.Get<NbtList>("slots");
+            for (int j = 0; j < chest.Length; j++) {
+                chest[j] = GetEntry(slots.Get<NbtCompound>(j));
+            }
+        }
     }
 
     private static void AddPosition(NbtCompound compound, Vector3i position)

@@ -82,12 +82,12 @@ public class TamedEntityManager
     }
 
     /// <summary>
-    /// At the start of a session nothing is summoned yet.
+    /// At the start of a session nothing is summoned yet; the kind selected stays as loaded with
+    /// the player.
     /// </summary>
     public virtual void ResetUnlock()
     {
         summonedEntity = null;
-        selectedEntity = -1;
     }
 
     /// <summary>

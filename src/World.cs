@@ -334,7 +334,11 @@ public class World : MonoInstance<World>
 					var rectChunk = chunksNeedRemove.Dequeue ();
 					newChunks.Add (rectChunk);
                     // The old contents are unloaded before Reset and SetPos. The chunk object then
-                    // stands for a new coordinate and gets fresh terrain below.
+                    // stands for a new coordinate and gets fresh terrain below. A dirty chunk left
+                    // behind is saved first.
+                    if (rectChunk.isBlockDirty && (!isTutorial)&&(!isInBossStage)) {
+                        ChunkProvider.instance.SaveChunk (rectChunk, false);
+                    }
                     rectChunk.Unload();
 					rectChunk.Reset ();
 					rectChunk.SetPos (x + cytarenVib_Map.chunkRectMinX, z + cytarenVib_Map.chunkRectMinZ);
@@ -1193,6 +1197,7 @@ public class World : MonoInstance<World>
 					chunk.SetBlockType( x, y, z, BlockType.FarmLand );
 					chunk.SetBlockMetaData( x, y, z, 0 );
 					chunk.markedUpdate = true;
+					chunk.isBlockDirty = true;
 					if (isTutorial) TutorialManager.instance.IsPloughed = true;
 				}
 			}
@@ -1359,6 +1364,9 @@ public class World : MonoInstance<World>
 				if (!newGridIntersectionFlags [x, z]) {
 					var rectChunk = chunksNeedRemove.Dequeue ();
 					newChunks.Add (rectChunk);
+                    if (rectChunk.isBlockDirty&&(!isTutorial) && (!isInBossStage)) {
+                        ChunkProvider.instance.SaveChunk (rectChunk, false);
+                    }
                     rectChunk.Unload();
 					rectChunk.Reset ();
 					rectChunk.SetPos (x + cytarenVib_Map.chunkRectMinX, z + cytarenVib_Map.chunkRectMinZ);
