@@ -1,11 +1,14 @@
+using System;
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    // B22: a world changed, saved when the app is paused, and entered again after a restart of the host.
+    // B22: a world changed, left behind by a jump and come back to, saved when the app is paused, and entered again
+    // after a restart of the host.
     public class SaveLoadTests
     {
         /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built.</summary>
@@ -27,7 +30,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWorldPausedAndEnteredAgainAfterARestartHasItsBlocksPackageConvertersPortalsAndTime()
+        public void AWorldPausedAndEnteredAgainAfterARestartHasItsBlocksPackageConvertersPortalsChestsSkillsMountsShopAndTime()
         {
             var data = Path.Combine(Path.GetTempPath(), "saveload-" + Path.GetRandomFileName());
             // The columns the blocks go on are plain ground for this seed (a plant on top takes the block in its place).
@@ -52,11 +55,43 @@ namespace Game.Tests
             Assert.Equal(BlockType.Stone, map.GetBlockType(px + 4, stoneY, pz));
             Assert.Equal(BlockType.PortalBase, map.GetBlockType(px, portalY, pz + 5));
             Assert.Equal(BlockType.Air, map.GetBlockType(px - 4, dugY, pz));
+
+            // At night (no random tick marks the chunk) grass in the next chunk is ploughed; sand goes into a chest; level 2 gives the
+            // points for two nodes of route 1; the horse is tamed and selected; a sale is sold out, the shop's day over.
+            DayNightCycleController.instance.SetTime(world.timeTicks = 4400);
+            int farmY = map.GetPrecipitationHeight(px + 8, pz - 6) - 1;
+            world.SetDirtToFarmland(new Vector3i(px + 8, farmY, pz - 6) - world.centerAxis);
+            Assert.Equal(BlockType.FarmLand, map.GetBlockType(px + 8, farmY, pz - 6));
+            world.itemPackage.AddItem(6, 3);
+            var chest = new Vector3i(px, 41, pz - 5);
+            var sand = Array.Find(world.itemPackage.itemEntrys, e => e.id == 6);
+            world.chestPackageController.MoveToChest(sand, world.chestPackageController.GetChestPackage(chest), world.itemPackage);
+            var skills = world.cytarenVib_Man.skillMgr_SM;
+            skills.AddExperience(50 + 80);
+            Assert.True(host.Click("UI Root/Playing/Buttons/Skills"));
+            Assert.True(host.Click("UI Root/Skills/Route1/Node0"));
+            Assert.True(host.Click("UI Root/Skills/Route1/Node1"));
+            Assert.Equal(0, skills.SkillPoints);
+            int horse = Array.IndexOf(TamedEntityManager.kinds, AnimalType.horse);
+            world.tamedEntityManager.UnlockTamedEntity(horse);
+            world.tamedEntityManager.selectedEntity = horse;
+            world.tamedEntityManager.entitiesCanBeTamed[horse].summoningFavorability = 3;
+            var sales = Enumerable.Range(0, 10).Select(i => world.shop.GetSaleEntry(i).id).ToArray();
+            world.shop.GetSaleEntry(0).isSoldOut = true;
+            var refresh = world.shop.LastRefreshTime = DateTime.Now.AddDays(-1);
+
+            // A jump ten chunks away leaves these chunks behind; one back brings them in again.
+            var home = world.cytarenVib_Man.pos + (Vector3)world.centerAxis;
+            foreach (var to in new[] { home - new Vector3(160, 0, 0), home })
+            {
+                world.TransportPlayer(to);
+                for (int i = 0; i < 300 && !world.isLoaded; i++) host.Frames(1);
+            }
             int ticks = world.timeTicks = 5000;
 
             // The app goes to the background: OnApplicationPause saves; the host is started again on the same data.
             host.Execute("pause", TextWriter.Null);
-            world = EnterWorld(new GameHost(), data);
+            world = EnterWorld(host = new GameHost(), data);
             map = world.cytarenVib_Map;
 
             Assert.Equal(ticks, world.timeTicks);
@@ -72,6 +107,22 @@ namespace Game.Tests
             Assert.Single(portals);
             Assert.Equal("Portal1", portals[0].name.ToString());
             Assert.Equal(new Vector3i(px, portalY, pz + 5), portals[0].key);
+            Assert.Equal(BlockType.FarmLand, map.GetBlockType(px + 8, farmY, pz - 6));
+            var slot = world.chestPackageController.GetChestPackage(chest)[0];
+            Assert.Equal((6, 3), (slot.id, slot.count));
+            skills = world.cytarenVib_Man.skillMgr_SM;
+            var route = skills.skillTree.combatSkills.routes[1];
+            Assert.Equal((1, 1, 1, 0), (route[0].level, route[1].level, skills.skillTree.combatSkills.selected, skills.SkillPoints));
+            Assert.Equal((EnchantType.Ice, ProjectileType.IceLance, GainType.None), (skills.enchantType, skills.magicType, skills.gainType));
+            Assert.Equal((horse, 3), (world.tamedEntityManager.selectedEntity, world.tamedEntityManager.entitiesCanBeTamed[horse].summoningFavorability));
+            Assert.True(host.Click("UI Root/Playing/Buttons/Mount"));
+            Assert.Equal(AnimalType.horse, world.cytarenVib_Man.ridingEntity.animalType);
+            Assert.Equal(sales, Enumerable.Range(0, 10).Select(i => world.shop.GetSaleEntry(i).id));
+            Assert.True(world.shop.GetSaleEntry(0).isSoldOut);
+            Assert.Equal(refresh, world.shop.LastRefreshTime);
+            // The day over, the shop picks new sales with the level loaded: the level 2 sale among them.
+            Assert.True(host.Click("UI Root/Playing/Buttons/Shop"));
+            Assert.Contains(Enumerable.Range(0, 10), i => world.shop.GetSaleEntry(i).itemID == Item.amethystOre.id);
             Directory.Delete(data, true);
         }
     }
