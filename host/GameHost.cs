@@ -77,6 +77,8 @@ namespace Host
             Engine.RunStarts(); // input reaches scripts in a frame, after the Starts of what the last one activated
             var go = Find(path, false);
             if (go == null) return false;
+            var button = go.GetComponent<UIButton>();
+            if (button != null && !button.isEnabled) return true; // a disabled NGUI button takes no tap, for none of its listeners
             foreach (var c in go.GetComponents<Component>())
             {
                 if (c is IClickTarget t && (!(c is Behaviour b) || b.isActiveAndEnabled)) t.HostClick();

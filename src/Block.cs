@@ -80,10 +80,10 @@ public class Block
         Add(new BlockWaterLilyPad(BlockType.WaterLilyPad));
         Add(new BlockVine(BlockType.Vine));
         Add(new BlockFarmLand(BlockType.FarmLand, DiggingType.Dirt));
-        Add(new Block(BlockType.MagicCrystal, DiggingType.Stone));
-        Add(new Block(BlockType.DarkIron, DiggingType.Stone));
+        Add(new BlockOre(BlockType.MagicCrystal, Item.magicCrystal));
+        Add(new BlockOre(BlockType.DarkIron, Item.darkIronOre));
         Add(new Block(BlockType.Gold, DiggingType.Stone));
-        Add(new Block(BlockType.Amethyst, DiggingType.Stone));
+        Add(new BlockOre(BlockType.Amethyst, Item.amethystOre));
         Add(new Block(BlockType.WoodPlank, DiggingType.Wood));
         Add(new Block(BlockType.SolidSnow, DiggingType.Dirt));
         Add(new Block(BlockType.RedBrick, DiggingType.Stone));

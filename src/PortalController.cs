@@ -374,6 +374,7 @@ public class PortalController
         // and the item untouched.
         tempPortal.isActive = true;
         itemPackage.RemoveItem(Item.amethystOre.id, 1);
+        MonoInstance<GameSceneController>.instance.uiPlaying.RefreshShortPackage();
         map.GetChunk(worldPos.x >> 4, worldPos.z >> 4).markedUpdate = true;
 
         Platform.FlurryPortalCreate();

@@ -626,6 +626,7 @@ public class World : MonoInstance<World>
 					var del = dungeonInfo.consumableItems [i];
 					itemPackage.RemoveItem (con.id, del.count);
 				}
+				GameSceneController.instance.uiPlaying.RefreshShortPackage ();
 				// The background build is joined before the world is saved and the map is reused
 				// for the dungeon.
 				if (IsBackgroundThreadWorking) {

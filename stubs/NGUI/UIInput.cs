@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput: a text field; setting value runs onChange, as typing would.
+// Stand-in for NGUI's UIInput: a text field; setting value runs onChange, as typing would, and the Done key that ends typing runs onSubmit.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -23,5 +23,12 @@ public class UIInput : MonoBehaviour, UnityEngine.Hosting.ITextInput
         }
     }
 
-    public void HostType(string text) => value = text;
+    /// <summary>
+    /// Typing ends with the keyboard's Done key, which submits the field.
+    /// </summary>
+    public void HostType(string text)
+    {
+        value = text;
+        EventDelegate.Execute(onSubmit);
+    }
 }
