@@ -258,6 +258,13 @@ namespace Game.Tests
             Assert.Equal(BlockType.Air, BlockAt(8, 60, 10));
             Assert.Equal(Item.waterBucket.id, World.instance.currentHoldItemId);
             Assert.Equal(1, World.instance.itemPackage.GetItemCount(Item.waterBucket.id));
+            // Poured, it is still water, which the empty bucket takes back.
+            Tap(host);
+            Assert.Equal(BlockType.WaterStill, BlockAt(8, 60, 10));
+            Assert.Equal(Item.emptyBucket.id, World.instance.currentHoldItemId);
+            Tap(host);
+            Assert.Equal(Item.waterBucket.id, World.instance.currentHoldItemId);
+            Assert.NotEqual(BlockType.WaterStill, BlockAt(8, 60, 10));
             NoExceptionsButTheSkills();
             Cleanup(data);
         }

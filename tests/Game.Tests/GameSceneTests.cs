@@ -143,11 +143,10 @@ namespace Game.Tests
             var world = EnterWorld(host, data);
             var map = world.cytarenVib_Map;
 
-            // World ticks (once a second): water falls from a fed flow onto the camp floor, spreads, and meets lava as stone.
+            // World ticks (once a second): still water, as a bucket pours it, is a source: it falls as flowing water
+            // onto the camp floor, which spreads, and meets lava as stone.
             int floor = map.GetPrecipitationHeight(8, 8) - 1;
-            map.SetBlockType(8, floor + 3, 8, BlockType.Water);
-            map.SetBlockType(8, floor + 2, 8, BlockType.WaterFlow);
-            map.SetBlockMetaData(8, floor + 2, 8, 7);
+            map.SetBlockType(8, floor + 3, 8, BlockType.WaterStill);
             map.SetBlockType(10, floor + 1, 8, BlockType.LavaStill);
             host.Frames(50 * 5);
             Assert.Equal(BlockType.WaterFlow, map.GetBlockType(8, floor + 1, 8));

@@ -81,6 +81,8 @@ namespace Game.Tests
                 {
                     Assert.Contains(("UI Root/InAppPurchase/Pack0/Label", "1000 - $0.99"), host.Texts());
                     Assert.True(host.Click("UI Root/InAppPurchase/Pack0"));
+                    Assert.Contains(("UI Root/InAppPurchase/Pack1/Label", "5500 - $4.99"), host.Texts());
+                    Assert.True(host.Click("UI Root/InAppPurchase/Pack1"));
                 }
                 Assert.True(host.Click("UI Root/" + panel + "/Close"));
                 Assert.False(Active("UI Root/" + panel));
@@ -173,13 +175,15 @@ namespace Game.Tests
             var data = NewDataRoot();
             var host = Restart(data);
             GlobalData.achievementManager.AddKillCount(3, 12);
-            GlobalData.achievementManager.AddCraftItemCount(7, 4);
+            GlobalData.achievementManager.AddCraftItemCount(7, 10);
             Assert.True(host.Click("UI Root/MenuMain/Achievement"));
             var rows = host.Texts().Where(t => t.path.StartsWith("UI Root/Accomplish/List/")).Select(t => t.text).ToArray();
-            Assert.Equal(new[] { "Hunter", "Defeat 10 creatures", "10/10", "100", "Craftsman", "Craft 10 items", "4/10", "100" },
+            Assert.Equal(new[] { "Hunter", "Defeat 10 creatures", "10/10", "100", "Craftsman", "Craft 10 items", "10/10", "5" },
                 rows.Where(r => r != ""));
             Assert.True(host.Click("UI Root/Accomplish/List/AchievementEntry(Clone)"));
             Assert.Equal(100, GlobalData.coins);
+            Assert.True(host.Click("UI Root/Accomplish/List/AchievementEntry(Clone)#1"));
+            Assert.Equal(5, GlobalData.gems);
 
             host = Restart(data);
             Assert.Contains(("UI Root/Money/Gold", "100"), host.Texts());

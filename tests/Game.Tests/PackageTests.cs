@@ -123,6 +123,10 @@ namespace Game.Tests
             Place(world, BlockType.CraftingTable, 20, 70, 20);
             Tap(world, 20, 71, 20);
             Assert.True(Active("UI Root/Package/Crafting"));
+            // The table makes the door, bed, chair, ladder, hoe and portal blocks; the ores dug give what recipes take.
+            Assert.All(new[] { 247, 244, 187, 11, Item.woodHoe.id, 250, 248 }, id => Assert.NotNull(controllerCraftEntry(id)));
+            Assert.Equal(new[] { Item.darkIronOre.id, Item.amethystOre.id, Item.magicCrystal.id },
+                new[] { BlockType.DarkIron, BlockType.Amethyst, BlockType.MagicCrystal }.Select(t => Block.blocks[(int)t].GetDropItem(0)));
             var pickaxe = controllerCraftEntry(Item.darkIronPickaxe.id);
             Assert.True(pickaxe.ojLock.activeSelf);
             Assert.True(host.Click("UI Root/Package/Crafting/List/" + pickaxe.name));

@@ -56,13 +56,19 @@ namespace Game.Tests
             BuildPortal(world, 40, 70, 20);
             var portals = world.portalController.GetPortalList(PortalType.Main);
             Assert.Equal(new[] { "Portal1", "Portal2" }, portals.Select(p => p.name.ToString()));
+            var hotbar = GameSceneController.instance.uiPlaying;
 
             TapBase(20, 71, 20);
             Assert.True(Active("UI Root/Portal"));
+            // The name typed is kept once typing ends (the keyboard's Done submits it).
+            Assert.True(host.Type("UI Root/Portal/Name Home"));
+            Assert.Equal("Home", portals[0].name.ToString());
             Assert.True(host.Click("UI Root/Portal/PortalState/State"));
             Assert.Equal("You need an amethyst ore to build a portal", Text(host, "UI Root/Message/Error"));
             world.itemPackage.AddItem(Item.amethystOre.id, 2);
+            hotbar.RefreshShortPackage();
             Assert.True(host.Click("UI Root/Portal/PortalState/State"));
+            Assert.Equal("1", Text(host, "UI Root/Playing/ShortPackage/Item0/Num"));
             Assert.True(host.Click("UI Root/Portal/Close"));
             TapBase(40, 71, 20);
             Assert.True(host.Click("UI Root/Portal/PortalState/State"));
@@ -70,9 +76,9 @@ namespace Game.Tests
             Assert.Equal(0, world.itemPackage.GetItemCount(Item.amethystOre.id));
             Assert.Equal(BlockType.PortalSpace, world.cytarenVib_Map.GetBlockType(40, 72, 20));
 
-            // From Portal2 the list shows Portal1; travel lands on it.
+            // From Portal2 the list shows Portal1, now Home; travel lands on it.
             host.Frames(1);
-            Assert.Equal("Portal1", Text(host, "UI Root/Portal/List/PortalEntry(Clone)/Name"));
+            Assert.Equal("Home", Text(host, "UI Root/Portal/List/PortalEntry(Clone)/Name"));
             Assert.True(host.Click("UI Root/Portal/Enter"));
             Assert.Equal("Select a portal first", Text(host, "UI Root/Message/Error"));
             Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
@@ -96,6 +102,7 @@ namespace Game.Tests
             Assert.Equal("You do not meet this dungeon's requirements", Text(host, "UI Root/Message/Error"));
 
             world.itemPackage.AddItem(Item.magicCrystal.id, 1);
+            hotbar.RefreshShortPackage();
             Assert.True(host.Click("UI Root/Portal/MainTab"));
             Assert.True(host.Click("UI Root/Portal/DungeonTab"));
             Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
@@ -103,6 +110,7 @@ namespace Game.Tests
             // with its bar full.
             Assert.True(host.Click("UI Root/Portal/Enter"));
             Assert.Equal(0, world.itemPackage.GetItemCount(Item.magicCrystal.id));
+            Assert.Equal("0", Text(host, "UI Root/Playing/ShortPackage/Item0/Num"));
             Assert.Equal("A giant spider waits in the dark", world.bossDungeonInfo.description);
             Assert.True(world.isInBossStage);
             for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
@@ -129,11 +137,13 @@ namespace Game.Tests
             Assert.False(hud.bossHealthFore.enabled);
             Assert.Contains(host.Texts(), t => t.text == "You defeated the boss!");
 
-            // The boss portal lists the portals; going through it brings the player back to Portal1.
+            // The boss portal lists the portals; going through it brings the player back to Portal1 (Home).
             Block.blocks[(int)BlockType.PortalBoss].OnHit(new AABB { MinX = 0, MinY = floor, MinZ = 0, MaxX = 1, MaxY = floor + 1, MaxZ = 1 });
             Assert.True(Active("UI Root/Portal"));
+            // In the boss stage the dungeon tab is disabled and takes no tap.
+            Assert.True(host.Click("UI Root/Portal/DungeonTab"));
             host.Frames(1);
-            Assert.Equal(new[] { "Portal1", "Portal2" },
+            Assert.Equal(new[] { "Home", "Portal2" },
                 host.Texts().Where(t => t.path == "UI Root/Portal/List/PortalEntry(Clone)/Name").Select(t => t.text));
             Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
             Assert.True(host.Click("UI Root/Portal/Enter"));
