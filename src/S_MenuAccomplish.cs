@@ -39,6 +39,7 @@ public class S_MenuAccomplish : NewUIBase
                     {
                         MonoInstance<ButtonSoundController>.instance.Play();
                         achievement.OnComplete();
+                        MonoInstance<S_MainMenuController>.instance.RefreshMoney();
                         Platform.FlurryAchievement(i, achievement.Level);
                         this.uiAchievementEntrys[i].SetAchievement(achievement);
                     }

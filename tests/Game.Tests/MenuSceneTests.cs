@@ -184,6 +184,7 @@ namespace Game.Tests
             Assert.Equal(100, GlobalData.coins);
             Assert.True(host.Click("UI Root/Accomplish/List/AchievementEntry(Clone)#1"));
             Assert.Equal(5, GlobalData.gems);
+            Assert.Contains(("UI Root/Money/Gem", "5"), host.Texts());
 
             host = Restart(data);
             Assert.Contains(("UI Root/Money/Gold", "100"), host.Texts());
