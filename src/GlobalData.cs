@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -43,6 +44,9 @@ public static class GlobalData
     public static ItemDrawing[] drawingArray;
     public static DailyBonusController dailyBonusController;
     public static LimitSalesController limitSalesController;
+    // The missions' kill counts and the rows of the mission table claimed, kept in GlobalData.dat.
+    public static KillCounter killCounter = new KillCounter();
+    public static List<int> claimedMissions = new List<int>();
 
     /// <summary>
     /// Reads the settings the menus save; the sensitivity is the player's only once changed (SS).
@@ -61,5 +65,23 @@ public static class GlobalData
         resetTimes = PlayerPrefs.GetInt("Reset", 0);
     }
 
-    public static void GetVideoReward() { throw new NotImplementedException(); }
+    /// <summary>
+    /// A rewarded video watched to its end (VideoAdCount counts them): the first five give 3 gems,
+    /// as the menu's video button shows (gem and x3), later ones coins, as many as 3 gems are worth
+    /// at the packs' prices.
+    /// </summary>
+    public static void GetVideoReward()
+    {
+        int count = PlayerPrefs.GetInt("VideoAdCount", 0);
+        if (count < 5)
+        {
+            gems += 3;
+        }
+        else
+        {
+            coins += 3 * MoneyFileReader.moneyList.Find(m => m.moneyType == MoneyType.Coin).amount / MoneyFileReader.moneyList.Find(m => m.moneyType == MoneyType.Gem).amount;
+        }
+        PlayerPrefs.SetInt("VideoAdCount", count + 1);
+        GlobalDataFile.SaveData();
+    }
 }

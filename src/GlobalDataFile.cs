@@ -13,12 +13,15 @@ public class GlobalDataFile
     }
 
     /// <summary>
-    /// Loads what was saved; without a file the money is 0 and no achievement is started.
+    /// Loads what was saved; without a file the money is 0, no achievement is started, nothing is
+    /// killed and no mission claimed.
     /// </summary>
     public static void Init()
     {
         GlobalData.coins = 0;
         GlobalData.gems = 0;
+        GlobalData.killCounter.killCounts.Clear();
+        GlobalData.claimedMissions.Clear();
         if (!File.Exists(FilePath))
         {
             return;
@@ -37,6 +40,17 @@ public class GlobalDataFile
                 array[i].Level = compound.Get<NbtInt>("level").Value;
                 array[i].count = compound.Get<NbtInt>("count").Value;
             }
+        }
+        NbtList kills = nbtFile.RootTag.Get<NbtList>("kills");
+        for (int i = 0; kills != null && i < kills.Tags.Count; i++)
+        {
+            NbtCompound compound = kills.Get<NbtCompound>(i);
+            GlobalData.killCounter.killCounts[compound.Get<NbtInt>("id").Value] = compound.Get<NbtInt>("count").Value;
+        }
+        NbtList claimed = nbtFile.RootTag.Get<NbtList>("claimedMissions");
+        for (int i = 0; claimed != null && i < claimed.Tags.Count; i++)
+        {
+            GlobalData.claimedMissions.Add(claimed.Get<NbtInt>(i).Value);
         }
     }
 
@@ -58,6 +72,21 @@ public class GlobalDataFile
             }
         }
         nbtFile.RootTag.Tags.Add(achievements);
+        NbtList kills = new NbtList("kills", new NbtCompound[0], NbtTagType.TAG_Compound);
+        foreach (var kill in GlobalData.killCounter.killCounts)
+        {
+            NbtCompound compound = new NbtCompound("kill");
+            compound.Tags.Add(new NbtInt("id", kill.Key));
+            compound.Tags.Add(new NbtInt("count", kill.Value));
+            kills.Tags.Add(compound);
+        }
+        nbtFile.RootTag.Tags.Add(kills);
+        NbtList claimed = new NbtList("claimedMissions", new NbtInt[0], NbtTagType.TAG_Int);
+        foreach (int index in GlobalData.claimedMissions)
+        {
+            claimed.Tags.Add(new NbtInt("", index));
+        }
+        nbtFile.RootTag.Tags.Add(claimed);
         Directory.CreateDirectory(SaveHelper.savePathRoot);
         nbtFile.SaveFile(FilePath);
     }

@@ -5,12 +5,19 @@ using System.Collections.Generic;
 /// </summary>
 public class KillCounter
 {
-    private Dictionary<int, int> killCounts = new Dictionary<int, int>();
+    public Dictionary<int, int> killCounts = new Dictionary<int, int>();
 
     public void AddKillCount(int livingID)
     {
         int count;
         this.killCounts.TryGetValue(livingID, out count);
         this.killCounts[livingID] = count + 1;
+    }
+
+    public int GetKillCount(int livingID)
+    {
+        int count;
+        this.killCounts.TryGetValue(livingID, out count);
+        return count;
     }
 }

@@ -188,7 +188,7 @@ public class S_MainMenuController : MonoInstance<S_MainMenuController>
 
     public void ShowVideoAd()
     {
-        Platform.ShowVideoAd(base.gameObject.name, "GetVideoReward", base.gameObject);
+        Platform.ShowVideoAd(base.gameObject.name, "VideoBouns", base.gameObject);
     }
 
     private void Start()

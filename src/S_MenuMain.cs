@@ -96,6 +96,7 @@ public class S_MenuMain : NewUIBase
             {
                 MonoInstance<S_MainMenuController>.instance.EnterLS();
                 this.showedLimitSales = true;
+                PlayerPrefs.SetString("LimitSalesDay", System.DateTime.Today.ToString("yyyy-MM-dd"));
             }
             else if (!flag)
             {

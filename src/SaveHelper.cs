@@ -334,5 +334,11 @@ public class SaveHelper
         return new Vector3i(compound.Get<NbtInt>("x").Value, compound.Get<NbtInt>("y").Value, compound.Get<NbtInt>("z").Value);
     }
 
-    public static void SaveTestNbt(int chunkX, int chunkZ, byte[] data) { throw new NotImplementedException(); }
+    /// <summary>
+    /// A chunk's test data, in its own file beside the worlds.
+    /// </summary>
+    public static void SaveTestNbt(int chunkX, int chunkZ, byte[] data)
+    {
+        File.WriteAllBytes(savePathRoot + "Test_" + chunkX + "_" + chunkZ + ".dat", data);
+    }
 }

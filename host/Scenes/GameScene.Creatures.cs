@@ -59,7 +59,7 @@ namespace Host.Scenes
                 pool.simpleEffectPrefabList[i] = effect;
             }
 
-            new GameObject("Missions").AddComponent<MissionController>().killCounter = new KillCounter();
+            new GameObject("Missions").AddComponent<MissionController>().killCounter = GlobalData.killCounter;
 
             var armor = player.gameObject.AddComponent<cytarenClass_ArmorMgr>();
             armor.menuManStatus = player.manStatus;
