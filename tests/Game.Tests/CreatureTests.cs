@@ -319,5 +319,40 @@ namespace Game.Tests
             Assert.Contains(summoned, Creatures());
             Directory.Delete(data, true);
         }
+
+        // B26: cows killed count for the cow mission; the HUD's Pause opens the pause window and pauses the game,
+        // the row shows the kills, a claim pays its experience and coins once and the row shows claimed; kills and
+        // claims are kept in GlobalData.dat; Close resumes.
+        [Fact]
+        public void KilledCowsFillTheirMissionInThePauseWindowWhichIsClaimedOnce()
+        {
+            var data = NewDataRoot();
+            var host = new GameHost();
+            var world = EnterWorld(host, data);
+            var skills = world.cytarenVib_Man.skillMgr_SM;
+            for (int i = 0; i < 3; i++) Beside(world, AnimalType.cow).OnDamage(DamageType.Entity, 100);
+            host.Frames(150);
+            Assert.True(MissionController.instance.HasNotClaimed());
+            int experience = skills.ExpValue, coins = GlobalData.coins;
+
+            Assert.True(host.Click("UI Root/Playing/Pause"));
+            Assert.True(TimeManager.instance.IsPause);
+            string row = "UI Root/Pause/Missions/Mission0/";
+            Assert.Equal("Hunt 3 cows", GameHost.Find(row + "Description", false).GetComponent<UILabel>().text);
+            Assert.Equal("3/3", GameHost.Find(row + "Progress", false).GetComponent<UILabel>().text);
+            Assert.True(host.Click(row + "Claim"));
+            Assert.True(host.Click(row + "Claim"));
+            Assert.Equal(experience + 20, skills.ExpValue);
+            Assert.Equal(coins + 50 + 20, GlobalData.coins);
+            Assert.Equal("Claimed", GameHost.Find(row + "Completed", false).GetComponent<UILabel>().text);
+            Assert.False(MissionController.instance.HasNotClaimed());
+
+            GlobalDataFile.Init();
+            Assert.Equal(3, GlobalData.killCounter.GetKillCount(0));
+            Assert.Equal(new[] { 0 }, GlobalData.claimedMissions);
+            Assert.True(host.Click("UI Root/Pause/Close"));
+            Assert.False(TimeManager.instance.IsPause);
+            Directory.Delete(data, true);
+        }
     }
 }
