@@ -218,6 +218,7 @@ public class BlockChair : Block
 		// swapped pair shares one box, so collision does not change, and 0 stays 0.
 		chunk.SetBlockMetaData(blockX, y, blockZ, BlockChair.indexTransform[blockMetaData]);
 		chunk.markedUpdate = true;
+		chunk.isBlockDirty = true;
 		return true;
 	}
 

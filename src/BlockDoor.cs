@@ -92,6 +92,7 @@ public class BlockDoorBottom : Block {
         chunk.SetBlockMetaData(x, y + 1, z, indexTransform[metaData]);
 
         chunk.markedUpdate = true;
+        chunk.isBlockDirty = true;
 
         return true;
     }
@@ -173,6 +174,7 @@ public class BlockDoorTop : Block {
         chunk.SetBlockMetaData (x, y, z, indexTransform [metaData]);
         chunk.SetBlockMetaData (x, y - 1, z, indexTransform [metaData]);
         chunk.markedUpdate = true;
+        chunk.isBlockDirty = true;
 
         return true;
     }
