@@ -42,7 +42,7 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
         daySpawnRegulator = new Regulator(DAY_SPAWN_INTERVAL);
     }
 
-    private EntityLiving GetPrefab(AnimalType type)
+    public EntityLiving GetPrefab(AnimalType type)
     {
         if (prefabTable == null)
         {

@@ -349,7 +349,7 @@ public class Map
         AnimalType type = nightMonsters[world.worldRandom.Next(nightMonsters.Length)];
         if (AnimalCreator.instance.GetCurrentCount(type) < AnimalCreator.instance.GetMaxCount(type)) {
             Vector3 position = new Vector3(x + 0.5f - world.centerAxis.x, y, z + 0.5f - world.centerAxis.z);
-            AnimalCreator.instance.AddCreateRequest(new AnimalCreateRequest(type, position, Quaternion.Euler(0, world.worldRandom.Next(360), 0), 1));
+            AnimalCreator.instance.AddCreateRequest(new AnimalCreateRequest(type, position, Quaternion.Euler(0, world.worldRandom.Next(360), 0), AnimalCreator.instance.GetPrefab(type).maxHealth));
         }
     }
 
