@@ -40,6 +40,12 @@ public class S_EssePlayer : Entity
 
     private float health = MAX_HEALTH;
     private float lastHurtTime = -100f;
+    // Hypnosis puts the creatures within this distance to sleep.
+    private const float HYPNOSIS_DISTANCE = 8f;
+    // While the defence gain is in force (until defenceEndTime), the part of a creature's damage it
+    // takes.
+    private float defenceAddition;
+    private float defenceEndTime = -100f;
 
     public bool IsDead
     {
@@ -191,7 +197,16 @@ public class S_EssePlayer : Entity
     public void OnRespawn()
     {
         OnRecoveryAll();
+        hungerMgr.OnRecoveryAll();
         lastHurtTime = -100f;
+    }
+
+    /// <summary>
+    /// Health comes back by amount, up to the maximum.
+    /// </summary>
+    public void OnRecovery(float amount)
+    {
+        SetHealth(Mathf.Min(health + amount, MAX_HEALTH));
     }
 
     public void OnRecoveryAll()
@@ -218,11 +233,46 @@ public class S_EssePlayer : Entity
     {
     }
 
+    /// <summary>
+    /// A gain cast (HandHolder.UseGain): Heal gives back its addition of the maximum health; Defence
+    /// takes its addition of each creature's damage for its duration; Hypnosis puts the creatures
+    /// near the player to sleep at the gain's level.
+    /// </summary>
+    public void OnGain(GainType gainType, float addition, float duration, int level)
+    {
+        switch (gainType)
+        {
+            case GainType.Heal:
+                OnRecovery(addition * MAX_HEALTH);
+                break;
+            case GainType.Defence:
+                defenceAddition = addition;
+                defenceEndTime = Time.time + duration;
+                break;
+            case GainType.Hypnosis:
+                foreach (var entities in MonoInstance<AnimalCreator>.instance.usingEntityTable)
+                {
+                    foreach (EntityLiving entity in entities)
+                    {
+                        if (entity.GetHealth() > 0 && !entity.isTamed && Vector3.Distance(entity.pos, pos) <= HYPNOSIS_DISTANCE)
+                        {
+                            entity.buffController.SetBuff(BuffType.Sleep, level);
+                        }
+                    }
+                }
+                break;
+        }
+    }
+
     public override void OnDamage(DamageType damageType, float amount)
     {
         if (IsDead)
         {
             return;
+        }
+        if ((damageType & DamageType.Entity) == DamageType.Entity && Time.time < defenceEndTime)
+        {
+            amount *= 1f - defenceAddition;
         }
         health = Mathf.Max(0f, health - amount);
         lastHurtTime = Time.time;
@@ -250,7 +300,7 @@ public class S_EssePlayer : Entity
     }
 
     /// <summary>
-    /// Once the world is loaded: water state, gravity (not while flying or on a ladder), the move
+    /// Once the world is loaded: magic comes back with time; water state, gravity (not while flying or on a ladder), the move
     /// against the blocks, landing, and auto jump at a one-block step.
     /// </summary>
     protected override void UpdateInternal()
@@ -260,6 +310,7 @@ public class S_EssePlayer : Entity
             return;
         }
         float deltaTime = Mathf.Min(Time.deltaTime, MAX_DELTA_TIME);
+        skillMgr_SM.UpdateTimer(Time.deltaTime);
         lastPosition = pos;
         lastRotation = transform.rotation;
         isOnWater = IsWaterAt(pos.y + 0.1f);

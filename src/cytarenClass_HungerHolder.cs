@@ -103,7 +103,8 @@ public class cytarenClass_HungerHolder : MonoBehaviour
 	
 	/// <summary>
 	/// Each 4 of exhaustion costs a point of saturation, or of food once saturation is gone; with
-	/// no food left the player loses a health point each tick of the food timer.
+	/// food at RECOVERY_FOOD_LEVEL or above a living player below full health gets a health point
+	/// back each tick of the food timer, and with no food left loses one.
 	/// </summary>
 	private void Update()
 	{
@@ -121,7 +122,14 @@ public class cytarenClass_HungerHolder : MonoBehaviour
 			}
 		}
 
-		if(foodLevel <= 0 && foodTickTimer.IsReady(Time.deltaTime))
+		if(foodLevel >= RECOVERY_FOOD_LEVEL && !cytarenVib_Man.IsFullHealth && !cytarenVib_Man.IsDead)
+		{
+			if(foodTickTimer.IsReady(Time.deltaTime))
+			{
+				cytarenVib_Man.OnRecovery(1.0f);
+			}
+		}
+		else if(foodLevel <= 0 && foodTickTimer.IsReady(Time.deltaTime))
 		{
 			cytarenVib_Man.OnDamage(DamageType.Hunger, 1.0f);
 		}
