@@ -10,6 +10,14 @@ public class DiggingProgress : MonoBehaviour
         return base.gameObject.activeSelf;
     }
 
+    /// <summary>
+    /// The ring filled to the dig's progress, from 0 to 1.
+    /// </summary>
+    public void SetProgress(float progress)
+    {
+        base.GetComponent<UISprite>().fillAmount = progress;
+    }
+
     public void Stop()
     {
         base.gameObject.SetActive(false);

@@ -177,9 +177,11 @@ public class HandHolderState
             digTime = 0f;
             digDuration = GetDigDuration(block);
             MonoInstance<GameSceneController>.instance.diggingProgress.gameObject.SetActive(true);
+            MonoInstance<GameSceneController>.instance.diggingProgress.SetProgress(0f);
             return;
         }
         digTime += Time.deltaTime;
+        MonoInstance<GameSceneController>.instance.diggingProgress.SetProgress(Mathf.Min(digTime / digDuration, 1f));
         if (digTime < digDuration)
         {
             return;
@@ -260,12 +262,13 @@ public class HandHolderState
 
     /// <summary>
     /// The ray from the camera through the screen point, to the first block (or creature) within
-    /// reach.
+    /// reach of the eyes (in third person the camera stands back behind them).
     /// </summary>
     private bool Aim(Vector2 position, bool hitWater, out Ray ray, out PhysicsHelper.RayHitInfo hitInfo)
     {
         ray = Camera.main.ScreenPointToRay(new Vector3(position.x, position.y, 0f));
-        return PhysicsHelper.RayCast(ray, out hitInfo, MAX_REACH, MAX_REACH, hitWater, true);
+        float reach = MAX_REACH + PlayerAnimationController.ViewDistance;
+        return PhysicsHelper.RayCast(ray, out hitInfo, reach, reach, hitWater, true);
     }
 
     private void ShowWireFrame(AABB aabb)
