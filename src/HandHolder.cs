@@ -25,6 +25,9 @@ public class HandHolder : MonoBehaviour
     private const float DROP_DISTANCE = 3.5f;
     // How long the finger has been held for the drop; below 0 when no drop is under way.
     private float dropTime = -1f;
+    // The cool times under way of the last magic shot and gain, in seconds.
+    private float magicCoolTime;
+    private float gainCoolTime;
 
     private void Awake()
     {
@@ -108,10 +111,57 @@ public class HandHolder : MonoBehaviour
     }
 
     /// <summary>
-    /// The drop gauge fills while the finger stays; full, one of the item in hand falls ahead of the player.
+    /// The HUD's Shoot button: the learned magic's projectile flies from the eyes along the view with
+    /// the skill's damage and speed, burning or freezing at the skill's level, for its magic cost;
+    /// then the button cools for the skill's cool time. With none learned, while cooling or with too
+    /// little magic, nothing is shot.
+    /// </summary>
+    public void ShootMagic()
+    {
+        S_EssePlayer player = MonoInstance<World>.instance.cytarenVib_Man;
+        SkillManager skills = player.skillMgr_SM;
+        if (!skills.CanUseShootMagic() || MagicCoolTimeRatio < 1f || player.IsDead || !skills.UseMagic(skills.MagicCost))
+        {
+            return;
+        }
+        Transform view = player.camTransform;
+        Vector3 eyes = view.position + view.forward * PlayerAnimationController.ViewDistance;
+        MonoInstance<ProjectileFactory>.instance.Create(skills.magicType, eyes, view.rotation, view.rotation, skills.MagicSpeed, skills.MagicDamage, Entity.CollideLayer.Animal, eyes, skills.MagicLevel - 1);
+        magicCoolTime = skills.MagicCoolTime;
+        MagicCoolTimeRatio = 0f;
+        MonoInstance<GameSceneController>.instance.uiPlaying.RefreshMagicButton();
+    }
+
+    /// <summary>
+    /// The HUD's Gain button: the learned gain takes effect (S_EssePlayer.OnGain) with its addition,
+    /// duration and level, for its magic cost; then the button cools for its cool time.
+    /// </summary>
+    public void UseGain()
+    {
+        S_EssePlayer player = MonoInstance<World>.instance.cytarenVib_Man;
+        SkillManager skills = player.skillMgr_SM;
+        if (!skills.CanUseGainMagic() || GainCoolTimeRatio < 1f || player.IsDead || !skills.UseMagic(skills.GainCost))
+        {
+            return;
+        }
+        player.OnGain(skills.gainType, skills.GainAddition, skills.GainDuration, skills.GainLevel - 1);
+        gainCoolTime = skills.GainCoolTime;
+        GainCoolTimeRatio = 0f;
+        MonoInstance<GameSceneController>.instance.uiPlaying.RefreshMagicButton();
+    }
+
+    /// <summary>
+    /// The magic and gain cool times fill their ratios from 0 to 1, shown on the HUD's buttons. The
+    /// drop gauge fills while the finger stays; full, one of the item in hand falls ahead of the player.
     /// </summary>
     private void Update()
     {
+        if (MagicCoolTimeRatio < 1f || GainCoolTimeRatio < 1f)
+        {
+            MagicCoolTimeRatio = CoolDown(MagicCoolTimeRatio, magicCoolTime);
+            GainCoolTimeRatio = CoolDown(GainCoolTimeRatio, gainCoolTime);
+            MonoInstance<GameSceneController>.instance.uiPlaying.RefreshMagicButton();
+        }
         if (dropTime < 0f)
         {
             return;
@@ -128,6 +178,11 @@ public class HandHolder : MonoBehaviour
         AABB aabb = new AABB { MinX = player.aabb.MinX + ahead.x, MinY = player.aabb.MinY, MinZ = player.aabb.MinZ + ahead.z, MaxX = player.aabb.MaxX + ahead.x, MaxY = player.aabb.MaxY, MaxZ = player.aabb.MaxZ + ahead.z };
         MonoInstance<FallObjectController>.instance.CreateFallObject(aabb, holdEntry.id, 1);
         RemoveCurrentHoldItem();
+    }
+
+    private static float CoolDown(float ratio, float coolTime)
+    {
+        return coolTime > 0f ? Mathf.Min(ratio + Time.deltaTime / coolTime, 1f) : 1f;
     }
 
     /// <summary>

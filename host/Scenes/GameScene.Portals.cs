@@ -157,7 +157,8 @@ namespace Host.Scenes
                 int index = i;
                 panel.txtPassive[i] = Label(Tap(go, "Passive" + i, () => panel.LevelUpPassive(index)).gameObject, "Level");
             }
-            Tap(go, "Close", () => go.SetActive(false));
+            // Closed, the HUD shows again (NewUIPlaying.Show), with the magic and gain learned on Shoot and Gain.
+            Tap(go, "Close", () => { go.SetActive(false); controller.uiPlaying.Show(); });
             Tap(controller.uiPlaying.buttons, "Skills", () => go.SetActive(true));
         }
 
