@@ -1,7 +1,7 @@
 // GameScene's creature parts: the entity list (cytarenClass_EsseFactory) with the creature prefabs AnimalCreator
 // makes (a cow and a horse by day, a skeleton and a spider at night, the combat course's snowman, the dungeons'
-// bosses), the projectile and effect pools, the mission kill counter, the player's armour, the HUD's mount button, the
-// mount tab's widgets and the revive panel.
+// bosses), the projectile and effect pools (a one-shot effect turns itself off once played), the mission kill
+// counter, the player's armour, the HUD's mount button, the mount tab's widgets and the revive panel.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -56,6 +56,8 @@ namespace Host.Scenes
                 var effect = Prefab("Effect" + type);
                 if (type == SimpleEffectType.Fire || type == SimpleEffectType.Medium_Fire || type == SimpleEffectType.Big_Fire)
                     effect.AddComponent<TargetFollow>();
+                else
+                    effect.AddComponent<EffectPlayOnce>();
                 pool.simpleEffectPrefabList[i] = effect;
             }
 
@@ -185,5 +187,19 @@ namespace Host.Scenes
             Button(go, "Revive").onClick.Add(new EventDelegate(() => { World.instance.Revive(); revive.Hide(); }));
             Button(go, "Respawn").onClick.Add(new EventDelegate(() => { World.instance.RespawnPlayer(); revive.Hide(); }));
         }
+    }
+
+    /// <summary>
+    /// A one-shot effect (smoke, an explosion) plays for a second and then turns itself off, as a particle
+    /// system that disables its object when it stops, so SimpleEffectPool takes it again. The fires burn until
+    /// the buff that lit them puts them out.
+    /// </summary>
+    public class EffectPlayOnce : MonoBehaviour
+    {
+        const float DURATION = 1f;
+
+        void OnEnable() => Invoke(nameof(Stop), DURATION);
+
+        void Stop() => gameObject.SetActive(false);
     }
 }

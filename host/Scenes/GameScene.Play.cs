@@ -1,6 +1,6 @@
-// GameScene's parts for playing: the player's walking speed, its view and hand, the input handler, the HUD's
-// jump, fly-down and hotbar controls, the drops, the outline of the block aimed at, the dig ring and the
-// purchase dialog that an empty hotbar slot opens.
+// GameScene's parts for playing: the player's walking speed, its view and hand (first or third person), the
+// input handler, the HUD's view, magic, jump, fly-down and hotbar controls, the drops, the outline of the block
+// aimed at, the dig ring and the purchase dialog that an empty hotbar slot opens.
 using UnityEngine;
 
 namespace Host.Scenes
@@ -21,8 +21,22 @@ namespace Host.Scenes
             hand.ojHand = Child(handView, "BareHand");
             hand.ojTools = new[] { Child(handView, "Tool0"), Child(handView, "Tool1") };
 
-            // The jump button (a double tap flies) and the fly-down button, shown while flying.
+            // The view button switches first person (the hand seen) and third person (the camera behind the head,
+            // the body seen); Shoot and Gain use the learned magic and gain.
+            var view = player.gameObject.AddComponent<PlayerAnimationController>();
+            view.cameraTransform = cameraObject.transform;
+            view.eyePosition = cameraObject.transform.localPosition;
+            view.hand = handView;
+            view.body = Child(player.gameObject, "Body", false);
+            view.body.AddComponent<MeshRenderer>();
             var hud = controller.uiPlaying;
+            var viewButton = Button(hud.buttons, "View");
+            viewButton.onClick.Add(new EventDelegate(hud.ChangeRoleCameraView));
+            hud.chooseshijiao = viewButton.gameObject;
+            hud.btShoot.onClick.Add(new EventDelegate(hand.ShootMagic));
+            hud.btGain.onClick.Add(new EventDelegate(hand.UseGain));
+
+            // The jump button (a double tap flies) and the fly-down button, shown while flying.
             var jump = Child(hud.buttons, "Jump");
             jump.AddComponent<UISprite>();
             jump.AddComponent<UIEventListener>();
