@@ -117,6 +117,7 @@ namespace Game.Tests
             DayNightCycleController.instance.SetTime(world.timeTicks);
             for (int i = 0; i < 100 && !Creatures().Any(e => e.isDarkMonster); i++) host.Frames(50);
             Assert.Contains(Creatures(), e => e.isDarkMonster);
+            Assert.All(Creatures().Where(e => e.isDarkMonster), e => Assert.Equal(e.maxHealth, e.GetHealth()));
             Directory.Delete(data, true);
         }
 
@@ -166,6 +167,7 @@ namespace Game.Tests
             host.Click("UI Root/Revive/Revive");
             Assert.False(player.IsDead);
             Assert.Equal(20f, ShownHealth(), 3);
+            Assert.Equal(20, player.hungerMgr.GetFoodLevel());
             Assert.Null(GameHost.Find("UI Root/Revive", false));
 
             // A helmet of defence 5 put on (no item table or window of the project offers one, so the test makes it
@@ -182,6 +184,9 @@ namespace Game.Tests
             host.Frames(1);
             Assert.Equal(12f, ShownHealth(), 3);
             Assert.Equal(9, armour.GetPackageEntry(0).durability);
+            // Well fed, health comes back a point each tick of the food timer (4 s).
+            host.Frames(200);
+            Assert.Equal(13f, ShownHealth(), 3);
             Directory.Delete(data, true);
         }
 
@@ -283,6 +288,40 @@ namespace Game.Tests
             world.blockRemover.RemoveBlockAt(10 + axis.x, 60, 8 + axis.z, true);
             host.Frames(2);
             Assert.Equal(fires, Fires().Length);
+
+            // The fireball learned, Shoot sends it along the view for 4 magic; the cow it hits burns. The button
+            // cools for the skill's 2 s, refusing taps, then shoots again.
+            var skills = player.skillMgr_SM;
+            skills.AddExperience(50 + 80);
+            host.Click("UI Root/Playing/Buttons/Skills");
+            host.Click("UI Root/Skills/Route0/Node0");
+            host.Click("UI Root/Skills/Route0/Node1");
+            host.Click("UI Root/Skills/Close");
+            var cow = Beside(world, AnimalType.cow, 4f);
+            cow.StopAllAction();
+            host.Click("UI Root/Playing/Buttons/Shoot");
+            Assert.Equal(16, skills.MagicValue);
+            host.Frames(30);
+            Assert.Equal(BuffType.Burning, cow.buffController.GetBuff());
+            Assert.Equal(6, cow.GetHealth());
+            var mask = GameHost.Find("UI Root/Playing/Buttons/Shoot/Mask", true).GetComponent<UISprite>();
+            Assert.True(mask.enabled && mask.fillAmount > 0.5f);
+            int magic = skills.MagicValue;
+            host.Click("UI Root/Playing/Buttons/Shoot");
+            Assert.Equal(magic, skills.MagicValue);
+            host.Frames(75);
+            Assert.False(mask.enabled);
+            magic = skills.MagicValue;
+            host.Click("UI Root/Playing/Buttons/Shoot");
+            Assert.Equal(magic - 4, skills.MagicValue);
+
+            // A death's smoke turns itself off once played, and the next death's smoke is the same one.
+            cow.OnDamage(DamageType.Entity, 100);
+            host.Frames(300);
+            Beside(world, AnimalType.cow).OnDamage(DamageType.Entity, 100);
+            host.Frames(200);
+            var smoke = Assert.Single(GameHost.Find("Effects", false).transform.Cast<Transform>(), t => t.name == "EffectSmoke(Clone)");
+            Assert.False(smoke.gameObject.activeSelf);
             Directory.Delete(data, true);
         }
 

@@ -128,9 +128,21 @@ namespace Game.Tests
             Assert.Equal(PlayerFlyState.nofly, player.flyState);
             Assert.Equal(60f, player.pos.y, 3);
 
-            // Dragging 100 pixels right with the right button turns the view 20 degrees.
+            // The view button: third person puts the camera 3 blocks behind the eyes along the view and shows the
+            // body, not the hand. Dragging 100 pixels right with the right button turns the view 20 degrees, and
+            // the camera stays behind; the button again puts it back at the eyes.
+            var camera = player.camTransform;
+            host.Click("UI Root/Playing/Buttons/View");
+            Assert.True(GameHost.Find("Player/Body", false) != null);
+            Assert.Null(GameHost.Find("Player/Main Camera/Hand", false));
             Turn(host, 100, 0);
             Assert.Equal(20f, player.GetRotation().eulerAngles.y, 1);
+            var eyes = player.transform.position + Vector3.up * 1.6f;
+            Assert.True(Vector3.Distance(eyes - camera.forward * 3f, camera.position) < 0.01f);
+            host.Click("UI Root/Playing/Buttons/View");
+            host.Frames(1);
+            Assert.True(Vector3.Distance(eyes, camera.position) < 0.01f);
+            Assert.True(GameHost.Find("Player/Main Camera/Hand", false) != null);
             NoExceptionsButTheSkills();
             Cleanup(data);
         }
@@ -171,6 +183,8 @@ namespace Game.Tests
             host.Frames(60);
             Assert.Equal(BlockType.Stone, BlockAt(8, 59, 8));
             Assert.True(GameSceneController.instance.diggingProgress.IsPlaying());
+            // The ring fills with the dig's progress.
+            Assert.InRange(GameSceneController.instance.diggingProgress.GetComponent<UISprite>().fillAmount, 0.1f, 0.9f);
             host.Frames(80);
             Input.SetMouse(middle, 0, false);
             host.Frames(1);

@@ -154,6 +154,10 @@ namespace Game.Tests
             var host = new GameHost();
             var world = EnterWorld(host);
             var skills = world.cytarenVib_Man.skillMgr_SM;
+            // With nothing learned, Shoot and Gain do nothing.
+            host.Click("UI Root/Playing/Buttons/Shoot");
+            host.Click("UI Root/Playing/Buttons/Gain");
+            Assert.Equal(20, skills.MagicValue);
             Assert.True(host.Click("UI Root/Playing/Buttons/Skills"));
             Assert.True(host.Click("UI Root/Skills/Route0/Node0"));
             Assert.Equal("No skill points left", Text(host, "UI Root/Message/Error"));
@@ -172,6 +176,25 @@ namespace Game.Tests
             Assert.Equal(ProjectileType.Fireball, skills.magicType);
             Assert.Equal("Fireball 1/5", Text(host, "UI Root/Skills/Route0/Node1/Level"));
             Assert.Equal("Points 0", Text(host, "UI Root/Skills/Points"));
+
+            // At level 3 the route's gain heals its addition (0.1) of the maximum health for 6 magic, and the
+            // Gain button cools for 20 s; short of magic nothing is cast.
+            skills.AddExperience(110);
+            Assert.True(host.Click("UI Root/Skills/Route0/Node2"));
+            Assert.True(host.Click("UI Root/Skills/Close"));
+            var player = world.cytarenVib_Man;
+            player.SetHealth(10);
+            host.Click("UI Root/Playing/Buttons/Gain");
+            Assert.Equal((12f, 14), (player.GetHealth(), skills.MagicValue));
+            var mask = GameHost.Find("UI Root/Playing/Buttons/Gain/Mask", true).GetComponent<UISprite>();
+            host.Frames(500);
+            Assert.InRange(mask.fillAmount, 0.4f, 0.6f);
+            host.Frames(510);
+            Assert.False(mask.enabled);
+            skills.MagicValue = 5;
+            host.Click("UI Root/Playing/Buttons/Gain");
+            Assert.Equal(5, skills.MagicValue);
+            Assert.Equal("Not enough magic", Text(host, "UI Root/Message/Error"));
         }
 
         // B21: the shop shows ten sales the level allows; short of coins it opens the coin purchase,
