@@ -127,6 +127,7 @@ public class HandHolder : MonoBehaviour
         Transform view = player.camTransform;
         Vector3 eyes = view.position + view.forward * PlayerAnimationController.ViewDistance;
         MonoInstance<ProjectileFactory>.instance.Create(skills.magicType, eyes, view.rotation, view.rotation, skills.MagicSpeed, skills.MagicDamage, Entity.CollideLayer.Animal, eyes, skills.MagicLevel - 1);
+        player.OnActionComplete(PlayerAction.MagicAttack, 1f);
         magicCoolTime = skills.MagicCoolTime;
         MagicCoolTimeRatio = 0f;
         MonoInstance<GameSceneController>.instance.uiPlaying.RefreshMagicButton();

@@ -300,8 +300,8 @@ public class S_EssePlayer : Entity
     }
 
     /// <summary>
-    /// Once the world is loaded: magic comes back with time; water state, gravity (not while flying or on a ladder), the move
-    /// against the blocks, landing, and auto jump at a one-block step.
+    /// Once the world is loaded: magic comes back with time; water state, gravity (not while flying
+    /// or on a ladder), the move against the blocks, landing, and auto jump at a one-block step.
     /// </summary>
     protected override void UpdateInternal()
     {
