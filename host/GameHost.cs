@@ -139,6 +139,16 @@ namespace Host
             return true;
         }
 
+        /// <summary>A finger moving the active slider (UI Slider) at the path to the value: its value and onValueChanged.</summary>
+        public bool Slide(string path, float value)
+        {
+            Engine.RunStarts();
+            var slider = Find(path, false)?.GetComponent<UnityEngine.UI.Slider>();
+            if (slider == null) return false;
+            slider.value = value;
+            return true;
+        }
+
         /// <summary>Every active text with its path.</summary>
         public List<(string path, string text)> Texts()
         {
@@ -223,6 +233,10 @@ namespace Host
                     break;
                 case "print":
                     output.WriteLine(Print(rest));
+                    break;
+                case "slide" when words.Length >= 3:
+                    string slidePath = rest.Substring(0, rest.LastIndexOf(' ')).Trim();
+                    if (!Slide(slidePath, float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture))) output.WriteLine("no active slider at " + slidePath);
                     break;
                 case "scene":
                     if (!HasScene(rest)) output.WriteLine("no scene named " + rest);

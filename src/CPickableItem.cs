@@ -123,16 +123,16 @@ public class CPickableItem : CWorldObjectBase
             return;
         }
 
+        CQuestItem i = GetComponent<CQuestItem>();
+        if(i)
+        {
+            i.ItemCollected();
+        }
+
         // Non-world items are destroyed outright; world items are only hidden and flagged so their
         // taken state persists.
         if (!isWorldItem)
         {
-            CQuestItem i = GetComponent<CQuestItem>();
-            if(i)
-            {
-                i.ItemCollected();
-            }
-
             Destroy(gameObject);
         }
         else

@@ -386,13 +386,13 @@ public class CPlayerMovement : MonoBehaviour
         // gatherObj starts as the player itself, which means no target has been chosen yet.
         GameObject gatherObj = gameObject;
         CGatherableObject currentGatherObj=null;
-        CAIZombie currentAiObj=null;
+        CAIBase currentAiObj=null;
 
         // Reach grows with the held item, e.g. radius 3 times multiplier 1.5 gives 4.5.
         Collider[] hitColliders = Physics.OverlapSphere(transform.position, gatherRadius*itemFromHands.attackDistanceMultiplyer);
         foreach (var hitCollider in hitColliders)
         {
-            CAIZombie aiObj = hitCollider.GetComponent<CAIZombie>();
+            CAIBase aiObj = hitCollider.GetComponent<CAIBase>();
             CGatherableObject gatherObject = hitCollider.GetComponent<CGatherableObject>();
             CBuildableItem buildableObject = hitCollider.GetComponent<CBuildableItem>();
 

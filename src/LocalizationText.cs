@@ -58,6 +58,7 @@ public class LocalizationText : MonoBehaviour
             // Russian source strings are keys alongside the English ones. Lookups pass the text
             // exactly as the game displays it, with the same case.
             dictionary1.Add("КАЖЕТСЯ Я ЧТО ТО СЛЫШАЛ", "什么声音？");
+            dictionary1.Add("Who's there?", "谁在那儿？");
             // The leading and trailing spaces are part of the key. A trimmed lookup of this text
             // misses and falls back.
             dictionary1.Add(" ЧТО ТО СЛОМАЛОСЬ ", "什么东西坏了");
@@ -233,6 +234,7 @@ public class LocalizationText : MonoBehaviour
             dictionary1.Add("A campfire with a pan", "带平底锅的篝火");
             dictionary1.Add("You can use it to make food.", "你可以用它来做食物。");
             dictionary1.Add("workbench", "工作台");
+            dictionary1.Add("Tools to make finer things", "制作更精细东西的工具");
             dictionary1.Add("Used to make things", "用来制作东西的");
             dictionary1.Add("timber door", "木门");
             dictionary1.Add("Just a simple door", "只是一扇简单的门");

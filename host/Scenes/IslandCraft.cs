@@ -113,7 +113,7 @@ namespace Host.Scenes
             grid.CraftHighlighting = true;
             inventory.inventoryRecepies.uiContainer = grid;
             var info = Child(inventory.uiCraft, "Info").AddComponent<BISimpleSelectionInfo>();
-            info.itemType = ESelectionInfoType.item;
+            info.itemType = ESelectionInfoType.recipe;
             info.typeText = Label(info.gameObject, "Type").GetComponent<Text>();
             info.infoText = Label(info.gameObject, "Text").GetComponent<Text>();
             grid.SelectionInfoObject = info.gameObject;
@@ -279,6 +279,7 @@ namespace Host.Scenes
 
             // Only hits of 55 or more break into it.
             var barricade = At(new GameObject("Barricade"), hideout, 4, 7.5f);
+            barricade.layer = LayerMask.NameToLayer("Attackable");
             barricade.AddComponent<BoxCollider>().size = new Vector3(4, 2, 0.5f);
             var barricadeBase = barricade.AddComponent<CWorldObjectBase>();
             barricadeBase.parameters.health = 100;

@@ -71,7 +71,7 @@ namespace Host.Scenes
         static void ItemPrefabs()
         {
             foreach (var (id, name) in new[] { (Wood, "Wood"), (Stone, "Stone"), (Berries, "Berries"), (Water, "Water"), (Bandage, "Bandage"),
-                (Axe, "Axe"), (Torch, "Torch"), (AxeRecipe, "Recipe"), (Note, "Note") })
+                (Axe, "Axe"), (Torch, "Torch"), (AxeRecipe, "Recipe"), (Note, "Note"), (15, "Fish") })
                 Resources.Register("Items/" + name, Engine.MakeAsset(Pickup(name, id)));
             Resources.Register("Items/AxeInHands", Prefab("AxeInHands"));
             var torch = Prefab("TorchInHands");
@@ -153,13 +153,15 @@ namespace Host.Scenes
             inventory.uiInventoryUIObject = Child(screens, "Frame");
             inventory.uiCraft = Panel(screens, "Craft");
 
-            // Backpack: the grid, its item info, filters, the quest-items tab and what can be done with the selection.
+            // Backpack: its grid, its item info, filters, the quest-items tab and what can be done with the selection.
             var backpackScreen = inventory.uiInventory = Panel(screens, "Backpack");
             var info = Child(backpackScreen, "Info").AddComponent<BISimpleSelectionInfo>();
             info.itemType = ESelectionInfoType.item;
             info.typeText = Label(info.gameObject, "Type").GetComponent<Text>();
             info.infoText = Label(info.gameObject, "Text").GetComponent<Text>();
-            var backpack = inventory.biUIInventoryBackpack = inventory.uiBackpack = Grid(backpackScreen, "Grid", inventory.inventoryBackpack, cell, drag, p.player);
+            // The backpack's grid is in the frame that the backpack and chest screens both show, so items go between it and
+            // a chest's grid.
+            var backpack = inventory.biUIInventoryBackpack = inventory.uiBackpack = Grid(inventory.uiInventoryUIObject, "Backpack", inventory.inventoryBackpack, cell, drag, p.player);
             backpack.SelectionInfoObject = info.gameObject;
             var filters = Child(backpackScreen, "Filters");
             Button(filters, "All", backpack.SetFilterAny);
@@ -190,6 +192,7 @@ namespace Host.Scenes
             splitter.valueAvailableText = Label(splitter.gameObject, "Available").GetComponent<Text>();
             splitter.valueDropText = Label(splitter.gameObject, "Split").GetComponent<Text>();
             splitter.slider = Child(splitter.gameObject, "Slider").AddComponent<Slider>();
+            splitter.slider.onValueChanged.AddListener(_ => splitter.SliderValueChanged());
             Button(splitter.gameObject, "Accept", splitter.Accept);
             Button(splitter.gameObject, "Cancel", inventory.HideSplitter);
         }
@@ -252,6 +255,8 @@ namespace Host.Scenes
             At(Pickup("Wood", Wood), camp, 2, 2);
             At(Pickup("Wood", Wood), camp, 2.5f, 1.5f);
             At(Pickup("Note", Note), camp, 1.5f, 2.5f);
+            // Part of the monument: taken, they are only hidden, so the monument's save keeps that and each object's own place.
+            foreach (var item in camp.GetComponentsInChildren<CPickableItem>(true)) item.isWorldItem = true;
 
             // One tap gathers the bush: two berries fall beside it.
             var bush = At(new GameObject("Bush"), camp, 5, 2);

@@ -5,6 +5,7 @@
 // (CPersistentMarkerPlacer).
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host.Scenes
@@ -69,6 +70,8 @@ namespace Host.Scenes
             unseen.background = Panel(mapButton, "Badge");
             Button(map, "Close", () => gm.playerInventory.CloseMap());
             Button(map, "HideWaypoint", drawer.HideCustomMarker);
+            // A tap on the map's image puts the waypoint there.
+            mapImage.AddComponent<MapImageTap>().drawer = drawer;
 
             // The player's own marker, the one the waypoint arrow points from.
             var playerMarker = p.player.AddComponent<CSimpleMarkerPlacer>();
@@ -89,6 +92,21 @@ namespace Host.Scenes
             ruinMarker.surfaceBlockY = 3;
             ruinMarker.surfaceBlock = true;
             p.world.monuments = new[] { new CWorldGameObject { prefab = ruin, monumentsMaxCount = 1 } }.Concat(p.world.monuments).ToArray();
+        }
+
+        /// <summary>
+        /// The map image's tap handler: the tapped point in the image's own space (the canvas is in screen pixels, as the
+        /// markers are placed) goes to the drawer, which puts the waypoint marker there and in the world.
+        /// </summary>
+        public class MapImageTap : MonoBehaviour, IPointerClickHandler
+        {
+            public CMapDrawer drawer;
+
+            public void OnPointerClick(PointerEventData eventData)
+            {
+                Vector3 local = transform.InverseTransformPoint(new Vector3(eventData.position.x, eventData.position.y, 0));
+                drawer.MoveCustomMarker(new Vector2(local.x, local.y));
+            }
         }
 
         /// <summary>A map marker: an image (with the animator that "Highlight" triggers) and a text as its first child.</summary>

@@ -150,6 +150,9 @@ namespace Host.Scenes
             file.AddComponent<BoxCollider>();
             var pickable = file.AddComponent<CPickableItem>();
             pickable.itemId = 40;
+            // Part of the monument, as the camp's items: hidden when taken, and saved so.
+            pickable.isWorldItem = true;
+            pickable.graphicObject = Child(file, "Model");
             var questItem = file.AddComponent<CQuestItem>();
             questItem.questID = 2;
             questItem.actionType = ECQuestItemType.add;

@@ -79,6 +79,7 @@ namespace Host.Scenes
             interiors.interiors = new[] { new CInterior { id = 1, interiorObject = bunker, interiorEntrancePoint = inside.transform } };
             var items = Child(bunker, "ITEMS");
             var kit = Child(items, "Bandage");
+            kit.tag = "PickableItem";
             kit.transform.localPosition = new Vector3(2, 0, 2);
             kit.layer = LayerMask.NameToLayer("PickableItems");
             kit.AddComponent<BoxCollider>();
@@ -215,7 +216,15 @@ namespace Host.Scenes
             // The fishing grid: fish gather in it over time.
             var grid = Child(site, "FishingGrid");
             grid.transform.localPosition = new Vector3(14, 0, 14);
+            // Opened as a chest is, when the player's watch zone reaches it.
+            grid.layer = LayerMask.NameToLayer("InteractiveContainers");
+            var gridReach = grid.AddComponent<BoxCollider>();
+            gridReach.isTrigger = true;
+            gridReach.center = new Vector3(0, 0.5f, 0);
+            gridReach.size = new Vector3(2, 1, 2);
             var net = grid.AddComponent<BITemContainer>();
+            net.nameContainer = "Fishing grid";
+            net.eventContentUpdated = new UnityEngine.Events.UnityEvent();
             net.DefaultContentIDs = new[] { new BIITemShort(), new BIITemShort(), new BIITemShort(), new BIITemShort() };
             var fishing = grid.AddComponent<CFishingGrid>();
             fishing.fishItemId = 15;

@@ -99,7 +99,7 @@ namespace Game.Tests
             var gm = CGameManager.manager;
             var inventory = gm.playerInventory;
             var backpack = inventory.inventoryBackpack.Content;
-            const string cells = "CanvasPlayer/Inventory/Backpack/Grid/Cells/Cell(Clone)#";
+            const string cells = "CanvasPlayer/Inventory/Frame/Backpack/Cells/Cell(Clone)#";
 
             // The catalogue from Items.json fills the backpack: berries 3, water 2, bandage 1, wood 5 and 12, stone 4, a recipe.
             Assert.Equal(new[] { 12, 13, 14, 10, 10, 11, 30 }, backpack.Take(7).Select(i => i.id));

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Slider: a value kept within its range (whole numbers when asked).
+// Stand-in for UnityEngine.UI.Slider: a value kept within its range (whole numbers when asked); a change calls onValueChanged.
 namespace UnityEngine.UI
 {
     public class Slider : MonoBehaviour
@@ -14,8 +14,14 @@ namespace UnityEngine.UI
             set
             {
                 var v = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-                m_Value = m_WholeNumbers ? Mathf.Round(v) : v;
+                v = m_WholeNumbers ? Mathf.Round(v) : v;
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
             }
         }
+        /// <summary>Called with the new value whenever it changes, as the engine's slider does.</summary>
+        public SliderEvent onValueChanged = new SliderEvent();
+        public class SliderEvent : Events.UnityEvent<float> { }
     }
 }
