@@ -61,6 +61,10 @@ namespace Game.Tests
             Assert.True(host.Click("CanvasPlayer/HUD/OpenInventory"));
             Assert.True(host.Click("CanvasPlayer/Inventory/CraftTab"));
             Assert.True(host.Click("CanvasPlayer/Inventory/Craft/Grid/Cells/Cell(Clone)"));
+            // Its info is the recipe's: the ingredients needed (and held) and the workbench it needs.
+            var info = GameHost.Find("CanvasPlayer/Inventory/Craft/Info/Text", false).GetComponent<UnityEngine.UI.Text>().text;
+            Assert.Contains("石头 x <color=yellow>1</color> (4)", info);
+            Assert.Contains("需要 <color=red>工作台</color>", info);
             Assert.True(host.Click("CanvasPlayer/Inventory/Craft/Craft"));
             Assert.Equal(0, Count(inventory.inventoryBackpack, 70));
             host.Click("CanvasPlayer/Inventory/Close");
@@ -139,6 +143,8 @@ namespace Game.Tests
 
             // The hideout's barricade only gives to hits of 55 or more, and falls at no health.
             var barricade = GameHost.Find("WORLD/Monuments/Hideout(Clone)/Barricade", false);
+            // It stands where the creatures' attacks look for what they hit.
+            Assert.Contains(Physics.OverlapSphere(barricade.transform.position, 1f, LayerMask.GetMask("Building", "Attackable", "PickableItems")), c => c.gameObject == barricade);
             barricade.SendMessage("TakeDamage", new CDamage(30, creature.gameObject));
             Assert.Equal(100f, barricade.GetComponent<CWorldObjectBase>().parameters.health);
             barricade.SendMessage("TakeDamage", new CDamage(60, creature.gameObject));

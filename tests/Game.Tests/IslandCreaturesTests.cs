@@ -57,7 +57,17 @@ namespace Game.Tests
             host.Frames(5);
             Assert.True(zombie.parameters.health <= 0);
             Assert.NotNull(GameHost.Find("Bandage(Clone)", false));
-            host.Frames(450);
+
+            // The player's own swing reaches any creature: a wolf beside it takes the blow.
+            var wolf = Engine.AllObjects(false).Select(g => g.GetComponent<CAIWolf>()).First(w => w != null);
+            wolf.transform.position = player.transform.position + new Vector3(1.5f, 0, 0);
+            float wolfHealth = wolf.parameters.health;
+            Input.SetButton("Fire1", true);
+            host.Frames(1);
+            Input.SetButton("Fire1", false);
+            host.Frames(40);
+            Assert.True(wolf.parameters.health < wolfHealth);
+            host.Frames(410);
             Assert.True(zombie == null);
             Directory.Delete(data, true);
         }

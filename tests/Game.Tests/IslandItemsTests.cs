@@ -23,12 +23,16 @@ namespace Game.Tests
 
         static string Data() => Path.Combine(Path.GetTempPath(), "island-items-" + Path.GetRandomFileName());
 
-        /// <summary>The camp lies where the world put it; the player is set beside one of its spots. The island's
-        /// creatures are put away: one the island put there by chance would take the swing (a fight's noise is 100).</summary>
+        /// <summary>The camp lies where the world put it (on a new island each run); the player is set beside one of its
+        /// spots. What else the island put there by chance is put away: a creature would take the swing (a fight's noise
+        /// is 100), and so would one of the island's trees just outside the camp (each stands up to a unit off its cell),
+        /// when nearer than the spot's own.</summary>
         static void StandAt(string campChild, float dx, float dz)
         {
-            foreach (var ai in Engine.AllObjects(false).Where(o => o.GetComponent<CAIBase>() != null).ToList()) ai.SetActive(false);
-            var at = GameHost.Find("WORLD/Monuments/Camp(Clone)/" + campChild, false).transform.position;
+            var camp = GameHost.Find("WORLD/Monuments/Camp(Clone)", false).transform;
+            foreach (var other in Engine.AllObjects(false).Where(o => o.GetComponent<CAIBase>() != null || (o.GetComponent<CGatherableObject>() != null && o.transform.parent != camp)).ToList())
+                other.SetActive(false);
+            var at = camp.Find(campChild).position;
             CGameManager.manager.playerObject.transform.position = at + new Vector3(dx, 0, dz);
         }
 
@@ -121,11 +125,14 @@ namespace Game.Tests
             host.Drag(cells + "5", cells + "0");
             Assert.Equal((11, 4, 12, 2, 0), (backpack[0].id, backpack[0].count, backpack[3].id, backpack[3].count, backpack[5].count));
 
-            // Split the 17 wood: the slider starts at half (8), which goes to a slot of its own.
+            // Split the 17 wood: the slider starts at half (8), moved to 5, which go to a slot of their own.
             host.Click(cells + "4");
             host.Click("CanvasPlayer/Inventory/Backpack/Split");
+            Assert.Equal("8", GameHost.Find("CanvasPlayer/Inventory/Splitter/Split", false).GetComponent<UnityEngine.UI.Text>().text);
+            host.Execute("slide CanvasPlayer/Inventory/Splitter/Slider 5", TextWriter.Null);
+            Assert.Equal("12", GameHost.Find("CanvasPlayer/Inventory/Splitter/Available", false).GetComponent<UnityEngine.UI.Text>().text);
             host.Click("CanvasPlayer/Inventory/Splitter/Accept");
-            Assert.Equal((9, 8), (backpack[4].count, backpack[5].count));
+            Assert.Equal((12, 5), (backpack[4].count, backpack[5].count));
 
             // The food filter shows the food only; learn the recipe; drop the stone into the world.
             host.Click("CanvasPlayer/Inventory/Backpack/Filters/Food");
@@ -154,6 +161,9 @@ namespace Game.Tests
             host.Frames(80);
             Assert.True(host.Tap("OpenChestButton"));
             host.Frames(1);
+            // The backpack's grid is beside the chest's: a wood dragged across goes in.
+            Assert.True(host.Drag(cells + "4", "CanvasPlayer/Inventory/Chest/Grid/Cells/Cell(Clone)#5"));
+            Assert.Equal(15, inventory.nearestContainer.CountItems(new BIItem { id = 10 }));
             host.Click("CanvasPlayer/Inventory/Chest/TakeAll");
             Assert.Equal(0, inventory.nearestContainer.Content.Sum(i => i.count));
             Assert.Equal(4, inventory.inventoryBackpack.CountItems(new BIItem { id = 11 }));

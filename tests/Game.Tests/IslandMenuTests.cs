@@ -37,9 +37,11 @@ namespace Game.Tests
 
             host.Click("MAINMENU/Menu/Settings");
             host.Click("MAINMENU/Settings/EdgeDetection");
+            host.Execute("slide MAINMENU/Settings/Volume 40", TextWriter.Null);
             host.Click("MAINMENU/Settings/Apply");
             Assert.Equal(1, PlayerPrefs.GetInt("EdgeDetection", 0));
-            Assert.Equal(100, PlayerPrefs.GetInt("Volume", 0));
+            Assert.Equal(40, PlayerPrefs.GetInt("Volume", 0));
+            Assert.Equal(0.4f, AudioListener.volume);
             Assert.True(GameHost.Find("MAINMENU/Menu", true).activeSelf);
             Assert.False(GameHost.Find("MAINMENU/Settings", true).activeSelf);
         }

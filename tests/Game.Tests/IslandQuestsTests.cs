@@ -50,6 +50,11 @@ namespace Game.Tests
             var quests = CGameManager.manager.questDataBase;
             var backpack = CGameManager.manager.playerInventory.inventoryBackpack;
             int wood = Count(backpack, 10);
+            // The old map picked up first (its quest, 2, is shown to him later).
+            StandAt(host, site, 4, 6);
+            Tap(host, "OldMap");
+            host.Frames(60);
+            host.Click("CanvasPlayer/NewQuest/Close");
             StandAt(host, site, 4, 2);
             Tap(host, "Scientist");
             host.Frames(60);
@@ -83,6 +88,17 @@ namespace Game.Tests
             Assert.NotNull(GameHost.Find("CanvasPlayer/Rewards", false));
             Assert.Equal("Good to see you again, friend.", Text(host, "CanvasPlayer/Dialogue/Story"));
             Assert.Equal("Quests/ScientistThanks", site.Find("Scientist").GetComponent<CWorldObjectBase>().parameters.stringVarible01);
+
+            // Then: the bunker's defence gives the fortification quest (3); the tree brought does quest 5, the old map
+            // shown quest 2.
+            foreach (var option in new[] { 4, 2, 1, 3, 2, 1, 6, 1 })
+            {
+                host.Click(Answers + "Option" + option);
+                host.Frames(60);
+            }
+            Assert.True(quests.IsQuestActive(3));
+            Assert.True(quests.IsQuestDone(5));
+            Assert.True(quests.IsQuestDone(2));
         }
 
         [Fact]
@@ -90,6 +106,8 @@ namespace Game.Tests
         {
             var host = NewIsland(out var site);
             var player = CGameManager.manager.playerObject.transform;
+            var fishing = site.Find("FishingGrid").GetComponent<CFishingGrid>();
+            fishing.spawnChance = 1;
             var raft = site.Find("Raft").GetComponent<CRaftBase>();
             StandAt(host, site, 2, 10);
             var use = GameHost.Find("UseButton", false);
@@ -119,9 +137,26 @@ namespace Game.Tests
             Assert.Equal(bunker.Find("EntrancePoint").position, player.position);
             Assert.True(CGameManager.manager.dayNightCycle.isInHouse);
             host.Frames(60);
+            // The bandage in it is taken with the Pick button.
+            var backpack = CGameManager.manager.playerInventory.inventoryBackpack;
+            int kits = Count(backpack, 14);
+            player.position = bunker.Find("ITEMS/Bandage").position + new Vector3(0, 0, -1);
+            host.Frames(2);
+            Input.SetButton("PickItems", true);
+            host.Frames(1);
+            Input.SetButton("PickItems", false);
+            host.Frames(60);
+            Assert.Equal(kits + 1, Count(backpack, 14));
+            player.position = bunker.Find("EntrancePoint").position;
             Tap(host, "/INTERIORS/Bunker/Exit");
             Assert.Equal(site.Find("BunkerDoor/ExitPoint").position, player.position);
             Assert.False(CGameManager.manager.dayNightCycle.isInHouse);
+
+            // The fishing grid has caught a fish (item 15) and opens as a chest when the player comes by.
+            StandAt(host, site, 14, 13);
+            host.Frames(80);
+            Assert.Same(fishing.itemContainer, CGameManager.manager.playerInventory.nearestContainer);
+            Assert.True(Count(fishing.itemContainer, 15) > 0);
         }
         [Fact]
         public void QuestsCountAndAreNotTakenTwiceTechZoneAndTheRaftAtSea()

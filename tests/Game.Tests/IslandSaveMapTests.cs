@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Host;
 using UnityEngine;
@@ -52,6 +53,17 @@ namespace Game.Tests
             gm.mapDrawer.MoveCustomMarkerObjectToMarker(1);
             Assert.Equal(ruin.transform.position, GameHost.Find("Waypoint", false).transform.position);
             Assert.True(GameHost.Find("CanvasPlayer/HUD/WaypointArrow", true).activeSelf);
+
+            // A tap on the open map, at the ruin's marker, puts the waypoint at the ruin.
+            host.Click("CanvasPlayer/HUD/MapButton");
+            host.Frames(5);
+            var onMap = ruinMarker.transform.position;
+            host.Execute(FormattableString.Invariant($"mouse {onMap.x} {onMap.y}"), TextWriter.Null);
+            gm.mapDrawer.MoveCustomMarkerObject(Vector3.zero);
+            Assert.True(host.Click("CanvasPlayer/Map/View/Content/Image"));
+            var waypoint = GameHost.Find("Waypoint", false).transform.position;
+            Assert.Equal(ruin.transform.position.x, waypoint.x, 1);
+            Assert.Equal(ruin.transform.position.z, waypoint.z, 1);
             Directory.Delete(data, true);
         }
 
@@ -64,6 +76,13 @@ namespace Game.Tests
             var ruin = GameHost.Find("WORLD/Monuments/Ruin(Clone)", false);
             gm.playerObject.transform.position = ruin.transform.position + new Vector3(-6, 0, 0);
             host.Frames(110);
+            // The camp's wood and note picked up.
+            gm.playerObject.transform.position = GameHost.Find("WORLD/Monuments/Camp(Clone)/Wood", false).transform.position + new Vector3(0, 0, -1);
+            host.Frames(60);
+            Input.SetButton("PickItems", true);
+            host.Frames(1);
+            Input.SetButton("PickItems", false);
+            host.Frames(60);
             // Just before morning, hungry: the night turns to day 2 and the daily autosave writes slot 2.
             gm.playerStats.parameters.foodCurrent = 50;
             gm.dayNightCycle.currentDayTime = 5.95f;
@@ -96,6 +115,10 @@ namespace Game.Tests
             Assert.Equal(ruinAt, ruin.transform.position);
             Assert.True(ruin.GetComponent<CPersistentMarkerPlacer>().parameters.boolVarible01);
             Assert.True(GameHost.Find("CanvasPlayer/Map/View/Content/Image/RuinMarker(Clone)", true).activeSelf);
+            // The items picked up stay gone, and every later object of the monuments gets its own parameters back.
+            Assert.All(GameHost.Find("WORLD/Monuments/Camp(Clone)", false).GetComponentsInChildren<CPickableItem>(true), i => Assert.False(i.gameObject.activeSelf));
+            var locked = GameHost.Find("WORLD/Monuments/Hideout(Clone)/LockedChest", false).GetComponent<CChestContainer>().parameters;
+            Assert.Equal((13, 2, true), (locked.ItemsContentById[0].id, locked.ItemsContentById[0].count, locked.armed));
             Directory.Delete(data, true);
         }
     }

@@ -47,7 +47,7 @@ namespace Game.Tests
             Input.SetAxis("Vertical", 0);
             Assert.Equal(2.4f, Vector3.Distance(start, player.position), 2);
             Assert.True(GameHost.Find("Creature/Alarm", false) != null);
-            Assert.True(GameHost.Find("Creature/Speech/Bubble", false) != null);
+            Assert.Equal("谁在那儿？", GameHost.Find("Creature/Speech/Bubble", false).GetComponent<UnityEngine.UI.Text>().text);
 
             // The next swing hits no creature, so it chops the tree behind: one chunk of wood.
             Input.SetButton("AttackShort", true);

@@ -18,6 +18,12 @@ namespace Game.Tests
             Assert.Null(LocalizationText.GetLocalizeTextByKey("MAIN MENU"));
             Assert.Equal("", LocalizationText.GetLocalizeTextByKey(""));
             Assert.Equal("Play", LocalizationText.GetLocalizeTextByKey("Play", "Play"));
+            // Every name and description the island's item catalogue shows is a key of the table.
+            using var catalogue = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(Engine.ResourcesRoot, "Items.json")));
+            foreach (var kind in catalogue.RootElement.EnumerateObject())
+                foreach (var item in kind.Value.EnumerateArray())
+                    foreach (var field in new[] { "name", "localizedDescription" })
+                        if (item.TryGetProperty(field, out var key)) Assert.True(LocalizationText.dictionary1.ContainsKey(key.GetString()), key.GetString());
         }
 
         // B25: MenuScene reads Global_Strings for the intro and fills LocalizationText for the new-world panel.
