@@ -158,6 +158,7 @@ public class LocalizationText : MonoBehaviour
             dictionary1.Add("It's made of wood", "用木板做的");
             dictionary1.Add("fish", "鱼");
             dictionary1.Add("Fish in a marsh", "沼泽地里的鱼");
+            dictionary1.Add("Fishing grid", "渔网");
             dictionary1.Add("It looks like he wants to go there.", "看起来他想去那.");
             dictionary1.Add("first-aid case", "急救箱");
             dictionary1.Add("Reliable treatment", "可靠的治疗方法");

@@ -231,6 +231,7 @@ namespace Host.Scenes
             fishing.spawnChance = 2;
             fishing.fishEffect = grid.AddComponent<ParticleSystem>();
             fishing.parameters.ItemsContentById = new BIITemShort[0];
+            fishing.shiftButtonsPos = new Vector3(0, 2, 0);
 
             // Floor spikes: they rise against whatever attackable stands on them.
             var spikes = Child(site, "FloorSpikes");
