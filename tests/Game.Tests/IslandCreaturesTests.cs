@@ -58,8 +58,11 @@ namespace Game.Tests
             Assert.True(zombie.parameters.health <= 0);
             Assert.NotNull(GameHost.Find("Bandage(Clone)", false));
 
-            // The player's own swing reaches any creature: a wolf beside it takes the blow.
+            // The player's own swing reaches any creature: a wolf beside it takes the blow (the other living creatures, the
+            // pet among them, are put away, as the nearest would take it).
             var wolf = Engine.AllObjects(false).Select(g => g.GetComponent<CAIWolf>()).First(w => w != null);
+            foreach (var other in Engine.AllObjects(false).Where(g => g.GetComponent<CAIBase>() != null && g != wolf.gameObject && g != zombie.gameObject).ToList())
+                other.SetActive(false);
             wolf.transform.position = player.transform.position + new Vector3(1.5f, 0, 0);
             float wolfHealth = wolf.parameters.health;
             Input.SetButton("Fire1", true);
