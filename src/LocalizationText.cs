@@ -58,6 +58,7 @@ public class LocalizationText : MonoBehaviour
             // Russian source strings are keys alongside the English ones. Lookups pass the text
             // exactly as the game displays it, with the same case.
             dictionary1.Add("КАЖЕТСЯ Я ЧТО ТО СЛЫШАЛ", "什么声音？");
+            dictionary1.Add("Who's there?", "谁在那儿？");
             // The leading and trailing spaces are part of the key. A trimmed lookup of this text
             // misses and falls back.
             dictionary1.Add(" ЧТО ТО СЛОМАЛОСЬ ", "什么东西坏了");
@@ -157,6 +158,7 @@ public class LocalizationText : MonoBehaviour
             dictionary1.Add("It's made of wood", "用木板做的");
             dictionary1.Add("fish", "鱼");
             dictionary1.Add("Fish in a marsh", "沼泽地里的鱼");
+            dictionary1.Add("Fishing grid", "渔网");
             dictionary1.Add("It looks like he wants to go there.", "看起来他想去那.");
             dictionary1.Add("first-aid case", "急救箱");
             dictionary1.Add("Reliable treatment", "可靠的治疗方法");
@@ -233,6 +235,7 @@ public class LocalizationText : MonoBehaviour
             dictionary1.Add("A campfire with a pan", "带平底锅的篝火");
             dictionary1.Add("You can use it to make food.", "你可以用它来做食物。");
             dictionary1.Add("workbench", "工作台");
+            dictionary1.Add("Tools to make finer things", "制作更精细东西的工具");
             dictionary1.Add("Used to make things", "用来制作东西的");
             dictionary1.Add("timber door", "木门");
             dictionary1.Add("Just a simple door", "只是一扇简单的门");
