@@ -128,7 +128,7 @@ namespace Host
         static IEnumerable<T> Handlers<T>(GameObject go) =>
             go.GetComponents<Component>().Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)).Cast<T>().ToList();
 
-        /// <summary>A tap on a world object: the mouse goes over it on the main camera's screen, presses and lets go within the next frame.</summary>
+        /// <summary>A tap on a world object: the mouse goes over it on the main camera's screen, presses for a frame (run here) and lets go on the next.</summary>
         public bool Tap(string path)
         {
             var go = Find(path, false);
@@ -137,6 +137,7 @@ namespace Host
             var collider = go.GetComponent<Collider>();
             var screen = camera.WorldToScreenPoint(collider != null ? collider.bounds.center : go.transform.position);
             Input.SetMouse(new Vector3(screen.x, screen.y, 0), 0, true);
+            Frames(1);
             Input.SetMouse(new Vector3(screen.x, screen.y, 0), 0, false);
             return true;
         }

@@ -392,6 +392,8 @@ public class BlockAdder
 			}
 			chunk.markedUpdate = true;
 			chunk.isBlockDirty = true;
+			// A two-cell block's second half may lie in the next chunk, which is saved too.
+			this.map.GetChunk(num7 + BlockAdder.blockAdjacentOffset[num25].x >> 4, num9 + BlockAdder.blockAdjacentOffset[num25].z >> 4).isBlockDirty = true;
 			int num27 = 0;
 			int num28 = 0;
 			// A block on a chunk edge also changes the neighbor's mesh, so that chunk is rebuilt.

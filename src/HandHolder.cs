@@ -153,7 +153,7 @@ public class HandHolder : MonoBehaviour
 
     /// <summary>
     /// The magic and gain cool times fill their ratios from 0 to 1, shown on the HUD's buttons. The
-    /// drop gauge fills while the finger stays; full, one of the item in hand falls ahead of the player.
+    /// drop gauge fills while the finger stays; full, one of the item in hand falls ahead, the way the player looks.
     /// </summary>
     private void Update()
     {
@@ -175,7 +175,7 @@ public class HandHolder : MonoBehaviour
         }
         CancelDropItem();
         S_EssePlayer player = MonoInstance<World>.instance.cytarenVib_Man;
-        Vector3 ahead = player.transform.forward * DROP_DISTANCE;
+        Vector3 ahead = Vector3.Scale(player.camTransform.forward, new Vector3(1f, 0f, 1f)).normalized * DROP_DISTANCE;
         AABB aabb = new AABB { MinX = player.aabb.MinX + ahead.x, MinY = player.aabb.MinY, MinZ = player.aabb.MinZ + ahead.z, MaxX = player.aabb.MaxX + ahead.x, MaxY = player.aabb.MaxY, MaxZ = player.aabb.MaxZ + ahead.z };
         MonoInstance<FallObjectController>.instance.CreateFallObject(aabb, holdEntry.id, 1);
         RemoveCurrentHoldItem();

@@ -87,7 +87,7 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
     }
 
     /// <summary>
-    /// Ores in the stone, trees, bushes and flowers on the ground, and the buildings of the
+    /// Ores in the stone, trees, bushes, flowers and tall grass on the ground, and the buildings of the
     /// chunk's biome; the chunk's own random comes from the seed and its position.
     /// </summary>
     public void Populate(Map worldData, Chunk chunk)
@@ -156,7 +156,7 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
         BlockType ground = map.GetBlockType(x, y - 1, z);
         if (ground == BlockType.GrassLand) {
             int kind = random.Next(6);
-            BlockType plant = kind == 0 ? BlockType.BerryTree : kind == 1 ? BlockType.Rose : kind == 2 ? BlockType.Sunflower : BlockType.Flower;
+            BlockType plant = kind == 0 ? BlockType.BerryTree : kind == 1 ? BlockType.Rose : kind == 2 ? BlockType.Sunflower : kind == 3 ? BlockType.Grass : BlockType.Flower;
             map.SetBlockType(x, y, z, plant);
         }
         else if (ground == BlockType.Sand && biome == Biome.DESERT && random.Next(3) == 0) {

@@ -136,7 +136,7 @@ public class UIPurchaseComfirmation : MonoBehaviour
         buyModel = 1;
         isNeedCraft = false;
         Debug.Log("decription======"+description);
-		txtDescription.text = LocalizationText.GetLocalizeTextByKey(description);
+		txtDescription.text = description;
         this.price = price;
         this.moneyType = moneyType;
         purchaseCallBack = callBack;
@@ -161,6 +161,7 @@ public class UIPurchaseComfirmation : MonoBehaviour
     {
         buyModel = 0;
         isNeedCraft = true;
+        txtDescription.text = description;
         moneyType = MoneyType.Coin;
         purchaseCallBack = callBack;
         this.jumpType = jumpType;

@@ -756,7 +756,7 @@ public class World : MonoInstance<World>
 		loadedProgress = 0.4f;
 		yield return new WaitForEndOfFrame ();
 		MyProfiler.Start();
-		GenerateWorldDecorations ( allVisibleChunks );
+		GenerateWorldDecorations ( allChunks );
 		MyProfiler.EndAndLog ("Generate World Decorations");
 		// The base camp is generated once per world. The flag is saved with the world data, so
 		// reloads skip it.

@@ -135,7 +135,9 @@ namespace Game.Tests
             Hold(world, 260, 1, 50);
             var spider = Beside(world, AnimalType.spider);
             spider.SetHealth(spider.maxHealth);
-            Tap(host);
+            // The host's tap on it: the button down for a frame, up on the next.
+            Assert.True(host.Tap(UnityEngine.Hosting.Engine.PathOf(spider.gameObject)));
+            host.Frames(1);
             Assert.Equal(6, spider.GetHealth());
             Assert.Equal(49, world.itemPackage.itemEntrys.First(e => e.id == 260).durability);
             // A second tap within a second is not felt; the spider bites back.

@@ -214,6 +214,7 @@ namespace Game.Tests
             // The slot is empty: a tap opens the dialog; the video never rewards, 10 wood (what planks ask) do.
             Tap(host);
             Assert.True(GameHost.Find("UI Root/PurchaseComfirmation/Craft", false) != null);
+            Assert.Contains(("UI Root/PurchaseComfirmation/Description", "Get a new one?"), host.Texts());
             Assert.True(host.Click("UI Root/PurchaseComfirmation/Craft/Watch"));
             Assert.Equal(0, World.instance.itemPackage.GetItemCount((int)BlockType.WoodPlank));
             Give(5, 10);

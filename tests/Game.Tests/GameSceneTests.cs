@@ -123,6 +123,9 @@ namespace Game.Tests
             Assert.True(cameInside.chunkGameObject.hasConvertToUnityMesh);
             Assert.True(File.Exists(ChunkProvider.GetChunkFile(changed.chunkX, changed.chunkZ)));
             Assert.False(changed.isBlockDirty);
+            // The old rect's outer column, now seen, was populated at load: it has its plants and trees.
+            var plants = new[] { BlockType.BerryTree, BlockType.Rose, BlockType.Sunflower, BlockType.Flower, BlockType.Grass, BlockType.Wood, BlockType.Cactus };
+            Assert.Contains(Enumerable.Range(minZ, 16), z => plants.Any(t => Count(map, map.GetChunk(minX + 15, z), t) > 0));
 
             // A move of 512 blocks or more moves the origin in steps of 512: x 1300 gives 1024.
             world.TransportPlayer(new Vector3(1300.5f, 70, 8.5f));
@@ -142,6 +145,8 @@ namespace Game.Tests
             var host = new GameHost();
             var world = EnterWorld(host, data);
             var map = world.cytarenVib_Map;
+            // Tall grass, the wheat seeds' source, grows on the generated grass land.
+            Assert.Contains(map.GetAllChunks(), c => Count(map, c, BlockType.Grass) > 0);
 
             // World ticks (once a second): still water, as a bucket pours it, is a source: it falls as flowing water
             // onto the camp floor, which spreads, and meets lava as stone.

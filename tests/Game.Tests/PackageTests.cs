@@ -61,6 +61,10 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/Package/Tool/Items/item1/Icon"));
             Assert.Same(sword, world.itemPackage.GetItemPackageEntry(2));
             Assert.Equal("item260", Icon("UI Root/Package/Tool/Short/Item2").spriteName);
+            // Expand asks in the purchase dialog, which shows its text.
+            Assert.True(host.Click("UI Root/Package/Tool/Items/Expand"));
+            Assert.Contains(("UI Root/PurchaseComfirmation/Description", "Add a row to your package"), host.Texts());
+            Assert.True(host.Click("UI Root/PurchaseComfirmation/Buy/Close"));
             Assert.True(host.Click("UI Root/Package/Close"));
             Assert.False(Active("UI Root/Package"));
             Assert.True(Active("UI Root/Playing/ShortPackage/Item2/Durability"));
@@ -69,7 +73,7 @@ namespace Game.Tests
             Assert.Equal(Item.woodSword.id, world.handHolder.currentHoldItemId);
 
             // Drop: a finger held on the selected slot fills the gauge and, full, throws the item in hand ahead; let go
-            // early, nothing falls.
+            // early, nothing falls. It falls the way the player looks (here -z), not behind.
             var gauge = GameHost.Find("UI Root/Playing/ShortPackage/DropPercentage", false).GetComponent<UISprite>();
             Assert.True(host.Press("UI Root/Playing/ShortPackage/Item2", true));
             host.Frames(10);
@@ -78,11 +82,12 @@ namespace Game.Tests
             host.Frames(60);
             Assert.False(gauge.enabled);
             Assert.Equal(1, world.itemPackage.GetItemCount(Item.woodSword.id));
+            world.cytarenVib_Man.SetRotation(Quaternion.Euler(30, 180, 0));
             Assert.True(host.Press("UI Root/Playing/ShortPackage/Item2", true));
             host.Frames(60);
             Assert.False(gauge.enabled);
             Assert.Equal(0, world.itemPackage.GetItemCount(Item.woodSword.id));
-            Assert.NotNull(GameHost.Find("FallObjects/FallObject" + Item.woodSword.id, false));
+            Assert.True(GameHost.Find("FallObjects/FallObject" + Item.woodSword.id, false).transform.position.z < world.cytarenVib_Man.transform.position.z - 3f);
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -47,6 +47,10 @@ namespace Game.Tests
             world.itemPackage.AddItem(5, 3);
             int stoneY = Place(world, 4, px + 4, pz);
             int portalY = Place(world, (int)BlockType.PortalBase, px, pz + 5);
+            // A bed on a chunk's edge, its head in the next chunk.
+            world.itemPackage.AddItem((int)BlockType.BedFeet, 1);
+            int bedY = Place(world, (int)BlockType.BedFeet, px, pz | 15);
+            Assert.Equal(BlockType.BedHead, map.GetBlockType(px, bedY, (pz | 15) + 1));
             int dugY = map.GetPrecipitationHeight(px - 4, pz) - 1;
             world.blockRemover.RemoveBlockAt(px - 4, dugY, pz, false);
             var oven = new Vector3i(px, 40, pz - 5);
@@ -98,6 +102,7 @@ namespace Game.Tests
             Assert.Equal(BlockType.Stone, map.GetBlockType(px + 4, stoneY, pz));
             Assert.Equal(BlockType.PortalBase, map.GetBlockType(px, portalY, pz + 5));
             Assert.Equal(BlockType.Air, map.GetBlockType(px - 4, dugY, pz));
+            Assert.Equal(BlockType.BedHead, map.GetBlockType(px, bedY, (pz | 15) + 1));
             Assert.Equal(4, world.itemPackage.GetItemCount(4));
             Assert.Equal(2, world.itemPackage.GetItemCount(5));
             Assert.Equal(0, world.itemPackage.GetItemCount((int)BlockType.PortalBase));
