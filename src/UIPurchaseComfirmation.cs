@@ -136,7 +136,7 @@ public class UIPurchaseComfirmation : MonoBehaviour
         buyModel = 1;
         isNeedCraft = false;
         Debug.Log("decription======"+description);
-		txtDescription.text = description;
+		txtDescription.text = LocalizationText.GetLocalizeTextByKey(description, description);
         this.price = price;
         this.moneyType = moneyType;
         purchaseCallBack = callBack;
