@@ -392,9 +392,9 @@ public class CPlayerMovement : MonoBehaviour
         Collider[] hitColliders = Physics.OverlapSphere(transform.position, gatherRadius*itemFromHands.attackDistanceMultiplyer);
         foreach (var hitCollider in hitColliders)
         {
-            CAIBase aiObj = hitCollider.GetComponent<CAIBase>();
+            CAIBase aiObj = hitCollider.GetComponent<CAIPet>() == null ? hitCollider.GetComponent<CAIBase>() : null;
             CGatherableObject gatherObject = hitCollider.GetComponent<CGatherableObject>();
-            CBuildableItem buildableObject = hitCollider.GetComponent<CBuildableItem>();
+            CWorldObjectBase buildableObject = hitCollider.GetComponent<CBarricadeObject>() ? hitCollider.GetComponent<CWorldObjectBase>() : hitCollider.GetComponent<CBuildableItem>();
 
             // A collider that is no nearer than the current pick is skipped, unless it is a
             // monster and no monster is picked yet; monsters therefore win over closer resources

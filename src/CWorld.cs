@@ -418,6 +418,11 @@ public class CWorld : dalvinia.world.UniversalWorld
     static void RestoreParameters(CWorldObjectBase worldObject, CWorldObjectBaseParameters saved)
     {
         worldObject.parameters.CopyFrom(saved);
+        // Bushes, trees and rocks draw their state only in OnEnable, which ran before the saved parameters came back.
+        if (worldObject.isActiveAndEnabled && (worldObject is CGatherableObjectSimple || worldObject is CGatherableObject))
+        {
+            worldObject.SendMessage("OnEnable");
+        }
         CChestContainer chest = worldObject.GetComponent<CChestContainer>();
         if (chest)
         {

@@ -280,7 +280,11 @@ namespace Host.Scenes
             // Only hits of 55 or more break into it.
             var barricade = At(new GameObject("Barricade"), hideout, 4, 7.5f);
             barricade.layer = LayerMask.NameToLayer("Attackable");
-            barricade.AddComponent<BoxCollider>().size = new Vector3(4, 2, 0.5f);
+            // A blocker that zombies and wolves turn on, standing on the ground.
+            barricade.tag = "BuildableItem";
+            var boardsBox = barricade.AddComponent<BoxCollider>();
+            boardsBox.size = new Vector3(4, 2, 0.5f);
+            boardsBox.center = new Vector3(0, 1, 0);
             var barricadeBase = barricade.AddComponent<CWorldObjectBase>();
             barricadeBase.parameters.health = 100;
             var boards = barricade.AddComponent<CBarricadeObject>();

@@ -71,7 +71,7 @@ namespace Host.Scenes
         static void ItemPrefabs()
         {
             foreach (var (id, name) in new[] { (Wood, "Wood"), (Stone, "Stone"), (Berries, "Berries"), (Water, "Water"), (Bandage, "Bandage"),
-                (Axe, "Axe"), (Torch, "Torch"), (AxeRecipe, "Recipe"), (Note, "Note"), (15, "Fish") })
+                (Axe, "Axe"), (Torch, "Torch"), (AxeRecipe, "Recipe"), (Note, "Note"), (15, "Fish"), (41, "ChristmasTree") })
                 Resources.Register("Items/" + name, Engine.MakeAsset(Pickup(name, id)));
             Resources.Register("Items/AxeInHands", Prefab("AxeInHands"));
             var torch = Prefab("TorchInHands");
@@ -153,9 +153,10 @@ namespace Host.Scenes
             inventory.uiInventoryUIObject = Child(screens, "Frame");
             inventory.uiCraft = Panel(screens, "Craft");
 
-            // Backpack: its grid, its item info, filters, the quest-items tab and what can be done with the selection.
+            // Backpack: its grid, filters, the quest-items tab and what can be done with the selection; the item info is in the
+            // frame, shown beside a chest too.
             var backpackScreen = inventory.uiInventory = Panel(screens, "Backpack");
-            var info = Child(backpackScreen, "Info").AddComponent<BISimpleSelectionInfo>();
+            var info = Child(inventory.uiInventoryUIObject, "Info").AddComponent<BISimpleSelectionInfo>();
             info.itemType = ESelectionInfoType.item;
             info.typeText = Label(info.gameObject, "Type").GetComponent<Text>();
             info.infoText = Label(info.gameObject, "Text").GetComponent<Text>();
@@ -255,6 +256,8 @@ namespace Host.Scenes
             At(Pickup("Wood", Wood), camp, 2, 2);
             At(Pickup("Wood", Wood), camp, 2.5f, 1.5f);
             At(Pickup("Note", Note), camp, 1.5f, 2.5f);
+            // On the island to the south, the Christmas tree that quest 5 asks for.
+            if (p.separateIsland) At(Pickup("ChristmasTree", 41), camp, 3, 3);
             // Part of the monument: taken, they are only hidden, so the monument's save keeps that and each object's own place.
             foreach (var item in camp.GetComponentsInChildren<CPickableItem>(true)) item.isWorldItem = true;
 

@@ -44,7 +44,8 @@ namespace Host.Scenes
                     questScript = bunkerScriptPrefab != null ? bunkerScriptPrefab.GetComponent<CQuestBaseScript>() : null },
                 // Asked for by the scientist once he is healed; the boat leaves for the other island while it is on.
                 new CQuest { id = 5, name = "Picking trees", type = EQuestType.get,
-                    description = "A man in elvish costume asked you to get a Christmas tree on a nearby island, so scientists can celebrate the new year. A boat to the south." },
+                    description = "A man in elvish costume asked you to get a Christmas tree on a nearby island, so scientists can celebrate the new year. A boat to the south.",
+                    neededItems = new[] { new BIItem { id = 41, count = 1 } } },
             };
 
             // The popup that shows a new quest, one at a time.
@@ -146,6 +147,7 @@ namespace Host.Scenes
             // The old map: picking it up adds the secret file quest.
             var file = Child(site, "OldMap");
             file.transform.localPosition = new Vector3(4, 0, 8);
+            file.tag = "PickableItem";
             file.layer = LayerMask.NameToLayer("PickableItems");
             file.AddComponent<BoxCollider>();
             var pickable = file.AddComponent<CPickableItem>();

@@ -143,9 +143,27 @@ namespace Game.Tests
 
             // The hideout's barricade only gives to hits of 55 or more, and falls at no health.
             var barricade = GameHost.Find("WORLD/Monuments/Hideout(Clone)/Barricade", false);
-            // It stands where the creatures' attacks look for what they hit.
+            // It stands on the ground, where the creatures' attacks look for what they hit. The player's swing reaches it, and
+            // so does a zombie chasing the player, who has run on beyond it out of its reach: too weak, both.
+            Assert.Equal(0f, barricade.GetComponent<Collider>().bounds.min.y, 2);
             Assert.Contains(Physics.OverlapSphere(barricade.transform.position, 1f, LayerMask.GetMask("Building", "Attackable", "PickableItems")), c => c.gameObject == barricade);
-            barricade.SendMessage("TakeDamage", new CDamage(30, creature.gameObject));
+            var player = CGameManager.manager.playerObject;
+            var hits = barricade.AddComponent<Hitter>();
+            player.transform.position = barricade.transform.position - barricade.transform.forward;
+            host.Click("CanvasPlayer/HUD/Quickbar/Cells/Cell(Clone)#0");
+            Input.SetButton("Fire1", true);
+            host.Frames(1);
+            Input.SetButton("Fire1", false);
+            host.Frames(40);
+            Assert.True(hits.taken > 0);
+            hits.taken = 0;
+            var zombie = Object.Instantiate(Host.Scenes.Island.zombiePrefab, barricade.transform.position + barricade.transform.forward * 2, Quaternion.identity);
+            host.Frames(1);
+            zombie.SendMessage("TakeDamage", new CDamage(1, player));
+            player.transform.position = barricade.transform.position - barricade.transform.forward * 21;
+            host.Frames(300);
+            Assert.True(hits.taken > 0);
+            Object.Destroy(zombie);
             Assert.Equal(100f, barricade.GetComponent<CWorldObjectBase>().parameters.health);
             barricade.SendMessage("TakeDamage", new CDamage(60, creature.gameObject));
             Assert.Equal(40f, barricade.GetComponent<CWorldObjectBase>().parameters.health);

@@ -58,18 +58,21 @@ namespace Game.Tests
             Assert.True(zombie.parameters.health <= 0);
             Assert.NotNull(GameHost.Find("Bandage(Clone)", false));
 
-            // The player's own swing reaches any creature: a wolf beside it takes the blow (the other living creatures, the
-            // pet among them, are put away, as the nearest would take it).
+            // The player's own swing reaches any creature but its pet: a wolf beside it takes the blow, the pet nearer takes
+            // none (the other living creatures are put away, as the nearest would take it).
             var wolf = Engine.AllObjects(false).Select(g => g.GetComponent<CAIWolf>()).First(w => w != null);
-            foreach (var other in Engine.AllObjects(false).Where(g => g.GetComponent<CAIBase>() != null && g != wolf.gameObject && g != zombie.gameObject).ToList())
+            var pet = GameHost.Find("Pet", false).GetComponent<CAIPet>();
+            foreach (var other in Engine.AllObjects(false).Where(g => g.GetComponent<CAIBase>() != null && g != wolf.gameObject && g != zombie.gameObject && g != pet.gameObject).ToList())
                 other.SetActive(false);
             wolf.transform.position = player.transform.position + new Vector3(1.5f, 0, 0);
+            pet.transform.position = player.transform.position + new Vector3(-0.5f, 0, 0);
             float wolfHealth = wolf.parameters.health;
             Input.SetButton("Fire1", true);
             host.Frames(1);
             Input.SetButton("Fire1", false);
             host.Frames(40);
             Assert.True(wolf.parameters.health < wolfHealth);
+            Assert.Equal(40f, pet.parameters.health);
             host.Frames(410);
             Assert.True(zombie == null);
             Directory.Delete(data, true);

@@ -24,13 +24,13 @@ namespace Game.Tests
         static string Data() => Path.Combine(Path.GetTempPath(), "island-items-" + Path.GetRandomFileName());
 
         /// <summary>The camp lies where the world put it (on a new island each run); the player is set beside one of its
-        /// spots. What else the island put there by chance is put away: a creature would take the swing (a fight's noise
-        /// is 100), and so would one of the island's trees just outside the camp (each stands up to a unit off its cell),
-        /// when nearer than the spot's own.</summary>
+        /// spots. What else the island put there by chance is put away: a creature but the pet would take the swing (a
+        /// fight's noise is 100), and so would one of the island's trees just outside the camp (each stands up to a unit off
+        /// its cell), when nearer than the spot's own.</summary>
         static void StandAt(string campChild, float dx, float dz)
         {
             var camp = GameHost.Find("WORLD/Monuments/Camp(Clone)", false).transform;
-            foreach (var other in Engine.AllObjects(false).Where(o => o.GetComponent<CAIBase>() != null || (o.GetComponent<CGatherableObject>() != null && o.transform.parent != camp)).ToList())
+            foreach (var other in Engine.AllObjects(false).Where(o => (o.GetComponent<CAIBase>() != null && o.GetComponent<CAIPet>() == null) || (o.GetComponent<CGatherableObject>() != null && o.transform.parent != camp)).ToList())
                 other.SetActive(false);
             var at = camp.Find(campChild).position;
             CGameManager.manager.playerObject.transform.position = at + new Vector3(dx, 0, dz);
@@ -67,8 +67,10 @@ namespace Game.Tests
             var shift = gm.smoothCamera.transform.position - player.position;
             Assert.Equal(12f, shift.y, 0);
 
-            // The axe in hand, a swing at the tree in reach: 20 damage breaks two chunks of 10, and makes a noise.
+            // The axe in hand, a swing at the tree in reach, the pet beside: 20 damage breaks two chunks of 10, and makes a
+            // noise.
             StandAt("Tree", -1.5f, 0);
+            GameHost.Find("Pet", false).transform.position = player.position + new Vector3(-0.5f, 0, 0);
             host.Click("CanvasPlayer/HUD/Quickbar/Cells/Cell(Clone)#0");
             Assert.Equal("AxeInHands(Clone)", gm.playerInventory.RHand.transform.GetChild(0).name);
             Input.SetButton("Fire1", true);
@@ -113,7 +115,7 @@ namespace Game.Tests
             // Eat a berry: its info shows, food rises by 15, one fewer left.
             gm.playerStats.parameters.foodCurrent = 50;
             host.Click(cells + "0");
-            Assert.Contains("浆果", GameHost.Find("CanvasPlayer/Inventory/Backpack/Info/Text", false).GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Contains("浆果", GameHost.Find("CanvasPlayer/Inventory/Frame/Info/Text", false).GetComponent<UnityEngine.UI.Text>().text);
             host.Click("CanvasPlayer/Inventory/Backpack/Use");
             Assert.Equal(65f, gm.playerStats.parameters.foodCurrent);
             Assert.Equal(2, backpack[0].count);
@@ -164,6 +166,9 @@ namespace Game.Tests
             // The backpack's grid is beside the chest's: a wood dragged across goes in.
             Assert.True(host.Drag(cells + "4", "CanvasPlayer/Inventory/Chest/Grid/Cells/Cell(Clone)#5"));
             Assert.Equal(15, inventory.nearestContainer.CountItems(new BIItem { id = 10 }));
+            // A chest cell tapped shows its item's info.
+            host.Click("CanvasPlayer/Inventory/Chest/Grid/Cells/Cell(Clone)#5");
+            Assert.Contains("树", GameHost.Find("CanvasPlayer/Inventory/Frame/Info/Text", false).GetComponent<UnityEngine.UI.Text>().text);
             host.Click("CanvasPlayer/Inventory/Chest/TakeAll");
             Assert.Equal(0, inventory.nearestContainer.Content.Sum(i => i.count));
             Assert.Equal(4, inventory.inventoryBackpack.CountItems(new BIItem { id = 11 }));

@@ -50,9 +50,10 @@ namespace Game.Tests
             var quests = CGameManager.manager.questDataBase;
             var backpack = CGameManager.manager.playerInventory.inventoryBackpack;
             int wood = Count(backpack, 10);
-            // The old map picked up first (its quest, 2, is shown to him later).
+            // The old map picked up first, with the HUD's pick button (its quest, 2, is shown to him later).
             StandAt(host, site, 4, 6);
-            Tap(host, "OldMap");
+            host.Frames(60);
+            Assert.True(host.Click("CanvasPlayer/HUD/Pick"));
             host.Frames(60);
             host.Click("CanvasPlayer/NewQuest/Close");
             StandAt(host, site, 4, 2);
@@ -89,13 +90,21 @@ namespace Game.Tests
             Assert.Equal("Good to see you again, friend.", Text(host, "CanvasPlayer/Dialogue/Story"));
             Assert.Equal("Quests/ScientistThanks", site.Find("Scientist").GetComponent<CWorldObjectBase>().parameters.stringVarible01);
 
-            // Then: the bunker's defence gives the fortification quest (3); the tree brought does quest 5, the old map
-            // shown quest 2.
-            foreach (var option in new[] { 4, 2, 1, 3, 2, 1, 6, 1 })
+            // Then: the bunker's defence gives the fortification quest (3); the tree not yet brought leaves quest 5 on, the
+            // old map shown does quest 2; once the Christmas tree is in the quest items, quest 5 is done.
+            void Answer(params int[] options)
             {
-                host.Click(Answers + "Option" + option);
-                host.Frames(60);
+                foreach (var option in options)
+                {
+                    host.Click(Answers + "Option" + option);
+                    host.Frames(60);
+                }
             }
+            Answer(4, 2, 1, 3, 2);
+            Assert.Equal("You have not brought it yet.", Text(host, "CanvasPlayer/Dialogue/Story"));
+            Assert.True(quests.IsQuestActive(5));
+            CGameManager.manager.playerInventory.inventoryQuest.PutItem(new BIItem { id = 41, count = 1 });
+            Answer(1, 6, 1, 3, 2, 1);
             Assert.True(quests.IsQuestActive(3));
             Assert.True(quests.IsQuestDone(5));
             Assert.True(quests.IsQuestDone(2));

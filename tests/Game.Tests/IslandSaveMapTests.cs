@@ -83,6 +83,12 @@ namespace Game.Tests
             host.Frames(1);
             Input.SetButton("PickItems", false);
             host.Frames(60);
+            // The camp's bush gathered by a tap, its rock broken by a blow.
+            var camp = "WORLD/Monuments/Camp(Clone)/";
+            gm.playerObject.transform.position = GameHost.Find(camp + "Bush", false).transform.position + new Vector3(-1, 0, 0);
+            Assert.True(host.Tap(camp + "Bush"));
+            GameHost.Find(camp + "Rock", false).SendMessage("TakeDamage", new CDamage(20, gm.playerObject));
+            host.Frames(2);
             // Just before morning, hungry: the night turns to day 2 and the daily autosave writes slot 2.
             gm.playerStats.parameters.foodCurrent = 50;
             gm.dayNightCycle.currentDayTime = 5.95f;
@@ -117,6 +123,10 @@ namespace Game.Tests
             Assert.True(GameHost.Find("CanvasPlayer/Map/View/Content/Image/RuinMarker(Clone)", true).activeSelf);
             // The items picked up stay gone, and every later object of the monuments gets its own parameters back.
             Assert.All(GameHost.Find("WORLD/Monuments/Camp(Clone)", false).GetComponentsInChildren<CPickableItem>(true), i => Assert.False(i.gameObject.activeSelf));
+            // The bush shows gathered and the rock broken, as their saved parameters say.
+            Assert.False(GameHost.Find(camp + "Bush/Berries", true).activeSelf);
+            Assert.False(GameHost.Find(camp + "Bush", false).GetComponent<BoxCollider>().enabled);
+            Assert.True(GameHost.Find(camp + "Rock", false).GetComponent<CGatherableObject>().objectHarvestedState.activeSelf);
             var locked = GameHost.Find("WORLD/Monuments/Hideout(Clone)/LockedChest", false).GetComponent<CChestContainer>().parameters;
             Assert.Equal((13, 2, true), (locked.ItemsContentById[0].id, locked.ItemsContentById[0].count, locked.armed));
             Directory.Delete(data, true);
