@@ -1,7 +1,7 @@
 /// <summary>
-/// A dungeon's boss.
+/// A dungeon's boss: it hunts the player as a monster does.
 /// </summary>
-public class EntityBoss : EntityLiving
+public class EntityBoss : EntityMonster
 {
     public bool IsDead
     {

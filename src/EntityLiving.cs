@@ -312,13 +312,13 @@ public class EntityLiving : Entity {
     // entity's velocity will add pushVelocity
     public override void MoveEntity(float x, float y, float z) {
         float deltaTime = Time.deltaTime;
-        // Push velocity is added per frame, then passed to PushEntity again so the push keeps
-        // acting on neighbours.
+        // Push velocity is added per frame; neighbours are pushed by the entity's own move only,
+        // so a push never feeds the next.
         float xd = x + pushVelocity.x * deltaTime;
         float yd = y + pushVelocity.y * deltaTime;
         float zd = z + pushVelocity.z * deltaTime;
         base.MoveEntity(xd, yd, zd);
-        PushEntity(xd, yd, zd); // push entity again
+        PushEntity(x, y, z);
     }
 
     // Animal damage them
@@ -373,6 +373,7 @@ public class EntityLiving : Entity {
                     MonoInstance<GameSceneController>.instance.uiPlaying.SetBossHealthVisibility(false);
                     MonoInstance<GameSceneController>.instance.uiMessage.ShowMessage(GlobalStringManager.dict["kill_boss"], false);
                     MonoInstance<AudioManager>.instance.StopDungeonMusic();
+                    GlobalData.coins += MonoInstance<World>.instance.bossDungeonInfo.coinRewards;
                     // flurry
                     Platform.FlurryDungeonSuccess(MonoInstance<World>.instance.dungeonIndex);
                 }

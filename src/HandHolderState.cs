@@ -112,12 +112,16 @@ public class HandHolderState
             return;
         }
         float damage = HAND_DAMAGE;
+        DamageType damageType = DamageType.Entity;
+        SkillManager skills = player.skillMgr_SM;
         ItemToolProperty tool = Item.GetItemProperty(world.currentHoldItemId) as ItemToolProperty;
         if (tool != null && tool.toolType == ToolType.Sword)
         {
-            damage = SWORD_DAMAGE_PER_MATERIAL * (int)tool.itemMaterial;
+            // A learned enchant adds its damage; fire burns and ice freezes at its level.
+            damage = SWORD_DAMAGE_PER_MATERIAL * (int)tool.itemMaterial + skills.EnchantDamage;
+            damageType |= skills.enchantType == EnchantType.Fire ? DamageType.Burning : skills.enchantType == EnchantType.Ice ? DamageType.Frozen : 0;
         }
-        entity.OnDamage(DamageType.Entity, damage);
+        entity.OnDamage(damageType, damage, Mathf.Max(skills.EnchantLevel - 1, 0));
         Vector3 push = ray.direction;
         push.y = 0f;
         entity.pushVelocity = push.normalized * KNOCK_BACK_SPEED;

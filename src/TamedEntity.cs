@@ -4,5 +4,6 @@
 public class TamedEntity
 {
     public int summoningFavorability;
-    public int summoningSucceedFavorability;
+    // The favour summoning needs, for every kind: three oranges fed in the mount tab.
+    public int summoningSucceedFavorability = 6;
 }

@@ -49,8 +49,8 @@ public class TamedEntityManager
 
     /// <summary>
     /// The selected kind comes to the player, who rides it. Refused while riding, in a boss
-    /// stage, without the mount skill, with no tamed kind selected or while its summoning
-    /// favour is below what it needs.
+    /// stage, without the mount skill, with no tamed kind selected or (but in the mount course,
+    /// whose unicorn is never fed) while its summoning favour is below what it needs.
     /// </summary>
     public bool Summon()
     {
@@ -60,7 +60,7 @@ public class TamedEntityManager
             return false;
         }
         TamedEntity tamed = entitiesCanBeTamed[selectedEntity];
-        if (tamed.summoningFavorability < tamed.summoningSucceedFavorability) {
+        if (!world.isTutorial && tamed.summoningFavorability < tamed.summoningSucceedFavorability) {
             return false;
         }
         if (summonedEntity != null && !summonedEntity.isRiding) {

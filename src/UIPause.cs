@@ -20,6 +20,7 @@ public class UIPause : NewUIBase
     public override void Show()
     {
         MonoInstance<TimeManager>.instance.Stop();
+        Time.timeScale = 0f;
         MonoInstance<GameSceneController>.instance.uiPlaying.Hide();
         base.Show();
         RefreshMissions();
@@ -32,6 +33,7 @@ public class UIPause : NewUIBase
     {
         base.Hide();
         MonoInstance<TimeManager>.instance.Resume();
+        Time.timeScale = 1f;
         MonoInstance<GameSceneController>.instance.uiPlaying.Show();
     }
 

@@ -24,7 +24,7 @@ namespace Host.Scenes
                 Creature<EntityMonster>("Spider", AnimalType.spider, 3, 8, 2f, 1f, 1.2f, 0.8f, 8, new[] { (258, 50) }),
                 // The combat course's enemy.
                 Creature<EntityMonster>("Snowman", AnimalType.snowman, 6, 6, 1f, 1f, 0.8f, 1.6f, 5, new (int, int)[0]),
-                // The dungeons' bosses, at the monster ids of Dungeon_Info.
+                // The dungeons' bosses, at the monster ids of Dungeon_Info; they hunt the player as the night's monsters do.
                 Creature<EntityBoss>("SpiderBoss", AnimalType.spider, 4, 60, 4f, 1f, 2.4f, 1.6f, 50, new (int, int)[0]),
                 Creature<EntityBoss>("Dragon", AnimalType.dragon, 5, 100, 6f, 1f, 3f, 3f, 100, new (int, int)[0]),
             };
@@ -81,7 +81,7 @@ namespace Host.Scenes
             var creature = go.AddComponent<T>();
             creature.animationController = go.AddComponent<EntityLivingAnimationController>();
             creature.animalType = type;
-            creature.isDarkMonster = typeof(T) == typeof(EntityMonster);
+            creature.isDarkMonster = typeof(EntityMonster).IsAssignableFrom(typeof(T));
             creature.livingID = livingID;
             creature.maxHealth = maxHealth;
             creature.damage = damage;

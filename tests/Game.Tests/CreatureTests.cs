@@ -14,7 +14,7 @@ namespace Game.Tests
 
         /// <summary>What MenuSelect.EnterWorld sets before it loads interlude; then frames until the world is built,
         /// and the player on a flat floor.</summary>
-        static World EnterWorld(GameHost host, string data, BlockType floor = BlockType.Stone)
+        internal static World EnterWorld(GameHost host, string data, BlockType floor = BlockType.Stone)
         {
             // The last test's world is not this one; its terrain is the same each run.
             World.instance = null;
@@ -36,7 +36,7 @@ namespace Game.Tests
 
         /// <summary>A creature of the kind made beside the player (as AnimalCreator makes the requests it is given),
         /// with the view turned to it.</summary>
-        static EntityLiving Beside(World world, AnimalType type, float distance = 2.5f)
+        internal static EntityLiving Beside(World world, AnimalType type, float distance = 2.5f)
         {
             var player = world.cytarenVib_Man;
             var entity = AnimalCreator.instance.Create(new AnimalCreateRequest(type, player.pos + new Vector3(distance, 0, 0), Quaternion.identity, 10));
@@ -49,7 +49,7 @@ namespace Game.Tests
             player.SetRotation(Quaternion.LookRotation(entity.pos + Vector3.up * (entity.Height / 2) - player.camTransform.position));
 
         /// <summary>A tap in the middle of the screen (whose size an earlier scene may have set).</summary>
-        static void Tap(GameHost host)
+        internal static void Tap(GameHost host)
         {
             var middle = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             Input.SetMouse(middle, 0, true);
@@ -58,7 +58,7 @@ namespace Game.Tests
             host.Frames(1);
         }
 
-        static void Hold(World world, int itemID, int count, int durability = -1)
+        internal static void Hold(World world, int itemID, int count, int durability = -1)
         {
             world.itemPackage.AddItem(itemID, count, durability);
             int slot = Enumerable.Range(0, 6).First(i => world.itemPackage.itemEntrys[i].id == itemID);
@@ -111,6 +111,13 @@ namespace Game.Tests
             far.Reset();
             host.Frames(1);
             Assert.DoesNotContain(far, Creatures());
+
+            // Two spiders in one place run at the player, each pushing the other no faster than it runs.
+            var pair = new[] { Beside(world, AnimalType.spider, 6f), Beside(world, AnimalType.spider, 6f) };
+            for (int i = 0; i < 40; i++, host.Frames(1))
+                Assert.All(pair, s => Assert.InRange(s.pushVelocity.magnitude, 0f, AnimalBehavior_Wander.RUN_SPEED + 0.01f));
+            foreach (var s in pair) s.OnDamage(DamageType.Entity, 100);
+            host.Frames(120);
 
             // Night: monsters come out in the dark.
             world.timeTicks = 700;
@@ -197,7 +204,7 @@ namespace Game.Tests
             var host = new GameHost();
             var world = EnterWorld(host, data);
             var player = world.cytarenVib_Man;
-            Hold(world, Item.orange.id, 5);
+            Hold(world, Item.orange.id, 7);
             var horse = Beside(world, AnimalType.horse);
             // Held still while it is fed, as the mount course does.
             horse.StopAllAction();
@@ -205,7 +212,7 @@ namespace Game.Tests
             // Each orange, a second apart, raises its favour; at three it is tamed and saddled.
             Tap(host);
             Tap(host);
-            Assert.Equal(4, world.itemPackage.GetItemCount(Item.orange.id));
+            Assert.Equal(6, world.itemPackage.GetItemCount(Item.orange.id));
             for (int i = 0; i < 3; i++)
             {
                 host.Frames(55);
@@ -215,7 +222,7 @@ namespace Game.Tests
             }
             Assert.True(horse.isTamed);
             Assert.True(horse.saddle.enabled);
-            Assert.Equal(2, world.itemPackage.GetItemCount(Item.orange.id));
+            Assert.Equal(4, world.itemPackage.GetItemCount(Item.orange.id));
             Assert.Equal(System.Array.IndexOf(TamedEntityManager.kinds, AnimalType.horse), world.tamedEntityManager.selectedEntity);
 
             // A tap on the tamed horse mounts it; the player rides at its speed, the horse under it.
@@ -236,13 +243,28 @@ namespace Game.Tests
             Assert.False(player.isRiding || horse.isRiding);
             Assert.Equal(player.pos, horse.pos);
 
-            // The mount tab shows the horse; the button summons it back under the player.
+            // Summoning waits for the favour's target (0/6 now); the mount tab shows the horse, and three oranges fed
+            // there reach the target; then the button summons it back under the player.
+            host.Frames(55);
+            host.Click("UI Root/Playing/Buttons/Mount");
+            Assert.False(player.isRiding);
             var tab = world.tamedEntityManager.uiMount;
-            tab.Show();
+            host.Click("UI Root/Playing/Buttons/Package");
+            host.Frames(2);
+            host.Click("UI Root/Package/Tabs/Mount");
+            host.Frames(2);
             Assert.Equal("horse", GameHost.Find("UI Root/Package/Mount/Name", true).GetComponent<UILabel>().text);
             host.Click("UI Root/Package/Mount/Summoning");
             Assert.True(tab.selectedMountFlag.enabled);
-            host.Frames(55);
+            for (int i = 0; i < 3; i++)
+            {
+                host.Click("UI Root/Package/Mount/Feed");
+                host.Frames(2);
+                host.Click("UI Root/Package/Mount/FeedDialog/List/Item0");
+            }
+            Assert.Equal("6/6", GameHost.Find("UI Root/Package/Mount/Favorability", true).GetComponent<UILabel>().text);
+            host.Click("UI Root/Package/Close");
+            host.Frames(2);
             host.Click("UI Root/Playing/Buttons/Mount");
             Assert.True(player.isRiding);
             Assert.Equal(AnimalType.horse, player.ridingEntity.animalType);
@@ -359,9 +381,9 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
 
-        // B26: cows killed count for the cow mission; the HUD's Pause opens the pause window and pauses the game,
-        // the row shows the kills, a claim pays its experience and coins once and the row shows claimed; kills and
-        // claims are kept in GlobalData.dat; Close resumes.
+        // B26: cows killed count for the cow mission; the HUD's Pause opens the pause window and pauses the game (a
+        // spider stands, the day too), the row shows the kills, a claim pays its experience and coins once and the
+        // row shows claimed; kills and claims are kept in GlobalData.dat; Close resumes.
         [Fact]
         public void KilledCowsFillTheirMissionInThePauseWindowWhichIsClaimedOnce()
         {
@@ -374,8 +396,13 @@ namespace Game.Tests
             Assert.True(MissionController.instance.HasNotClaimed());
             int experience = skills.ExpValue, coins = GlobalData.coins;
 
+            var spider = Beside(world, AnimalType.spider, 6f);
             Assert.True(host.Click("UI Root/Playing/Pause"));
             Assert.True(TimeManager.instance.IsPause);
+            // While it is open nothing moves, the day stands and the spider never strikes.
+            var (at, ticks, health) = (spider.pos, world.timeTicks, ShownHealth());
+            host.Frames(150);
+            Assert.Equal((at, ticks, health), (spider.pos, world.timeTicks, ShownHealth()));
             string row = "UI Root/Pause/Missions/Mission0/";
             Assert.Equal("Hunt 3 cows", GameHost.Find(row + "Description", false).GetComponent<UILabel>().text);
             Assert.Equal("3/3", GameHost.Find(row + "Progress", false).GetComponent<UILabel>().text);
@@ -391,6 +418,9 @@ namespace Game.Tests
             Assert.Equal(new[] { 0 }, GlobalData.claimedMissions);
             Assert.True(host.Click("UI Root/Pause/Close"));
             Assert.False(TimeManager.instance.IsPause);
+            host.Frames(60);
+            Assert.NotEqual(at, spider.pos);
+            Assert.True(world.timeTicks > ticks);
             Directory.Delete(data, true);
         }
     }

@@ -46,7 +46,7 @@ namespace Game.Tests
 
         // B19: two portals built from blocks register, are activated with an amethyst ore each, and the
         // window travels from one to the other; the dungeon tab lists the dungeons, refuses one whose
-        // consumables are missing and takes them on entry.
+        // consumables are missing and takes them on entry; the boss fights, and its death pays the coins.
         [Fact]
         public void PortalsAreBuiltActivatedTravelledAndADungeonEntered()
         {
@@ -101,17 +101,19 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/Portal/Enter"));
             Assert.Equal("You do not meet this dungeon's requirements", Text(host, "UI Root/Message/Error"));
 
-            world.itemPackage.AddItem(Item.magicCrystal.id, 1);
+            // Dragon Peak: three magic crystals at level 5.
+            world.itemPackage.AddItem(Item.magicCrystal.id, 3);
+            world.cytarenVib_Man.skillMgr_SM.AddExperience(50 + 80 + 110 + 140 + 170);
             hotbar.RefreshShortPackage();
             Assert.True(host.Click("UI Root/Portal/MainTab"));
             Assert.True(host.Click("UI Root/Portal/DungeonTab"));
-            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)"));
+            Assert.True(host.Click("UI Root/Portal/List/PortalEntry(Clone)#1"));
             // Entering takes the consumables, builds the boss stage round its portal and spawns the boss
             // with its bar full.
             Assert.True(host.Click("UI Root/Portal/Enter"));
             Assert.Equal(0, world.itemPackage.GetItemCount(Item.magicCrystal.id));
             Assert.Equal("0", Text(host, "UI Root/Playing/ShortPackage/Item0/Num"));
-            Assert.Equal("A giant spider waits in the dark", world.bossDungeonInfo.description);
+            Assert.Equal("The dragon guards its gold", world.bossDungeonInfo.description);
             Assert.True(world.isInBossStage);
             for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
             Assert.True(world.isLoaded);
@@ -122,13 +124,22 @@ namespace Game.Tests
             Assert.Equal(BlockType.Air, map.GetBlockType(-100, floor, -100));
             Assert.Equal(floor + 2, world.cytarenVib_Man.pos.y, 0.5f);
             var boss = world.cytarenVib_BossEsse;
-            Assert.Equal("SpiderBoss(Clone)", boss.name);
+            Assert.Equal("Dragon(Clone)", boss.name);
             var hud = GameSceneController.instance.uiPlaying;
             Assert.True(hud.bossHealthFore.enabled);
             Assert.Equal(1f, hud.bossHealthFore.fillAmount);
 
-            // Hits as the hand gives them (a second apart) lower the bar; the last one kills the boss and hides it.
-            host.Frames(70);
+            // On a flat way (the stage's terrain is random) it comes at the player and strikes (9).
+            for (int x = 1; x < 16; x++)
+                for (int z = -3; z <= 3; z++)
+                    for (int y = 1; y < 7; y++) map.SetBlockType(x, floor + y, z, y == 1 ? BlockType.Stone : BlockType.Air);
+            var player = world.cytarenVib_Man;
+            for (int i = 0; i < 500 && player.GetHealth() == 20; i++) host.Frames(1);
+            Assert.Equal(11, player.GetHealth());
+
+            // Hits as the hand gives them (a second apart) lower the bar; the last one kills the boss, hides it and
+            // pays the dungeon's 200 coins.
+            host.Frames(20);
             boss.OnDamage(DamageType.Entity, 30f);
             Assert.InRange(hud.bossHealthFore.fillAmount, 0.01f, 0.99f);
             host.Frames(70);
@@ -136,6 +147,7 @@ namespace Game.Tests
             Assert.True(boss.IsDead);
             Assert.False(hud.bossHealthFore.enabled);
             Assert.Contains(host.Texts(), t => t.text == "You defeated the boss!");
+            Assert.Equal(200, GlobalData.coins);
 
             // The boss portal lists the portals; going through it brings the player back to Portal1 (Home).
             Block.blocks[(int)BlockType.PortalBoss].OnHit(new AABB { MinX = 0, MinY = floor, MinZ = 0, MaxX = 1, MaxY = floor + 1, MaxZ = 1 });
@@ -157,12 +169,12 @@ namespace Game.Tests
         }
 
         // B20: experience raises the level and gives a point a level; points level the nodes of one
-        // route from its first column, and the rest is refused with its message.
+        // route from its first column, and the rest is refused with its message; the enchant acts on a sword's strike.
         [Fact]
         public void ExperienceLevelsThePlayerAndPointsLevelTheSkillRoute()
         {
             var host = new GameHost();
-            var world = EnterWorld(host);
+            var world = CreatureTests.EnterWorld(host, Path.Combine(Path.GetTempPath(), "portals-" + Path.GetRandomFileName()));
             var skills = world.cytarenVib_Man.skillMgr_SM;
             // With nothing learned, Shoot and Gain do nothing.
             host.Click("UI Root/Playing/Buttons/Shoot");
@@ -192,6 +204,12 @@ namespace Game.Tests
             skills.AddExperience(110);
             Assert.True(host.Click("UI Root/Skills/Route0/Node2"));
             Assert.True(host.Click("UI Root/Skills/Close"));
+            // A wood sword's strike (2) takes the fire enchant's 1 more, and the cow burns.
+            CreatureTests.Hold(world, 260, 1, 50);
+            var cow = CreatureTests.Beside(world, AnimalType.cow);
+            cow.StopAllAction();
+            CreatureTests.Tap(host);
+            Assert.Equal((7f, BuffType.Burning), (cow.GetHealth(), cow.buffController.GetBuff()));
             var player = world.cytarenVib_Man;
             player.SetHealth(10);
             host.Click("UI Root/Playing/Buttons/Gain");
