@@ -75,7 +75,7 @@ namespace Game.Tests
             int horse = Array.IndexOf(TamedEntityManager.kinds, AnimalType.horse);
             world.tamedEntityManager.UnlockTamedEntity(horse);
             world.tamedEntityManager.selectedEntity = horse;
-            world.tamedEntityManager.entitiesCanBeTamed[horse].summoningFavorability = 3;
+            world.tamedEntityManager.entitiesCanBeTamed[horse].summoningFavorability = 6;
             var sales = Enumerable.Range(0, 10).Select(i => world.shop.GetSaleEntry(i).id).ToArray();
             world.shop.GetSaleEntry(0).isSoldOut = true;
             var refresh = world.shop.LastRefreshTime = DateTime.Now.AddDays(-1);
@@ -114,7 +114,7 @@ namespace Game.Tests
             var route = skills.skillTree.combatSkills.routes[1];
             Assert.Equal((1, 1, 1, 0), (route[0].level, route[1].level, skills.skillTree.combatSkills.selected, skills.SkillPoints));
             Assert.Equal((EnchantType.Ice, ProjectileType.IceLance, GainType.None), (skills.enchantType, skills.magicType, skills.gainType));
-            Assert.Equal((horse, 3), (world.tamedEntityManager.selectedEntity, world.tamedEntityManager.entitiesCanBeTamed[horse].summoningFavorability));
+            Assert.Equal((horse, 6), (world.tamedEntityManager.selectedEntity, world.tamedEntityManager.entitiesCanBeTamed[horse].summoningFavorability));
             Assert.True(host.Click("UI Root/Playing/Buttons/Mount"));
             Assert.Equal(AnimalType.horse, world.cytarenVib_Man.ridingEntity.animalType);
             Assert.Equal(sales, Enumerable.Range(0, 10).Select(i => world.shop.GetSaleEntry(i).id));
