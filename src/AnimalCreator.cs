@@ -127,6 +127,8 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
         {
             return;
         }
+        // A fire still burning on it goes out with it.
+        entity.buffController.ResetAllEffect();
         entity.gameObject.SetActive(false);
         if (!entity.IsBoss())
         {

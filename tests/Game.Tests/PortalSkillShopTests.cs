@@ -210,6 +210,13 @@ namespace Game.Tests
             cow.StopAllAction();
             CreatureTests.Tap(host);
             Assert.Equal((7f, BuffType.Burning), (cow.GetHealth(), cow.buffController.GetBuff()));
+            // Killed while burning, its fire goes out once it is gone.
+            var fire = GameHost.Find("Effects", true).GetComponentsInChildren<TargetFollow>().Single(f => f.target == cow.transform);
+            host.Frames(55);
+            cow.OnDamage(DamageType.Entity | DamageType.Burning, 10f);
+            cow.ResumeAction();
+            host.Frames(120);
+            Assert.Equal((false, false), (cow.gameObject.activeSelf, fire.gameObject.activeSelf));
             var player = world.cytarenVib_Man;
             player.SetHealth(10);
             host.Click("UI Root/Playing/Buttons/Gain");
