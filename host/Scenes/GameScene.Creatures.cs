@@ -100,7 +100,7 @@ namespace Host.Scenes
 
         static EntityAnimal Cow() => Creature<EntityAnimal>("Cow", AnimalType.cow, 0, 10, 0f, 0f, 0.9f, 1.4f, 5, new[] { (283, 100) });
 
-        /// <summary>A horse: fed oranges it may be tamed (three feeds, a second apart), then ridden with its saddle.</summary>
+        /// <summary>A horse: fed oranges it may be tamed (four feeds a second apart, as the favour wanes between them), then ridden with its saddle.</summary>
         static EntityAnimal Horse(string name = "Horse", AnimalType type = AnimalType.horse)
         {
             var horse = Creature<EntityAnimal>(name, type, 1, 15, 0f, 0f, 1.2f, 1.6f, 5, new (int, int)[0]);
