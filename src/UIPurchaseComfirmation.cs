@@ -161,7 +161,7 @@ public class UIPurchaseComfirmation : MonoBehaviour
     {
         buyModel = 0;
         isNeedCraft = true;
-        txtDescription.text = description;
+        txtDescription.text = LocalizationText.GetLocalizeTextByKey(description, description);
         moneyType = MoneyType.Coin;
         purchaseCallBack = callBack;
         this.jumpType = jumpType;
