@@ -55,7 +55,7 @@ public class BlockAdder
 		// and num11 stays 0.
 		if (!block.IsReplaceable() || block2.type == BlockType.Fire || block2.type == BlockType.WaterLily || block2.type == BlockType.WaterLilyPad)
 		{
-			float[] aabboffset = block.GetAABBOffset((int)this.map.GetBlockMetaData(num, num2, num3));
+			float[] aabboffset = block.GetAABBOffset((int)this.map.GetBlockMetaData(num, num2, num3)) ?? new float[] { 0f, 0f, 0f, 1f, 1f, 1f };
 			// Scales the hit into the block's own box and centers it on 0, so the largest
 			// magnitude names the face. In a full box, (0.95, 0.5, 0.3) becomes (0.45, 0, -0.2),
 			// which picks the +x neighbor. Equal magnitudes on x and y fall through to the z

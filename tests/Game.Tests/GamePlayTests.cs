@@ -221,6 +221,12 @@ namespace Game.Tests
             Assert.True(host.Click("UI Root/PurchaseComfirmation/Craft/Make"));
             Assert.Equal(10, World.instance.itemPackage.GetItemCount((int)BlockType.WoodPlank));
             Assert.Equal(0, World.instance.itemPackage.GetItemCount(5));
+            // Ripe wheat has no box: the tap takes its whole cell and places on the face hit.
+            SetBlock(8, 60, 9, BlockType.Air);
+            SetBlock(8, 60, 10, BlockType.Wheat, BlockCrops.RIPE_STAGE);
+            Tap(host);
+            Assert.Equal(BlockType.Wheat, BlockAt(8, 60, 10));
+            Assert.Equal(9, World.instance.itemPackage.GetItemCount((int)BlockType.WoodPlank));
             NoExceptionsButTheSkills();
             Cleanup(data);
         }
