@@ -330,11 +330,11 @@ public class Map
 
     /// <summary>
     /// At night, now and then, a monster is asked for on the ground of a dark place in the shown
-    /// chunks, while its kind is below its count.
+    /// chunks, while its kind is below its count; not while the game is paused.
     /// </summary>
     public void SpawnMonster(World world)
     {
-        if (++spawnCounter < SPAWN_INTERVAL) {
+        if (TimeManager.instance.IsPause || ++spawnCounter < SPAWN_INTERVAL) {
             return;
         }
         spawnCounter = 0;
@@ -355,11 +355,11 @@ public class Map
 
     /// <summary>
     /// A few random blocks of each shown chunk get their random update (grass, farmland,
-    /// berries, crops).
+    /// berries, crops); none while the game is paused.
     /// </summary>
     public void RandomUpdateTick(World world)
     {
-        if (world.IsBackgroundThreadWorking) {
+        if (world.IsBackgroundThreadWorking || TimeManager.instance.IsPause) {
             return;
         }
         List<Chunk> visible = GetAllVisibleChunks();

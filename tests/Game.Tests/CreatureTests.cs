@@ -405,6 +405,11 @@ namespace Game.Tests
             var (at, ticks, health) = (spider.pos, world.timeTicks, ShownHealth());
             host.Frames(150);
             Assert.Equal((at, ticks, health), (spider.pos, world.timeTicks, ShownHealth()));
+            // Nor does the night bring monsters while it is open.
+            DayNightCycleController.instance.ForceSetTime(world.timeTicks = 900);
+            int creatures = Creatures().Length;
+            host.Frames(1000);
+            Assert.Equal(creatures, Creatures().Length);
             string row = "UI Root/Pause/Missions/Mission0/";
             Assert.Equal("Hunt 3 cows", GameHost.Find(row + "Description", false).GetComponent<UILabel>().text);
             Assert.Equal("3/3", GameHost.Find(row + "Progress", false).GetComponent<UILabel>().text);
