@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The world's terrain from its seed: height and biome from seeded noise, bedrock, stone, dirt
-/// and the biome's surface, water up to sea level; then ores, trees, plants and the biomes'
-/// buildings.
+/// and the biome's surface, water up to sea level; then ores, trees, plants, the biomes'
+/// buildings and lava pools deep in the stone.
 /// </summary>
 public class MyTerrainGenMethod : ITerrainGenerationMethod
 {
@@ -16,6 +16,8 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
     private DecorationGenerator snowHouse = new SnowHouseGenerator(4, 30);
     private DecorationGenerator sandCastle = new SandCastleGenerator(5, 4, 30);
     private DecorationGenerator lightCorrodedDirt = new LightCorrodedDirtGenerator(2, 40);
+    // Small pools of still lava deep in the stone, placed as the ores are.
+    private DecorationGenerator lavaPools = new OreGenerator(BlockType.LavaStill, 5, 16, 1, 50);
 
     public MyTerrainGenMethod(int seed)
     {
@@ -87,8 +89,8 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
     }
 
     /// <summary>
-    /// Ores in the stone, trees, bushes, flowers and tall grass on the ground, and the buildings of the
-    /// chunk's biome; the chunk's own random comes from the seed and its position.
+    /// Ores in the stone, trees, bushes, flowers and tall grass on the ground, the buildings of the
+    /// chunk's biome, and last the lava pools; the chunk's own random comes from the seed and its position.
     /// </summary>
     public void Populate(Map worldData, Chunk chunk)
     {
@@ -113,6 +115,7 @@ public class MyTerrainGenMethod : ITerrainGenerationMethod
         for (int i = 0; i < 6; i++) {
             AddPlant(worldData, chunk, random, biome);
         }
+        lavaPools.Decorate(chunk, random);
     }
 
     private void AddTree(Map map, Chunk chunk, System.Random random, int biome)

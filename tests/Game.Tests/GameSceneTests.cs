@@ -147,6 +147,11 @@ namespace Game.Tests
             var map = world.cytarenVib_Map;
             // Tall grass, the wheat seeds' source, grows on the generated grass land.
             Assert.Contains(map.GetAllChunks(), c => Count(map, c, BlockType.Grass) > 0);
+            // Small pools of still lava lie deep in the stone, shut in from above.
+            var lava = (from c in map.GetAllChunks() from x in Enumerable.Range(0, 16) from z in Enumerable.Range(0, 16) from h in Enumerable.Range(1, 30)
+                        where c.GetBlockType(x, h, z) == BlockType.LavaStill select (c, x, h, z)).ToList();
+            Assert.NotEmpty(lava);
+            Assert.All(lava, p => Assert.True(p.h < 20 && (p.c.GetBlock(p.x, p.h + 1, p.z).IsSolid22() || p.c.GetBlockType(p.x, p.h + 1, p.z) == BlockType.LavaStill)));
 
             // World ticks (once a second): still water, as a bucket pours it, is a source: it falls as flowing water
             // onto the camp floor, which spreads, and meets lava as stone.
