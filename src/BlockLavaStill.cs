@@ -11,6 +11,59 @@ public class BlockLavaStill : Block
     }
 
     /// <summary>
+    /// Digging beside still lava from any direction but Up leaves still lava in the dug space, as
+    /// the sea's water does; flowing lava leaves nothing.
+    /// </summary>
+    public override DiggingConvertType ConvertAfterDiggingAround(BlockFromDirection direction, int metaData)
+    {
+        if (type == BlockType.LavaStill && direction != BlockFromDirection.Up) {
+            return DiggingConvertType.LavaStill;
+        }
+        return DiggingConvertType.None;
+    }
+
+    public override bool NeedUpdate()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Still lava is the source that flowing lava counts, as still water is: it falls into the
+    /// block below as flowing lava at maxDecay and, where it cannot fall, spreads flowing lava at
+    /// maxDecay to its four sides, as far as IsBlockLavaCanOccupy lets it (water there turns to
+    /// stone).
+    /// </summary>
+    public override void UpdateTick(World world, Chunk chunk, int x, int y, int z)
+    {
+        Map map = world.cytarenVib_Map;
+        Vector3i pos = new Vector3i((chunk.chunkX << 4) + x, y, (chunk.chunkZ << 4) + z);
+        OccupyType down = IsBlockLavaCanOccupy(map, pos + Vector3i.Down, maxDecay);
+        if (down != OccupyType.Forbid) {
+            Occupy(world, pos + Vector3i.Down, down);
+            return;
+        }
+        for (int i = 2; i < directions.Length; i++) {
+            Occupy(world, pos + directions[i], IsBlockLavaCanOccupy(map, pos + directions[i], maxDecay));
+        }
+    }
+
+    private void Occupy(World world, Vector3i pos, OccupyType occupy)
+    {
+        Map map = world.cytarenVib_Map;
+        if (occupy == OccupyType.Override) {
+            map.SetBlockType(pos.x, pos.y, pos.z, BlockType.LavaFlow);
+            map.SetBlockMetaData(pos.x, pos.y, pos.z, maxDecay);
+        }
+        else if (occupy == OccupyType.Stone) {
+            map.SetBlockType(pos.x, pos.y, pos.z, BlockType.Stone);
+        }
+        else {
+            return;
+        }
+        map.GetChunk(pos.x >> 4, pos.z >> 4).markedUpdate = true;
+    }
+
+    /// <summary>
     /// Whether lava of level decay may spread into pos: not outside the map or into a solid
     /// block; water there turns to stone; still lava, or flowing lava at decay or more, is left as
     /// it is; anything else is replaced.

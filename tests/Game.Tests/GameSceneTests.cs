@@ -153,15 +153,18 @@ namespace Game.Tests
             Assert.NotEmpty(lava);
             Assert.All(lava, p => Assert.True(p.h < 20 && (p.c.GetBlock(p.x, p.h + 1, p.z).IsSolid22() || p.c.GetBlockType(p.x, p.h + 1, p.z) == BlockType.LavaStill)));
 
-            // World ticks (once a second): still water, as a bucket pours it, is a source: it falls as flowing water
-            // onto the camp floor, which spreads, and meets lava as stone.
+            // World ticks (once a second): still water, as a bucket pours it, and still lava are sources: they
+            // spread as flowing water and lava on the camp floor, which make stone where they meet.
             int floor = map.GetPrecipitationHeight(8, 8) - 1;
             map.SetBlockType(8, floor + 3, 8, BlockType.WaterStill);
             map.SetBlockType(10, floor + 1, 8, BlockType.LavaStill);
             host.Frames(50 * 5);
-            Assert.Equal(BlockType.WaterFlow, map.GetBlockType(8, floor + 1, 8));
-            Assert.Equal(BlockType.WaterFlow, map.GetBlockType(9, floor + 1, 8));
-            Assert.Equal(BlockType.Stone, map.GetBlockType(10, floor + 1, 8));
+            Assert.Equal(BlockType.WaterFlow, map.GetBlockType(7, floor + 1, 8));
+            Assert.Equal(BlockType.LavaFlow, map.GetBlockType(11, floor + 1, 8));
+            Assert.Equal(BlockType.Stone, map.GetBlockType(9, floor + 1, 8));
+            // A cell dug beside still lava, but for the one above it, fills with still lava.
+            world.blockRemover.RemoveBlockAt(10, floor, 8, false);
+            Assert.Equal(BlockType.LavaStill, map.GetBlockType(10, floor, 8));
 
             // Random ticks by day: a buried dirt layer with one grass, dry and watered farmland, a bush, wheat.
             var chunk = map.GetRectLocalChunk(10, 10);
