@@ -15,7 +15,9 @@ public class AnimalCreateRequest
     public BuffType buffType;
     public int buffLevel;
     public float buffPassedTime;
+    // A saved creature's position is against the centerAxis it was saved with (checkAxis).
     public Vector3i centerAxis;
+    public bool checkAxis;
     public bool isRidable;
 
     public AnimalCreateRequest(AnimalType animalType, Vector3 position, Quaternion rotation, float health)
@@ -34,6 +36,7 @@ public class AnimalCreateRequest
         this.buffLevel = buffLevel;
         this.buffPassedTime = buffPassedTime;
         this.centerAxis = centerAxis;
+        this.checkAxis = true;
     }
 
     public AnimalCreateRequest(AnimalType animalType, Vector3 position, Quaternion rotation, float health, int timeTick,

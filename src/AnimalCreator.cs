@@ -61,8 +61,9 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
     }
 
     /// <summary>
-    /// A creature of the request's kind at its place, taken from the pool or made from its prefab,
-    /// with the health, time, taming and buff the request brings.
+    /// A creature of the request's kind at its place (a saved one's moved from the axis it was saved
+    /// with onto the world's), taken from the pool or made from its prefab, with the health, time,
+    /// taming and buff the request brings.
     /// </summary>
     public EntityLiving Create(AnimalCreateRequest request)
     {
@@ -78,7 +79,7 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
             entity = Instantiate(GetPrefab(request.animalType).gameObject).GetComponent<EntityLiving>();
             entity.transform.parent = transform;
         }
-        entity.transform.position = request.position;
+        entity.transform.position = request.checkAxis ? request.position + (Vector3)(request.centerAxis - MonoInstance<World>.instance.centerAxis) : request.position;
         entity.transform.rotation = request.rotation;
         entity.gameObject.SetActive(true);
         entity.Reset();
@@ -222,7 +223,9 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
 
     /// <summary>
     /// Recycles first, so creatures freed this frame serve this frame's requests; then creatures
-    /// far from the player go back to the pool, and by day an animal may come out on the grass.
+    /// far from the player go back to the pool, the others mark the chunk they stand in (its next
+    /// save holds them, and the one they left is saved without them), and by day an animal may come
+    /// out on the grass.
     /// </summary>
     private void Update()
     {
@@ -254,6 +257,10 @@ public class AnimalCreator : MonoInstance<AnimalCreator>
                 if (!entity.isTamed && !entity.isRiding && !entity.IsBoss() && entity.IsAwayFromPlayer())
                 {
                     Recycle(entity);
+                }
+                else
+                {
+                    entity.ResetSavedChunk();
                 }
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A column of 16x128x16 blocks with their metadata, light and height map.
@@ -36,10 +37,36 @@ public class Chunk
     }
 
     /// <summary>
-    /// Drops what the chunk held for its old position: blocks, light and flags.
+    /// The creatures standing in it, by where they last stood against the axis the world was last
+    /// loaded round (World.oldCenterAxis), as EntityLiving.GetNbtData saves them.
+    /// </summary>
+    public List<EntityLiving> GetEntities()
+    {
+        Vector3i axis = MonoInstance<World>.instance.oldCenterAxis;
+        List<EntityLiving>[] table = MonoInstance<AnimalCreator>.instance.usingEntityTable;
+        List<EntityLiving> entities = new List<EntityLiving>();
+        for (int i = 0; i < table.Length; i++) {
+            for (int j = 0; j < table[i].Count; j++) {
+                EntityLiving entity = table[i][j];
+                if ((MathHelper.FastFloor(entity.lastPosition.x) + axis.x) >> 4 == chunkX && (MathHelper.FastFloor(entity.lastPosition.z) + axis.z) >> 4 == chunkZ) {
+                    entities.Add(entity);
+                }
+            }
+        }
+        return entities;
+    }
+
+    /// <summary>
+    /// Drops what the chunk held for its old position: blocks, light and flags, and the creatures
+    /// standing in it (saved with it, they come back when it is loaded again; the tamed stay).
     /// </summary>
     public void Unload()
     {
+        foreach (EntityLiving entity in GetEntities()) {
+            if (!entity.isTamed) {
+                entity.Recycle();
+            }
+        }
         Array.Clear(blocks, 0, blocks.Length);
         Array.Clear(metaData, 0, metaData.Length);
         Array.Clear(skyLight, 0, skyLight.Length);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using LibNbt;
+using LibNbt.Tags;
 
 /// <summary>
 /// Saves and loads chunks in the world's folder.
@@ -18,8 +20,9 @@ public class ChunkProvider
     }
 
     /// <summary>
-    /// Writes the chunk's blocks, metadata and biomes if it changed since it was loaded, or always
-    /// when forced; it is then clean.
+    /// Writes the chunk's blocks, metadata and biomes, then the creatures standing in it (an NBT
+    /// list of EntityLiving.GetNbtData), if it changed since it was loaded, or always when forced;
+    /// it is then clean.
     /// </summary>
     public void SaveChunk(Chunk chunk, bool force)
     {
@@ -30,14 +33,23 @@ public class ChunkProvider
             stream.Write(chunk.blocks, 0, chunk.blocks.Length);
             stream.Write(chunk.metaData, 0, chunk.metaData.Length);
             stream.Write(chunk.biomes, 0, chunk.biomes.Length);
+            NbtList entities = new NbtList("entities", new NbtCompound[0], NbtTagType.TAG_Compound);
+            foreach (EntityLiving entity in chunk.GetEntities()) {
+                NbtCompound entityCompound = entity.GetNbtData();
+                if (entityCompound != null) {
+                    entities.Tags.Add(entityCompound);
+                }
+            }
+            entities.WriteTag(stream, true);
         }
         chunk.isBlockDirty = false;
     }
 
     /// <summary>
-    /// Reads the chunk's saved blocks, metadata and biomes at its position; false when it was
-    /// never saved (it is then generated). Tutorial and boss-stage chunks are never saved, so
-    /// there they are always generated.
+    /// Reads the chunk's saved blocks, metadata and biomes at its position, and asks for its saved
+    /// creatures (made in AnimalCreator's next Update); false when it was never saved (it is then
+    /// generated). Tutorial and boss-stage chunks are never saved, so there they are always
+    /// generated.
     /// </summary>
     public bool LoadChunk(Chunk chunk)
     {
@@ -51,6 +63,14 @@ public class ChunkProvider
             stream.ReadExactly(chunk.blocks, 0, chunk.blocks.Length);
             stream.ReadExactly(chunk.metaData, 0, chunk.metaData.Length);
             stream.ReadExactly(chunk.biomes, 0, chunk.biomes.Length);
+            // A file saved before creatures were kept ends with the biomes.
+            if (stream.ReadByte() == (int)NbtTagType.TAG_List) {
+                NbtList entities = new NbtList();
+                entities.ReadTag(stream, true);
+                for (int i = 0; i < entities.Tags.Count; i++) {
+                    MonoInstance<cytarenClass_EsseFactory>.instance.CreateEntityFromNbtCompound(entities.Get<NbtCompound>(i));
+                }
+            }
         }
         return true;
     }

@@ -320,7 +320,8 @@ public class Entity : MonoBehaviour
     }
 
     /// <summary>
-    /// The chunk the entity stands in is marked changed, so its next save no longer holds it.
+    /// The chunk the entity stands in is marked changed, so its next save holds the creatures
+    /// standing in it then: a dead one no longer, a living one where it stands.
     /// </summary>
     public void ResetSavedChunk()
     {

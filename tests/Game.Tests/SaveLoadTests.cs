@@ -84,7 +84,12 @@ namespace Game.Tests
             world.shop.GetSaleEntry(0).isSoldOut = true;
             var refresh = world.shop.LastRefreshTime = DateTime.Now.AddDays(-1);
 
-            // A jump ten chunks away leaves these chunks behind; one back brings them in again.
+            // A cow beside the player, as AnimalCreator makes the requests it is given, standing there a frame.
+            var cowAt = new Vector3(px + 2.5f, map.GetPrecipitationHeight(px + 2, pz + 2), pz + 2.5f);
+            AnimalCreator.instance.AddCreateRequest(new AnimalCreateRequest(AnimalType.cow, cowAt - (Vector3)world.centerAxis, Quaternion.identity, 10));
+            host.Frames(1);
+
+            // A jump ten chunks away leaves these chunks behind (their cow with them); one back brings them in again.
             var home = world.cytarenVib_Man.pos + (Vector3)world.centerAxis;
             foreach (var to in new[] { home - new Vector3(160, 0, 0), home })
             {
@@ -99,6 +104,8 @@ namespace Game.Tests
             map = world.cytarenVib_Map;
 
             Assert.Equal(ticks, world.timeTicks);
+            // The cow is there again, once, near where it stood.
+            Assert.Single(AnimalCreator.instance.usingEntityTable[(int)AnimalType.cow], e => Vector3.Distance(e.pos + (Vector3)world.centerAxis, cowAt) < 4);
             Assert.Equal(BlockType.Stone, map.GetBlockType(px + 4, stoneY, pz));
             Assert.Equal(BlockType.PortalBase, map.GetBlockType(px, portalY, pz + 5));
             Assert.Equal(BlockType.Air, map.GetBlockType(px - 4, dugY, pz));
