@@ -118,7 +118,8 @@ namespace Game.Tests
             for (int i = 0; i < 100 && !world.isLoaded; i++) host.Frames(1);
             Assert.True(world.isLoaded);
             var map = world.cytarenVib_Map;
-            int floor = map.GetPrecipitationHeightInBossStage(-1, -1) - 3;
+            // The stage's terrain is random: the portal's floor is the lowest of its nine columns.
+            int floor = Enumerable.Range(0, 128).First(y => map.GetBlockType(0, y, 0) == BlockType.PortalBoss);
             Assert.Equal(BlockType.PortalBoss, map.GetBlockType(0, floor, 0));
             Assert.Equal(BlockType.PortalSpace, map.GetBlockType(0, floor + 1, 0));
             Assert.Equal(BlockType.Air, map.GetBlockType(-100, floor, -100));
@@ -129,13 +130,22 @@ namespace Game.Tests
             Assert.True(hud.bossHealthFore.enabled);
             Assert.Equal(1f, hud.bossHealthFore.fillAmount);
 
-            // On a flat way (the stage's terrain is random) it comes at the player and strikes (9).
+            // Put on a flat way (the stage's terrain is random), it comes at the player and strikes (9).
             for (int x = 1; x < 16; x++)
                 for (int z = -3; z <= 3; z++)
                     for (int y = 1; y < 7; y++) map.SetBlockType(x, floor + y, z, y == 1 ? BlockType.Stone : BlockType.Air);
+            boss.transform.position = new Vector3(12.5f, floor + 2, 0.5f);
+            boss.Reset();
+            // Night monsters come in the stage too (World.Update): only a loss of 9 is the boss's.
             var player = world.cytarenVib_Man;
-            for (int i = 0; i < 500 && player.GetHealth() == 20; i++) host.Frames(1);
-            Assert.Equal(11, player.GetHealth());
+            float health = 20;
+            bool struck = false;
+            for (int i = 0; i < 500 && !struck; i++) {
+                host.Frames(1);
+                struck = health - player.GetHealth() == 9;
+                health = player.GetHealth();
+            }
+            Assert.True(struck);
 
             // Hits as the hand gives them (a second apart) lower the bar; the last one kills the boss, hides it and
             // pays the dungeon's 200 coins.
