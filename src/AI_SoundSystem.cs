@@ -18,6 +18,7 @@ public class AI_SoundSystem : MonoBehaviour
 
     private CWorldObjectBase loudestEmmiterAround;
     private float loudestEmmiterVolume;
+    private Coroutine hearFadeRoutine;
 
     public void Start()
     {
@@ -37,8 +38,8 @@ public class AI_SoundSystem : MonoBehaviour
             eventNewSoundDetected.Invoke(wobj.transform.position);
 
             // Начинаем затухание воспринятого звука
-            StopAllCoroutines();
-            StartCoroutine(HearFade());
+            if (hearFadeRoutine != null) StopCoroutine(hearFadeRoutine);
+            hearFadeRoutine = StartCoroutine(HearFade());
         }
     }
 
