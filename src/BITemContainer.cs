@@ -34,10 +34,9 @@ public class BITemContainer : MonoBehaviour {
 		Content = new BIItem[DefaultContentIDs.Length];
 		reloadItemsDefaultFromCollection();
 
-		// The instance is valid only after creation, so this check fails on a fresh instance and
-		// the sound instance is not created here; RemoveEmpty checks the same flag before playing
-		// it.
-		if (FMODEventInstance_durability_lost.isValid())
+		// The instance is valid only after creation, so it is created here when an event is set
+		// and no instance exists yet; RemoveEmpty checks the same flag before playing it.
+		if (!FMODEventInstance_durability_lost.isValid() && !string.IsNullOrEmpty(FMODEvent_durability_lost))
 		{
 			FMODEventInstance_durability_lost = RuntimeManager.CreateInstance(FMODEvent_durability_lost);
 		}
