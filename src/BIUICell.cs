@@ -162,9 +162,10 @@ public class BIUICell : MonoBehaviour {
 
 		BIItem cachedItem = dragCell.GetItem();
 
-		if (cachedItem.itemType == EBIItemType.Quest && isQuestMoveAllowed)
+		if (cachedItem.itemType == EBIItemType.Quest && !isQuestMoveAllowed)
 		{
 			dragCell.MoveItemBack();
+			return;
 		}
 
 		// Same-id merge only when the combined stack fits; otherwise an occupied target swaps with
