@@ -233,6 +233,7 @@ public class BIUIItemContainer : MonoBehaviour
         {
             currentSelectionAlt = cells[id].cellIdAlt;
         }
+        else { currentSelectionAlt = -1; }
         currentSelection = id;
         for (int i = 0; i < len; i++)
         {
@@ -277,7 +278,7 @@ public class BIUIItemContainer : MonoBehaviour
     {
         // The bound check guards against a stale index left over from before the cells were
         // recreated.
-        if (currentSelection != -1 && currentSelection < cells.Length)
+        if (SelectionInfoObject != null && currentSelection != -1 && currentSelection < cells.Length)
         {
             SelectionInfoObject.SetActive(true);
             SelectionInfoObject.SendMessage("SelectedCellWithItem", cells[currentSelection].cellItem);
@@ -313,8 +314,9 @@ public class BIUIItemContainer : MonoBehaviour
     public void SetFilter(EBIItemType filter)
     {
         itemTypeFilter = filter;
-        // Changing the filter rebuilds the cell contents at once. The selection indices are not
-        // reset here.
+        // Changing the filter rebuilds the cell contents at once. The selection is cleared first,
+        // since the selected cell may show another slot afterwards.
+        DeselectOnly();
         LoadContainerContents();
     }
 }

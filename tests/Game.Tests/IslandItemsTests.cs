@@ -136,8 +136,11 @@ namespace Game.Tests
             host.Click("CanvasPlayer/Inventory/Splitter/Accept");
             Assert.Equal((12, 5), (backpack[4].count, backpack[5].count));
 
-            // The food filter shows the food only; learn the recipe; drop the stone into the world.
+            // The food filter shows the food only, and the wood selected before is no longer; learn the recipe;
+            // drop the stone into the world.
             host.Click("CanvasPlayer/Inventory/Backpack/Filters/Food");
+            var grid = GameHost.Find("CanvasPlayer/Inventory/Frame/Backpack", false).GetComponent<BIUIItemContainer>();
+            Assert.Equal((-1, -1), (grid.currentSelection, grid.currentSelectionAlt));
             Assert.Equal(new[] { 13, 14, 12 }, Enumerable.Range(0, 3).Select(i => GameHost.Find(cells + i, false).GetComponent<BIUICell>().cellItem.id));
             host.Click("CanvasPlayer/Inventory/Backpack/Filters/All");
             host.Click(cells + "6");
