@@ -36,11 +36,12 @@ public class BlockFarmLand : Block {
                 int worldX = blockWorldX + i;
                 int worldZ = blockWorldZ + j;
                 //如果区块已经存在且这个位置是水
-                if (world.cytarenVib_Map.IsBlockExist (worldX, y, worldZ) && data == 0 &&
+                if (world.cytarenVib_Map.IsBlockExist (worldX, y, worldZ) &&
                     world.cytarenVib_Map.GetBlock (worldX, blockWorldY, worldZ).IsWater ()) {
-                    // Only metadata 0 searches, so farmland at 1 never sets flag here and drops to
-                    // 0 on its next tick.
-                    world.cytarenVib_Map.SetBlockMetaData (blockWorldX, blockWorldY, blockWorldZ, 1);
+                    // Both metadata values search; only metadata 0 is rewritten to 1.
+                    if (data == 0) {
+                        world.cytarenVib_Map.SetBlockMetaData (blockWorldX, blockWorldY, blockWorldZ, 1);
+                    }
                     flag = true;
                     break;
                 }
@@ -68,7 +69,7 @@ public class BlockFarmLand : Block {
             }
         }
 
-        if (flag) {
+        if (flag && data == 0) {
             chunk.markedUpdate = true;
         }
     }

@@ -182,11 +182,13 @@ namespace Game.Tests
             chunk.SetBlockType(12, y + 1, 0, BlockType.Wheat);
             chunk.SetBlockType(8, y + 1, 8, BlockType.BerryTree);
             chunk.maxPrecipitationHeight = (short)(y + 1);
-            bool wetSeen = false;
+            bool wetSeen = false, dried = false;
             int grass = 0;
             for (int i = 0; i < 3000; i++)
             {
                 host.Frames(1);
+                // Farmland beside water, once wet, stays wet.
+                dried |= wetSeen && chunk.GetBlockMetaData(12, y, 0) == 0;
                 wetSeen |= chunk.GetBlockMetaData(12, y, 0) == 1;
                 grass = 0;
                 for (int x = 0; x < 16; x++) for (int z = 0; z < 16; z++) if (chunk.GetBlockType(x, y, z) == BlockType.GrassLand) grass++;
@@ -197,6 +199,7 @@ namespace Game.Tests
             Assert.True(grass >= 3);
             Assert.NotEqual(BlockType.FarmLand, chunk.GetBlockType(15, y, 15));
             Assert.True(wetSeen);
+            Assert.False(dried);
             Assert.Equal(1, chunk.GetBlockMetaData(8, y + 1, 8));
             Assert.True(chunk.GetBlockMetaData(12, y + 1, 0) >= 1);
             Directory.Delete(data, true);
