@@ -26,8 +26,8 @@ public class BlockLavaFlow : BlockLavaStill
 
 	/// <summary>
 	/// Lava directly above gives straight down. Otherwise each side neighbour adds its direction
-	/// times (its metadata minus ours). For example, a west neighbour at 3 next to ours at 5 gives
-	/// (-1)*(3-5) = +2 on x.
+	/// times (our metadata minus its). For example, a west neighbour at 3 next to ours at 5 gives
+	/// (-1)*(5-3) = -2 on x.
 	/// </summary>
 	public Vector3 GetFlowDirection(Map map, int worldX, int worldY, int worldZ)
 	{
@@ -70,7 +70,7 @@ public class BlockLavaFlow : BlockLavaStill
 					case BlockType.LavaFlow:
 					case BlockType.LavaStill:
 						int otherMetaData = map.GetBlockMetaData(otherX, worldY, otherZ);
-						result += new Vector3((otherX - worldX) * (otherMetaData - myMetaData), 0, (otherZ - worldZ) * (otherMetaData - myMetaData));
+						result += new Vector3((otherX - worldX) * (myMetaData - otherMetaData), 0, (otherZ - worldZ) * (myMetaData - otherMetaData));
 						break;
 				}
 			}
