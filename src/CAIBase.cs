@@ -48,7 +48,6 @@ public class CAIBase : CWorldObjectBase
         // The wait object is built once from aiTickRate, so changing aiTickRate later has no
         // effect on the tick rate.
         shortWait = new WaitForSeconds(aiTickRate);
-        StartCoroutine(CoroutinedUpdate());
         // запись изначального хп, присуствующего в префабе. 
         defaultHealth = parameters.health;
 

@@ -270,6 +270,7 @@ public class CAISimple : CAIBase
 	}
 	private void OnEnable()
 	{
+		base.OnEnable();
 		// An object that is enabled with no health left goes straight into the death setup instead
 		// of reviving.
 		if (CheckHealth())
