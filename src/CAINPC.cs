@@ -228,9 +228,8 @@ public class CAINPC : CAIBase
             animController.SetFloat("MoveSpeed", 0.2f);
             Vector3 vec = currentTarget.transform.position;
             vec.y = transform.position.y;
-            currentTarget.transform.position = vec;
             animController.SetBool("IsMoving", false);
-            agent.SetDestination(currentTarget.transform.position);
+            agent.SetDestination(vec);
             rebuildPathTimer = 0;
         }
 
