@@ -388,10 +388,9 @@ public class CAIWolf : CAIBase
                 {
                     Vector3 tmp = currentTarget.transform.position;
                     tmp.y = this.transform.position.y;
-                    currentTarget.transform.position = tmp;
-                    targetVector = (currentTarget.transform.position - this.transform.position);
+                    targetVector = (tmp - this.transform.position);
                     targetVector.Normalize();
-                    agent.SetDestination(currentTarget.transform.position - targetVector * 2.5f);
+                    agent.SetDestination(tmp - targetVector * 2.5f);
                     rebuildPathTimer = 0f;
                 }
             }
@@ -985,6 +984,10 @@ public class CAIWolf : CAIBase
                     currentTarget = damage.sender;
                     currentTargetVec = damage.sender.transform.position;
                 }
+                if ((!isAlarmed) && (CGameManager.manager.dayNightCycle))
+                {
+                    CGameManager.manager.dayNightCycle.EnemySpotted();
+                }
                 isAlarmed = true;
             }
         }
@@ -1034,7 +1037,7 @@ public class CAIWolf : CAIBase
         }
         else
         {
-            if (CGameManager.manager.dayNightCycle)
+            if ((isAlarmed) && (CGameManager.manager.dayNightCycle))
             {
                 CGameManager.manager.dayNightCycle.EnemyDespotted();
             }
