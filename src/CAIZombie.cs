@@ -101,12 +101,12 @@ public class CAIZombie : CAIBase
             agent.enabled = true;
         }
         CGameManager.manager = GameObject.Find("GAMEMANAGER").GetComponent<CGameManager>();
-        modelTex = graphicModels[parameters.type].GetComponent<Renderer>().material.mainTexture;
         isAlarmed = false;
         _roamtimer = roamtimer;
 
         if (randomSkinOnAwake)
             parameters.type = Random.Range(0, graphicModels.Length - 1);
+        modelTex = graphicModels[parameters.type].GetComponent<Renderer>().material.mainTexture;
 
         // The variation is applied only when intVarible01 indexes into graphicModelVariations;
         // otherwise the models keep their current active state.
@@ -414,7 +414,7 @@ public class CAIZombie : CAIBase
             {
                 Vector3 rotatePosition = currentTarget.transform.position;
                 rotatePosition.y = transform.position.y;
-                currentTarget.transform.position = rotatePosition;
+                this.transform.LookAt(rotatePosition);
                 agent.SetDestination(currentTarget.transform.position);
                 rebuildPathTimer = 0;
             }
