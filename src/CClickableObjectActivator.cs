@@ -5,11 +5,22 @@ public string objectToACtivateName;
 
 	void MouseClick()
 	{
-		// GameObject.Find returns only active objects, so the target must already be active.
+		// GameObject.Find returns only active objects, so inactive targets are searched for separately.
 		GameObject go = GameObject.Find(objectToACtivateName);
+		if (!go) go = FindInactive(objectToACtivateName);
 		if (go) 
 		{
 			go.SetActive(true);
 		}
+	}
+
+	private static GameObject FindInactive(string objectName)
+	{
+		foreach (GameObject candidate in Resources.FindObjectsOfTypeAll<GameObject>())
+		{
+			if (candidate.name == objectName && candidate.scene.IsValid())
+				return candidate;
+		}
+		return null;
 	}
 }

@@ -31,6 +31,8 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => activeSelfValue;
+        /// <summary>The scene the object stands in; a prefab stands in none.</summary>
+        public SceneManagement.Scene scene => isAsset ? default : SceneManagement.SceneManager.GetActiveScene();
         public bool activeInHierarchy
         {
             get

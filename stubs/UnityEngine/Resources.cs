@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine.Hosting;
 
 namespace UnityEngine
@@ -33,6 +34,10 @@ namespace UnityEngine
         /// <summary>The host puts a scene's prefabs and assets here, under their Resources path.</summary>
         public static void Register(string path, Object asset) => registered[path] = asset;
         internal static void ClearCache() { cache.Clear(); registered.Clear(); }
+
+        /// <summary>Every object of the scene, active or not, and their components.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object =>
+            Engine.AllObjects(true).SelectMany(go => go.GetComponents<Component>().Prepend<Object>(go)).OfType<T>().ToArray();
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;

@@ -10,6 +10,7 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool isLoaded => name == Engine.ActiveScene;
+        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
