@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Activates and deactivates listed objects after delay; only the Awake start runs, since Check is
-/// never started here.
+/// Activates and deactivates listed objects after delay, once Check finds the watched objects
+/// in the required state.
 /// </summary>
 public class CDeactivationTrigger : MonoBehaviour {
 
@@ -17,7 +17,7 @@ public class CDeactivationTrigger : MonoBehaviour {
     public float delay = 0.1f;
 	// Use this for initialization
 	void Awake () {
-        StartCoroutine(Triggered());
+        StartCoroutine(Check(timer));
 	}
 
     IEnumerator Check(float time)
