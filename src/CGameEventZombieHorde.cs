@@ -94,9 +94,9 @@ public class CGameEventZombieHorde : CGameEvent
                     {
                         for (int i = 0; i < zombiesCount; i++)
                         {
-                            // Int Random.Range excludes the upper bound, so the last prefab in the
-                            // list is never chosen.
-                            GameObject zombie = Instantiate(zombiesPrefabs[Random.Range(0, zombiesPrefabs.Count - 1)]);
+                            // Int Random.Range excludes the upper bound, so passing the count lets
+                            // any prefab in the list be chosen.
+                            GameObject zombie = Instantiate(zombiesPrefabs[Random.Range(0, zombiesPrefabs.Count)]);
                             zombie.transform.position = transform.position + new Vector3(Random.Range(-3f, 3f), 0f , Random.Range(-3f, 3f));
                             zombie.transform.LookAt(hordeDestination);
                             gameManager.dayNightCycle.EnemySpotted();
