@@ -113,9 +113,14 @@ public class CInteriorsBase : MonoBehaviour
         int index = 0;
         foreach (var interior in interiors)
         {
-            // This searches the whole interior, not only "ITEMS", so the order can differ from the
-            // saved list if other CWorldObjectBase objects exist.
-            CWorldObjectBase[] itemsObjects = interior.interiorObject.GetComponentsInChildren<CWorldObjectBase>(true);
+            // Only the "ITEMS" child is searched, so the order matches the saved list.
+            Transform itemFolder = interior.interiorObject.transform.Find("ITEMS");
+            if (!itemFolder)
+            {
+                continue;
+            }
+
+            CWorldObjectBase[] itemsObjects = itemFolder.GetComponentsInChildren<CWorldObjectBase>(true);
             for (int i = 0; i < itemsObjects.Length; i++)
             {
                 // Items beyond the saved list keep their current parameters.
