@@ -38,10 +38,10 @@ public class CInventoryContainer : MonoBehaviour
     //добавление предмета в конкретный слот
     public CInventoryItem AddItem(CInventoryItem item, int slotId)
     {
-        // An out-of-range slot, or an empty item, is rejected and returns null.
+        // An out-of-range slot is handled as adding to any fitting slot; an empty item returns null.
         if (inventory.Count <= slotId)
         {
-            return null;
+            return AddItem(item);
         }
 
         if (item.itemCount == 0)
