@@ -49,7 +49,7 @@ public class CInventoryItem
 
 
     /// <summary>
-    /// itemGatheringType is not copied, so copies use the default Axe.
+    /// Creates a copy of the given item, including its gathering type.
     /// </summary>
     public CInventoryItem(CInventoryItem item)
     {
@@ -57,6 +57,7 @@ public class CInventoryItem
         itemCount = item.itemCount;
         maxStackSize = item.maxStackSize;
         itemType = item.itemType;
+        itemGatheringType = item.itemGatheringType;
         sprite = item.sprite;
         id = item.id;
         damageGathering = item.damageGathering;
