@@ -86,7 +86,7 @@ public class CLevelMeshGenerator : MonoBehaviour
                 float hR = 0;
 
                 // Если это не первая ячейка миссива, и есть сосед слева: вертикальная стена для дороги и пола (левый дальний).
-                if (x - 1 > 0 && z - 1 >= 0 && cellMap[x - 1][z - 1].cellType != 0)
+                if (x - 1 >= 0 && z - 1 >= 0 && cellMap[x - 1][z - 1].cellType != 0)
                     h = cellSizeGap;
                 // Если есть сосед правее нынешней ячейки: вертикальная стена для дороги и пола (правый ближний).
                 if (x - 1 >= 0 && z + 1 < cellCount && cellMap[x - 1][z + 1].cellType != 0)
