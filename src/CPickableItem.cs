@@ -103,17 +103,19 @@ public class CPickableItem : CWorldObjectBase
 
     public void OnEnable()
     {
+        bool taken = parameters != null && parameters.destroyNeeded;
+
         if (graphicObject != null)
         {
-            graphicObject.SetActive(true);
+            graphicObject.SetActive(!taken);
         }
 
         if (colliderBox != null)
         {
-            colliderBox.enabled = true;
+            colliderBox.enabled = !taken;
         }
 
-        isDisabled = false;
+        isDisabled = taken;
     }
 
     public void Collected(GameObject col)
