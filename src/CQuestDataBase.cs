@@ -143,7 +143,10 @@ public class CQuestDataBase : MonoBehaviour
 
                     // Each added quest queues one popup, and CloseQuestDialogue shows the next one
                     // in turn.
-                    StartCoroutine(ShowQuestDialogue(1));
+                    if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
+                    {
+                        StartCoroutine(ShowQuestDialogue(1));
+                    }
                 }
 
             }
@@ -212,7 +215,10 @@ public class CQuestDataBase : MonoBehaviour
 
             questsToShow.Add(quest);
 
-            StartCoroutine(ShowQuestDialogue(1));
+            if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
+            {
+                StartCoroutine(ShowQuestDialogue(1));
+            }
 
             if (gameManager.unseenUpdatesQuests)
             {
@@ -247,7 +253,10 @@ public class CQuestDataBase : MonoBehaviour
 
                     questsToShow.Add(quest);
 
-                    StartCoroutine(ShowQuestDialogue(1));
+                    if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
+                    {
+                        StartCoroutine(ShowQuestDialogue(1));
+                    }
 
                     if (gameManager.unseenUpdatesQuests)
                     {

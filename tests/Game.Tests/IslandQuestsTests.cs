@@ -54,8 +54,8 @@ namespace Game.Tests
             StandAt(host, site, 4, 6);
             host.Frames(60);
             Assert.True(host.Click("CanvasPlayer/HUD/Pick"));
-            host.Frames(60);
-            host.Click("CanvasPlayer/NewQuest/Close");
+            host.Frames(120);
+            Assert.True(host.Click("CanvasPlayer/NewQuest/Close"));
             StandAt(host, site, 4, 2);
             Tap(host, "Scientist");
             host.Frames(60);
