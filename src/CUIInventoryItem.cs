@@ -62,12 +62,17 @@ public class CUIInventoryItem : MonoBehaviour
 
      public void EndDrag(){
 
+        if(dragItem.underDrag && dragItem.draggedItem != null){
+            dragItem.from.inventoryContainer.AddItem(dragItem.draggedItem, dragItem.from.itemPosition);
+            dragItem.from.inventoryContainer.UpdateUI();
+        }
         dragItem.underDrag = false;
+        dragItem.gameObject.SetActive(false);
     }
 
     /// <summary>
-    /// The item is taken out of the container at drag start, so a drop target must return it;
-    /// EndDrag alone only stops the following.
+    /// The item is taken out of the container at drag start, so a drop target must place it;
+    /// if no drop happened, EndDrag puts it back into its source container.
     /// </summary>
     public void StartDrag(){
         
