@@ -153,10 +153,10 @@ public class CUIInventoryList : MonoBehaviour
         if(colums == 0)
             colums = 1;
 
-        int linesCount = Mathf.RoundToInt((float)(cellsCountForBG / colums));
+        int linesCount = Mathf.CeilToInt((float)cellsCountForBG / colums);
 
-        // Unlike CreateCUI, there is no extra line here, so a partial last row may fall outside
-        // the panel height.
+        // Unlike CreateCUI, there is no extra line here; rounding up makes room for a partial
+        // last row.
         rectTransform.sizeDelta = new Vector2((int)((scrollRectTransform.rect.xMax - posX - scrollBarWidth)/cellsSize) * cellsSize, 
                                                         cellsSize * (linesCount) + 16);
 
