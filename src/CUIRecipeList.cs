@@ -28,14 +28,16 @@ public class CUIRecipeList : MonoBehaviour
     }
 
     /// <summary>
-    /// More recipes than cellsCount would index past the pool. Cells left over keep their old
-    /// recipe reference and stay active.
+    /// More recipes than cellsCount would index past the pool. Cells left over have their
+    /// recipe reference cleared and are hidden.
     /// </summary>
     public void UpdateCUI(List<CCraftingRecipe> recipes){
 
         for(int i = 0; i < cellsCount; i++){
             uiCells[i].recipeName = string.Empty;
             uiCells[i].SetMainImage(uiCells[i].spriteMainDefault);
+            uiCells[i].recipe = null;
+            uiCells[i].gameObject.SetActive(false);
         }
 
         for(int i = 0; i < recipes.Count; i++){
