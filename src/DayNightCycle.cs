@@ -264,9 +264,8 @@ public class CDayNightCycle : MonoBehaviour {
             gameManager.clock.SetTime(currentDayTime);
         }
 
-        // Time.deltaTime is the last frame's delta, not the 0.1 s wait, so the clock advances far
-        // slower than dayTimeSpeed per second suggests.
-        currentDayTime += dayTimeSpeed * Time.deltaTime;
+        // Advances by the 0.1 s wait of this pass, so the clock moves dayTimeSpeed hours per second.
+        currentDayTime += dayTimeSpeed * 0.1f;
 		// Minutes from the fraction, e.g. 10.5 gives 30; 10.999 rounds to 60.
 		smallPartOfTime = Mathf.RoundToInt ((currentDayTime - Mathf.Floor(currentDayTime)) * 60f);
 

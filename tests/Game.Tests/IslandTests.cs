@@ -57,8 +57,8 @@ namespace Game.Tests
 
             // Day at 10:30: the clock runs, the sun fades in, the day sky.
             host.Frames(200);
-            Assert.InRange(cycle.currentDayTime, 10.6f, 11.5f);
-            Assert.Matches(@"^1[01]:\d\d , 天数 : 1$", cycle.text.text);
+            Assert.InRange(cycle.currentDayTime, 12.5f, 12.6f);
+            Assert.Matches(@"^12:\d\d , 天数 : 1$", cycle.text.text);
             Assert.Equal(cycle.currentDayTime * 15 - 15, gm.clock.clockTimeRotator.transform.rotation.eulerAngles.z, 0);
             Assert.Equal("Night", gm.clock.timeSegmetRenderers[0].material.name);
             Assert.Equal("Evening", gm.clock.timeSegmetRenderers[10].material.name);
