@@ -231,7 +231,7 @@ public class InputHandler : MonoBehaviour {
                                 {
                                     this.isTouchUseFlags[(int)touch.fingerId] = false;
                                     Vector2 position = touch.position;
-                                    this.cameraController.UpdateRotate(position - this.preTouchPosList[(int)touch.fingerId]);
+                                    this.mapCon.UpdateRotate(position - this.preTouchPosList[(int)touch.fingerId]);
                                     this.preTouchPosList[(int)touch.fingerId] = position;
                                 }
                             }
@@ -243,7 +243,7 @@ public class InputHandler : MonoBehaviour {
                             else
                             {
                                 Vector2 position2 = touch.position;
-                                this.cameraController.UpdateRotate(position2 - this.preTouchPosList[(int)touch.fingerId]);
+                                this.mapCon.UpdateRotate(position2 - this.preTouchPosList[(int)touch.fingerId]);
                                 this.preTouchPosList[(int)touch.fingerId] = position2;
                             }
                             // Only the first finger that is not on the joystick turns the view
@@ -606,7 +606,7 @@ public class InputHandler : MonoBehaviour {
             {
                 this.player.velocity.y = 2f;
             }
-            else
+            else if (this.joyStick != null || !(Input.GetKey(KeyCode.Z) || Input.GetKey(KeyCode.X)))
             {
                 this.player.velocity.y = 0f;
             }

@@ -121,6 +121,12 @@ namespace Game.Tests
             host.Frames(25);
             host.Press("UI Root/Playing/Buttons/Jump", false);
             Assert.InRange(player.pos.y, flyHeight + 0.9f, flyHeight + 1.1f);
+            // On a computer, Z held rises a block a second.
+            flyHeight = player.pos.y;
+            Input.SetKey("Z", true);
+            host.Frames(50);
+            Input.SetKey("Z", false);
+            Assert.InRange(player.pos.y, flyHeight + 0.9f, flyHeight + 1.1f);
             Input.SetKey("Q", true);
             host.Frames(1);
             Input.SetKey("Q", false);
