@@ -65,6 +65,10 @@ public class ItemConverterController
 	public void Register(Vector3i vec)
 	{
 		int i;
+		if (this.GetItemConverterByPos(vec) != null)
+		{
+			return;
+		}
 		for (i = 0; i < this.converters.Count; i++)
 		{
 			if (!this.converters[i].IsConverterExist() || this.converters[i].GetPosition() == vec)
