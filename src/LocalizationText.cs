@@ -476,7 +476,7 @@ public class LocalizationText : MonoBehaviour
         {
             return text;
         }
-        Debug.Log("33333333333" + dictionary1.TryGetValue(key, out text));
+        Debug.Log("33333333333" + (key != null && dictionary1.TryGetValue(key, out text)));
         Debug.Log("44444" + key);
         Debug.Log("55555" + text);
         // Any path that does not hit an entry ends here with the caller's default, whatever text
