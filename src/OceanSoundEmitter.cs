@@ -62,6 +62,8 @@ public class OceanSoundEmitter : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
+        if (!FMODEventInstance_emb_water.isValid())
+            return;
         FMODEventInstance_emb_water.set3DAttributes(gameObject.To3DAttributes());
         if (needRestart)
         {
@@ -80,6 +82,6 @@ public class OceanSoundEmitter : MonoBehaviour
 
     private void OnDisable()
     {
-        StopCoroutine("SoundRestart");
+        StopAllCoroutines();
     }
 }
