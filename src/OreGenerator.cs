@@ -43,7 +43,7 @@ public class OreGenerator : DecorationGenerator
 				int num6 = 1 + rand.Next(3);
 				for (int j = -num6; j <= num6; j++)
 				{
-					if (j < 2)
+					if (num5 + j < 2)
 					{
 						continue;
 					}

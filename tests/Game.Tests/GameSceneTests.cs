@@ -64,6 +64,9 @@ namespace Game.Tests
             Assert.Equal(256, Count(map, far, BlockType.BedRock));
             Assert.True(Count(map, far, BlockType.Stone) > 256 * 10);
             Assert.True(map.GetAllVisibleChunks().Sum(c => Count(map, c, BlockType.DarkIron)) > 0);
+            // An ore cluster is a whole diamond: some dark iron stands three blocks high.
+            Assert.Contains(map.GetAllVisibleChunks(), c => Enumerable.Range(0, 16 * 16 * 125).Any(i =>
+                Enumerable.Range(i / 256, 3).All(y => c.GetBlockType(i % 16, y, i / 16 % 16) == BlockType.DarkIron)));
             int floor = map.GetPrecipitationHeight(8, 8) - 1;
             Assert.Equal(BlockType.WoodPlank, map.GetBlockType(8, floor, 8));
             Assert.True(world.cytarenVib_IsBaseBlockGenerated);
