@@ -139,6 +139,7 @@ public class S_ProduceWorld : MonoBehaviour
 	public void SelectSurvivalModel ()
     {
         PlayButton.SetActive(true);
+        PlayButton.GetComponent<UIButton>().enabled=true;
         Shuomingtext.SetActive(false);
         if(PlayerPrefs.GetInt("Kanwanguanggao" , 0) == 1)
         {
@@ -193,6 +194,7 @@ public class S_ProduceWorld : MonoBehaviour
 	{
 		GlobalData.GameDifficulty = 0;
 		arrows[0].SetActive(false);
+		arrows[1].SetActive(true);
 		difficuiltyText.text = LocalizationText.GetLocalizeTextByKey("PEACE");
 	}
 
