@@ -44,6 +44,10 @@ public class TutorialSummoningFavor : Tutorial
     public override void OnComplete()
     {
         messageEntry.ShowOver();
+        GameSceneController.instance.uiPackage.uiTabMount.imgFavorBack0.depth -= 21;
+        GameSceneController.instance.uiPackage.uiTabMount.imgFavorBack1.depth -= 21;
+        GameSceneController.instance.uiPackage.uiTabMount.imgFavorBack2.depth -= 21;
+        GameSceneController.instance.uiPackage.uiTabMount.uiSummoningFavorability.depth -= 21;
         TutorialManager.instance.arrowRight.enabled = false;
     }
 }
