@@ -428,6 +428,7 @@ public class UIPortal : NewUIBase
 		// Runs after the tab and selection are reset so the list is drawn for the main tab with
 		// nothing selected.
 		RefreshPortalList(key);
+		NGUITools.SetActive(portalState, true);
 		NGUITools.SetActive(dungeonDescription, false);
 	}
 

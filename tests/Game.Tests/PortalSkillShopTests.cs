@@ -100,6 +100,10 @@ namespace Game.Tests
             Assert.Equal("0/1", Text(host, "UI Root/Portal/DungeonDescription/Requirements/Item0/Num"));
             Assert.True(host.Click("UI Root/Portal/Enter"));
             Assert.Equal("You do not meet this dungeon's requirements", Text(host, "UI Root/Message/Error"));
+            // Closed on the dungeon tab, it opens again on the main tab with the portal's state.
+            Assert.True(host.Click("UI Root/Portal/Close"));
+            TapBase(20, 71, 20);
+            Assert.NotNull(GameHost.Find("UI Root/Portal/PortalState/State", false));
 
             // Dragon Peak: three magic crystals at level 5.
             world.itemPackage.AddItem(Item.magicCrystal.id, 3);
