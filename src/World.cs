@@ -472,7 +472,7 @@ public class World : MonoInstance<World>
 
 				// isLastFrameToMesh makes this run at most every other frame. Each run converts
 				// one chunk to a Unity mesh and skips queued chunks that cannot be converted.
-				if (needGenMesh && !isLastFrameToMesh && cytarenVib_Map.chunksNeedToMesh.Count > 0) {
+				if (needGenMesh && !isLastFrameToMesh && !IsBackgroundThreadWorking && cytarenVib_Map.chunksNeedToMesh.Count > 0) {
 					isLastFrameToMesh = true;
 					Chunk genChunk = null;
 					while (cytarenVib_Map.chunksNeedToMesh.Count > 0) {
