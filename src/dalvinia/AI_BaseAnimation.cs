@@ -21,6 +21,7 @@ namespace dalvinia
             // isDead set.
             animController.SetBool("isDead", false);
             animController.SetBool("IsMoving", false);
+            needAnimation = true;
         }
 
         public void Update()
