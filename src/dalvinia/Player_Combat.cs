@@ -72,14 +72,14 @@ namespace dalvinia
             hA = CrossPlatformInputManager.GetAxisRaw(horizontalAttackAxisName);
             vA = CrossPlatformInputManager.GetAxisRaw(verticalAttackAxisName);
 
-            // Start needs both axes at or above 0.2 but end needs both below 0.2, so a push along
-            // one axis alone raises neither event.
+            // Start needs either axis at or above 0.2 and end needs both below 0.2, so a push along
+            // one axis alone raises the start event.
             if(Mathf.Abs(vA) < 0.2f && Mathf.Abs(hA) < 0.2f && isAttackJoysitckStart)
             {
                 isAttackJoysitckStart = false;
                 eventAttackJoystickEnd.Invoke();
             }
-            else if(Mathf.Abs(vA) >= 0.2f && Mathf.Abs(hA) >= 0.2f && !isAttackJoysitckStart)
+            else if((Mathf.Abs(vA) >= 0.2f || Mathf.Abs(hA) >= 0.2f) && !isAttackJoysitckStart)
             {
                 isAttackJoysitckStart = true;
                 eventAttackJoystickStart.Invoke();
@@ -343,9 +343,11 @@ namespace dalvinia
                 {
                     isOnlyFastAttacks = false;
                 }
-                // Throws if attackArrowObject is not assigned; Awake guards that case but this
-                // line does not.
-                attackArrowObject.growImmidiate = isOnlyFastAttacks;
+                // attackArrowObject is optional, guarded here as in Awake.
+                if (attackArrowObject)
+                {
+                    attackArrowObject.growImmidiate = isOnlyFastAttacks;
+                }
             }
         }
     }
