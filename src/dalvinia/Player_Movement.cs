@@ -95,6 +95,12 @@ namespace dalvinia
             hR = CrossPlatformInputManager.GetAxisRaw("HorizontalView");
             vR = CrossPlatformInputManager.GetAxisRaw("VerticalView");
 
+            if (isMovementLocked)
+            {
+                h = 0;
+                v = 0;
+            }
+
             PlayerMove(h, v);
             if (!isRotationLocked)
             {
