@@ -49,11 +49,11 @@ namespace dalvinia.QuestSystem
                             return true;
                         }
                     }
+                    return false;
                 }
             }
 
-            // Reached when the id is not in the list or its status was left unchanged, so a known
-            // id can be added again as a second entry.
+            // Reached only when the id is not in the list yet, so it is added as a new entry.
             foreach(Quest q in dataBase.quests)
             {
                 if(q.id == id)
@@ -116,7 +116,7 @@ namespace dalvinia.QuestSystem
             int iMax = quests.Count;
             for(int i = 0; i < iMax; i++)
             {
-                if (quests[i].id == id)
+                if (quests[i].id == id && quests[i].status != QuestStatus.Complete)
                 {
                     //Suppose to be found.
                     foreach(Quest q in dataBase.quests)
