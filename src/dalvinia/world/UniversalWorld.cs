@@ -935,10 +935,10 @@ namespace dalvinia.world
                                         // Every material sits at its own fixed height, so surface
                                         // types can form different levels.
                                         float createdHeight = csm.materialWorldLevel;
-                                        verts.Add(new Vector3(xGround * cellSize, createdHeight, yGround * cellSize));
-                                        verts.Add(new Vector3(xGround * cellSize + cellSize, createdHeight, yGround * cellSize));
-                                        verts.Add(new Vector3(xGround * cellSize + cellSize, createdHeight, yGround * cellSize + cellSize));
-                                        verts.Add(new Vector3(xGround * cellSize, createdHeight, yGround * cellSize + cellSize));
+                                        verts.Add(new Vector3(xGround * cellSize - cellSize / 2, createdHeight, yGround * cellSize - cellSize / 2));
+                                        verts.Add(new Vector3(xGround * cellSize + cellSize / 2, createdHeight, yGround * cellSize - cellSize / 2));
+                                        verts.Add(new Vector3(xGround * cellSize + cellSize / 2, createdHeight, yGround * cellSize + cellSize / 2));
+                                        verts.Add(new Vector3(xGround * cellSize - cellSize / 2, createdHeight, yGround * cellSize + cellSize / 2));
                                         tris.Add(0 + changesCount);
                                         tris.Add(1 + changesCount);
                                         tris.Add(2 + changesCount);
