@@ -161,8 +161,8 @@ public class CMapDrawer : MonoBehaviour
 
     public void SetViewLocation(Vector2 loc)
     {
-        scrollRect.verticalNormalizedPosition = 1.0f  / gameManager.world.worldSize * loc.y;
-        scrollRect.horizontalNormalizedPosition = 1.0f / (gameManager.world.worldSize) * loc.x;
+        scrollRect.verticalNormalizedPosition = 1.0f  / (gameManager.world.worldSize + waterBorders * 2) * (loc.y + waterBorders);
+        scrollRect.horizontalNormalizedPosition = 1.0f / (gameManager.world.worldSize + waterBorders * 2) * (loc.x + waterBorders);
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public class CMapDrawer : MonoBehaviour
             else
             {
                 markers.RemoveAt(i);
-                Destroy(marker.image);
+                Destroy(marker.worldObject);
             }
         }
     }
