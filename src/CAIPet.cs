@@ -213,6 +213,10 @@ public class CAIPet : CAIBase
         {
             agent.speed = speedCatchUp;
             calledBackToPlayer = false;
+            target = null;
+            targetAi = null;
+            targetCPickableItem = null;
+            agent.SetDestination(pointOfInterest);
             return EAIActions.walk;
         }
 
