@@ -1054,7 +1054,7 @@ public class CAIZombie : CAIBase
                 AppMetricaReporter.Instance.ZombieKilled();
             }
 
-            if (CGameManager.manager.dayNightCycle)
+            if (isAlarmed && CGameManager.manager.dayNightCycle)
             {
                 CGameManager.manager.dayNightCycle.EnemyDespotted();
             }
