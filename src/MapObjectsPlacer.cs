@@ -202,7 +202,7 @@ public class MapObjectsPlacer : MonoBehaviour
                 // gap1 and gap2 trim the wall ends where a diagonal neighbour is land, and the
                 // flaps below span that trimmed corner. gap1 here is the (i - 1, j - 1) diagonal,
                 // and it stays in effect for the -z wall.
-                if (i - 1 > 0 && j - 1 >= 0 && cellMap[i - 1][j - 1].cellType != 0)
+                if (i - 1 >= 0 && j - 1 >= 0 && cellMap[i - 1][j - 1].cellType != 0)
                 {
                     gap1 = cellSizeGap;
                 }

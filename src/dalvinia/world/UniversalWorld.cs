@@ -594,9 +594,7 @@ namespace dalvinia.world
                 {
                     float leftGap = 0;
                     float rightGap = 0;
-                    // Unlike the other checks, this one needs x − 1 to be above 0, not at least 0.
-                    // Column 1 therefore never gets a left gap from column 0.
-                    if (x - 1 > 0 && y - 1 >= 0)
+                    if (x - 1 >= 0 && y - 1 >= 0)
                     {
                         if (cellMap[x - 1][y - 1].cellType != 0)
                         {
