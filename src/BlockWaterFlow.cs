@@ -15,8 +15,8 @@ public class BlockWaterFlow : BlockWaterStill {
 
 	/// <summary>
 	/// Water directly above always wins and points the flow straight down. Otherwise each water
-	/// side neighbour pulls toward itself by its level minus this block's level, so equal levels
-	/// add nothing.
+	/// side neighbour adds its direction times this block's level minus its level, so the flow
+	/// points toward lower levels and equal levels add nothing.
 	/// </summary>
 	public Vector3 GetFlowDirection(Map map, int worldX, int worldY, int worldZ) {
 		Vector3 result = Vector3.zero;
@@ -45,9 +45,9 @@ public class BlockWaterFlow : BlockWaterStill {
 				case BlockType.WaterStill:
 					var neighborMetaData = map.GetBlockMetaData(adjacentWorldX, worldY, adjacentWorldZ);
 					var metaDif = 0;
-					metaDif = neighborMetaData - metaData;
+					metaDif = metaData - neighborMetaData;
 
-					// Example: own level 3 and west neighbour level 5 add (-1 * 2, 0, 0) = (-2, 0,
+					// Example: own level 3 and west neighbour level 5 add (-1 * -2, 0, 0) = (2, 0,
 					// 0).
 					result += new Vector3((adjacentWorldX - worldX) * metaDif, 0, (adjacentWorldZ - worldZ) * metaDif);
 					break;
