@@ -64,6 +64,9 @@ namespace Game.Tests
             Assert.Equal(256, Count(map, far, BlockType.BedRock));
             Assert.True(Count(map, far, BlockType.Stone) > 256 * 10);
             Assert.True(map.GetAllVisibleChunks().Sum(c => Count(map, c, BlockType.DarkIron)) > 0);
+            // An ore cluster is a whole diamond: some dark iron stands three blocks high.
+            Assert.Contains(map.GetAllVisibleChunks(), c => Enumerable.Range(0, 16 * 16 * 125).Any(i =>
+                Enumerable.Range(i / 256, 3).All(y => c.GetBlockType(i % 16, y, i / 16 % 16) == BlockType.DarkIron)));
             int floor = map.GetPrecipitationHeight(8, 8) - 1;
             Assert.Equal(BlockType.WoodPlank, map.GetBlockType(8, floor, 8));
             Assert.True(world.cytarenVib_IsBaseBlockGenerated);
@@ -182,11 +185,13 @@ namespace Game.Tests
             chunk.SetBlockType(12, y + 1, 0, BlockType.Wheat);
             chunk.SetBlockType(8, y + 1, 8, BlockType.BerryTree);
             chunk.maxPrecipitationHeight = (short)(y + 1);
-            bool wetSeen = false;
+            bool wetSeen = false, dried = false;
             int grass = 0;
             for (int i = 0; i < 3000; i++)
             {
                 host.Frames(1);
+                // Farmland beside water, once wet, stays wet.
+                dried |= wetSeen && chunk.GetBlockMetaData(12, y, 0) == 0;
                 wetSeen |= chunk.GetBlockMetaData(12, y, 0) == 1;
                 grass = 0;
                 for (int x = 0; x < 16; x++) for (int z = 0; z < 16; z++) if (chunk.GetBlockType(x, y, z) == BlockType.GrassLand) grass++;
@@ -197,6 +202,7 @@ namespace Game.Tests
             Assert.True(grass >= 3);
             Assert.NotEqual(BlockType.FarmLand, chunk.GetBlockType(15, y, 15));
             Assert.True(wetSeen);
+            Assert.False(dried);
             Assert.Equal(1, chunk.GetBlockMetaData(8, y + 1, 8));
             Assert.True(chunk.GetBlockMetaData(12, y + 1, 0) >= 1);
             Directory.Delete(data, true);

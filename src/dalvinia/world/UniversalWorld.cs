@@ -594,9 +594,7 @@ namespace dalvinia.world
                 {
                     float leftGap = 0;
                     float rightGap = 0;
-                    // Unlike the other checks, this one needs x − 1 to be above 0, not at least 0.
-                    // Column 1 therefore never gets a left gap from column 0.
-                    if (x - 1 > 0 && y - 1 >= 0)
+                    if (x - 1 >= 0 && y - 1 >= 0)
                     {
                         if (cellMap[x - 1][y - 1].cellType != 0)
                         {
@@ -935,10 +933,10 @@ namespace dalvinia.world
                                         // Every material sits at its own fixed height, so surface
                                         // types can form different levels.
                                         float createdHeight = csm.materialWorldLevel;
-                                        verts.Add(new Vector3(xGround * cellSize, createdHeight, yGround * cellSize));
-                                        verts.Add(new Vector3(xGround * cellSize + cellSize, createdHeight, yGround * cellSize));
-                                        verts.Add(new Vector3(xGround * cellSize + cellSize, createdHeight, yGround * cellSize + cellSize));
-                                        verts.Add(new Vector3(xGround * cellSize, createdHeight, yGround * cellSize + cellSize));
+                                        verts.Add(new Vector3(xGround * cellSize - cellSize / 2, createdHeight, yGround * cellSize - cellSize / 2));
+                                        verts.Add(new Vector3(xGround * cellSize + cellSize / 2, createdHeight, yGround * cellSize - cellSize / 2));
+                                        verts.Add(new Vector3(xGround * cellSize + cellSize / 2, createdHeight, yGround * cellSize + cellSize / 2));
+                                        verts.Add(new Vector3(xGround * cellSize - cellSize / 2, createdHeight, yGround * cellSize + cellSize / 2));
                                         tris.Add(0 + changesCount);
                                         tris.Add(1 + changesCount);
                                         tris.Add(2 + changesCount);
