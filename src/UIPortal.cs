@@ -187,22 +187,22 @@ public class UIPortal : NewUIBase
 	/// </summary>
 	private void InstanceItems()
 	{
-		List<PortalInfo> list = portalController.GetPortalList(PortalType.Main);
-		List<PortalInfo> list2 = portalController.GetPortalList(PortalType.Dungeon);
-		int num = list.Count;
-		if (num < list2.Count)
+		List<PortalInfo> mainList = portalController.GetPortalList(PortalType.Main);
+		List<PortalInfo> dungeonList = portalController.GetPortalList(PortalType.Dungeon);
+		int portalCount = mainList.Count;
+		if (portalCount < dungeonList.Count)
 		{
-			num = list2.Count;
+			portalCount = dungeonList.Count;
 		}
-		int num2 = 0;
-		if (uiPortalEntrys.Count < num)
+		int newRowCount = 0;
+		if (uiPortalEntrys.Count < portalCount)
 		{
 			// The target is the next multiple of 5 above the count, e.g. 7 portals with 0 rows
 			// gives (7/5+1)*5 = 10 new rows, and exactly 10 portals gives 15.
-			num2 = (num / 5 + 1) * 5 - uiPortalEntrys.Count;
+			newRowCount = (portalCount / 5 + 1) * 5 - uiPortalEntrys.Count;
 		}
 		int count = uiPortalEntrys.Count;
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < newRowCount; i++)
 		{
 			GameObject gameObject = NGUITools.AddChild(portalList.gameObject, portalEntryPrefab);
 			// New rows continue below the existing ones, each listOffset further from listFirstPos
