@@ -56,16 +56,16 @@ public class ItemConverter
 	/// </summary>
 	public int GetCanConvertCompoundCount(Compound compound)
 	{
-		int num = 9999;
+		int count = 9999;
 		for (int i = 0; i < compound.itemFromList.Length; i++)
 		{
-			int num2 = this.itemPackage.GetItemCount(compound.itemFromList[i]) / compound.itemNeedCountList[i];
-			if (num2 < num)
+			int materialCount = this.itemPackage.GetItemCount(compound.itemFromList[i]) / compound.itemNeedCountList[i];
+			if (materialCount < count)
 			{
-				num = num2;
+				count = materialCount;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
