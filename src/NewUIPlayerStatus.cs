@@ -45,18 +45,18 @@ public class NewUIPlayerStatus : MonoBehaviour
 	/// </summary>
 	public void SetHealthLevel(int health)
 	{
-		int num = 3;
-		int num2 = num - 1;
-		for (int i = num2; i >= 0; i--)
+		int segmentCount = 3;
+		int lastSegment = segmentCount - 1;
+		for (int i = lastSegment; i >= 0; i--)
 		{
 			this.armors[i].fillAmount = 1f;
 		}
-		for (int i = num2; i >= 0; i--)
+		for (int i = lastSegment; i >= 0; i--)
 		{
-			float num3 = (float)health - (float)i * this.MAX_FOOD_LEVEL / (float)num;
-			if (num3 > 0f)
+			float segmentHealth = health - i * this.MAX_FOOD_LEVEL / segmentCount;
+			if (segmentHealth > 0f)
 			{
-				this.armors[i].fillAmount = num3 / (this.MAX_FOOD_LEVEL / (float)num);
+				this.armors[i].fillAmount = segmentHealth / (this.MAX_FOOD_LEVEL / segmentCount);
 				break;
 			}
 			this.armors[i].fillAmount = 0f;
