@@ -27,23 +27,23 @@ public class S_MenuMain : NewUIBase
 
     private void Awake()
     {
-        int num2;
+        int defaultMapSize;
 
         // Picks a default map size from screen size and RAM in MB: under 800x480 or 512 MB gives
         // 0, under 1024x600 or 1280 MB gives 1, otherwise 2. A saved MapSize overrides it.
         if ((Screen.width < 800) || (Screen.height < 480) || (SystemInfo.systemMemorySize < 0x200))
         {
-            num2 = 0;
+            defaultMapSize = 0;
         }
         else if ((Screen.width < 0x400) || (Screen.height < 600) || (SystemInfo.systemMemorySize < 0x500))
         {
-            num2 = 1;
+            defaultMapSize = 1;
         }
         else
         {
-            num2 = 2;
+            defaultMapSize = 2;
         }
-        GlobalData.mapSizeLevel = PlayerPrefs.GetInt("MapSize", num2);
+        GlobalData.mapSizeLevel = PlayerPrefs.GetInt("MapSize", defaultMapSize);
         this.showedDailyBonus = false;
         this.showedLimitSales = false;
     }
