@@ -82,14 +82,14 @@ public class NoiseGenerator
 		{
 			array[i] = i;
 		}
-		// random.Next(num) returns 0 to num-1, so an element never swaps with itself during the
+		// random.Next(last) returns 0 to last-1, so an element never swaps with itself during the
 		// shuffle.
-		for (int num = 255; num >= 0; num--)
+		for (int last = 255; last >= 0; last--)
 		{
-			int num2 = random.Next(num);
-			int num3 = array[num];
-			array[num] = array[num2];
-			array[num2] = num3;
+			int swapIndex = random.Next(last);
+			int swapped = array[last];
+			array[last] = array[swapIndex];
+			array[swapIndex] = swapped;
 		}
 		// The 256 entries are stored twice so indexing with i plus an offset up to 255 stays
 		// within the 512-entry array.
