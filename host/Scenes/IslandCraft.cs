@@ -1,4 +1,4 @@
-// The island level's crafting and building (I8), chests and the lockpick game (I9), fire and cooking (I10): the
+// The island level's crafting and building, chests and the lockpick game, fire and cooking: the
 // buildings the catalogue names (workbench, spike wall) and their marker previews, the recipes the player knows, the
 // placement marker with its rotate and place buttons, the placement panel and its Build button, the build camera's
 // view, the lockpick game and its panel, and a hideout (a monument the world places) with a locked chest, a barricade,

@@ -1,4 +1,4 @@
-// The island level's map (I3), added to Island and ChristmasIslandScene through the AddMap hook: CMapDrawer with the
+// The island level's map, added to Island and ChristmasIslandScene through the AddMap hook: CMapDrawer with the
 // map panel (a scroll view holding the map image, one pixel a cell), its cell colours and marker types, the waypoint
 // arrow on the HUD and the map button with its unseen-updates badge; the player's marker (CSimpleMarkerPlacer, reveal
 // id 666, which the inventory focuses the map on) and a ruin monument whose marker shows once the player has come near

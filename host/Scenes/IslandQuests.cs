@@ -1,4 +1,4 @@
-// The island level's quests and dialogues (I13), added to Island and ChristmasIslandScene through the AddQuests hook:
+// The island level's quests and dialogues, added to Island and ChristmasIslandScene through the AddQuests hook:
 // the quest database QUEST_BASE (CQuestDataBase) with its quests, the new-quest popup, the journal, the reward panel and
 // the dialogue panel with its six options on CanvasPlayer; and the crash site, a monument the world places on the main
 // island (see IslandWorldHelpers.cs), with the scientist whose dialogue comes from Resources/Quests/Scientist.json, the

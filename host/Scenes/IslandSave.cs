@@ -1,4 +1,4 @@
-// The island level's saving (I4), added to Island and ChristmasIslandScene through the AddSaveLoad hook: the
+// The island level's saving, added to Island and ChristmasIslandScene through the AddSaveLoad hook: the
 // "Saving" message that the daily autosave shows goes away by itself after two seconds (CAutoDeactivate).
 using UnityEngine;
 

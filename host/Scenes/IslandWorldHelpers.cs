@@ -1,4 +1,4 @@
-// The island level's world helpers (I14), added to Island and ChristmasIslandScene through the AddWorldHelpers hook:
+// The island level's world helpers, added to Island and ChristmasIslandScene through the AddWorldHelpers hook:
 // the player's paddle (and watch trigger and speech bubble, unless the player's part made them); on the HUD the
 // territory text, the leave-map question, the raft's leave button and the tutorial's hints, and the world's use button;
 // the tips on the loading screen; the bunker interior with its items and the tutorial's triggers; and on the crash site

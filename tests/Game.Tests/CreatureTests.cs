@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B15-B18: creatures, combat and survival, taming and mounts, projectiles and effects, in a world entered
+    // Creatures, combat and survival, taming and mounts, projectiles and effects, in a world entered
     // through interlude into the game scene.
     public class CreatureTests
     {
@@ -383,7 +383,7 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
 
-        // B26: cows killed count for the cow mission; the HUD's Pause opens the pause window and pauses the game (a
+        // Cows killed count for the cow mission; the HUD's Pause opens the pause window and pauses the game (a
         // spider stands, the day too), the row shows the kills, a claim pays its experience and coins once and the
         // row shows claimed; kills and claims are kept in GlobalData.dat; Close resumes.
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B5 to B8: the player in a new world, entered as the menu enters it: moving, digging, placing, using blocks.
+    // The player in a new world, entered as the menu enters it: moving, digging, placing, using blocks.
     public class GamePlayTests
     {
         // A new world entered as MenuSelect enters it (through interlude), played until it has loaded; then a
@@ -78,7 +78,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B5_PlayerWalksAgainstABlockJumpsFliesAndTurns()
+        public void PlayerWalksAgainstABlockJumpsFliesAndTurns()
         {
             var host = EnterWorld(out var data);
             var player = World.instance.cytarenVib_Man;
@@ -160,8 +160,7 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
 
-        // The skill tree's nodes are not written yet (B20): building the player's skills throws, and so does
-        // World.Start's experience refresh. Nothing else may.
+        // Building the player's skills and World.Start's experience refresh may throw; nothing else may.
         static void NoExceptionsButTheSkills()
         {
             Assert.DoesNotContain(Engine.Exceptions, e => !e.StackTrace.Contains("SkillTree..ctor") && !e.StackTrace.Contains("RefreshExperience"));
@@ -178,7 +177,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B6_HoldingOnABlockDigsItAndItsDropIsCollected()
+        public void HoldingOnABlockDigsItAndItsDropIsCollected()
         {
             var host = EnterWorld(out var data);
             var player = World.instance.cytarenVib_Man;
@@ -204,7 +203,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B7_ASelectedBlockIsPlacedOnTheFaceTappedAndAnEmptySlotOffersMore()
+        public void ASelectedBlockIsPlacedOnTheFaceTappedAndAnEmptySlotOffersMore()
         {
             var host = EnterWorld(out var data);
             int slot = Give((int)BlockType.WoodPlank, 2);
@@ -254,7 +253,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B8_TappingADoorABedAChairAndWaterWithABucketUsesThem()
+        public void TappingADoorABedAChairAndWaterWithABucketUsesThem()
         {
             var host = EnterWorld(out var data);
             Turn(host, 0, -225);

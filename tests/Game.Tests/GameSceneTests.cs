@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B3, B4, B9, B10: a world entered through interlude, as MenuSelect enters it, into the game scene.
+    // A world entered through interlude, as MenuSelect enters it, into the game scene.
     public class GameSceneTests
     {
         static string NewDataRoot() => Path.Combine(Path.GetTempPath(), "gamescene-" + Path.GetRandomFileName());

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B1, B2, B24: the block world's main menu as the host builds MenuScene.
+    // The block world's main menu as the host builds MenuScene.
     public class MenuSceneTests
     {
         internal static string NewDataRoot() => Path.Combine(Path.GetTempPath(), "menuscene-" + Path.GetRandomFileName());
@@ -61,7 +61,7 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
 
-        // B1: the first run ends its loading on the title layer with the intro; panels open and close;
+        // The first run ends its loading on the title layer with the intro; panels open and close;
         // the purchase pays nothing; every setting is shown again after a restart.
         [Fact]
         public void FirstRunIntroPanelsAndSettingsAfterARestart()
@@ -119,7 +119,7 @@ namespace Game.Tests
             Directory.Delete(data, true);
         }
 
-        // B2: worlds made with a typed name, mode and difficulty, entered, renamed, deleted, and listed again
+        // Worlds made with a typed name, mode and difficulty, entered, renamed, deleted, and listed again
         // from the NBT file after a restart; creative stays locked; the course list.
         [Fact]
         public void WorldsAreMadeDeletedAndListedAfterARestart()
@@ -167,7 +167,7 @@ namespace Game.Tests
         static string[] WorldNames(GameHost host) =>
             host.Texts().Where(t => t.path == "UI Root/MenuSelect/List/WorldEntry(Clone)/Name").Select(t => t.text).ToArray();
 
-        // B24: the counters raise the achievement list's progress; a complete row pays its bonus,
+        // The counters raise the achievement list's progress; a complete row pays its bonus,
         // which is kept with the next level after a restart.
         [Fact]
         public void AchievementProgressAndBonus()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B11-B14: the package window, crafting, the oven and the chest, in the game scene entered through interlude.
+    // The package window, crafting, the oven and the chest, in the game scene entered through interlude.
     public class PackageTests
     {
         static World EnterWorld(GameHost host)
@@ -36,7 +36,7 @@ namespace Game.Tests
         static void Tap(World world, int x, int y, int z) =>
             Assert.True(world.cytarenVib_Map.GetBlock(x, y, z).OnHit(new AABB { MinX = x, MinY = y, MinZ = z, MaxX = x + 1, MaxY = y + 1, MaxZ = z + 1 }));
 
-        // B11: the HUD's package button opens the tool tab with the hotbar and the grid; a worn tool shows its
+        // The HUD's package button opens the tool tab with the hotbar and the grid; a worn tool shows its
         // durability; a hotbar slot chosen, then a grid item, puts that item on the hotbar; closing brings the HUD back.
         [Fact]
         public void ThePackageShowsItsItemsAndAGridItemGoesOnTheHotbar()
@@ -91,7 +91,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // B12 (and the craft counter of B24): the crafting tab lists the hand recipes, ready ones first; a recipe
+        // The crafting tab lists the hand recipes, ready ones first; a recipe
         // tapped shows its materials, Craft adds the result and takes them.
         [Fact]
         public void CraftingAddsTheResultTakesTheMaterialsAndCountsTheCraft()
@@ -114,7 +114,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // B12's refusals: at a crafting table a recipe whose blueprint is locked, and by hand a result that no
+        // Crafting's refusals: at a crafting table a recipe whose blueprint is locked, and by hand a result that no
         // longer fits the package, are refused with their messages and take nothing.
         [Fact]
         public void ALockedBlueprintAndAFullPackageRefuse()
@@ -150,7 +150,7 @@ namespace Game.Tests
 
         static NewUIItemCraftEntry controllerCraftEntry(int itemID) => GameSceneController.instance.uiPackage.uiTabCrafting.GetCraftEntry(itemID);
 
-        // B13: an oven placed registers a converter at its position; its window queues bread (taking the wheat),
+        // An oven placed registers a converter at its position; its window queues bread (taking the wheat),
         // burns a wood from the fuel dialog, bakes a tick a second and gives the bread into the package.
         [Fact]
         public void AnOvenBakesWhatIsQueuedWithItsFuel()
@@ -187,7 +187,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Exceptions);
         }
 
-        // B14: a chest keeps its contents by position; its window moves a stack from the package into the chest
+        // A chest keeps its contents by position; its window moves a stack from the package into the chest
         // and back.
         [Fact]
         public void AChestKeepsWhatIsMovedIntoItAndGivesItBack()

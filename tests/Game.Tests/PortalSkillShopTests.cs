@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B19, B20, B21: portals and dungeons, skills, the shop, in the game scene entered through interlude.
+    // Portals and dungeons, skills, the shop, in the game scene entered through interlude.
     public class PortalSkillShopTests
     {
         static World EnterWorld(GameHost host)
@@ -44,7 +44,7 @@ namespace Game.Tests
         static void TapBase(int x, int y, int z) =>
             Block.blocks[(int)BlockType.PortalBase].OnHit(new AABB { MinX = x, MinY = y, MinZ = z, MaxX = x + 1, MaxY = y + 1, MaxZ = z + 1 });
 
-        // B19: two portals built from blocks register, are activated with an amethyst ore each, and the
+        // Two portals built from blocks register, are activated with an amethyst ore each, and the
         // window travels from one to the other; the dungeon tab lists the dungeons, refuses one whose
         // consumables are missing and takes them on entry; the boss fights, and its death pays the coins.
         [Fact]
@@ -182,7 +182,7 @@ namespace Game.Tests
             Assert.False(hud.bossHealthFore.enabled);
         }
 
-        // B20: experience raises the level and gives a point a level; points level the nodes of one
+        // Experience raises the level and gives a point a level; points level the nodes of one
         // route from its first column, and the rest is refused with its message; the enchant acts on a sword's strike.
         [Fact]
         public void ExperienceLevelsThePlayerAndPointsLevelTheSkillRoute()
@@ -246,7 +246,7 @@ namespace Game.Tests
             Assert.Equal("Not enough magic", Text(host, "UI Root/Message/Error"));
         }
 
-        // B21: the shop shows ten sales the level allows; short of coins it opens the coin purchase,
+        // The shop shows ten sales the level allows; short of coins it opens the coin purchase,
         // which answers unpaid; with coins the sale is bought; a day later the sales refresh, now with
         // the level's.
         [Fact]

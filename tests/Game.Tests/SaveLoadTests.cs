@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B22: a world changed, left behind by a jump and come back to, saved when the app is paused, and entered again
+    // A world changed, left behind by a jump and come back to, saved when the app is paused, and entered again
     // after a restart of the host.
     public class SaveLoadTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B25: the string table, looked up as CMainMenu.Awake and the menus use it.
+    // The string table, looked up as CMainMenu.Awake and the menus use it.
     public class TextTests
     {
         [Fact]
@@ -26,7 +26,7 @@ namespace Game.Tests
                         if (item.TryGetProperty(field, out var key)) Assert.True(LocalizationText.dictionary1.ContainsKey(key.GetString()), key.GetString());
         }
 
-        // B25: MenuScene reads Global_Strings for the intro and fills LocalizationText for the new-world panel.
+        // MenuScene reads Global_Strings for the intro and fills LocalizationText for the new-world panel.
         [Fact]
         public void MenuSceneShowsBothTables()
         {

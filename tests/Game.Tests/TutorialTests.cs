@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // B23: the tutorial courses, entered from the menu's course list and played to their quit menu.
+    // The tutorial courses, entered from the menu's course list and played to their quit menu.
     public class TutorialTests
     {
         // Menu → Tutorial → course N, played until the course's world has loaded and its map stand-in is laid.
@@ -61,7 +61,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B23_BasicCourseTurnsWalksDigsStoneToTheQuitMenu()
+        public void BasicCourseTurnsWalksDigsStoneToTheQuitMenu()
         {
             var host = EnterCourse(0, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_change_view"], Message());
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_BuildCourseWalksThenFillsTheHolesWithWood()
+        public void BuildCourseWalksThenFillsTheHolesWithWood()
         {
             var host = EnterCourse(1, out var data);
             var map = World.instance.cytarenVib_Map;
@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B23_CombatCourseTakesFromTheChestCraftsTheSwordAndFightsTheSnowmanToTheQuitMenu()
+        public void CombatCourseTakesFromTheChestCraftsTheSwordAndFightsTheSnowmanToTheQuitMenu()
         {
             var host = EnterCourse(2, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_move_to_target"], Next(host));
@@ -210,7 +210,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_PortalCourseBuildsActivatesTravelsAndOpensTheOldPortalToTheQuitMenu()
+        public void PortalCourseBuildsActivatesTravelsAndOpensTheOldPortalToTheQuitMenu()
         {
             var host = EnterCourse(4, out var data);
             Assert.Equal(GlobalStringManager.dict["tutorial_portal_introduction"], Message());
@@ -284,7 +284,7 @@ namespace Game.Tests
     
         // The plant and food course: seeds from the tall grass, a field ploughed and sown, the wheat dug, bread baked and eaten.
         [Fact]
-        public void B23_PlantAndFoodCourseSowsHarvestsBakesAndEatsToTheQuitMenu()
+        public void PlantAndFoodCourseSowsHarvestsBakesAndEatsToTheQuitMenu()
         {
             var host = EnterCourse(3, out var data);
             var world = World.instance;
@@ -369,7 +369,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void B23_MountCourseTamesRidesFeedsAndSummonsToTheQuitMenu()
+        public void MountCourseTamesRidesFeedsAndSummonsToTheQuitMenu()
         {
             var host = EnterCourse(5, out var data);
             var world = World.instance;
