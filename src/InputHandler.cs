@@ -42,12 +42,12 @@ public class InputHandler : MonoBehaviour {
     private BlockType GetDownBlock()
     {
         int x = MathHelper.FastFloor(this.player.pos.x) + MonoInstance<World>.instance.centerAxis.x;
-        int num = MathHelper.FastFloor(this.player.pos.y);
+        int y = MathHelper.FastFloor(this.player.pos.y);
         int z = MathHelper.FastFloor(this.player.pos.z) + MonoInstance<World>.instance.centerAxis.z;
-        num--;
-        if (MonoInstance<World>.instance.cytarenVib_Map.IsBlockExist(x, num, z))
+        y--;
+        if (MonoInstance<World>.instance.cytarenVib_Map.IsBlockExist(x, y, z))
         {
-            return MonoInstance<World>.instance.cytarenVib_Map.GetBlockType(x, num, z);
+            return MonoInstance<World>.instance.cytarenVib_Map.GetBlockType(x, y, z);
         };
         return BlockType.Air;
     }
@@ -200,10 +200,10 @@ public class InputHandler : MonoBehaviour {
                 }
                 else if (Input.GetMouseButton(1))
                 {
-                    Vector2 vector2 = Input.mousePosition;
-                    Vector2 vector3 = vector2 - this.preTouchPos;
-                    this.preTouchPos = vector2;
-                    this.mapCon.UpdateRotate(vector3);
+                    Vector2 mousePos = Input.mousePosition;
+                    Vector2 mouseDelta = mousePos - this.preTouchPos;
+                    this.preTouchPos = mousePos;
+                    this.mapCon.UpdateRotate(mouseDelta);
                 }
             }
             else if (Input.touchCount > 0)
@@ -242,9 +242,9 @@ public class InputHandler : MonoBehaviour {
                             }
                             else
                             {
-                                Vector2 position2 = touch.position;
-                                this.mapCon.UpdateRotate(position2 - this.preTouchPosList[(int)touch.fingerId]);
-                                this.preTouchPosList[(int)touch.fingerId] = position2;
+                                Vector2 position = touch.position;
+                                this.mapCon.UpdateRotate(position - this.preTouchPosList[(int)touch.fingerId]);
+                                this.preTouchPosList[(int)touch.fingerId] = position;
                             }
                             // Only the first finger that is not on the joystick turns the view
                             // each frame.
@@ -261,7 +261,7 @@ public class InputHandler : MonoBehaviour {
         {
             return;
         }
-        Vector2 a = Vector2.zero;
+        Vector2 touchPos = Vector2.zero;
         this.currentTouchType = InputHandler.TouchType.None;
         // In the tutorial, mock input stands in for real touches; a Down is turned into Stay so it
         // counts as a press for only one frame.
@@ -270,18 +270,18 @@ public class InputHandler : MonoBehaviour {
             if (MonoInstance<TutorialManager>.instance.mockInput.TouchType == MockInput.InputType.Down)
             {
                 MonoInstance<TutorialManager>.instance.mockInput.TouchType = MockInput.InputType.Stay;
-                a = MonoInstance<TutorialManager>.instance.mockInput.TouchPosition;
+                touchPos = MonoInstance<TutorialManager>.instance.mockInput.TouchPosition;
                 this.currentTouchType = InputHandler.TouchType.Down;
             }
             else if (MonoInstance<TutorialManager>.instance.mockInput.TouchType == MockInput.InputType.Stay)
             {
-                a = MonoInstance<TutorialManager>.instance.mockInput.TouchPosition;
+                touchPos = MonoInstance<TutorialManager>.instance.mockInput.TouchPosition;
                 this.currentTouchType = InputHandler.TouchType.Touching;
             }
         }
         else if (Application.platform != RuntimePlatform.Android)
         {
-            a = Input.mousePosition;
+            touchPos = Input.mousePosition;
             if (Input.GetMouseButtonDown(0))
             {
                 this.currentTouchType = InputHandler.TouchType.Down;
@@ -294,11 +294,11 @@ public class InputHandler : MonoBehaviour {
             {
                 this.currentTouchType = InputHandler.TouchType.Touching;
                 RaycastHit raycastHit;
-                Vector3 inPoint = new Vector3(a.x, a.y, 0f);
+                Vector3 inPoint = new Vector3(touchPos.x, touchPos.y, 0f);
                 // IsUi marks a drag that began over UI, so the release is not also sent to the
                 // world as a click.
-                GameObject gameObject = (!UICamera.Raycast(inPoint, out raycastHit)) ? null : UICamera.lastHit.collider.gameObject;
-                if (gameObject != null)
+                GameObject hitUiObject = (!UICamera.Raycast(inPoint, out raycastHit)) ? null : UICamera.lastHit.collider.gameObject;
+                if (hitUiObject != null)
                 {
                     InputHandler.IsUi = true;
                 }
@@ -315,10 +315,10 @@ public class InputHandler : MonoBehaviour {
                 }
                 else if (Input.GetMouseButton(1))
                 {
-                    Vector2 vector5 = Input.mousePosition;
-                    Vector2 vector6 = vector5 - this.preTouchPos;
-                    this.preTouchPos = vector5;
-                    this.cameraController.UpdateRotate(vector6);
+                    Vector2 mousePos = Input.mousePosition;
+                    Vector2 mouseDelta = mousePos - this.preTouchPos;
+                    this.preTouchPos = mousePos;
+                    this.cameraController.UpdateRotate(mouseDelta);
                 }
             }
         }
@@ -328,11 +328,11 @@ public class InputHandler : MonoBehaviour {
             // joystick.
             for (int l = 0; l < Input.touchCount; l++)
             {
-                Touch touch2 = Input.GetTouch(l);
-                if (!this.joyStick.isInActiveState || (int)touch2.fingerId != this.joyStick.currentTouchID)
+                Touch pointerTouch = Input.GetTouch(l);
+                if (!this.joyStick.isInActiveState || (int)pointerTouch.fingerId != this.joyStick.currentTouchID)
                 {
-                    a = touch2.position;
-                    this.currentTouchType = this.ConvertTouchType(touch2.phase);
+                    touchPos = pointerTouch.position;
+                    this.currentTouchType = this.ConvertTouchType(pointerTouch.phase);
                     break;
                 }
             }
@@ -340,39 +340,39 @@ public class InputHandler : MonoBehaviour {
             {
                 for (int m = 0; m < Input.touchCount; m++)
                 {
-                    Touch touch3 = Input.GetTouch(m);
-                    if (touch3.fingerId <= 10 && touch3.fingerId >= 0)
+                    Touch touch = Input.GetTouch(m);
+                    if (touch.fingerId <= 10 && touch.fingerId >= 0)
                     {
-                        if (this.joyStick.isInActiveState && touch3.fingerId == this.joyStick.currentTouchID)
+                        if (this.joyStick.isInActiveState && touch.fingerId == this.joyStick.currentTouchID)
                         {
                         }
                         else
                         {
-                            if (touch3.phase == TouchPhase.Began)
+                            if (touch.phase == TouchPhase.Began)
                             {
-                                this.preTouchPosList[(int)touch3.fingerId] = touch3.position;
-                                this.isTouchUseFlags[(int)touch3.fingerId] = true;
+                                this.preTouchPosList[(int)touch.fingerId] = touch.position;
+                                this.isTouchUseFlags[(int)touch.fingerId] = true;
                             }
-                            else if (touch3.phase == TouchPhase.Ended || touch3.phase == TouchPhase.Canceled)
+                            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                             {
-                                if (this.isTouchUseFlags[(int)touch3.fingerId])
+                                if (this.isTouchUseFlags[(int)touch.fingerId])
                                 {
-                                    this.isTouchUseFlags[(int)touch3.fingerId] = false;
-                                    Vector2 position3 = touch3.position;
-                                    this.cameraController.UpdateRotate(position3 - this.preTouchPosList[(int)touch3.fingerId]);
-                                    this.preTouchPosList[(int)touch3.fingerId] = position3;
+                                    this.isTouchUseFlags[(int)touch.fingerId] = false;
+                                    Vector2 position = touch.position;
+                                    this.cameraController.UpdateRotate(position - this.preTouchPosList[(int)touch.fingerId]);
+                                    this.preTouchPosList[(int)touch.fingerId] = position;
                                 }
                             }
-                            else if (!this.isTouchUseFlags[(int)touch3.fingerId])
+                            else if (!this.isTouchUseFlags[(int)touch.fingerId])
                             {
-                                this.preTouchPosList[(int)touch3.fingerId] = touch3.position;
-                                this.isTouchUseFlags[(int)touch3.fingerId] = true;
+                                this.preTouchPosList[(int)touch.fingerId] = touch.position;
+                                this.isTouchUseFlags[(int)touch.fingerId] = true;
                             }
                             else
                             {
-                                Vector2 position4 = touch3.position;
-                                this.cameraController.UpdateRotate(position4 - this.preTouchPosList[(int)touch3.fingerId]);
-                                this.preTouchPosList[(int)touch3.fingerId] = position4;
+                                Vector2 position = touch.position;
+                                this.cameraController.UpdateRotate(position - this.preTouchPosList[(int)touch.fingerId]);
+                                this.preTouchPosList[(int)touch.fingerId] = position;
                             }
                             break;
                         }
@@ -384,7 +384,7 @@ public class InputHandler : MonoBehaviour {
         // hitInputRect keeps it alive.
         if (this.currentTouchType == InputHandler.TouchType.Down)
         {
-            this.hasTouchInRect = this.hitInputRect.Contains(a);
+            this.hasTouchInRect = this.hitInputRect.Contains(touchPos);
         }
         // When the touch started outside the input area or interaction is off, any dig in progress
         // and the block highlight are cleared.
@@ -405,7 +405,7 @@ public class InputHandler : MonoBehaviour {
             switch (this.currentTouchType)
             {
                 case InputHandler.TouchType.Down:
-                    this.touchStartPos = a;
+                    this.touchStartPos = touchPos;
                     this.touchStartTime = Time.time;
                     this.hasTouchStay = false;
                     this.hasTouchMoved = false;
@@ -413,9 +413,9 @@ public class InputHandler : MonoBehaviour {
                 case InputHandler.TouchType.Up:
                     if (this.hasTouchStay)
                     {
-                        this.handHolder.state.OnInputTouchStayEnd(a);
+                        this.handHolder.state.OnInputTouchStayEnd(touchPos);
                     }
-                    else if (Vector2.Distance(a, this.touchStartPos) < maxDistance)
+                    else if (Vector2.Distance(touchPos, this.touchStartPos) < maxDistance)
                     {
                         //UIPlayingItemButtonEvent.currentIndex就是处于冻结状态的按钮的下标
                         if (HandHolder._instance.IsDurability() || MonoInstance<World>.instance.currentHoldItemId != Item.woodSword.id && MonoInstance<World>.instance.currentHoldItemId !=
@@ -423,7 +423,7 @@ public class InputHandler : MonoBehaviour {
                         {
                             if (!InputHandler.IsUi)
                             {
-                                this.handHolder.state.OnInputClick(a);
+                                this.handHolder.state.OnInputClick(touchPos);
                             }
                         }
                         else
@@ -462,31 +462,31 @@ public class InputHandler : MonoBehaviour {
                             if (HandHolder._instance.IsDurability() || (MonoInstance<World>.instance.currentHoldItemId != Item.woodSword.id
                                 && MonoInstance<World>.instance.currentHoldItemId != Item.darkIronPickaxe.id) || InputHandler.IsUi)
                             {
-                                this.handHolder.state.OnInputTouchStay(a);
+                                this.handHolder.state.OnInputTouchStay(touchPos);
                             }
                             else
                             {
-                                int originalPrice3 = MonoInstance<World>.instance.itemPackage.GetItemPackageEntry(UIPlayingItemButtonEvent.currentIndex).Price;
-                                MoneyType moneyType3 = MoneyType.Coin;
-                                MonoInstance<GameSceneController>.instance.uiPurchaseComfirmation.Show(GlobalStringManager.dict["purchase_additem"], originalPrice3, moneyType3, new PurchaseCallBack(MonoInstance<World>.instance.itemPackage.AddItemDurability), JumpType.AddItem);
+                                int originalPrice = MonoInstance<World>.instance.itemPackage.GetItemPackageEntry(UIPlayingItemButtonEvent.currentIndex).Price;
+                                MoneyType moneyType = MoneyType.Coin;
+                                MonoInstance<GameSceneController>.instance.uiPurchaseComfirmation.Show(GlobalStringManager.dict["purchase_additem"], originalPrice, moneyType, new PurchaseCallBack(MonoInstance<World>.instance.itemPackage.AddItemDurability), JumpType.AddItem);
                             }
                         }
                         else if (Time.time - this.touchStartTime <= 0.5f)
                         {
-                            if (Vector2.Distance(a, this.touchStartPos) > 20f)
+                            if (Vector2.Distance(touchPos, this.touchStartPos) > 20f)
                             {
                                 this.hasTouchMoved = true;
                             }
-                            this.handHolder.state.OnInputTouchStayPre(a);
+                            this.handHolder.state.OnInputTouchStayPre(touchPos);
                         }
                         else if (!this.hasTouchMoved)
                         {
                             this.hasTouchStay = true;
-                            this.handHolder.state.OnInputTouchStayStart(a);
+                            this.handHolder.state.OnInputTouchStayStart(touchPos);
                         }
                         else
                         {
-                            this.handHolder.state.OnInputTouchStayPre(a);
+                            this.handHolder.state.OnInputTouchStayPre(touchPos);
                         }
                     }
                     break;
@@ -497,25 +497,25 @@ public class InputHandler : MonoBehaviour {
             if (this.joyStick.isInActiveState && this.isMovable)
             {
                 BlockType inBlock = this.GetInBlock();
-                float num2 = this.joyStick.position.y;
+                float forwardSpeed = this.joyStick.position.y;
                 // Any stick tilt becomes full move speed up or down; how far the stick is pushed
                 // only matters for the horizontal direction below.
-                if (num2 > 0f)
+                if (forwardSpeed > 0f)
                 {
-                    num2 = this.player.moveSpeed;
+                    forwardSpeed = this.player.moveSpeed;
                 }
-                else if (num2 < 0f)
+                else if (forwardSpeed < 0f)
                 {
-                    num2 = -this.player.moveSpeed;
+                    forwardSpeed = -this.player.moveSpeed;
                 }
                 if (inBlock == BlockType.Ladder)
                 {
-                    // On a ladder the forward input becomes climb speed; num2 is cleared
+                    // On a ladder the forward input becomes climb speed; forwardSpeed is cleared
                     // afterwards, so it no longer affects the vertical speed already set.
-                    this.player.velocity.y = num2;
-                    if (num2 < 0f && this.GetDownBlock() == BlockType.Ladder)
+                    this.player.velocity.y = forwardSpeed;
+                    if (forwardSpeed < 0f && this.GetDownBlock() == BlockType.Ladder)
                     {
-                        num2 = 0f;
+                        forwardSpeed = 0f;
                     }
                     this.player.isInLadder = true;
                 }
@@ -523,9 +523,9 @@ public class InputHandler : MonoBehaviour {
                 {
                     this.player.isInLadder = false;
                 }
-                Vector3 vector7 = Vector3.forward * this.joyStick.position.y;
-                vector7 += Vector3.right * this.joyStick.position.x;
-                this.player.SetVelocityByInput(vector7, this.cameraTransform);
+                Vector3 moveInput = Vector3.forward * this.joyStick.position.y;
+                moveInput += Vector3.right * this.joyStick.position.x;
+                this.player.SetVelocityByInput(moveInput, this.cameraTransform);
             }
             else
             {
@@ -537,22 +537,22 @@ public class InputHandler : MonoBehaviour {
         }
         else if (this.isMovable)
         {
-            BlockType inBlock2 = this.GetInBlock();
-            float num3 = Input.GetAxis("Vertical");
-            if (num3 > 0f)
+            BlockType inBlock = this.GetInBlock();
+            float forwardSpeed = Input.GetAxis("Vertical");
+            if (forwardSpeed > 0f)
             {
-                num3 = this.player.moveSpeed;
+                forwardSpeed = this.player.moveSpeed;
             }
-            else if (num3 < 0f)
+            else if (forwardSpeed < 0f)
             {
-                num3 = -this.player.moveSpeed;
+                forwardSpeed = -this.player.moveSpeed;
             }
-            if (inBlock2 == BlockType.Ladder)
+            if (inBlock == BlockType.Ladder)
             {
-                this.player.velocity.y = num3;
-                if (num3 < 0f && this.GetDownBlock() == BlockType.Ladder)
+                this.player.velocity.y = forwardSpeed;
+                if (forwardSpeed < 0f && this.GetDownBlock() == BlockType.Ladder)
                 {
-                    num3 = 0f;
+                    forwardSpeed = 0f;
                 }
                 this.player.isInLadder = true;
             }
@@ -560,9 +560,9 @@ public class InputHandler : MonoBehaviour {
             {
                 this.player.isInLadder = false;
             }
-            Vector3 vector8 = Vector3.forward * num3;
-            vector8 += Vector3.right * Input.GetAxis("Horizontal");
-            this.player.SetVelocityByInput(vector8, this.cameraTransform);
+            Vector3 moveInput = Vector3.forward * forwardSpeed;
+            moveInput += Vector3.right * Input.GetAxis("Horizontal");
+            this.player.SetVelocityByInput(moveInput, this.cameraTransform);
             // Q toggles flying; taking off is not allowed while riding, but landing always is.
             if (this.player.isGravity && Input.GetKeyDown(KeyCode.Q) && !this.player.isRiding)
             {
@@ -611,28 +611,28 @@ public class InputHandler : MonoBehaviour {
                 this.player.velocity.y = 0f;
             }
         }
-        float num8 = Time.deltaTime;
+        float deltaTime = Time.deltaTime;
         // Buoyancy is skipped when the game is nearly paused, and the frame time is capped at
         // MAX_DELTA_TIME (1/15 s) so a long frame cannot launch the player.
-        if (Time.timeScale >= 0.1f && num8 >= 0.0001f)
+        if (Time.timeScale >= 0.1f && deltaTime >= 0.0001f)
         {
-            if (num8 > MAX_DELTA_TIME)
+            if (deltaTime > MAX_DELTA_TIME)
             {
-                num8 = MAX_DELTA_TIME;
+                deltaTime = MAX_DELTA_TIME;
             }
             if (this.player.isOnWater)
             {
                 // When sinking, lift grows with the square of the speed: at vy = -5 it is 0.3*25+8
                 // = 15.5; when rising it is a flat 8.
-                float num4 = 0.3f * this.player.velocity.y * this.player.velocity.y + 8f;
+                float lift = 0.3f * this.player.velocity.y * this.player.velocity.y + 8f;
                 if (this.player.velocity.y > 0f)
                 {
-                    num4 = 8f;
+                    lift = 8f;
                 }
-                this.player.velocity.y += num4 * num8 * 2f;
+                this.player.velocity.y += lift * deltaTime * 2f;
                 if (this.isJumpPressed && this.player.velocity.y < 2f)
                 {
-                    this.player.velocity.y += 3.5f * num8 * 2f;
+                    this.player.velocity.y += 3.5f * deltaTime * 2f;
                 }
             }
         }
