@@ -97,6 +97,6 @@ public class AnimalBehavior_Wander : BevNode
             return false;
         }
         Block block = map.GetBlock(x, y, z);
-        return block.IsSolid22() || block.blockProperty.isCollideWithEntity;
+        return block.IsSolid() || block.blockProperty.isCollideWithEntity;
     }
 }

@@ -280,7 +280,7 @@ public class Block
         return false;
     }
 
-    public bool IsSolid22()
+    public bool IsSolid()
     {
         return isSolid;
     }

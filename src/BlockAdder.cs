@@ -355,12 +355,12 @@ public class BlockAdder
 			}
 			// A solid block blocks light, so surrounding block light is recalculated with this
 			// cell at 0 and its sky light cleared.
-			if (newBlock.IsSolid22())
+			if (newBlock.IsSolid())
 			{
 				this.world.lightProcessor.RecalculateBlockLightAround(targetX, targetY, targetZ, 0);
 				chunk.SetSkyLight(localX, localY, localZ, 0);
 			}
-			if (newBlock.IsSolid22() || newBlock.type == BlockType.Fence || newBlock.type == BlockType.FenceGate)
+			if (newBlock.IsSolid() || newBlock.type == BlockType.Fence || newBlock.type == BlockType.FenceGate)
 			{
 				if (newBlock.type == BlockType.Fence)
 				{
@@ -374,7 +374,7 @@ public class BlockAdder
 					if (this.map.IsBlockExist(targetX + BlockAdder.blockAdjacentOffset[neighborSide].x, targetY + BlockAdder.blockAdjacentOffset[neighborSide].y, targetZ + BlockAdder.blockAdjacentOffset[neighborSide].z))
 					{
 						Block neighborBlock = this.map.GetBlock(targetX + BlockAdder.blockAdjacentOffset[neighborSide].x, targetY + BlockAdder.blockAdjacentOffset[neighborSide].y, targetZ + BlockAdder.blockAdjacentOffset[neighborSide].z);
-						if (newBlock.type == BlockType.Fence && (neighborBlock.IsSolid22() || neighborBlock.type == BlockType.Fence || neighborBlock.type == BlockType.FenceGate))
+						if (newBlock.type == BlockType.Fence && (neighborBlock.IsSolid() || neighborBlock.type == BlockType.Fence || neighborBlock.type == BlockType.FenceGate))
 						{
 							int blockMetaData = this.map.GetBlockMetaData(targetX, targetY, targetZ) | 1 << i;
 							this.map.SetBlockMetaData(targetX, targetY, targetZ, blockMetaData);

@@ -24,7 +24,7 @@ public class BlockBedFeet1 : Block
 	public override bool CanPlaceBlockAt(Block attachBlock, BlockFromDirection direction)
 	{
 		// Needs a solid block directly below.
-		return direction == BlockFromDirection.Down && attachBlock.IsSolid22();
+		return direction == BlockFromDirection.Down && attachBlock.IsSolid();
 	}
 
 	public override DiggingConvertType ConvertAfterDiggingAround(BlockFromDirection direction, int metaData)

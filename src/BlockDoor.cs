@@ -28,10 +28,10 @@ public class BlockDoorBottom : Block {
     }
 
     /// <summary>
-    /// Can only be placed from the Down direction, onto a block whose IsSolid22 is true.
+    /// Can only be placed from the Down direction, onto a block whose IsSolid is true.
     /// </summary>
     public override bool CanPlaceBlockAt (Block attachBlock, BlockFromDirection direction) {
-        return direction == BlockFromDirection.Down && attachBlock.IsSolid22 ();
+        return direction == BlockFromDirection.Down && attachBlock.IsSolid ();
     }
 
     /// <summary>

@@ -92,7 +92,7 @@ public class BlockLavaFlow : BlockLavaStill
 			return OccupyType.Forbid;
 		}
 		Block block = map.GetBlock(pos.x, pos.y, pos.z);
-		if (block.IsSolid22())//固体不能流动
+		if (block.IsSolid())//固体不能流动
 		{
 			return OccupyType.Forbid;
 		}

@@ -74,7 +74,7 @@ public class BlockLavaStill : Block
             return OccupyType.Forbid;
         }
         Block target = map.GetBlock(pos.x, pos.y, pos.z);
-        if (target.IsSolid22()) {
+        if (target.IsSolid()) {
             return OccupyType.Forbid;
         }
         if (target.IsWater()) {

@@ -29,7 +29,7 @@ public class BlockPhoto : Block
 	public override bool CanPlaceBlockAt(Block attachBlock, BlockFromDirection direction)
 	{
 		// A photo can only be placed on the side of a solid block, never on its top or bottom.
-		return direction != BlockFromDirection.Up && direction != BlockFromDirection.Down && attachBlock.IsSolid22();
+		return direction != BlockFromDirection.Up && direction != BlockFromDirection.Down && attachBlock.IsSolid();
 	}
 
 	public override DiggingConvertType ConvertAfterDiggingAround(BlockFromDirection direction, int metaData)

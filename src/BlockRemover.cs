@@ -107,7 +107,7 @@ public class BlockRemover
                 this.world.lightProcessor.RecalculateSkyLightAround(x, y, z, 0);
             }
         }
-        if (block.type == BlockType.Torch || block.type == BlockType.Fire || block.type == BlockType.Lamp || block.type == BlockType.LightFlower || block.IsSolid22())
+        if (block.type == BlockType.Torch || block.type == BlockType.Fire || block.type == BlockType.Lamp || block.type == BlockType.LightFlower || block.IsSolid())
         {
             this.world.lightProcessor.RecalculateBlockLightAround(x, y, z, 0);
         }

@@ -9,7 +9,7 @@ public class BlockTorch : Block {
 	/// Torches attach to any side of a solid block except from Up.
 	/// </summary>
 	public override bool CanPlaceBlockAt (Block attachBlock, BlockFromDirection direction) {
-		return direction != BlockFromDirection.Up && attachBlock.IsSolid22 ();
+		return direction != BlockFromDirection.Up && attachBlock.IsSolid ();
 	}
 
 	/// <summary>

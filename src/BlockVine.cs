@@ -17,7 +17,7 @@ public class BlockVine : Block {
 	/// Vines attach only to the four horizontal sides of a solid block.
 	/// </summary>
 	public override bool CanPlaceBlockAt (Block attachBlock, BlockFromDirection direction) {
-		return direction != BlockFromDirection.Up && direction != BlockFromDirection.Down && attachBlock.IsSolid22 ();
+		return direction != BlockFromDirection.Up && direction != BlockFromDirection.Down && attachBlock.IsSolid ();
 	}
 
 	public override Color ColorMultiplier (Biome biome, BlockType type) {

@@ -69,7 +69,7 @@ public class BlockWaterFlow : BlockWaterStill {
 			return OccupyType.Forbid;
 
 		var target = map.GetBlock(pos.x, pos.y, pos.z);
-		if (target.IsSolid22() || target.type == BlockType.Glass || target.blockProperty.isCollideWithEntity)
+		if (target.IsSolid() || target.type == BlockType.Glass || target.blockProperty.isCollideWithEntity)
 			return OccupyType.Forbid;
 		else if (target.type == BlockType.WaterStill || target.type == BlockType.Water)
 			return OccupyType.None;

@@ -99,7 +99,7 @@ public class BlockWaterStill : Block
             return OccupyType.Forbid;
         }
         Block target = map.GetBlock(pos.x, pos.y, pos.z);
-        if (target.IsSolid22() || target.type == BlockType.Glass || target.blockProperty.isCollideWithEntity) {
+        if (target.IsSolid() || target.type == BlockType.Glass || target.blockProperty.isCollideWithEntity) {
             return OccupyType.Forbid;
         }
         if (target.type == BlockType.LavaFlow || target.type == BlockType.LavaStill) {

@@ -182,7 +182,7 @@ public class Entity : MonoBehaviour
                         continue;
                     }
                     Block block = map.GetBlock(mx, my, mz);
-                    if ((block.IsSolid22() || block.blockProperty.isCollideWithEntity) && block.GetAABBOffset(map.GetBlockMetaData(mx, my, mz)) != null)
+                    if ((block.IsSolid() || block.blockProperty.isCollideWithEntity) && block.GetAABBOffset(map.GetBlockMetaData(mx, my, mz)) != null)
                     {
                         boxes.Add(PhysicsHelper.GetBlockAABB(mx, my, mz, false));
                     }

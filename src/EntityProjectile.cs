@@ -119,7 +119,7 @@ public class EntityProjectile : Entity
             return false;
         }
         Block block = world.cytarenVib_Map.GetBlock(x, y, z);
-        return block.IsSolid22() || block.blockProperty.isCollideWithEntity;
+        return block.IsSolid() || block.blockProperty.isCollideWithEntity;
     }
 
     /// <summary>

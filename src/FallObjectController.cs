@@ -169,7 +169,7 @@ public class FallObjectController : MonoInstance<FallObjectController>
                         continue;
                     }
                     Block block = map.GetBlock(mx, my, mz);
-                    if (!block.IsSolid22() && !block.blockProperty.isCollideWithEntity)
+                    if (!block.IsSolid() && !block.blockProperty.isCollideWithEntity)
                     {
                         continue;
                     }

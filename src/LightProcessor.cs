@@ -67,7 +67,7 @@ public class LightProcessor
                         top = (short)y;
                     }
                     Block block = Block.blocks[(byte)type];
-                    if (block.IsSolid22()) {
+                    if (block.IsSolid()) {
                         if (height == 0) {
                             height = y;
                         }
@@ -123,7 +123,7 @@ public class LightProcessor
                 if (nx < 0 || nz < 0 || nx > 15 || nz > 15 || ny < 0 || ny >= map.maxHeight) {
                     continue;
                 }
-                if (chunk.GetBlock(nx, ny, nz).IsSolid22()) {
+                if (chunk.GetBlock(nx, ny, nz).IsSolid()) {
                     continue;
                 }
                 int current = sky ? chunk.GetSkyLight(nx, ny, nz) : chunk.GetBlockLight(nx, ny, nz);
@@ -221,7 +221,7 @@ public class LightProcessor
                     continue;
                 }
                 Chunk nChunk = map.GetChunk(n.x >> 4, n.z >> 4);
-                if (nChunk == null || nChunk.GetBlock(n.x & 0xF, n.y, n.z & 0xF).IsSolid22()) {
+                if (nChunk == null || nChunk.GetBlock(n.x & 0xF, n.y, n.z & 0xF).IsSolid()) {
                     continue;
                 }
                 int current = sky ? nChunk.GetSkyLight(n.x & 0xF, n.y, n.z & 0xF) : nChunk.GetBlockLight(n.x & 0xF, n.y, n.z & 0xF);

@@ -44,7 +44,7 @@ public static class PhysicsHelper
         if (map.IsBlockExist(x, y, z))
         {
             Block block = map.GetBlock(x, y, z);
-            if (includeNotCollide || block.IsSolid22() || block.blockProperty.isCollideWithEntity)
+            if (includeNotCollide || block.IsSolid() || block.blockProperty.isCollideWithEntity)
             {
                 offset = block.GetAABBOffset(map.GetBlockMetaData(x, y, z));
             }

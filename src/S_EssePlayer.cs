@@ -367,6 +367,6 @@ public class S_EssePlayer : Entity
             return false;
         }
         Block block = map.GetBlock(x, y, z);
-        return block.IsSolid22() || block.blockProperty.isCollideWithEntity;
+        return block.IsSolid() || block.blockProperty.isCollideWithEntity;
     }
 }

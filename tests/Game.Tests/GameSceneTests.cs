@@ -154,7 +154,7 @@ namespace Game.Tests
             var lava = (from c in map.GetAllChunks() from x in Enumerable.Range(0, 16) from z in Enumerable.Range(0, 16) from h in Enumerable.Range(1, 30)
                         where c.GetBlockType(x, h, z) == BlockType.LavaStill select (c, x, h, z)).ToList();
             Assert.NotEmpty(lava);
-            Assert.All(lava, p => Assert.True(p.h < 20 && (p.c.GetBlock(p.x, p.h + 1, p.z).IsSolid22() || p.c.GetBlockType(p.x, p.h + 1, p.z) == BlockType.LavaStill)));
+            Assert.All(lava, p => Assert.True(p.h < 20 && (p.c.GetBlock(p.x, p.h + 1, p.z).IsSolid() || p.c.GetBlockType(p.x, p.h + 1, p.z) == BlockType.LavaStill)));
 
             // World ticks (once a second): still water, as a bucket pours it, and still lava are sources: they
             // spread as flowing water and lava on the camp floor, which make stone where they meet.
