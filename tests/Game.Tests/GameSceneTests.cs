@@ -169,7 +169,13 @@ namespace Game.Tests
             world.blockRemover.RemoveBlockAt(10, floor, 8, false);
             Assert.Equal(BlockType.LavaStill, map.GetBlockType(10, floor, 8));
 
-            // Random ticks by day: a buried dirt layer with one grass, dry and watered farmland, a bush, wheat.
+            // Random ticks by day: a buried dirt layer with one grass, dry and watered farmland, a bush, wheat. The
+            // lava pools round it are filled with stone first, so that none runs into it.
+            for (int cx = 9; cx <= 11; cx++)
+                for (int cz = 9; cz <= 11; cz++)
+                    for (int i = 0; i < 16 * 16 * 20; i++)
+                        if (map.GetRectLocalChunk(cx, cz).GetBlockType(i % 16, i / 256, i / 16 % 16) is BlockType.LavaStill or BlockType.LavaFlow)
+                            map.GetRectLocalChunk(cx, cz).SetBlockType(i % 16, i / 256, i / 16 % 16, BlockType.Stone);
             var chunk = map.GetRectLocalChunk(10, 10);
             int y = 4;
             for (int x = 0; x < 16; x++)
