@@ -119,13 +119,7 @@ public class CAIPet : CAIBase
 
         if (calledBackToPlayer)
         {
-            agent.speed = speedCatchUp;
-            calledBackToPlayer = false;
-            target = null;
-            targetAi = null;
-            targetCPickableItem = null;
-            agent.SetDestination(pointOfInterest);
-            return EAIActions.walk;
+            return ReturnToPlayer();
         }
 
         if (target == null)
@@ -211,13 +205,7 @@ public class CAIPet : CAIBase
     {
         if (calledBackToPlayer)
         {
-            agent.speed = speedCatchUp;
-            calledBackToPlayer = false;
-            target = null;
-            targetAi = null;
-            targetCPickableItem = null;
-            agent.SetDestination(pointOfInterest);
-            return EAIActions.walk;
+            return ReturnToPlayer();
         }
 
         // Overwritten below with idleAfterPointOfInterest, so only that value takes effect.
@@ -258,6 +246,21 @@ public class CAIPet : CAIBase
         target = null;
         idleTImer = idleAfterPointOfInterest;
         return EAIActions.idle;
+    }
+
+    /// <summary>
+    /// A call-back, while walking or attacking, drops the pet's target and sends it at catch-up
+    /// speed to where the player was when called.
+    /// </summary>
+    private EAIActions ReturnToPlayer()
+    {
+        agent.speed = speedCatchUp;
+        calledBackToPlayer = false;
+        target = null;
+        targetAi = null;
+        targetCPickableItem = null;
+        agent.SetDestination(pointOfInterest);
+        return EAIActions.walk;
     }
 
     private IEnumerator RotateToLookAt(Vector3 dest)
