@@ -143,10 +143,7 @@ public class CQuestDataBase : MonoBehaviour
 
                     // Each added quest queues one popup, and CloseQuestDialogue shows the next one
                     // in turn.
-                    if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
-                    {
-                        StartCoroutine(ShowQuestDialogue(1));
-                    }
+                    ShowQuestDialogueInTurn();
                 }
 
             }
@@ -215,10 +212,7 @@ public class CQuestDataBase : MonoBehaviour
 
             questsToShow.Add(quest);
 
-            if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
-            {
-                StartCoroutine(ShowQuestDialogue(1));
-            }
+            ShowQuestDialogueInTurn();
 
             if (gameManager.unseenUpdatesQuests)
             {
@@ -253,10 +247,7 @@ public class CQuestDataBase : MonoBehaviour
 
                     questsToShow.Add(quest);
 
-                    if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
-                    {
-                        StartCoroutine(ShowQuestDialogue(1));
-                    }
+                    ShowQuestDialogueInTurn();
 
                     if (gameManager.unseenUpdatesQuests)
                     {
@@ -459,6 +450,18 @@ public class CQuestDataBase : MonoBehaviour
         uiNewQuestObject.SetActive(true);
         uiTextNewQuestName.text = LocalizationText.GetLocalizeTextByKey(name);
         uiTextNewQuestDescription.text = LocalizationText.GetLocalizeTextByKey(description);
+    }
+
+    /// <summary>
+    /// After a quest is queued: starts showing the queue unless a popup is already open or
+    /// waiting; CloseQuestDialogue shows the next one in turn.
+    /// </summary>
+    void ShowQuestDialogueInTurn()
+    {
+        if (questsToShow.Count == 1 && !uiNewQuestObject.activeSelf)
+        {
+            StartCoroutine(ShowQuestDialogue(1));
+        }
     }
 
     /// <summary>
