@@ -59,8 +59,8 @@ public class ItemConverterController
 	}
 
 	/// <summary>
-	/// Reuses the first converter that is free or already at vec, and appends a new one only when
-	/// none is; the new one sits at index i, which equals the old count.
+	/// Nothing changes when a converter is already at vec. Otherwise the first free converter is
+	/// reused, and a new one is appended only when none is; it sits at index i, the old count.
 	/// </summary>
 	public void Register(Vector3i vec)
 	{
@@ -71,7 +71,7 @@ public class ItemConverterController
 		}
 		for (i = 0; i < this.converters.Count; i++)
 		{
-			if (!this.converters[i].IsConverterExist() || this.converters[i].GetPosition() == vec)
+			if (!this.converters[i].IsConverterExist())
 			{
 				this.converters[i].SetPosition(vec);
 				return;
