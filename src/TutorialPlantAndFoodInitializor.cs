@@ -40,7 +40,7 @@ public class TutorialPlantAndFoodInitializor : ITutorialInitializor {
 		
 		// Differs from the other input-state steps only in the seventh flag.
 		tutorials.Add(new TutorialSetInputState(false, false, false, false, false, false, true, false));
-		tutorials.Add(new TutorialSelectItem(GlobalStringManager.dict["tutorial_select_woodhoe"], 12));
+		tutorials.Add(new TutorialSelectItem(GlobalStringManager.dict["tutorial_select_seed"], 12));
 		tutorials.Add(new TutorialPlaceBlock(GlobalStringManager.dict["tutorial_sow"], BlockType.Wheat));
 		tutorials.Add(new TutorialWheatGrowth(GlobalStringManager.dict["tutorial_wheat_growth"]));
 		

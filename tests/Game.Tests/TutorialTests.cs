@@ -321,7 +321,7 @@ namespace Game.Tests
             AimAt(host, top);
             Tap(host);
             Assert.Equal(BlockType.FarmLand, map.GetBlockType(field.x, field.y, field.z));
-            Assert.Equal(GlobalStringManager.dict["tutorial_select_woodhoe"], Next(host));
+            Assert.Equal(GlobalStringManager.dict["tutorial_select_seed"], Next(host));
             Assert.True(host.Click("UI Root/Playing/ShortPackage/Item" + Slot(12)));
             Assert.Equal(GlobalStringManager.dict["tutorial_sow"], WaitFor(host, "tutorial_sow"));
             AimAt(host, top);
