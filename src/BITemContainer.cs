@@ -311,7 +311,6 @@ public class BITemContainer : MonoBehaviour {
 		if (howmuch > 0)
 		{
 			item.count -= howmuch;
-			howmuch = 0;
 		}
 
 		RemoveEmpty();
@@ -340,8 +339,7 @@ public class BITemContainer : MonoBehaviour {
 			}
 		}
 
-		// howmuch is zeroed above, so this is always true; check item.count against the request
-		// for a partial take.
+		// false when less was there than asked for; item.count then holds what was taken
 		return howmuch == 0;
 	}
 

@@ -175,6 +175,10 @@ namespace Game.Tests
             host.Click("CanvasPlayer/Inventory/Chest/TakeAll");
             Assert.Equal(0, inventory.nearestContainer.Content.Sum(i => i.count));
             Assert.Equal(4, inventory.inventoryBackpack.CountItems(new BIItem { id = 11 }));
+            // Asked for more stone than it holds, the backpack gives the 4 it has and says it fell short.
+            var stone = new BIItem { id = 11, count = 5 };
+            Assert.False(inventory.inventoryBackpack.TakeItem(stone, 0));
+            Assert.Equal((4, 0), (stone.count, inventory.inventoryBackpack.CountItems(new BIItem { id = 11 })));
             Directory.Delete(data, true);
         }
 
