@@ -28,7 +28,7 @@ public class CUIRecipeList : MonoBehaviour
     }
 
     /// <summary>
-    /// More recipes than cellsCount would index past the pool. Cells left over have their
+    /// Recipes past the pool of cells are not shown. Cells left over have their
     /// recipe reference cleared and are hidden.
     /// </summary>
     public void UpdateCUI(List<CCraftingRecipe> recipes){
@@ -40,7 +40,7 @@ public class CUIRecipeList : MonoBehaviour
             uiCells[i].gameObject.SetActive(false);
         }
 
-        for(int i = 0; i < recipes.Count; i++){
+        for(int i = 0; i < recipes.Count && i < uiCells.Count; i++){
             uiCells[i].gameObject.SetActive(true);
             uiCells[i].SetMainImage(recipes[i].sprite);
             uiCells[i].recipeName = recipes[i].recipeName;
